@@ -1,0 +1,8 @@
+namespace Consortium.Client.Core
+{
+    public enum AgentType
+    {
+        Standard,
+        Mobile
+    }
+}

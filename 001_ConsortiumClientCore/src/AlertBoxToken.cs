@@ -1,0 +1,8 @@
+namespace Consortium.Client.Core
+{
+	public class AlertBoxToken
+	{
+
+		public bool IsDismissed { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Consortium.Client.Core
+{
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class ConsortiumViewModelProviderAttribute : Attribute
+    {
+        public ConsortiumViewModelProviderAttribute()
+        {
+
+        }
+    }
+}

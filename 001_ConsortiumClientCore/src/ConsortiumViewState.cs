@@ -1,0 +1,10 @@
+namespace Consortium.Client.Core
+{
+    public enum ConsortiumViewState
+    {
+        Opening,
+        Opened,
+        Closing,
+        Closed
+    }
+}

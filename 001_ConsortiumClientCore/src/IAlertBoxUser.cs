@@ -1,0 +1,7 @@
+namespace Consortium.Client.Core
+{
+    public interface IAlertBoxUser
+        {
+            void DismissAlerts();
+        }
+}

@@ -1,0 +1,9 @@
+namespace Consortium.Client.Core
+{
+    using System;
+
+    public interface IBindingValueContainer
+    {
+        object GetValueByName(string name, Type requestType);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Consortium.Client.Core
+{
+    public interface IConsortiumSetup
+    {
+		void InitialiseFirst();
+		
+        void InitialiseLast();
+    }
+}

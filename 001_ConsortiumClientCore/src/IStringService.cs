@@ -1,0 +1,8 @@
+namespace Consortium.Client.Core
+{
+    public interface IStringService
+    {
+        string Get(string key);
+        string Get(string key, string value);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Consortium.Client.Core
+{
+    public class IsStringNotEmptyOrNullConverter : BindingValueConverter<string, bool>
+    {
+        protected override bool Convert(string target, object parameter)
+        {
+            return !(string.IsNullOrEmpty(target));
+        }
+    }
+}

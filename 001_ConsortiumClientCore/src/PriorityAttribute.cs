@@ -1,0 +1,14 @@
+using System;
+
+namespace Consortium.Client.Core
+{
+    public class PriorityAttribute : Attribute
+    {
+        public int Priority { get; set; }
+
+        public PriorityAttribute()
+        {
+            Priority = 100;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Consortium.Client.Core
+{
+	public class ToastToken
+	{
+		public bool IsDismissed { get; set; }
+	}
+}

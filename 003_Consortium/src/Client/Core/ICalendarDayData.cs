@@ -1,0 +1,9 @@
+using System;
+
+namespace Consortium.Client.Core
+{
+    public interface ICalendarDayData
+    {
+        DateTime Date { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Consortium.Controls.Core
+{
+	public enum DatePickerMode
+	{
+		Time,
+		Date,
+		DateAndTime,
+		CountDownTimer
+	}
+}

@@ -1,0 +1,8 @@
+namespace Consortium.Controls.Core
+{
+    public enum TimelineDirection
+    {
+        Future = 0,
+        Past
+    }
+}

@@ -1,0 +1,18 @@
+namespace Mirelor.KidsWishlist.Core
+{
+    using Consortium.Client.Core;
+
+    public class StringEqualityConverter : BindingValueConverter<object, bool>
+    {
+        public StringEqualityConverter()
+        {
+        }
+
+        protected override bool Convert(object value, object parameter)
+        {
+            var valueString = value.ToString();
+            return valueString.Equals(parameter.ToString());
+        }
+
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using Consortium.Client.Core;
+namespace Mirelor.KidsWishlist.Droid
+{
+	public class ImageFromBundleConverter : BindingValueConverter<string, string>
+	{
+		public ImageFromBundleConverter ()
+		{
+		}
+
+		protected override string Convert(string value, object parameter)
+		{
+			string newString = value.ToLower () + ".png";
+			return newString;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.OS;
+using Android.Graphics;
+
+using Consortium.Client.Droid;
+using Consortium.Client.Core;
+using Consortium.Controls.Droid;
+
+using Mirelor.KidsWishlist.Core;
+
+namespace Mirelor.KidsWishlist.Droid
+{
+	[Activity(Label = "$(Name}", Theme = "@style/KWLThemeNoActionBar")]
+	public class MenuView : KWLFragmentBase
+	{
+		public MenuView() : base(Resource.Layout.MenuView)
+		{
+			
+		}		
+	}
+}
