@@ -1,0 +1,8 @@
+using Xunit;
+
+namespace KidsWishlist.Tests
+{
+	public class PlaceholderTests
+	{
+	}
+}
