@@ -9,7 +9,7 @@ using Consortium.Client.Droid.Extensions;
 
 namespace Mirelor.KidsWishlist.Droid
 {
-    using G = Consortium.Controls.Droid.Resource;
+    using G = Mirelor.KidsWishlist.Droid.Resource;
 
     public class BasketCell : PagerControlItem
     {

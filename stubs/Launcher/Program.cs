@@ -1,0 +1,52 @@
+// Stand-in for the device: reads the commands (show, tap ID [N], type ID TEXT, back, wait MS, quit) a user would give, one a line, from standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace KidsWishlist.Launcher
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			var device = new Device(Console.Out);
+			device.Start();
+
+			var commands = new BlockingCollection<string>();
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.In.ReadLine()) != null)
+				{
+					commands.Add(line);
+				}
+				commands.CompleteAdding();
+			});
+			reader.IsBackground = true;
+			reader.Start();
+
+			while (true)
+			{
+				string command;
+				if (commands.TryTake(out command, 10))
+				{
+					if (!device.Execute(command))
+					{
+						break;
+					}
+				}
+				else if (commands.IsCompleted)
+				{
+					break;
+				}
+				device.Pump();
+			}
+
+			device.Stop();
+
+			// timers and the servers run on threads of their own: end them with the program
+			Environment.Exit(0);
+			return 0;
+		}
+	}
+}
