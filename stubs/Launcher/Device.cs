@@ -4,10 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 
 using Android.App;
@@ -18,16 +16,18 @@ using Android.Widget;
 
 using Consortium.Client.Droid;
 
+using KidsWishlist.Servers;
+
 namespace KidsWishlist.Launcher
 {
 	public class Device
 	{
 		private const string c_appFolder = "008_MirelorKidsWishlist";
 		private const string c_appAssembly = "Mirelor.KidsWishlist.Droid";
-		private const string c_serversAssembly = "Servers";
 		private static readonly string[] s_libraryFolders = { "002_ConsortiumClientDroid", "004_ConsortiumControlsDroid" };
 
 		private readonly TextWriter m_output;
+		private BackEndServers m_servers;
 
 		public Device(TextWriter output)
 		{
@@ -147,6 +147,12 @@ namespace KidsWishlist.Launcher
 		public void Stop()
 		{
 			m_output.Flush();
+
+			if (m_servers != null)
+			{
+				m_servers.Dispose();
+				m_servers = null;
+			}
 		}
 
 		/// <summary>
@@ -337,39 +343,14 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Starts the back-end stand-ins in this process and waits until they answer at the app's base address (the manifest's ApiBaseUrl).
+		/// Starts the back-end stand-ins in this process at the app's base address (the manifest's ApiBaseUrl).
 		/// </summary>
-		private static void StartServers(string manifestPath)
+		private void StartServers(string manifestPath)
 		{
 			var android = XNamespace.Get("http://schemas.android.com/apk/res/android");
 			var setting = XDocument.Load(manifestPath).Descendants("meta-data").First(e => (string)e.Attribute(android + "name") == "ApiBaseUrl");
-			var baseUrl = new Uri((string)setting.Attribute(android + "value"));
 
-			var entry = Assembly.Load(c_serversAssembly).EntryPoint;
-			var thread = new Thread(() => entry.Invoke(null, entry.GetParameters().Length == 0 ? null : new object[] { new string[0] }));
-			thread.IsBackground = true;
-			thread.Start();
-
-			var deadline = DateTime.UtcNow.AddSeconds(15);
-			while (true)
-			{
-				try
-				{
-					using (var client = new TcpClient())
-					{
-						client.Connect(baseUrl.Host, baseUrl.Port);
-						return;
-					}
-				}
-				catch (SocketException)
-				{
-					if (DateTime.UtcNow > deadline)
-					{
-						throw new TimeoutException("the server stand-ins do not answer at " + baseUrl);
-					}
-					Thread.Sleep(100);
-				}
-			}
+			m_servers = BackEndServers.Start((string)setting.Attribute(android + "value"));
 		}
 
 		/// <summary>
