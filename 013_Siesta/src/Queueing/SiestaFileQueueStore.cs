@@ -66,7 +66,7 @@ namespace Siesta.Queueing
         /// </summary>
         /// <param name="queue">Queue</param>
         /// <returns>Success</returns>
-        public async Task<bool> Store(string name, Queue<SiestaQueue.Queuer> queue)
+        public async Task<bool> Serialize(string name, Queue<SiestaQueue.Queuer> queue)
         {
             if (queue == null) return false;
 
