@@ -31,7 +31,7 @@ namespace Siesta
         /// </summary>
         public string GetStubPath(RestRequest request)
         {
-            string local = new Uri(request.Route).AbsolutePath.Trim('/').Replace('/', Path.DirectorySeparatorChar);
+            string local = Uri.UnescapeDataString(new Uri(request.Route).AbsolutePath).Trim('/').Replace('/', Path.DirectorySeparatorChar);
             return Path.Combine(m_files.DocumentsPath, "Stubs", request.Method.ToString(), local);
         }
 
