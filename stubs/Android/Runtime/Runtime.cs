@@ -1,0 +1,80 @@
+// Stand-in for Android.Runtime and Java.Interop of Mono.Android: the interop attributes and casts the bound code uses, with no JNI behind them.
+using System;
+
+namespace Android.Runtime
+{
+	public interface IJavaObject : IDisposable
+	{
+		IntPtr Handle { get; }
+	}
+
+	public enum JniHandleOwnership
+	{
+		DoNotTransfer = 0,
+		TransferLocalRef = 1,
+		TransferGlobalRef = 2,
+	}
+
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Constructor | AttributeTargets.Field, AllowMultiple = false)]
+	public sealed class RegisterAttribute : Attribute
+	{
+		public RegisterAttribute(string name) { Name = name; }
+		public RegisterAttribute(string name, string signature, string connector) : this(name) { Signature = signature; Connector = connector; }
+		public string Name { get; }
+		public string Signature { get; set; }
+		public string Connector { get; set; }
+		public bool DoNotGenerateAcw { get; set; }
+		public int ApiSince { get; set; }
+	}
+
+	[AttributeUsage(AttributeTargets.ReturnValue | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field)]
+	public sealed class GeneratedEnumAttribute : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Class)]
+	public sealed class PreserveAttribute : Attribute
+	{
+		public bool AllMembers { get; set; }
+		public bool Conditional { get; set; }
+	}
+
+	public static class ResourceIdManager
+	{
+		/// <summary>Each library keeps its own ids here: the stand-in maps ids to names per Resource class (see Android.Content.Res.ResourceTable).</summary>
+		public static void UpdateIdValues()
+		{
+		}
+	}
+
+	public static class Extensions
+	{
+		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+		{
+			if (instance == null || instance is TResult)
+			{
+				return (TResult)instance;
+			}
+			throw new InvalidCastException("Unable to convert instance of type '" + instance.GetType().FullName + "' to type '" + typeof(TResult).FullName + "'.");
+		}
+	}
+}
+
+namespace Java.Interop
+{
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+	public sealed class ExportAttribute : Attribute
+	{
+		public ExportAttribute() { }
+		public ExportAttribute(string name) { Name = name; }
+		public string Name { get; }
+	}
+
+	public static class JavaObjectExtensions
+	{
+		public static TResult JavaCast<TResult>(this Android.Runtime.IJavaObject instance) where TResult : class, Android.Runtime.IJavaObject
+		{
+			return Android.Runtime.Extensions.JavaCast<TResult>(instance);
+		}
+	}
+}
