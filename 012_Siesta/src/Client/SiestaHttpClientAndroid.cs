@@ -113,16 +113,16 @@ namespace Siesta.Client
 
             // Body depends upon the request method
             var builder = new Request.Builder()
-                    .Url(request.URL);
+                    .Url(request.Route);
 
-            var requestBody = ContentDecoder.GetRequestBody(request, request.Body);
-            switch (request.Method.ToUpper())
+            var requestBody = ContentDecoder.GetRequestBody(request, request.BodyText);
+            switch (request.Method.ToString())
             {
                 case HttpMethods.GET:
                 {
                     if (requestBody != null)
                     {
-                        throw new InvalidOperationException("Cannot send a body in a request for resource " + request.URL);
+                        throw new InvalidOperationException("Cannot send a body in a request for resource " + request.Route);
                     }
                     builder.Get();
                 }
@@ -132,7 +132,7 @@ namespace Siesta.Client
                 {
                     if (requestBody == null)
                     {
-                        throw new InvalidOperationException("Must add valid body for POST requests in " + request.URL);
+                        throw new InvalidOperationException("Must add valid body for POST requests in " + request.Route);
                     }
 
 
@@ -144,7 +144,7 @@ namespace Siesta.Client
                 {
                     if (requestBody == null)
                     {
-                        throw new InvalidOperationException("Must add valid body for PUT requests in " + request.URL);
+                        throw new InvalidOperationException("Must add valid body for PUT requests in " + request.Route);
                     }
 
                     builder.Put(requestBody);
@@ -167,19 +167,7 @@ namespace Siesta.Client
                 }
             }
 
-            // Add a cookie for this request
-            if (request.Cookie != null)
-            {
-                // Use a cookie.
-                var cookie = new HttpCookie(request.Cookie.Name, request.Cookie.Value);
-                cookie.Domain = request.Cookie.Domain;
-                cookie.Path = request.Cookie.Path;
-                cookie.Version = request.Cookie.Version;
-
-                var cookieEncoded = cookie.ToString();
-
-                builder.AddHeader("Cookie", cookieEncoded);
-            }
+            // The client's cookies for this request came in with the headers above
 
             Request okHttpRequest = builder.Build();
             var call = m_client.NewCall(okHttpRequest);
@@ -219,6 +207,7 @@ namespace Siesta.Client
 			{
                 return reply;
 			}
+			AddHeaders(response, reply);
 
 		    // Fill in the reply
 		    var responseBody = response.Body();
@@ -323,6 +312,7 @@ namespace Siesta.Client
 			{
 				return reply;
 			}
+			AddHeaders(response, reply);
 
 			Stopwatch sw = new Stopwatch();
 			sw.Start();
