@@ -30,7 +30,7 @@ namespace Consortium.Client.Core
 
         public object ConvertValue(object source, object parameter)
         {
-            if (ParamType.IsValueType())
+            if (ParamType.IsValueType)
             {
                 // NOTE: A null value parameter can be supplied, when a converter requests a parameter type of a value type.
                 if (parameter == null)

@@ -5,7 +5,15 @@ namespace Consortium.Client.Core
         Default,
         Popover,
         Modal,
-        Overlay
+        Overlay,
+        /// <summary>
+        /// Shown over the current view with the platform's transition animation, the current view stays beneath it.
+        /// </summary>
+        Transition,
+        /// <summary>
+        /// The views stacked over the root are cleared, then the new view is pushed.
+        /// </summary>
+        ClearStackAndPush
     }
 
     public enum ViewCloseType

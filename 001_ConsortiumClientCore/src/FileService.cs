@@ -282,6 +282,61 @@ namespace Consortium.Client.Core
         }
 
         /// <summary>
+        /// Copies the item at the source path to the destination path, through the bytes when
+        /// the two paths are in different schemes
+        /// </summary>
+        /// <param name="source"></param>
+        /// <param name="dest"></param>
+        public virtual bool Copy(string source, string dest)
+        {
+            Components src = GetPathComponents(source);
+            Components dst = GetPathComponents(dest);
+            try
+            {
+                if (src.Scheme == dst.Scheme)
+                    src.Scheme.Copy(src.Path, dst.Path);
+                else
+                    dst.Scheme.WriteBytes(dst.Path, src.Scheme.ReadBytes(src.Path));
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Error("Failed to copy {0} to {1}: {2}", source, dest, e.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Moves the item at the source path to the destination path, through the bytes when
+        /// the two paths are in different schemes
+        /// </summary>
+        /// <param name="source"></param>
+        /// <param name="dest"></param>
+        public virtual bool Move(string source, string dest)
+        {
+            Components src = GetPathComponents(source);
+            Components dst = GetPathComponents(dest);
+            try
+            {
+                if (src.Scheme == dst.Scheme)
+                {
+                    src.Scheme.Move(src.Path, dst.Path);
+                }
+                else
+                {
+                    dst.Scheme.WriteBytes(dst.Path, src.Scheme.ReadBytes(src.Path));
+                    src.Scheme.Delete(src.Path);
+                }
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Error("Failed to move {0} to {1}: {2}", source, dest, e.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Makes a directory at the specified path
         /// </summary>
         /// <param name="path"></param>

@@ -12,6 +12,10 @@ namespace Consortium.Client.Core
         /// </summary>
         IOS,
         /// <summary>
+        /// The same value as <see cref="IOS"/>, under the casing the callers use.
+        /// </summary>
+        iOS = IOS,
+        /// <summary>
         /// An Android mobile device (Phone, Tablet).
         /// </summary>
         Android,
@@ -37,7 +41,13 @@ namespace Consortium.Client.Core
         /// <summary>
         /// The device has WiFi network connectivity only.
         /// </summary>
-        WiFi
+        WiFi,
+        /// <summary>
+        /// The same values under the names the Android device reports them with.
+        /// </summary>
+        NONE = None,
+        CELLULAR = Carrier,
+        WIFI = WiFi
     };
 
     /// <summary>

@@ -142,7 +142,7 @@ namespace Consortium.Client.Core
 			if (source == null || m_sourceProperty == null)
 				return false;
 
-			if (m_sourceProperty.PropertyType.IsValueType())
+			if (m_sourceProperty.PropertyType.IsValueType)
 			{
 				m_sourceProperty.SetValue(source, Activator.CreateInstance(m_sourceProperty.PropertyType));
 			}

@@ -43,8 +43,8 @@ namespace Consortium.Client.Core
         {
             get
             {
-                // Only Status.Offline yields false, so any other status counts as connected.
-                return m_device.NetworkStatus != Status.Offline;
+                // Only NetworkStatus.None yields false, so any other status counts as connected.
+                return m_device.NetworkStatus != NetworkStatus.None;
             }
             // Assignments are discarded, so the value always comes from the device.
             set { }

@@ -19,7 +19,7 @@ namespace Consortium.Client.Core.Extensions
 
         internal static Attribute[] GetCustomAttributes(this Type type, Type attributeType, bool inherit)
         {
-            return type.GetTypeInfo().GetCustomAttributes(attributeType, inherit).ToArray();
+            return type.GetTypeInfo().GetCustomAttributes(attributeType, inherit).Cast<Attribute>().ToArray();
         }
 
         internal static IEnumerable<ConstructorInfo> GetConstructors(this Type type)
