@@ -1,8 +1,0 @@
-using Xunit;
-
-namespace KidsWishlist.Tests
-{
-	public class PlaceholderTests
-	{
-	}
-}
