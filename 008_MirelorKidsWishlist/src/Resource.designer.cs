@@ -625,94 +625,97 @@ namespace Mirelor.KidsWishlist.Droid {
 		public class Layout {
 			
 			// aapt resource value: 0x7f150000
-			public static int CategoriesView = 2132082688;
+			public static int BasketCell = 2132082688;
 			
 			// aapt resource value: 0x7f150001
-			public static int CategoryCell = 2132082689;
+			public static int CategoriesView = 2132082689;
 			
 			// aapt resource value: 0x7f150002
-			public static int ConfirmSendView = 2132082690;
+			public static int CategoryCell = 2132082690;
 			
 			// aapt resource value: 0x7f150003
-			public static int ErrorView = 2132082691;
+			public static int ConfirmSendView = 2132082691;
 			
 			// aapt resource value: 0x7f150004
-			public static int HomeView = 2132082692;
+			public static int ErrorView = 2132082692;
 			
 			// aapt resource value: 0x7f150005
-			public static int ListCreateView = 2132082693;
+			public static int HomeView = 2132082693;
 			
 			// aapt resource value: 0x7f150006
-			public static int ListSelectPage = 2132082694;
+			public static int ListCreateView = 2132082694;
 			
 			// aapt resource value: 0x7f150007
-			public static int ListSelectView = 2132082695;
+			public static int ListSelectPage = 2132082695;
 			
 			// aapt resource value: 0x7f150008
-			public static int ListSelfieFragment = 2132082696;
+			public static int ListSelectView = 2132082696;
 			
 			// aapt resource value: 0x7f150009
-			public static int ManageListsView = 2132082697;
+			public static int ListSelfieFragment = 2132082697;
 			
 			// aapt resource value: 0x7f15000a
-			public static int MenuView = 2132082698;
+			public static int ManageListsView = 2132082698;
 			
 			// aapt resource value: 0x7f15000b
-			public static int Moodboard = 2132082699;
+			public static int MenuView = 2132082699;
 			
 			// aapt resource value: 0x7f15000c
-			public static int MoodboardCell = 2132082700;
+			public static int Moodboard = 2132082700;
 			
 			// aapt resource value: 0x7f15000d
-			public static int NavCenterNormal = 2132082701;
+			public static int MoodboardCell = 2132082701;
 			
 			// aapt resource value: 0x7f15000e
-			public static int NavCenterProfile = 2132082702;
+			public static int NavCenterNormal = 2132082702;
 			
 			// aapt resource value: 0x7f15000f
-			public static int NoEmailView = 2132082703;
+			public static int NavCenterProfile = 2132082703;
 			
 			// aapt resource value: 0x7f150010
-			public static int Onboarding = 2132082704;
+			public static int NoEmailView = 2132082704;
 			
 			// aapt resource value: 0x7f150011
-			public static int OnboardingPage = 2132082705;
+			public static int Onboarding = 2132082705;
 			
 			// aapt resource value: 0x7f150012
-			public static int ParentalGateView = 2132082706;
+			public static int OnboardingPage = 2132082706;
 			
 			// aapt resource value: 0x7f150013
-			public static int ProductCell = 2132082707;
+			public static int ParentalGateView = 2132082707;
 			
 			// aapt resource value: 0x7f150014
-			public static int ProductFragment = 2132082708;
+			public static int ProductCell = 2132082708;
 			
 			// aapt resource value: 0x7f150015
-			public static int ProductImageCell = 2132082709;
+			public static int ProductFragment = 2132082709;
 			
 			// aapt resource value: 0x7f150016
-			public static int ProductsView = 2132082710;
+			public static int ProductImageCell = 2132082710;
 			
 			// aapt resource value: 0x7f150017
-			public static int SendCompleteView = 2132082711;
+			public static int ProductsView = 2132082711;
 			
 			// aapt resource value: 0x7f150018
-			public static int SendView = 2132082712;
+			public static int SendCompleteView = 2132082712;
 			
 			// aapt resource value: 0x7f150019
-			public static int SettingsView = 2132082713;
+			public static int SendView = 2132082713;
 			
 			// aapt resource value: 0x7f15001a
-			public static int StarParticle = 2132082714;
+			public static int SettingsView = 2132082714;
 			
 			// aapt resource value: 0x7f15001b
-			public static int TabCell = 2132082715;
+			public static int StarParticle = 2132082715;
 			
 			// aapt resource value: 0x7f15001c
-			public static int view_selfie_game = 2132082716;
+			public static int TabCell = 2132082716;
 			
 			// aapt resource value: 0x7f15001d
-			public static int WishlistDetailsCell = 2132082717;
+			public static int view_selfie_game = 2132082717;
+			
+			// aapt resource value: 0x7f15001e
+			public static int WishlistDetailsCell = 2132082718;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
