@@ -49,6 +49,11 @@ namespace KidsWishlist.Launcher
 		{
 			Looper.PrepareMainLooper();
 
+			// as on the device, the app's personal folder (System.Environment.SpecialFolder.Personal) is its files folder
+			var files = Path.Combine(Application.DataRoot, "files");
+			Directory.CreateDirectory(files);
+			Environment.SetEnvironmentVariable("HOME", files);
+
 			var root = FindRoot(AppContext.BaseDirectory);
 			foreach (var folder in s_libraryFolders)
 			{

@@ -1,4 +1,5 @@
 // Stand-in for the device: reads the commands (show, tap ID [N], type ID TEXT, back, wait MS, quit) a user would give, one a line, from standard input.
+// Usage: dotnet run --project stubs/Launcher [-- DATA-FOLDER]   (the device's storage; a new folder is a first run)
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -9,6 +10,11 @@ namespace KidsWishlist.Launcher
 	{
 		public static int Main(string[] args)
 		{
+			if (args.Length > 0)
+			{
+				Android.App.Application.DataRoot = args[0];
+			}
+
 			var device = new Device(Console.Out);
 			device.Start();
 
