@@ -5,6 +5,10 @@ namespace Consortium.Client.Core
         Opening,
         Opened,
         Closing,
-        Closed
+        Closed,
+        Invalidated,
+        Creating,
+        Created,
+        Destroyed
     }
 }

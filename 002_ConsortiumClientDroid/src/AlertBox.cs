@@ -358,7 +358,7 @@ namespace Consortium.Client.Droid
 			{
 				text.SetFilters(new IInputFilter[] { new InputFilterLengthFilter(maxLength.Value) });
 			}
-			if (type == KeyboardType.Number)
+			if (type == KeyboardType.Numeric)
 			{
 				text.InputType = global::Android.Text.InputTypes.ClassNumber | global::Android.Text.InputTypes.NumberFlagDecimal;
 			}

@@ -105,11 +105,11 @@ namespace Consortium.Client.Droid
                 if (active != null)
                 {
                     if (active.Type == ConnectivityType.Wifi)
-                        return NetworkStatus.WIFI;
+                        return NetworkStatus.WiFi;
                     if (active.Type == ConnectivityType.Mobile)
-                        return NetworkStatus.CELLULAR;
+                        return NetworkStatus.Carrier;
                 }
-                return NetworkStatus.NONE;
+                return NetworkStatus.None;
             }
         }
 

@@ -1,0 +1,3 @@
+using Consortium.Client.Core;
+
+[assembly: ConsortiumServiceProvider(Priority = 10)]

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+using Android.App;
+using Android.Content;
+using Android.Support.V4.App;
+
+using Consortium.Client.Core;
+using Consortium.Client.Droid.Extensions;
+
+namespace Consortium.Client.Droid
+{
+    /// <summary>
+    /// Presents the views on Android: an activity per screen started by intent with the request,
+    /// a fragment attached to its view target or shown over the current screen, and popovers.
+    /// </summary>
+    [ConsortiumService]
+    public class ConsortiumPresenter : ConsortiumPresenterBase
+    {
+        protected override IDictionary<string, Type> FindViews(IEnumerable<Assembly> assemblies)
+        {
+            return ByName(assemblies.WithAttribute<ConsortiumViewProviderAttribute>().GetTypes<IConsortiumView>());
+        }
+
+        protected override IDictionary<string, Type> FindViewModels(IEnumerable<Assembly> assemblies)
+        {
+            return ByName(assemblies.WithAttribute<ConsortiumViewModelProviderAttribute>().GetTypes<IConsortiumViewModel>());
+        }
+
+        protected override bool PresentView(ConsortiumViewRequest request, Type viewType)
+        {
+            if (typeof(Activity).IsAssignableFrom(viewType))
+            {
+                return ShowActivity(request, viewType);
+            }
+
+            if (typeof(ConsortiumFragment).IsAssignableFrom(viewType))
+            {
+                return ShowFragment(request, viewType);
+            }
+
+            var view = (IConsortiumView)Activator.CreateInstance(viewType);
+            view.ViewRequest = request;
+            return view.Present();
+        }
+
+        private bool ShowActivity(ConsortiumViewRequest request, Type viewType)
+        {
+            var stack = request.ShowType == ViewShowType.ClearStackAndPush
+                ? m_idToView.Values.OfType<Activity>().Reverse().ToArray()
+                : new Activity[0];
+
+            StartActivity(viewType, request, null);
+
+            foreach (var activity in stack)
+            {
+                activity.Finish();
+            }
+
+            if (stack.Length > 0)
+            {
+                RootId = request.ViewId;
+            }
+
+            return true;
+        }
+
+        private bool ShowFragment(ConsortiumViewRequest request, Type viewType)
+        {
+            if (request.ShowType == ViewShowType.Modal)
+            {
+                StartActivity(typeof(ConsortiumModalWrapper), request, viewType);
+                return true;
+            }
+
+            var host = ConsortiumApp.CurrentActivity as FragmentActivity;
+            if (request.ShowType == ViewShowType.ClearStackAndPush && host != null)
+            {
+                while (host.SupportFragmentManager.BackStackEntryCount > 0)
+                {
+                    host.SupportFragmentManager.PopBackStack();
+                }
+            }
+
+            var fragment = (ConsortiumFragment)Activator.CreateInstance(viewType);
+            fragment.ViewRequest = request;
+
+            // Default, Transition and ClearStackAndPush attach to the target the fragment asks for
+            if (request.ShowType != ViewShowType.Overlay && request.ShowType != ViewShowType.Popover)
+            {
+                if (request.ViewAttachType == null)
+                {
+                    request.ViewAttachType = fragment.AttachTarget.AssemblyTypeName();
+                }
+
+                if (GetAttachTarget(request) != null)
+                {
+                    return fragment.Present();
+                }
+            }
+
+            // Over the current screen
+            if (host == null)
+            {
+                StartActivity(typeof(ConsortiumModalWrapper), request, viewType);
+                return true;
+            }
+
+            var manager = host.SupportFragmentManager;
+            fragment.OnCloseRequested += (sender, e) => manager.PopBackStack();
+            manager.BeginTransaction()
+                .AddToBackStack(null)
+                .Add(global::Android.Resource.Id.Content, fragment)
+                .Commit();
+
+            return true;
+        }
+
+        private static void StartActivity(Type activityType, ConsortiumViewRequest request, Type fragmentType)
+        {
+            Context current = ConsortiumApp.CurrentActivity;
+            var context = current ?? global::Android.App.Application.Context;
+            var intent = new Intent(context, activityType);
+            intent.PutExtra("ViewRequest", request.ToJson());
+
+            if (fragmentType != null)
+            {
+                intent.PutExtra("ViewType", fragmentType.AssemblyQualifiedName);
+            }
+
+            if (current == null)
+            {
+                intent.AddFlags(ActivityFlags.NewTask);
+            }
+
+            context.StartActivity(intent);
+        }
+
+        private static IDictionary<string, Type> ByName(IEnumerable<Type> types)
+        {
+            var result = new Dictionary<string, Type>();
+            foreach (var type in types.ConcreteTypes())
+            {
+                result[type.Name] = type;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+using Consortium.Client.Core;
+
+[assembly: ConsortiumServiceProvider(Priority = 20)]
+[assembly: ConsortiumViewProvider]

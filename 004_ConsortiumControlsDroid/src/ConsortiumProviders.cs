@@ -1,0 +1,4 @@
+using Consortium.Client.Core;
+
+[assembly: ConsortiumViewProvider]
+[assembly: ConsortiumSetupProvider(Priority = 30)]

@@ -1,0 +1,4 @@
+using Consortium.Client.Core;
+
+[assembly: ConsortiumServiceProvider(Priority = 40)]
+[assembly: ConsortiumViewModelProvider]

@@ -1,0 +1,4 @@
+using Consortium.Client.Core;
+
+[assembly: ConsortiumServiceProvider(Priority = 50)]
+[assembly: ConsortiumViewProvider]
