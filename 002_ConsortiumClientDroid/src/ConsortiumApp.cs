@@ -14,7 +14,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 
 using Consortium.Client.Core.Utility;
-using Consortium.Client.Core.ViewModel;
 
 using ILogger = Consortium.Client.Core.Utility.ILogger;
 
@@ -25,10 +24,7 @@ using TinyIoC;
 using NLog.Config;
 using NLog.Targets;
 using NLog;
-using Consortium.Client.Droid.Utility;
-using Consortium.Client.Core.Settings;
 using Consortium.Client.Core;
-using Consortium.Client.Core.Native;
 
 namespace Consortium.Client.Droid
 {

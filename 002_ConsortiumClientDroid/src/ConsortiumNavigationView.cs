@@ -7,7 +7,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Support.V4.App;
 using Consortium.Client.Core;
-using Consortium.Client.Core.Lifecycle;
 using Android.Views.InputMethods;
 
 namespace Consortium.Client.Droid
