@@ -48,8 +48,9 @@ namespace Consortium.Client.Droid
 
         private bool ShowActivity(ConsortiumViewRequest request, Type viewType)
         {
+            // The activities stacked over the root are cleared once the new one is pushed
             var stack = request.ShowType == ViewShowType.ClearStackAndPush
-                ? m_idToView.Values.OfType<Activity>().Reverse().ToArray()
+                ? m_idToView.Where(x => x.Key != RootId).Select(x => x.Value).OfType<Activity>().Reverse().ToArray()
                 : new Activity[0];
 
             StartActivity(viewType, request, null);
@@ -57,11 +58,6 @@ namespace Consortium.Client.Droid
             foreach (var activity in stack)
             {
                 activity.Finish();
-            }
-
-            if (stack.Length > 0)
-            {
-                RootId = request.ViewId;
             }
 
             return true;

@@ -1,4 +1,4 @@
 using Consortium.Client.Core;
 
-[assembly: ConsortiumServiceProvider(Priority = 20)]
+[assembly: ConsortiumServiceProvider(Priority = 200)]
 [assembly: ConsortiumViewProvider]

@@ -1,4 +1,4 @@
 using Consortium.Client.Core;
 
 [assembly: ConsortiumViewProvider]
-[assembly: ConsortiumSetupProvider(Priority = 30)]
+[assembly: ConsortiumSetupProvider(Priority = 300)]

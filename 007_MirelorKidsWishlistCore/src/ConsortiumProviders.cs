@@ -1,4 +1,4 @@
 using Consortium.Client.Core;
 
-[assembly: ConsortiumServiceProvider(Priority = 40)]
+[assembly: ConsortiumServiceProvider(Priority = 400)]
 [assembly: ConsortiumViewModelProvider]

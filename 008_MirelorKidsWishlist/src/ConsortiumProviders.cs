@@ -1,4 +1,4 @@
 using Consortium.Client.Core;
 
-[assembly: ConsortiumServiceProvider(Priority = 50)]
+[assembly: ConsortiumServiceProvider(Priority = 500)]
 [assembly: ConsortiumViewProvider]

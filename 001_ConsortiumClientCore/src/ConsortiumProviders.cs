@@ -1,3 +1,0 @@
-using Consortium.Client.Core;
-
-[assembly: ConsortiumServiceProvider(Priority = 10)]
