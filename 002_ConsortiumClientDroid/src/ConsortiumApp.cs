@@ -18,7 +18,6 @@ using Consortium.Client.Core.Utility;
 using ILogger = Consortium.Client.Core.Utility.ILogger;
 
 using String = Java.Lang.String;
-using StringBuilder = Java.Lang.StringBuilder;
 using LogLevel = NLog.LogLevel;
 using TinyIoC;
 using NLog.Config;

@@ -6,7 +6,7 @@ using Android.Views;
 using Consortium.Client.Core;
 using TinyIoC;
 
-namespace Consortium.Client.Droid
+namespace Consortium.Client.Droid.Extensions
 {
     public static class InflateExtensions
     {

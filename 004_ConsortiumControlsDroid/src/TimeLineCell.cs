@@ -43,7 +43,7 @@ namespace Consortium.Controls.Droid
 			base.OnFinishInflate ();
 			m_likeLabel = FindViewById (Resource.Id.likesLabel) as TextView;
 
-            var bindings = this.CreateBindingSet<TimelineCell, Controls.Core.TimelineEvent>();
+            var bindings = this.CreateBindingSet<TimelineCell, Consortium.Controls.Core.TimelineEvent>();
 
             bindings.Bind(this).For(b => b.LikeText).To(m => m.LikeCount);
             

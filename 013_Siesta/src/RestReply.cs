@@ -53,6 +53,13 @@ namespace Siesta
         {
             get { return Code >= 200 && Code < 300; }
         }
+        /// <summary>
+        /// TRUE for a canceled request
+        /// </summary>
+        public bool IsCancelled
+        {
+            get { return Code == c_canceled; }
+        }
 
         /// <summary>
         /// Reply for a canceled request

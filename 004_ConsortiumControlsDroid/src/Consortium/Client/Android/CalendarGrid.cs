@@ -330,7 +330,7 @@ namespace Consortium.Client.Android
 		void SetupHeader(IAttributeSet attrs, int defStyle)
 		{
 			m_header = new LinearLayout(Context, attrs, defStyle);
-			m_header.Orientation = Orientation.Horizontal;
+			m_header.Orientation = global::Android.Widget.Orientation.Horizontal;
 
 			int sizeInPixels = (int)(1 * Resources.DisplayMetrics.Density + 0.5f);
 
