@@ -397,6 +397,13 @@ namespace Android.Content.Res
 								{
 									continue;
 								}
+								foreach (var attr in el.DescendantsAndSelf().Where(a => a.Name.LocalName == "attr"))
+								{
+									foreach (var en in attr.Elements().Where(x => x.Name.LocalName == "enum" || x.Name.LocalName == "flag"))
+									{
+										values["enum/" + (string)attr.Attribute("name") + "/" + (string)en.Attribute("name")] = (string)en.Attribute("value");
+									}
+								}
 								var kind = el.Name.LocalName == "item" ? (string)el.Attribute("type") ?? "item" : el.Name.LocalName;
 								values[kind + "/" + name] = el.HasElements ? string.Concat(el.Nodes()) : el.Value;
 							}
@@ -486,13 +493,13 @@ namespace Android.Content.Res
 		}
 	}
 
-	public class NotFoundException : Java.Lang.RuntimeException
-	{
-		public NotFoundException(string message) : base(message) { }
-	}
-
 	public partial class Resources : Java.Lang.Object
 	{
+		public class NotFoundException : Java.Lang.RuntimeException
+		{
+			public NotFoundException(string message) : base(message) { }
+		}
+
 		static Resources s_system;
 
 		public Resources(AssetManager assets, Android.Util.DisplayMetrics metrics, Configuration config)

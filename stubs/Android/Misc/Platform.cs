@@ -1,0 +1,912 @@
+// Stand-in for the platform's Android.Resource ids, Android.Net, Android.Text(.Method, .Style), Android.Animation, Android.Media, Android.Provider, Android.Opengl, Android.Webkit, Android.Hardware.Camera2 and a few namespaces the code names of Mono.Android: text and spans are plain strings; animators set their end values at once and call their listeners; media, camera, GL and web views do nothing but record what they were given.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android
+{
+	/// <summary>The platform's own resource ids (android.R).</summary>
+	public sealed class Resource
+	{
+		public sealed class Id
+		{
+			public static int Content = 16908290;
+			public static int Text1 = 16908308;
+			public static int Text2 = 16908309;
+			public static int Title = 16908310;
+			public static int Message = 16908299;
+			public static int Button1 = 16908313;
+			public static int Button2 = 16908314;
+			public static int Button3 = 16908315;
+			public static int Custom = 16908331;
+			public static int List = 16908298;
+			public static int Empty = 16908292;
+			public static int Home = 16908332;
+			public static int Icon = 16908294;
+		}
+		public sealed class Attribute
+		{
+			public static int StateEnabled = 16842910;
+			public static int StateChecked = 16842912;
+			public static int StatePressed = 16842919;
+			public static int StateSelected = 16842913;
+			public static int StateFocused = 16842908;
+			public static int StateActivated = 16843518;
+			public static int Text = 16843087;
+			public static int TextColor = 16842904;
+			public static int TextSize = 16842901;
+			public static int Id = 16842960;
+			public static int Background = 16842964;
+			public static int Src = 16843033;
+			public static int LayoutWidth = 16842996;
+			public static int LayoutHeight = 16842997;
+			public static int Gravity = 16842927;
+		}
+		public sealed class Color
+		{
+			public static int Transparent = 17170445;
+			public static int White = 17170443;
+			public static int Black = 17170444;
+			public static int HoloBlueDark = 17170451;
+			public static int HoloBlueLight = 17170450;
+			public static int DarkerGray = 17170432;
+		}
+		public sealed class Style
+		{
+			public static int TextAppearanceMedium = 16973892;
+			public static int TextAppearanceSmall = 16973894;
+			public static int TextAppearanceLarge = 16973890;
+			public static int ThemeTranslucentNoTitleBar = 16973840;
+			public static int ThemeNoTitleBar = 16973830;
+		}
+		public sealed class Layout
+		{
+			public static int SimpleListItem1 = 17367043;
+		}
+		public sealed class Drawable
+		{
+			public static int IcDialogAlert = 17301543;
+		}
+		public sealed class Animation
+		{
+			public static int FadeIn = 17432576;
+			public static int FadeOut = 17432577;
+		}
+	}
+}
+
+namespace Android.Net
+{
+	public class Uri : Java.Lang.Object
+	{
+		readonly string m_text;
+		Uri(string text) { m_text = text; }
+		public static Uri Parse(string uriString) { return new Uri(uriString); }
+		public static Uri FromFile(Java.IO.File file) { return new Uri("file://" + file.AbsolutePath); }
+		public const string UriSchemeHttp = "http";
+		public const string UriSchemeHttps = "https";
+		System.Uri Parsed { get { System.Uri.TryCreate(m_text, UriKind.Absolute, out var u); return u; } }
+		public string Scheme { get { var i = m_text.IndexOf(':'); return i > 0 ? m_text.Substring(0, i) : null; } }
+		public string Host { get { return Parsed?.Host; } }
+		public int Port { get { return Parsed?.Port ?? -1; } }
+		public string Path { get { return Scheme == null ? m_text : Parsed?.AbsolutePath != null ? System.Uri.UnescapeDataString(Parsed.AbsolutePath) : null; } }
+		public string Query { get { var q = Parsed?.Query; return string.IsNullOrEmpty(q) ? null : q.Substring(1); } }
+		public string Fragment { get { var f = Parsed?.Fragment; return string.IsNullOrEmpty(f) ? null : f.Substring(1); } }
+		public string LastPathSegment { get { return PathSegments.LastOrDefault(); } }
+		public IList<string> PathSegments { get { return (Path ?? string.Empty).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList(); } }
+		public string GetQueryParameter(string key) { return (Query ?? string.Empty).Split('&').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p[0] == key).Select(p => p.Length > 1 ? System.Uri.UnescapeDataString(p[1]) : string.Empty).FirstOrDefault(); }
+		public override string ToString() { return m_text; }
+		public override bool Equals(object obj) { return obj is Uri u && u.m_text == m_text; }
+		public override int GetHashCode() { return m_text.GetHashCode(); }
+	}
+
+	public enum ConnectivityType { Mobile = 0, Wifi = 1, Wimax = 6, Ethernet = 9, Bluetooth = 7, Dummy = 8 }
+
+	public class NetworkInfo : Java.Lang.Object
+	{
+		public NetworkInfo(ConnectivityType type, bool connected) { Type = type; IsConnected = connected; }
+		public ConnectivityType Type { get; }
+		public bool IsConnected { get; }
+		public bool IsConnectedOrConnecting { get { return IsConnected; } }
+		public bool IsAvailable { get { return IsConnected; } }
+		public string TypeName { get { return Type == ConnectivityType.Wifi ? "WIFI" : Type.ToString().ToUpperInvariant(); } }
+	}
+
+	/// <summary>The machine's network as the device's: an interface that is up counts as Wi-Fi (settable for tests).</summary>
+	public class ConnectivityManager : Java.Lang.Object
+	{
+		public static readonly ConnectivityManager Instance = new ConnectivityManager();
+		public NetworkInfo Override { get; set; }
+		public NetworkInfo ActiveNetworkInfo
+		{
+			get
+			{
+				if (Override != null)
+				{
+					return Override;
+				}
+				var up = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() || System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up);
+				return up ? new NetworkInfo(ConnectivityType.Wifi, true) : null;
+			}
+		}
+		public NetworkInfo GetNetworkInfo(ConnectivityType type) { var a = ActiveNetworkInfo; return a != null && a.Type == type ? a : new NetworkInfo(type, false); }
+		public NetworkInfo[] GetAllNetworkInfo() { var a = ActiveNetworkInfo; return a == null ? new NetworkInfo[0] : new[] { a }; }
+	}
+}
+
+namespace Android.Provider
+{
+	public static class Settings
+	{
+		public static class Secure
+		{
+			public const string AndroidId = "android_id";
+			/// <summary>android_id: a stable id made from the machine's name.</summary>
+			public static string GetString(ContentResolver resolver, string name)
+			{
+				return name == AndroidId ? ((uint)System.Environment.MachineName.GetHashCode()).ToString("x8") + ((uint)System.Environment.UserName.GetHashCode()).ToString("x8") : null;
+			}
+		}
+	}
+
+	public static class MediaStore
+	{
+		public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+		public const string ExtraOutput = "output";
+	}
+}
+
+namespace Android.Text
+{
+	[Flags]
+	public enum InputTypes
+	{
+		Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
+		TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagAutoCorrect = 32768, TextFlagAutoComplete = 65536, TextFlagMultiLine = 131072, TextFlagNoSuggestions = 524288,
+		TextVariationEmailAddress = 32, TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationPersonName = 96, TextVariationUri = 16,
+		NumberFlagSigned = 4096, NumberFlagDecimal = 8192, NumberVariationPassword = 16,
+	}
+
+
+
+	public enum SpanTypes { ExclusiveExclusive = 33, ExclusiveInclusive = 34, InclusiveExclusive = 17, InclusiveInclusive = 18 }
+
+	public interface ISpanned : Java.Lang.ICharSequence
+	{
+		int GetSpanStart(Java.Lang.Object tag);
+		int GetSpanEnd(Java.Lang.Object tag);
+		Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type);
+	}
+
+	public interface ISpannable : ISpanned
+	{
+		void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
+		void RemoveSpan(Java.Lang.Object what);
+	}
+
+	public interface IEditable : ISpannable
+	{
+		IEditable Append(string text);
+		void Clear();
+	}
+
+	/// <summary>Text with the spans set on it (their ranges kept).</summary>
+	public class SpannableString : Java.Lang.Object, ISpannable
+	{
+		protected string m_text;
+		protected readonly List<(Java.Lang.Object What, int Start, int End, SpanTypes Flags)> m_spans = new List<(Java.Lang.Object, int, int, SpanTypes)>();
+		public SpannableString(string text) { m_text = text ?? string.Empty; }
+		public SpannableString(Java.Lang.ICharSequence text) { m_text = text?.ToString() ?? string.Empty; }
+		public int Length() { return m_text.Length; }
+		public char CharAt(int index) { return m_text[index]; }
+		public IEnumerator<char> GetEnumerator() { return m_text.GetEnumerator(); }
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return m_text.GetEnumerator(); }
+		public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { m_spans.Add((what, start, end, flags)); }
+		public void RemoveSpan(Java.Lang.Object what) { m_spans.RemoveAll(s => s.What == what); }
+		public int GetSpanStart(Java.Lang.Object tag) { return m_spans.Where(s => s.What == tag).Select(s => s.Start).DefaultIfEmpty(-1).First(); }
+		public int GetSpanEnd(Java.Lang.Object tag) { return m_spans.Where(s => s.What == tag).Select(s => s.End).DefaultIfEmpty(-1).First(); }
+		public Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type) { return m_spans.Where(s => s.Start < end && s.End > start && (type == null || type.Type.IsInstanceOfType(s.What))).Select(s => s.What).ToArray(); }
+		public override string ToString() { return m_text; }
+	}
+
+	public class SpannedString : SpannableString
+	{
+		public SpannedString(string text) : base(text) { }
+		public SpannedString(Java.Lang.ICharSequence text) : base(text) { }
+	}
+
+	public class SpannableStringBuilder : SpannableString, IEditable
+	{
+		public SpannableStringBuilder() : base(string.Empty) { }
+		public SpannableStringBuilder(string text) : base(text) { }
+		public SpannableStringBuilder(Java.Lang.ICharSequence text) : base(text) { }
+		public IEditable Append(string text) { m_text += text; return this; }
+		public SpannableStringBuilder Append(Java.Lang.ICharSequence text) { m_text += text?.ToString(); return this; }
+		public void Clear() { m_text = string.Empty; m_spans.Clear(); }
+		public SpannableStringBuilder Insert(int where, string text) { m_text = m_text.Insert(where, text); return this; }
+		public SpannableStringBuilder Replace(int start, int end, string text) { m_text = m_text.Substring(0, start) + text + m_text.Substring(end); return this; }
+		public SpannableStringBuilder Delete(int start, int end) { return Replace(start, end, string.Empty); }
+	}
+
+	public interface ITextWatcher : IJavaObject
+	{
+		void AfterTextChanged(IEditable s);
+		void BeforeTextChanged(Java.Lang.ICharSequence s, int start, int count, int after);
+		void OnTextChanged(Java.Lang.ICharSequence s, int start, int before, int count);
+	}
+
+	public class TextChangedEventArgs : EventArgs
+	{
+		public TextChangedEventArgs(Java.Lang.ICharSequence text, int start, int before, int after) { Text = text; Start = start; BeforeCount = before; AfterCount = after; }
+		public IEnumerable<char> Text { get; }
+		public int Start { get; }
+		public int BeforeCount { get; }
+		public int AfterCount { get; }
+	}
+
+	public class AfterTextChangedEventArgs : EventArgs
+	{
+		public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
+		public IEditable Editable { get; }
+	}
+
+	public class TextPaint : Paint
+	{
+		public TextPaint() { }
+		public TextPaint(PaintFlags flags) : base(flags) { }
+		public int BgColor;
+		public int LinkColor;
+		public float Density = 1f;
+	}
+
+	public static class TextUtils
+	{
+		public enum TruncateAt { Start = 0, Middle = 1, End = 2, Marquee = 3 }
+		public static bool IsEmpty(string str) { return string.IsNullOrEmpty(str); }
+		public static bool IsEmpty(Java.Lang.ICharSequence str) { return str == null || str.Length() == 0; }
+		public static string Join(string delimiter, IEnumerable<object> tokens) { return string.Join(delimiter, tokens); }
+		public static bool Equals(string a, string b) { return a == b; }
+	}
+
+	/// <summary>Html.FromHtml: the text without its tags and with its entities decoded.</summary>
+	public static class Html
+	{
+		public static ISpanned FromHtml(string source)
+		{
+			var text = System.Text.RegularExpressions.Regex.Replace(source ?? string.Empty, "<br\\s*/?>|</p>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			text = System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", string.Empty);
+			return new SpannedString(System.Net.WebUtility.HtmlDecode(text).Trim());
+		}
+		public static ISpanned FromHtml(string source, FromHtmlOptions flags) { return FromHtml(source); }
+		public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
+	}
+
+	public interface IInputFilter : Android.Widget.IInputFilter { }
+
+	public class InputFilterLengthFilter : Java.Lang.Object, Android.Widget.IInputFilter
+	{
+		public InputFilterLengthFilter(int max) { Max = max; }
+		public int Max { get; }
+		public Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+		{
+			var s = source.ToString();
+			return s.Length <= Max ? null : new Java.Lang.String(s.Substring(0, Max));
+		}
+	}
+}
+
+namespace Android.Text.Method
+{
+	public interface ITransformationMethod : IJavaObject
+	{
+		Java.Lang.ICharSequence GetTransformationFormatted(Java.Lang.ICharSequence source, View view);
+	}
+	public interface IKeyListener : IJavaObject { }
+	public interface IMovementMethod : IJavaObject { }
+	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
+	{
+		static readonly PasswordTransformationMethod s_instance = new PasswordTransformationMethod();
+		public static PasswordTransformationMethod Instance { get { return s_instance; } }
+		public Java.Lang.ICharSequence GetTransformationFormatted(Java.Lang.ICharSequence source, View view) { return new Java.Lang.String(new string('•', source?.Length() ?? 0)); }
+	}
+	public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod
+	{
+		public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod();
+		public Java.Lang.ICharSequence GetTransformationFormatted(Java.Lang.ICharSequence source, View view) { return new Java.Lang.String(source?.ToString().Replace('\r', ' ') ?? string.Empty); }
+	}
+	public class SingleLineTransformationMethod : HideReturnsTransformationMethod { }
+	public class DigitsKeyListener : Java.Lang.Object, IKeyListener
+	{
+		public static DigitsKeyListener GetInstance(string accepted) { return new DigitsKeyListener { Accepted = accepted }; }
+		public static DigitsKeyListener GetInstance(bool sign, bool @decimal) { return new DigitsKeyListener { Accepted = "0123456789" + (sign ? "-" : "") + (@decimal ? "." : "") }; }
+		public string Accepted { get; private set; }
+	}
+	public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
+	{
+		public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
+	}
+	public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { }
+}
+
+namespace Android.Text.Style
+{
+	public abstract class CharacterStyle : Java.Lang.Object
+	{
+		public abstract void UpdateDrawState(TextPaint tp);
+	}
+	public abstract class MetricAffectingSpan : CharacterStyle
+	{
+		public abstract void UpdateMeasureState(TextPaint p);
+	}
+	public class TypefaceSpan : MetricAffectingSpan
+	{
+		public TypefaceSpan(string family) { Family = family; }
+		public string Family { get; }
+		public override void UpdateDrawState(TextPaint tp) { tp.SetTypeface(Typeface.Create(Family, TypefaceStyle.Normal)); }
+		public override void UpdateMeasureState(TextPaint p) { UpdateDrawState(p); }
+	}
+	public class ForegroundColorSpan : CharacterStyle
+	{
+		public ForegroundColorSpan(Color color) { ForegroundColor = color; }
+		public Color ForegroundColor { get; }
+		public override void UpdateDrawState(TextPaint tp) { tp.Color = ForegroundColor; }
+	}
+	public class RelativeSizeSpan : MetricAffectingSpan
+	{
+		public RelativeSizeSpan(float proportion) { SizeChange = proportion; }
+		public float SizeChange { get; }
+		public override void UpdateDrawState(TextPaint tp) { tp.TextSize *= SizeChange; }
+		public override void UpdateMeasureState(TextPaint p) { p.TextSize *= SizeChange; }
+	}
+	public class StyleSpan : MetricAffectingSpan
+	{
+		public StyleSpan(TypefaceStyle style) { Style = style; }
+		public TypefaceStyle Style { get; }
+		public override void UpdateDrawState(TextPaint tp) { tp.SetTypeface(Typeface.Create(tp.Typeface, Style)); }
+		public override void UpdateMeasureState(TextPaint p) { UpdateDrawState(p); }
+	}
+	public class UnderlineSpan : CharacterStyle { public override void UpdateDrawState(TextPaint tp) { tp.Flags |= PaintFlags.UnderlineText; } }
+}
+
+namespace Android.Animation
+{
+	public interface ITimeInterpolator : IJavaObject
+	{
+		float GetInterpolation(float input);
+	}
+
+	/// <summary>An animator: Start sets the end values after its delay and duration on the UI loop, then tells its listeners.</summary>
+	public abstract class Animator : Java.Lang.Object
+	{
+		readonly List<IAnimatorListener> m_listeners = new List<IAnimatorListener>();
+		public virtual long Duration { get; set; } = 300;
+		public long StartDelay { get; set; }
+		public ITimeInterpolator Interpolator { get; set; }
+		public bool IsRunning { get; private set; }
+		public bool IsStarted { get; private set; }
+		public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
+		public void SetInterpolator(ITimeInterpolator value) { Interpolator = value; }
+		public void AddListener(IAnimatorListener listener) { m_listeners.Add(listener); }
+		public void RemoveListener(IAnimatorListener listener) { m_listeners.Remove(listener); }
+		public void RemoveAllListeners() { m_listeners.Clear(); }
+		public event EventHandler AnimationStart;
+		public event EventHandler AnimationEnd;
+		public event EventHandler AnimationCancel;
+		public event EventHandler AnimationRepeat;
+		protected abstract void ApplyEnd();
+		public virtual void Start()
+		{
+			IsStarted = true;
+			IsRunning = true;
+			AnimationStart?.Invoke(this, EventArgs.Empty);
+			foreach (var l in m_listeners.ToList()) l.OnAnimationStart(this);
+			Looper.MainLooper.Post(End, StartDelay + Duration, this);
+		}
+		public virtual void End()
+		{
+			if (!IsRunning)
+			{
+				return;
+			}
+			Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this));
+			ApplyEnd();
+			IsRunning = IsStarted = false;
+			AnimationEnd?.Invoke(this, EventArgs.Empty);
+			foreach (var l in m_listeners.ToList()) l.OnAnimationEnd(this);
+		}
+		public virtual void Cancel()
+		{
+			if (!IsRunning)
+			{
+				return;
+			}
+			Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this));
+			IsRunning = IsStarted = false;
+			AnimationCancel?.Invoke(this, EventArgs.Empty);
+			foreach (var l in m_listeners.ToList()) l.OnAnimationCancel(this);
+			AnimationEnd?.Invoke(this, EventArgs.Empty);
+			foreach (var l in m_listeners.ToList()) l.OnAnimationEnd(this);
+		}
+		public interface IAnimatorListener : IJavaObject
+		{
+			void OnAnimationCancel(Animator animation);
+			void OnAnimationEnd(Animator animation);
+			void OnAnimationRepeat(Animator animation);
+			void OnAnimationStart(Animator animation);
+		}
+	}
+
+	public abstract class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
+	{
+		public virtual void OnAnimationCancel(Animator animation) { }
+		public virtual void OnAnimationEnd(Animator animation) { }
+		public virtual void OnAnimationRepeat(Animator animation) { }
+		public virtual void OnAnimationStart(Animator animation) { }
+	}
+
+	public class ValueAnimator : Animator
+	{
+		protected float[] m_values = new float[0];
+		public const int Infinite = -1;
+		public int RepeatCount { get; set; }
+		public ValueAnimatorRepeatMode RepeatMode { get; set; } = ValueAnimatorRepeatMode.Restart;
+		public Java.Lang.Object AnimatedValue { get { return m_values.Length == 0 ? null : (Java.Lang.Object)m_values[m_values.Length - 1]; } }
+		public float AnimatedFraction { get { return IsRunning ? 0 : 1; } }
+		public static ValueAnimator OfFloat(params float[] values) { return new ValueAnimator { m_values = values }; }
+		public static ValueAnimator OfInt(params int[] values) { return new ValueAnimator { m_values = values.Select(v => (float)v).ToArray() }; }
+		public void SetFloatValues(params float[] values) { m_values = values; }
+		public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
+		public event EventHandler<AnimatorUpdateEventArgs> Update;
+		readonly List<IAnimatorUpdateListener> m_update = new List<IAnimatorUpdateListener>();
+		public void AddUpdateListener(IAnimatorUpdateListener l) { m_update.Add(l); }
+		public override void Start() { if (RepeatCount == Infinite) { ApplyEnd(); return; } base.Start(); }
+		protected override void ApplyEnd()
+		{
+			Update?.Invoke(this, new AnimatorUpdateEventArgs(this));
+			foreach (var l in m_update.ToList()) l.OnAnimationUpdate(this);
+		}
+		public interface IAnimatorUpdateListener : IJavaObject { void OnAnimationUpdate(ValueAnimator animation); }
+		public class AnimatorUpdateEventArgs : EventArgs { public AnimatorUpdateEventArgs(ValueAnimator a) { Animation = a; } public ValueAnimator Animation { get; } }
+	}
+
+	public enum ValueAnimatorRepeatMode { Restart = 1, Reverse = 2 }
+
+	/// <summary>Sets the named float property (Alpha, TranslationX, ScaleY, Rotation ... or any settable property) of its target to the last value.</summary>
+	public class ObjectAnimator : ValueAnimator
+	{
+		public Java.Lang.Object Target { get; set; }
+		public string PropertyName { get; set; }
+		public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) { return new ObjectAnimator { Target = target, PropertyName = propertyName, m_values = values }; }
+		public new ObjectAnimator SetDuration(long duration) { Duration = duration; return this; }
+		protected override void ApplyEnd()
+		{
+			if (Target != null && PropertyName != null && m_values.Length > 0)
+			{
+				var value = m_values[m_values.Length - 1];
+				var name = char.ToUpperInvariant(PropertyName[0]) + PropertyName.Substring(1);
+				var prop = Target.GetType().GetProperty(name);
+				if (prop != null && prop.CanWrite)
+				{
+					prop.SetValue(Target, Convert.ChangeType(value, prop.PropertyType));
+				}
+				else
+				{
+					Target.GetType().GetMethod("Set" + name, new[] { typeof(float) })?.Invoke(Target, new object[] { value });
+				}
+			}
+			base.ApplyEnd();
+		}
+	}
+
+	public class AnimatorSet : Animator
+	{
+		readonly List<Animator> m_items = new List<Animator>();
+		public void PlayTogether(params Animator[] items) { m_items.AddRange(items); Duration = items.Select(i => i.StartDelay + i.Duration).DefaultIfEmpty(0).Max(); }
+		public void PlaySequentially(params Animator[] items) { m_items.AddRange(items); Duration = items.Sum(i => i.StartDelay + i.Duration); }
+		protected override void ApplyEnd() { foreach (var a in m_items) { a.Start(); a.End(); } }
+	}
+}
+
+namespace Android.Media
+{
+	public enum Stream { Music = 3, Alarm = 4, Notification = 5, Ring = 2, System = 1, VoiceCall = 0 }
+
+	public class AudioManager : Java.Lang.Object
+	{
+		public static readonly AudioManager Instance = new AudioManager();
+		readonly Dictionary<Stream, int> m_volume = new Dictionary<Stream, int>();
+		public int GetStreamVolume(Stream stream) { return m_volume.TryGetValue(stream, out var v) ? v : 10; }
+		public int GetStreamMaxVolume(Stream stream) { return 15; }
+		public void SetStreamVolume(Stream stream, int index, VolumeNotificationFlags flags) { m_volume[stream] = index; }
+		public bool IsMusicActive { get { return MediaPlayer.Playing.Count > 0; } }
+	}
+
+	[Flags]
+	public enum VolumeNotificationFlags { None = 0, ShowUi = 1, PlaySound = 4 }
+
+	/// <summary>A media player with no sound: it keeps its source and state; Prepare reports prepared, Start plays to completion at once on the UI loop (looping ones keep playing).</summary>
+	public class MediaPlayer : Java.Lang.Object
+	{
+		public static readonly List<MediaPlayer> Playing = new List<MediaPlayer>();
+		IOnPreparedListener m_prepared;
+		IOnCompletionListener m_completion;
+		IOnErrorListener m_error;
+		public string DataSource { get; private set; }
+		public bool IsPlaying { get; private set; }
+		public bool Looping { get; set; }
+		public bool IsPrepared { get; private set; }
+		public float LeftVolume { get; private set; } = 1f;
+		public float RightVolume { get; private set; } = 1f;
+		public int CurrentPosition { get; private set; }
+		public int Duration { get { return 0; } }
+		public Stream AudioStream { get; private set; }
+		public event EventHandler Prepared;
+		public event EventHandler Completion;
+		public event EventHandler<ErrorEventArgs> Error;
+		public static MediaPlayer Create(Context context, int resid) { var p = new MediaPlayer { DataSource = "res:" + resid }; p.IsPrepared = true; return p; }
+		public static MediaPlayer Create(Context context, Android.Net.Uri uri) { var p = new MediaPlayer { DataSource = uri?.ToString() }; p.IsPrepared = true; return p; }
+		public void SetDataSource(string path) { DataSource = path; }
+		public void SetDataSource(Context context, Android.Net.Uri uri) { DataSource = uri?.ToString(); }
+		public void SetDataSource(Java.IO.File fd, long offset, long length) { DataSource = fd.Path; }
+		public void SetDataSource(Java.IO.File fd) { DataSource = fd.Path; }
+		public void SetAudioStreamType(Stream streamtype) { AudioStream = streamtype; }
+		public void SetVolume(float left, float right) { LeftVolume = left; RightVolume = right; }
+		public void SetOnPreparedListener(IOnPreparedListener l) { m_prepared = l; }
+		public void SetOnCompletionListener(IOnCompletionListener l) { m_completion = l; }
+		public void SetOnErrorListener(IOnErrorListener l) { m_error = l; }
+		public void Prepare()
+		{
+			if (DataSource == null)
+			{
+				throw new Java.Lang.IllegalStateException("no data source");
+			}
+			IsPrepared = true;
+		}
+		public void PrepareAsync()
+		{
+			Prepare();
+			Looper.MainLooper.Post(() =>
+			{
+				Prepared?.Invoke(this, EventArgs.Empty);
+				m_prepared?.OnPrepared(this);
+			}, 0, this);
+		}
+		public void Start()
+		{
+			if (!IsPrepared)
+			{
+				throw new Java.Lang.IllegalStateException("start called in state idle");
+			}
+			IsPlaying = true;
+			lock (Playing) Playing.Add(this);
+			if (!Looping)
+			{
+				Looper.MainLooper.Post(() =>
+				{
+					if (!IsPlaying)
+					{
+						return;
+					}
+					Stopped();
+					Completion?.Invoke(this, EventArgs.Empty);
+					m_completion?.OnCompletion(this);
+				}, 0, this);
+			}
+		}
+		void Stopped() { IsPlaying = false; lock (Playing) Playing.Remove(this); }
+		public void Pause() { Stopped(); }
+		public void Stop() { Stopped(); IsPrepared = false; }
+		public void SeekTo(int msec) { CurrentPosition = msec; }
+		public void Reset() { Stopped(); IsPrepared = false; DataSource = null; }
+		public void Release() { Reset(); Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
+		public interface IOnPreparedListener : IJavaObject { void OnPrepared(MediaPlayer mp); }
+		public interface IOnCompletionListener : IJavaObject { void OnCompletion(MediaPlayer mp); }
+		public interface IOnErrorListener : IJavaObject { bool OnError(MediaPlayer mp, MediaError what, int extra); }
+		public class ErrorEventArgs : EventArgs { public ErrorEventArgs(bool handled, MediaError what, int extra) { Handled = handled; What = what; Extra = extra; } public bool Handled { get; set; } public MediaError What { get; } public int Extra { get; } }
+	}
+
+	public enum MediaError { Unknown = 1, ServerDied = 100 }
+
+	/// <summary>Records the files it is asked to scan and calls back at once.</summary>
+	public class MediaScannerConnection : Java.Lang.Object
+	{
+		public static readonly List<string> Scanned = new List<string>();
+		public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback)
+		{
+			foreach (var p in paths)
+			{
+				lock (Scanned) Scanned.Add(p);
+				callback?.OnScanCompleted(p, Android.Net.Uri.FromFile(new Java.IO.File(p)));
+			}
+		}
+		public interface IOnScanCompletedListener : IJavaObject { void OnScanCompleted(string path, Android.Net.Uri uri); }
+	}
+
+	/// <summary>An image reader: no camera frames come, so AcquireLatestImage gives null.</summary>
+	public class ImageReader : Java.Lang.Object
+	{
+		ImageReader(int w, int h, ImageFormatType f, int max) { Width = w; Height = h; ImageFormat = f; MaxImages = max; Surface = new Surface(null); }
+		public static ImageReader NewInstance(int width, int height, ImageFormatType format, int maxImages) { return new ImageReader(width, height, format, maxImages); }
+		public int Width { get; }
+		public int Height { get; }
+		public ImageFormatType ImageFormat { get; }
+		public int MaxImages { get; }
+		public Surface Surface { get; }
+		public IOnImageAvailableListener Listener { get; private set; }
+		public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { Listener = listener; }
+		public Image AcquireLatestImage() { return null; }
+		public Image AcquireNextImage() { return null; }
+		public void Close() { }
+		public interface IOnImageAvailableListener : IJavaObject { void OnImageAvailable(ImageReader reader); }
+	}
+
+	public abstract class Image : Java.Lang.Object
+	{
+		public abstract int Width { get; }
+		public abstract int Height { get; }
+		public abstract Plane[] GetPlanes();
+		public abstract void Close();
+		public abstract class Plane : Java.Lang.Object
+		{
+			public abstract Java.Nio.ByteBuffer Buffer { get; }
+			public abstract int PixelStride { get; }
+			public abstract int RowStride { get; }
+		}
+	}
+}
+
+namespace Android.Opengl
+{
+	/// <summary>GL calls with no GL: the viewport is recorded.</summary>
+	public static class GLES20
+	{
+		public static int[] Viewport = new int[4];
+		public static void GlViewport(int x, int y, int width, int height) { Viewport = new[] { x, y, width, height }; }
+		public const int GlColorBufferBit = 16384;
+		public static void GlClear(int mask) { }
+		public static void GlClearColor(float r, float g, float b, float a) { }
+	}
+}
+
+namespace Android.OpenGL
+{
+	/// <summary>Present so that "using Android.OpenGL;" resolves (the platform's namespace is Android.Opengl).</summary>
+	public static class GLU
+	{
+	}
+}
+
+namespace Android.Renderscripts
+{
+	public class ScriptGroup : Java.Lang.Object { }
+}
+
+namespace Android.Transitions
+{
+	public class Transition : Java.Lang.Object { }
+}
+
+namespace Android.Webkit
+{
+	public class WebSettings : Java.Lang.Object
+	{
+		public bool JavaScriptEnabled { get; set; }
+		public bool DomStorageEnabled { get; set; }
+		public bool BuiltInZoomControls { get; set; }
+		public bool DisplayZoomControls { get; set; }
+		public bool LoadWithOverviewMode { get; set; }
+		public bool UseWideViewPort { get; set; }
+		public bool MediaPlaybackRequiresUserGesture { get; set; } = true;
+		public bool AllowFileAccess { get; set; } = true;
+		public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android) StandIn";
+		public CacheModes CacheMode { get; set; }
+		public void SetPluginState(PluginState state) { }
+		public void SetRenderPriority(RenderPriority priority) { }
+		public void SetSupportZoom(bool support) { }
+		public enum PluginState { On = 0, OnDemand = 1, Off = 2 }
+		public enum RenderPriority { Normal = 0, High = 1, Low = 2 }
+	}
+
+	public enum CacheModes { Default = -1, NoCache = 2, CacheElseNetwork = 1, CacheOnly = 3 }
+
+	public class WebViewClient : Java.Lang.Object
+	{
+		public virtual bool ShouldOverrideUrlLoading(WebView view, string url) { return false; }
+		public virtual void OnPageStarted(WebView view, string url, Bitmap favicon) { }
+		public virtual void OnPageFinished(WebView view, string url) { }
+		public virtual void OnReceivedError(WebView view, ClientError errorCode, string description, string failingUrl) { }
+	}
+
+	public enum ClientError { Unknown = -1, HostLookup = -2, Connect = -6, Timeout = -8, BadUrl = -12 }
+
+	public class WebChromeClient : Java.Lang.Object
+	{
+		public virtual void OnProgressChanged(WebView view, int newProgress) { }
+	}
+
+	/// <summary>A web view that loads nothing: LoadUrl asks the client whether to override, then reports started and finished with the URL on the UI loop.</summary>
+	public class WebView : Android.Widget.FrameLayout
+	{
+		public WebView(Context context) : base(context) { }
+		public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public WebView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
+		protected WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		public WebSettings Settings { get; } = new WebSettings();
+		public string Url { get; private set; }
+		public string LoadedData { get; private set; }
+		public readonly List<string> History = new List<string>();
+		WebViewClient m_client = new WebViewClient();
+		public void SetWebViewClient(WebViewClient client) { m_client = client ?? new WebViewClient(); }
+		public void SetWebChromeClient(WebChromeClient client) { }
+		public void SetBackgroundColor(int color) { }
+		public bool CanGoBack() { return History.Count > 1; }
+		public void GoBack() { if (CanGoBack()) { History.RemoveAt(History.Count - 1); Url = History.Last(); } }
+		public void LoadUrl(string url)
+		{
+			if (m_client.ShouldOverrideUrlLoading(this, url))
+			{
+				return;
+			}
+			Url = url;
+			History.Add(url);
+			Looper.MainLooper.Post(() =>
+			{
+				m_client.OnPageStarted(this, url, null);
+				m_client.OnPageFinished(this, url);
+			}, 0, this);
+		}
+		public void LoadData(string data, string mimeType, string encoding) { LoadedData = data; LoadUrl("data:" + mimeType + "," + data); }
+		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { LoadedData = data; LoadUrl(baseUrl ?? "about:blank"); }
+		public void StopLoading() { Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
+		public void Reload() { if (Url != null) LoadUrl(Url); }
+		public void ClearCache(bool includeDiskFiles) { }
+		public void ClearHistory() { History.Clear(); }
+		public void OnPause() { }
+		public void OnResume() { }
+		public void Destroy() { StopLoading(); }
+		public void EvaluateJavascript(string script, IValueCallback resultCallback) { resultCallback?.OnReceiveValue(null); }
+		public void AddJavascriptInterface(Java.Lang.Object obj, string name) { }
+	}
+
+	public interface IValueCallback : IJavaObject { void OnReceiveValue(Java.Lang.Object value); }
+}
+
+namespace Android.Hardware.Camera2
+{
+	/// <summary>A device with no cameras: GetCameraIdList is empty; opening one reports an error to the callback.</summary>
+	public class CameraManager : Java.Lang.Object
+	{
+		public static readonly CameraManager Instance = new CameraManager();
+		public string[] GetCameraIdList() { return new string[0]; }
+		public CameraCharacteristics GetCameraCharacteristics(string cameraId) { throw new CameraAccessException("No camera " + cameraId); }
+		public void OpenCamera(string cameraId, CameraDevice.StateCallback callback, Handler handler)
+		{
+			Looper.MainLooper.Post(() => callback.OnError(null, CameraError.CameraDevice));
+		}
+	}
+
+	public class CameraAccessException : Android.Util.AndroidException
+	{
+		public CameraAccessException(string message) : base(message) { }
+	}
+
+	public enum CameraError { CameraInUse = 1, MaxCamerasInUse = 2, CameraDisabled = 3, CameraDevice = 4, CameraService = 5 }
+	public enum CameraTemplate { Preview = 1, StillCapture = 2, Record = 3 }
+	public enum LensFacing { Front = 0, Back = 1, External = 2 }
+
+	public class CameraCharacteristics : Java.Lang.Object
+	{
+		public static readonly Key LensFacing = new Key("android.lens.facing");
+		public static readonly Key ScalerStreamConfigurationMap = new Key("android.scaler.streamConfigurationMap");
+		public static readonly Key SensorOrientation = new Key("android.sensor.orientation");
+		public Java.Lang.Object Get(Key key) { return null; }
+		public class Key : Java.Lang.Object { public Key(string name) { Name = name; } public string Name { get; } }
+	}
+
+	public abstract class CameraDevice : Java.Lang.Object
+	{
+		public abstract string Id { get; }
+		public abstract CaptureRequest.Builder CreateCaptureRequest(CameraTemplate templateType);
+		public abstract void CreateCaptureSession(IList<Surface> outputs, CameraCaptureSession.StateCallback callback, Handler handler);
+		public abstract void Close();
+		public abstract class StateCallback : Java.Lang.Object
+		{
+			public abstract void OnOpened(CameraDevice camera);
+			public abstract void OnDisconnected(CameraDevice camera);
+			public abstract void OnError(CameraDevice camera, CameraError error);
+			public virtual void OnClosed(CameraDevice camera) { }
+		}
+	}
+
+	public abstract class CameraCaptureSession : Java.Lang.Object
+	{
+		public abstract CameraDevice Device { get; }
+		public abstract int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler);
+		public abstract int Capture(CaptureRequest request, CaptureCallback listener, Handler handler);
+		public abstract void StopRepeating();
+		public abstract void Close();
+		public abstract class StateCallback : Java.Lang.Object
+		{
+			public abstract void OnConfigured(CameraCaptureSession session);
+			public abstract void OnConfigureFailed(CameraCaptureSession session);
+		}
+		public abstract class CaptureCallback : Java.Lang.Object
+		{
+			public virtual void OnCaptureCompleted(CameraCaptureSession session, CaptureRequest request, TotalCaptureResult result) { }
+			public virtual void OnCaptureProgressed(CameraCaptureSession session, CaptureRequest request, CaptureResult partialResult) { }
+		}
+	}
+
+	public class CaptureResult : Java.Lang.Object { }
+	public class TotalCaptureResult : CaptureResult { }
+
+	public class CaptureRequest : Java.Lang.Object
+	{
+		public static readonly CameraCharacteristics.Key ControlAfMode = new CameraCharacteristics.Key("android.control.afMode");
+		public static readonly CameraCharacteristics.Key ControlAeMode = new CameraCharacteristics.Key("android.control.aeMode");
+		public static readonly CameraCharacteristics.Key JpegOrientation = new CameraCharacteristics.Key("android.jpeg.orientation");
+		public class Builder : Java.Lang.Object
+		{
+			public readonly List<Surface> Targets = new List<Surface>();
+			public readonly Dictionary<string, Java.Lang.Object> Values = new Dictionary<string, Java.Lang.Object>();
+			public void AddTarget(Surface outputTarget) { Targets.Add(outputTarget); }
+			public void Set(CameraCharacteristics.Key key, Java.Lang.Object value) { Values[key.Name] = value; }
+			public CaptureRequest Build() { return new CaptureRequest(); }
+		}
+	}
+}
+
+namespace Android.Hardware.Camera2.Params
+{
+	public class StreamConfigurationMap : Java.Lang.Object
+	{
+		public Android.Util.Size[] GetOutputSizes(int format) { return new Android.Util.Size[0]; }
+		public Android.Util.Size[] GetOutputSizes(Java.Lang.Class klass) { return new Android.Util.Size[0]; }
+	}
+}
+
+namespace Android.Util
+{
+	public class AndroidException : Java.Lang.Exception
+	{
+		public AndroidException(string message) : base(message) { }
+	}
+
+	public class Size : Java.Lang.Object
+	{
+		public Size(int width, int height) { Width = width; Height = height; }
+		public int Width { get; }
+		public int Height { get; }
+		public override string ToString() { return Width + "x" + Height; }
+	}
+
+	/// <summary>Log: lines written to standard error with their level and tag.</summary>
+	public static class Log
+	{
+		static int Write(string level, string tag, string msg) { Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
+		public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
+		public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
+		public static int Info(string tag, string msg) { return Write("I", tag, msg); }
+		public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
+		public static int Error(string tag, string msg) { return Write("E", tag, msg); }
+		public static int Debug(string tag, string format, params object[] args) { return Debug(tag, string.Format(format, args)); }
+		public static int Info(string tag, string format, params object[] args) { return Info(tag, string.Format(format, args)); }
+		public static int Warn(string tag, string format, params object[] args) { return Warn(tag, string.Format(format, args)); }
+		public static int Error(string tag, string format, params object[] args) { return Error(tag, string.Format(format, args)); }
+	}
+
+	public static class FloatMath
+	{
+		public static float Sqrt(float value) { return (float)Math.Sqrt(value); }
+		public static float Sin(float angle) { return (float)Math.Sin(angle); }
+		public static float Cos(float angle) { return (float)Math.Cos(angle); }
+		public static float Floor(float value) { return (float)Math.Floor(value); }
+		public static float Ceil(float value) { return (float)Math.Ceiling(value); }
+	}
+}

@@ -1,0 +1,655 @@
+// Stand-in for Android.Views (MotionEvent, KeyEvent, Window, Display, IWindowManager, menus, gestures, ViewPropertyAnimator, surfaces), Android.Views.InputMethods and Android.Views.Animations of Mono.Android: events are plain values the launcher delivers; animations end at once with their listeners called.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Graphics.Drawables;
+
+namespace Android.Views
+{
+	public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, HoverMove = 7, Scroll = 8, HoverEnter = 9, HoverExit = 10, Mask = 255, PointerIndexMask = 65280, PointerIndexShift = 8 }
+	public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
+	public enum Keycode { Unknown = 0, Home = 3, Back = 4, Call = 5, Num0 = 7, Num1 = 8, DpadUp = 19, DpadDown = 20, DpadLeft = 21, DpadRight = 22, DpadCenter = 23, VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Space = 62, Enter = 66, Del = 67, Menu = 82, Search = 84, Escape = 111 }
+	[Flags]
+	public enum GravityFlags
+	{
+		NoGravity = 0, AxisSpecified = 1, AxisPullBefore = 2, AxisPullAfter = 4, AxisXShift = 0, AxisYShift = 4,
+		Top = 48, Bottom = 80, Left = 3, Right = 5, CenterVertical = 16, FillVertical = 112, CenterHorizontal = 1, FillHorizontal = 7, Center = 17, Fill = 119,
+		ClipVertical = 128, ClipHorizontal = 8, HorizontalGravityMask = 7, VerticalGravityMask = 112, Start = 8388611, End = 8388613, RelativeLayoutDirection = 8388608,
+	}
+	public enum WindowFeatures { OptionsPanel = 0, NoTitle = 1, Progress = 2, LeftIcon = 3, RightIcon = 4, IndeterminateProgress = 5, ContextMenu = 6, CustomTitle = 7, ActionBar = 8, ActionBarOverlay = 9, ActionModeOverlay = 10, ContentTransitions = 12 }
+	[Flags]
+	public enum SoftInput { StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustUnspecified = 0, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
+	[Flags]
+	public enum WindowManagerFlags { Fullscreen = 1024, KeepScreenOn = 128, ForceNotFullscreen = 2048, LayoutNoLimits = 512, TranslucentStatus = 67108864, TranslucentNavigation = 134217728, HardwareAccelerated = 16777216, Secure = 8192, DrawsSystemBarBackgrounds = unchecked((int)0x80000000) }
+	public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+	public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
+
+	public sealed class MotionEvent : Java.Lang.Object
+	{
+		float m_x, m_y;
+		MotionEvent() { }
+		public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+		{
+			return new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, m_x = x, m_y = y, RawX = x, RawY = y, MetaState = metaState };
+		}
+		public static MotionEvent Obtain(MotionEvent other) { return (MotionEvent)other.MemberwiseClone(); }
+		public static MotionEvent ObtainNoHistory(MotionEvent other) { return Obtain(other); }
+		public MotionEventActions Action { get; set; }
+		public MotionEventActions ActionMasked { get { return Action & MotionEventActions.Mask; } }
+		public int ActionIndex { get { return ((int)Action & (int)MotionEventActions.PointerIndexMask) >> 8; } }
+		public long DownTime { get; private set; }
+		public long EventTime { get; private set; }
+		public int MetaState { get; private set; }
+		public float RawX { get; private set; }
+		public float RawY { get; private set; }
+		public float GetX() { return m_x; }
+		public float GetY() { return m_y; }
+		public float GetX(int pointerIndex) { return m_x; }
+		public float GetY(int pointerIndex) { return m_y; }
+		public int GetPointerId(int pointerIndex) { return pointerIndex; }
+		public int FindPointerIndex(int pointerId) { return pointerId == 0 ? 0 : -1; }
+		public int PointerCount { get { return 1; } }
+		public int HistorySize { get { return 0; } }
+		public float Pressure { get { return 1f; } }
+		public void OffsetLocation(float dx, float dy) { m_x += dx; m_y += dy; }
+		public void SetLocation(float x, float y) { m_x = x; m_y = y; }
+		public void Recycle() { }
+	}
+
+	public class KeyEvent : Java.Lang.Object
+	{
+		public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
+		public KeyEventActions Action { get; }
+		public Keycode KeyCode { get; }
+		public int RepeatCount { get { return 0; } }
+		public bool IsCanceled { get { return false; } }
+		public int UnicodeChar { get { return 0; } }
+	}
+
+	public class DragEvent : Java.Lang.Object
+	{
+		public DragEvent(DragAction action, float x, float y, ClipData data, Java.Lang.Object localState) { Action = action; X = x; Y = y; ClipData = data; LocalState = localState; }
+		public DragAction Action { get; }
+		public float X { get; }
+		public float Y { get; }
+		public float GetX() { return X; }
+		public float GetY() { return Y; }
+		public ClipData ClipData { get; }
+		public ClipDescription ClipDescription { get { return ClipData?.Description; } }
+		public Java.Lang.Object LocalState { get; }
+		public bool Result { get; set; }
+	}
+
+	public interface IMenuItem : IJavaObject
+	{
+		int ItemId { get; }
+		string TitleFormatted { get; }
+		bool IsVisible { get; }
+		IMenuItem SetVisible(bool visible);
+		IMenuItem SetEnabled(bool enabled);
+		IMenuItem SetIcon(int iconRes);
+		IMenuItem SetShowAsAction(ShowAsAction actionEnum);
+	}
+
+	public interface IMenu : IJavaObject
+	{
+		IMenuItem Add(int groupId, int itemId, int order, string title);
+		IMenuItem Add(string title);
+		IMenuItem FindItem(int id);
+		IMenuItem GetItem(int index);
+		int Size();
+		void Clear();
+		void RemoveItem(int id);
+	}
+
+	/// <summary>A menu keeping the items it is given.</summary>
+	public class Menu : Java.Lang.Object, IMenu
+	{
+		readonly List<Item> m_items = new List<Item>();
+		public IMenuItem Add(int groupId, int itemId, int order, string title) { var i = new Item(itemId, title); m_items.Add(i); return i; }
+		public IMenuItem Add(string title) { return Add(0, 0, 0, title); }
+		public IMenuItem FindItem(int id) { return m_items.FirstOrDefault(i => i.ItemId == id); }
+		public IMenuItem GetItem(int index) { return m_items[index]; }
+		public int Size() { return m_items.Count; }
+		public void Clear() { m_items.Clear(); }
+		public void RemoveItem(int id) { m_items.RemoveAll(i => i.ItemId == id); }
+
+		sealed class Item : Java.Lang.Object, IMenuItem
+		{
+			public Item(int id, string title) { ItemId = id; TitleFormatted = title; }
+			public int ItemId { get; }
+			public string TitleFormatted { get; }
+			public bool IsVisible { get; private set; } = true;
+			public bool IsEnabled { get; private set; } = true;
+			public int Icon { get; private set; }
+			public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
+			public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
+			public IMenuItem SetIcon(int iconRes) { Icon = iconRes; return this; }
+			public IMenuItem SetShowAsAction(ShowAsAction actionEnum) { return this; }
+		}
+	}
+
+	public class Display : Java.Lang.Object
+	{
+		public int Width { get { return Application.Metrics.WidthPixels; } }
+		public int Height { get { return Application.Metrics.HeightPixels; } }
+		public SurfaceOrientation Rotation { get { return SurfaceOrientation.Rotation0; } }
+		public int DisplayId { get { return 0; } }
+		public void GetSize(Point outSize) { outSize.X = Width; outSize.Y = Height; }
+		public void GetRealSize(Point outSize) { GetSize(outSize); }
+		public void GetMetrics(DisplayMetrics outMetrics) { var m = Application.Metrics; outMetrics.WidthPixels = m.WidthPixels; outMetrics.HeightPixels = m.HeightPixels; outMetrics.Density = m.Density; outMetrics.ScaledDensity = m.ScaledDensity; outMetrics.DensityDpi = m.DensityDpi; outMetrics.Xdpi = m.Xdpi; outMetrics.Ydpi = m.Ydpi; }
+		public void GetRealMetrics(DisplayMetrics outMetrics) { GetMetrics(outMetrics); }
+		public void GetRectSize(Rect outSize) { outSize.Set(0, 0, Width, Height); }
+
+		static class Application
+		{
+			public static DisplayMetrics Metrics { get { return Android.App.Application.Context.Resources.DisplayMetrics; } }
+		}
+	}
+
+	public interface IWindowManager : IJavaObject
+	{
+		Display DefaultDisplay { get; }
+		void AddView(View view, ViewGroup.LayoutParams @params);
+		void RemoveView(View view);
+		void UpdateViewLayout(View view, ViewGroup.LayoutParams @params);
+	}
+
+	/// <summary>The window manager: keeps the views added over the activities (popups, toasts) in order.</summary>
+	public sealed class WindowManager : Java.Lang.Object, IWindowManager
+	{
+		public static readonly WindowManager Instance = new WindowManager();
+		public readonly List<View> Views = new List<View>();
+		public Display DefaultDisplay { get { return new Display(); } }
+		public void AddView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; Views.Add(view); view.DispatchAttached(true); }
+		public void RemoveView(View view) { if (Views.Remove(view)) view.DispatchAttached(false); }
+		public void UpdateViewLayout(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; }
+
+		public class LayoutParams : ViewGroup.LayoutParams
+		{
+			public LayoutParams() : base(MatchParent, MatchParent) { }
+			public LayoutParams(int w, int h) : base(w, h) { }
+			public WindowManagerFlags Flags;
+			public GravityFlags Gravity;
+			public int X;
+			public int Y;
+			public float Alpha = 1f;
+			public float DimAmount;
+			public float ScreenBrightness = -1f;
+			public SoftInput SoftInputMode;
+		}
+	}
+
+	/// <summary>An activity's window: a decor frame whose content frame (Android.Resource.Id.Content) holds the content view.</summary>
+	public class Window : Java.Lang.Object
+	{
+		readonly HashSet<WindowFeatures> m_features = new HashSet<WindowFeatures>();
+		public Window(Context context)
+		{
+			Context = context;
+			DecorView = new Android.Widget.FrameLayout(context) { IdName = "decor" };
+			ContentFrame = new Android.Widget.FrameLayout(context) { Id = Android.Resource.Id.Content, IdName = "content" };
+			ContentFrame.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+			((ViewGroup)DecorView).AddView(ContentFrame);
+		}
+		public Context Context { get; }
+		public View DecorView { get; }
+		public Android.Widget.FrameLayout ContentFrame { get; }
+		public View CurrentFocus { get { return DecorView.FindFocus(); } }
+		public WindowManager.LayoutParams Attributes { get; set; } = new WindowManager.LayoutParams();
+		public SoftInput SoftInputMode { get; private set; }
+		public IWindowManager WindowManager { get { return Android.Views.WindowManager.Instance; } }
+		public Drawable BackgroundDrawable { get; private set; }
+		public Color StatusBarColor { get; set; }
+		public Color NavigationBarColor { get; set; }
+		public bool RequestFeature(WindowFeatures featureId) { return m_features.Add(featureId); }
+		public bool HasFeature(WindowFeatures feature) { return m_features.Contains(feature); }
+		public void SetSoftInputMode(SoftInput mode) { SoftInputMode = mode; }
+		public void AddFlags(WindowManagerFlags flags) { Attributes.Flags |= flags; }
+		public void ClearFlags(WindowManagerFlags flags) { Attributes.Flags &= ~flags; }
+		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask); }
+		public void SetBackgroundDrawable(Drawable drawable) { BackgroundDrawable = drawable; }
+		public void SetBackgroundDrawableResource(int resId) { BackgroundDrawable = Context.Resources.GetDrawable(resId); }
+		public void SetLayout(int width, int height) { Attributes.Width = width; Attributes.Height = height; }
+		public void SetGravity(GravityFlags gravity) { Attributes.Gravity = gravity; }
+		public void SetContentView(View view) { ContentFrame.RemoveAllViews(); ContentFrame.AddView(view, view.LayoutParameters ?? new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
+		public View FindViewById(int id) { return DecorView.FindViewById(id); }
+		public void SetStatusBarColor(Color color) { StatusBarColor = color; }
+
+		/// <summary>Measures and lays out the decor at the display's size (the launcher runs this before showing the tree).</summary>
+		public void PerformLayout()
+		{
+			var dm = Context.Resources.DisplayMetrics;
+			DecorView.Measure(View.MeasureSpec.MakeMeasureSpec(dm.WidthPixels, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(dm.HeightPixels, MeasureSpecMode.Exactly));
+			DecorView.Layout(0, 0, dm.WidthPixels, dm.HeightPixels);
+			foreach (var v in DecorView.Descendants(true).ToList())
+			{
+				v.ViewTreeObserver.DispatchOnGlobalLayout();
+			}
+		}
+	}
+
+	public class GestureDetector : Java.Lang.Object
+	{
+		readonly IOnGestureListener m_listener;
+		MotionEvent m_down;
+		public GestureDetector(Context context, IOnGestureListener listener) { m_listener = listener; }
+		public GestureDetector(IOnGestureListener listener) { m_listener = listener; }
+		public bool IsLongpressEnabled { get; set; } = true;
+
+		/// <summary>A down, then an up near it is a single tap; an up far from it is a fling with the distance as velocity.</summary>
+		public bool OnTouchEvent(MotionEvent e)
+		{
+			switch (e.ActionMasked)
+			{
+				case MotionEventActions.Down:
+					m_down = MotionEvent.Obtain(e);
+					return m_listener.OnDown(e);
+				case MotionEventActions.Move:
+					return m_down != null && m_listener.OnScroll(m_down, e, m_down.GetX() - e.GetX(), m_down.GetY() - e.GetY());
+				case MotionEventActions.Up:
+					if (m_down == null)
+					{
+						return false;
+					}
+					float dx = e.GetX() - m_down.GetX(), dy = e.GetY() - m_down.GetY();
+					var down = m_down;
+					m_down = null;
+					if (Math.Abs(dx) < 16 && Math.Abs(dy) < 16)
+					{
+						var handled = m_listener.OnSingleTapUp(e);
+						if (m_listener is IOnDoubleTapListener d)
+						{
+							handled |= d.OnSingleTapConfirmed(e);
+						}
+						return handled;
+					}
+					return m_listener.OnFling(down, e, dx * 10, dy * 10);
+			}
+			return false;
+		}
+
+		public interface IOnGestureListener : IJavaObject
+		{
+			bool OnDown(MotionEvent e);
+			bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY);
+			void OnLongPress(MotionEvent e);
+			bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY);
+			void OnShowPress(MotionEvent e);
+			bool OnSingleTapUp(MotionEvent e);
+		}
+
+		public interface IOnDoubleTapListener : IJavaObject
+		{
+			bool OnDoubleTap(MotionEvent e);
+			bool OnDoubleTapEvent(MotionEvent e);
+			bool OnSingleTapConfirmed(MotionEvent e);
+		}
+
+		public class SimpleOnGestureListener : Java.Lang.Object, IOnGestureListener, IOnDoubleTapListener
+		{
+			public virtual bool OnDown(MotionEvent e) { return false; }
+			public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) { return false; }
+			public virtual void OnLongPress(MotionEvent e) { }
+			public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) { return false; }
+			public virtual void OnShowPress(MotionEvent e) { }
+			public virtual bool OnSingleTapUp(MotionEvent e) { return false; }
+			public virtual bool OnDoubleTap(MotionEvent e) { return false; }
+			public virtual bool OnDoubleTapEvent(MotionEvent e) { return false; }
+			public virtual bool OnSingleTapConfirmed(MotionEvent e) { return false; }
+		}
+	}
+
+	public class ScaleGestureDetector : Java.Lang.Object
+	{
+		public ScaleGestureDetector(Context context, IOnScaleGestureListener listener) { }
+		public float ScaleFactor { get { return 1f; } }
+		public float FocusX { get { return 0; } }
+		public float FocusY { get { return 0; } }
+		public bool IsInProgress { get { return false; } }
+		public bool OnTouchEvent(MotionEvent e) { return false; }
+		public interface IOnScaleGestureListener : IJavaObject
+		{
+			bool OnScale(ScaleGestureDetector detector);
+			bool OnScaleBegin(ScaleGestureDetector detector);
+			void OnScaleEnd(ScaleGestureDetector detector);
+		}
+	}
+
+	public static class ViewConfiguration
+	{
+		public static int TapTimeout { get { return 100; } }
+		public static int LongPressTimeout { get { return 500; } }
+		public static int DoubleTapTimeout { get { return 300; } }
+		public static Config Get(Context context) { return new Config(); }
+		public sealed class Config : Java.Lang.Object
+		{
+			public int ScaledTouchSlop { get { return 8; } }
+			public int ScaledMinimumFlingVelocity { get { return 50; } }
+			public int ScaledMaximumFlingVelocity { get { return 8000; } }
+		}
+	}
+
+	/// <summary>Sets the end values at Start (or at once after its delay on the UI loop) and calls the end action: no frames in between.</summary>
+	public class ViewPropertyAnimator : Java.Lang.Object
+	{
+		readonly View m_view;
+		readonly List<Action> m_steps = new List<Action>();
+		Action m_endAction, m_startAction;
+		Android.Animation.Animator.IAnimatorListener m_listener;
+		internal ViewPropertyAnimator(View view) { m_view = view; }
+		public long Duration { get; private set; } = 300;
+		public long StartDelay { get; private set; }
+		public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
+		public ViewPropertyAnimator SetStartDelay(long startDelay) { StartDelay = startDelay; return this; }
+		public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) { return this; }
+		public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { m_listener = listener; return this; }
+		public ViewPropertyAnimator WithEndAction(Action action) { m_endAction = action; return this; }
+		public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) { m_endAction = runnable.Run; return this; }
+		public ViewPropertyAnimator WithStartAction(Action action) { m_startAction = action; return this; }
+		public ViewPropertyAnimator WithLayer() { return this; }
+		ViewPropertyAnimator Step(Action a) { m_steps.Add(a); ScheduleStart(); return this; }
+		public ViewPropertyAnimator Alpha(float value) { return Step(() => m_view.Alpha = value); }
+		public ViewPropertyAnimator AlphaBy(float value) { return Step(() => m_view.Alpha += value); }
+		public ViewPropertyAnimator TranslationX(float value) { return Step(() => m_view.TranslationX = value); }
+		public ViewPropertyAnimator TranslationY(float value) { return Step(() => m_view.TranslationY = value); }
+		public ViewPropertyAnimator TranslationXBy(float value) { return Step(() => m_view.TranslationX += value); }
+		public ViewPropertyAnimator TranslationYBy(float value) { return Step(() => m_view.TranslationY += value); }
+		public ViewPropertyAnimator TranslationZ(float value) { return Step(() => m_view.TranslationZ = value); }
+		public ViewPropertyAnimator X(float value) { return Step(() => m_view.SetX(value)); }
+		public ViewPropertyAnimator Y(float value) { return Step(() => m_view.SetY(value)); }
+		public ViewPropertyAnimator XBy(float value) { return Step(() => m_view.SetX(m_view.GetX() + value)); }
+		public ViewPropertyAnimator YBy(float value) { return Step(() => m_view.SetY(m_view.GetY() + value)); }
+		public ViewPropertyAnimator ScaleX(float value) { return Step(() => m_view.ScaleX = value); }
+		public ViewPropertyAnimator ScaleY(float value) { return Step(() => m_view.ScaleY = value); }
+		public ViewPropertyAnimator ScaleXBy(float value) { return Step(() => m_view.ScaleX += value); }
+		public ViewPropertyAnimator ScaleYBy(float value) { return Step(() => m_view.ScaleY += value); }
+		public ViewPropertyAnimator Rotation(float value) { return Step(() => m_view.Rotation = value); }
+		public ViewPropertyAnimator RotationBy(float value) { return Step(() => m_view.Rotation += value); }
+		public ViewPropertyAnimator RotationX(float value) { return Step(() => m_view.RotationX = value); }
+		public ViewPropertyAnimator RotationY(float value) { return Step(() => m_view.RotationY = value); }
+		bool m_scheduled;
+		void ScheduleStart() { if (!m_scheduled) { m_scheduled = true; Looper.MainLooper.Post(Start, 0, this); } }
+
+		/// <summary>Runs the queued changes after the start delay plus duration, then the end action and listener.</summary>
+		public void Start()
+		{
+			var steps = m_steps.ToList();
+			var end = m_endAction;
+			var start = m_startAction;
+			var listener = m_listener;
+			m_steps.Clear();
+			m_endAction = m_startAction = null;
+			m_scheduled = false;
+			Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this));
+			if (steps.Count == 0 && end == null && start == null)
+			{
+				return;
+			}
+			Looper.MainLooper.Post(() =>
+			{
+				start?.Invoke();
+				listener?.OnAnimationStart(null);
+				steps.ForEach(s => s());
+				end?.Invoke();
+				listener?.OnAnimationEnd(null);
+			}, StartDelay + Duration, m_view);
+		}
+		public void Cancel() { m_steps.Clear(); m_endAction = null; Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
+	}
+
+	public class Surface : Java.Lang.Object
+	{
+		public Surface(SurfaceTexture texture) { Texture = texture; }
+		public SurfaceTexture Texture { get; }
+		public bool IsValid { get { return true; } }
+		public void Release() { }
+	}
+
+	public interface ISurfaceHolder : IJavaObject
+	{
+		Surface Surface { get; }
+		void AddCallback(ISurfaceHolderCallback callback);
+		void SetFixedSize(int width, int height);
+	}
+
+	public interface ISurfaceHolderCallback : IJavaObject
+	{
+		void SurfaceChanged(ISurfaceHolder holder, Format format, int width, int height);
+		void SurfaceCreated(ISurfaceHolder holder);
+		void SurfaceDestroyed(ISurfaceHolder holder);
+	}
+
+	public class SurfaceView : View
+	{
+		public SurfaceView(Context context) : base(context) { }
+		public SurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		protected SurfaceView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		public ISurfaceHolder Holder { get { return null; } }
+	}
+
+	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
+	public class TextureView : View
+	{
+		public TextureView(Context context) : base(context) { }
+		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
+		protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
+		public SurfaceTexture SurfaceTexture { get; private set; }
+		public bool IsAvailable { get { return SurfaceTexture != null; } }
+		Matrix m_transform = new Matrix();
+		public void SetTransform(Matrix transform) { m_transform = transform; }
+		public Matrix GetTransform(Matrix transform) { return m_transform; }
+		public Bitmap Bitmap { get { return GetBitmap(Width, Height); } }
+		public Bitmap GetBitmap(int width, int height) { return Bitmap.CreateBitmap(Math.Max(1, width), Math.Max(1, height), Bitmap.Config.Argb8888); }
+		protected override void OnAttachedToWindow() { base.OnAttachedToWindow(); SurfaceTexture = new SurfaceTexture(0); SurfaceTextureListener?.OnSurfaceTextureAvailable(SurfaceTexture, Width, Height); }
+		protected override void OnDetachedFromWindow() { if (SurfaceTexture != null) SurfaceTextureListener?.OnSurfaceTextureDestroyed(SurfaceTexture); SurfaceTexture = null; base.OnDetachedFromWindow(); }
+		public interface ISurfaceTextureListener : IJavaObject
+		{
+			void OnSurfaceTextureAvailable(SurfaceTexture surface, int width, int height);
+			bool OnSurfaceTextureDestroyed(SurfaceTexture surface);
+			void OnSurfaceTextureSizeChanged(SurfaceTexture surface, int width, int height);
+			void OnSurfaceTextureUpdated(SurfaceTexture surface);
+		}
+	}
+}
+
+namespace Android.Views.InputMethods
+{
+	public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7, ImeNull = 0 }
+	[Flags]
+	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+	[Flags]
+	public enum ShowFlags { Implicit = 1, Forced = 2 }
+	[Flags]
+	public enum ShowSoftInputFlags { None = 0, Implicit = 1, Forced = 2 }
+
+	/// <summary>Records whether the soft keyboard is shown and for which view.</summary>
+	public class InputMethodManager : Java.Lang.Object
+	{
+		public static readonly InputMethodManager Instance = new InputMethodManager();
+		public View ServedView { get; private set; }
+		public bool IsAcceptingText { get { return ServedView != null; } }
+		public bool IsActive { get { return ServedView != null; } }
+		public bool ShowSoftInput(View view, ShowFlags flags) { ServedView = view; return true; }
+		public bool ShowSoftInput(View view, ShowSoftInputFlags flags) { ServedView = view; return true; }
+		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { var shown = ServedView != null; ServedView = null; return shown; }
+		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
+		public void RestartInput(View view) { }
+	}
+}
+
+namespace Android.Views.Animations
+{
+	public interface IInterpolator : Android.Animation.ITimeInterpolator { }
+
+	public class BaseInterpolator : Java.Lang.Object, IInterpolator
+	{
+		readonly Func<float, float> m_f;
+		protected BaseInterpolator(Func<float, float> f) { m_f = f; }
+		public float GetInterpolation(float input) { return m_f(input); }
+	}
+	public class LinearInterpolator : BaseInterpolator { public LinearInterpolator() : base(t => t) { } }
+	public class AccelerateInterpolator : BaseInterpolator { public AccelerateInterpolator() : base(t => t * t) { } public AccelerateInterpolator(float factor) : base(t => (float)Math.Pow(t, 2 * factor)) { } }
+	public class DecelerateInterpolator : BaseInterpolator { public DecelerateInterpolator() : base(t => 1 - (1 - t) * (1 - t)) { } public DecelerateInterpolator(float factor) : base(t => 1 - (float)Math.Pow(1 - t, 2 * factor)) { } }
+	public class AccelerateDecelerateInterpolator : BaseInterpolator { public AccelerateDecelerateInterpolator() : base(t => (float)(Math.Cos((t + 1) * Math.PI) / 2 + 0.5)) { } }
+	public class OvershootInterpolator : BaseInterpolator { public OvershootInterpolator() : this(2f) { } public OvershootInterpolator(float tension) : base(t => { t -= 1; return t * t * ((tension + 1) * t + tension) + 1; }) { } }
+	public class AnticipateInterpolator : BaseInterpolator { public AnticipateInterpolator() : this(2f) { } public AnticipateInterpolator(float tension) : base(t => t * t * ((tension + 1) * t - tension)) { } }
+	public class BounceInterpolator : BaseInterpolator { public BounceInterpolator() : base(t => t) { } }
+	public class CycleInterpolator : BaseInterpolator { public CycleInterpolator(float cycles) : base(t => (float)Math.Sin(2 * cycles * Math.PI * t)) { } }
+
+	public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+	public enum RepeatMode { Restart = 1, Reverse = 2 }
+
+	/// <summary>A view animation: applies its end state when run (after its offset and duration on the UI loop) and tells its listener.</summary>
+	public class Animation : Java.Lang.Object
+	{
+		public const int Infinite = -1;
+		bool m_cancelled;
+		public long Duration { get; set; }
+		public long StartOffset { get; set; }
+		public bool FillAfter { get; set; }
+		public bool FillBefore { get; set; } = true;
+		public bool FillEnabled { get; set; }
+		public int RepeatCount { get; set; }
+		public RepeatMode RepeatMode { get; set; } = RepeatMode.Restart;
+		public IInterpolator Interpolator { get; set; }
+		public bool HasStarted { get; private set; }
+		public bool HasEnded { get; private set; }
+		public event EventHandler<AnimationStartEventArgs> AnimationStart;
+		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
+		public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
+		IAnimationListener m_listener;
+		public void SetAnimationListener(IAnimationListener listener) { m_listener = listener; }
+		public void SetInterpolator(IInterpolator i) { Interpolator = i; }
+		public void SetInterpolator(Context context, int resId) { }
+		public void Start() { HasStarted = true; }
+		public void StartNow() { HasStarted = true; }
+		public void Reset() { HasStarted = HasEnded = m_cancelled = false; }
+		public void Cancel() { m_cancelled = true; }
+		public virtual void Initialize(int width, int height, int parentWidth, int parentHeight) { }
+		protected virtual void ApplyEnd(View view) { }
+
+		internal void Run(View view)
+		{
+			m_cancelled = false;
+			HasStarted = true;
+			AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
+			m_listener?.OnAnimationStart(this);
+			if (RepeatCount == Infinite)
+			{
+				return;
+			}
+			Looper.MainLooper.Post(() =>
+			{
+				if (m_cancelled)
+				{
+					return;
+				}
+				if (FillAfter)
+				{
+					ApplyEnd(view);
+				}
+				HasEnded = true;
+				if (view.Animation == this)
+				{
+					view.Animation = null;
+				}
+				AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
+				m_listener?.OnAnimationEnd(this);
+			}, StartOffset + Duration * (RepeatCount + 1), view);
+		}
+
+		public interface IAnimationListener : IJavaObject
+		{
+			void OnAnimationEnd(Animation animation);
+			void OnAnimationRepeat(Animation animation);
+			void OnAnimationStart(Animation animation);
+		}
+
+		public class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
+		public class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
+		public class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
+	}
+
+	public class AlphaAnimation : Animation
+	{
+		public AlphaAnimation(float fromAlpha, float toAlpha) { FromAlpha = fromAlpha; ToAlpha = toAlpha; }
+		public float FromAlpha { get; }
+		public float ToAlpha { get; }
+		protected override void ApplyEnd(View view) { view.Alpha = ToAlpha; }
+	}
+
+	public class TranslateAnimation : Animation
+	{
+		public TranslateAnimation(float fromXDelta, float toXDelta, float fromYDelta, float toYDelta) { ToX = toXDelta; ToY = toYDelta; }
+		public TranslateAnimation(Dimension fromXType, float fromXValue, Dimension toXType, float toXValue, Dimension fromYType, float fromYValue, Dimension toYType, float toYValue) { ToX = toXValue; ToY = toYValue; }
+		public float ToX { get; }
+		public float ToY { get; }
+	}
+
+	public class ScaleAnimation : Animation
+	{
+		public ScaleAnimation(float fromX, float toX, float fromY, float toY) { ToX = toX; ToY = toY; }
+		public ScaleAnimation(float fromX, float toX, float fromY, float toY, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) : this(fromX, toX, fromY, toY) { }
+		public float ToX { get; }
+		public float ToY { get; }
+	}
+
+	public class RotateAnimation : Animation
+	{
+		public RotateAnimation(float fromDegrees, float toDegrees) { ToDegrees = toDegrees; }
+		public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) : this(fromDegrees, toDegrees) { }
+		public float ToDegrees { get; }
+	}
+
+	public class AnimationSet : Animation
+	{
+		public AnimationSet(bool shareInterpolator) { }
+		public readonly List<Animation> Animations = new List<Animation>();
+		public void AddAnimation(Animation a) { Animations.Add(a); Duration = Math.Max(Duration, a.StartOffset + a.Duration); }
+	}
+
+	/// <summary>Loads an animation resource (Resources/anim/*.xml): its duration, offset and end values.</summary>
+	public static class AnimationUtils
+	{
+		public static Animation LoadAnimation(Context context, int id)
+		{
+			var file = Android.Content.Res.ResourceTable.FindFile("anim", id, out var name, out var owner);
+			if (file == null)
+			{
+				throw new Android.Content.Res.Resources.NotFoundException("Resource ID #0x" + id.ToString("x"));
+			}
+			return Load(System.Xml.Linq.XDocument.Load(file).Root);
+		}
+
+		static Animation Load(System.Xml.Linq.XElement e)
+		{
+			float F(string n, float d) { var v = (string)e.Attribute(System.Xml.Linq.XName.Get(n, Android.Util.XmlAttributeSet.AndroidNs)); return v == null ? d : float.Parse(v.TrimEnd('%', 'p'), System.Globalization.CultureInfo.InvariantCulture); }
+			Animation a;
+			switch (e.Name.LocalName)
+			{
+				case "alpha": a = new AlphaAnimation(F("fromAlpha", 1), F("toAlpha", 1)); break;
+				case "translate": a = new TranslateAnimation(F("fromXDelta", 0), F("toXDelta", 0), F("fromYDelta", 0), F("toYDelta", 0)); break;
+				case "scale": a = new ScaleAnimation(F("fromXScale", 1), F("toXScale", 1), F("fromYScale", 1), F("toYScale", 1)); break;
+				case "rotate": a = new RotateAnimation(F("fromDegrees", 0), F("toDegrees", 0)); break;
+				default:
+					var set = new AnimationSet(true);
+					foreach (var c in e.Elements()) set.AddAnimation(Load(c));
+					a = set;
+					break;
+			}
+			a.Duration = Math.Max(a.Duration, (long)F("duration", 0));
+			a.StartOffset = (long)F("startOffset", 0);
+			return a;
+		}
+
+		public static long CurrentAnimationTimeMillis() { return Looper.MainLooper.UptimeMillis; }
+	}
+}
