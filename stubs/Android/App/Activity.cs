@@ -390,7 +390,8 @@ namespace Android.App
 		public float Elevation { get; set; }
 		public int Height { get { return m_bar?.Height ?? 0; } }
 		public ActionBarDisplayOptions DisplayOptions { get; set; }
-		public View CustomView { get; private set; }
+		public View CustomView { get { return m_customView; } set { SetCustomView(value); } }
+		View m_customView;
 		public Drawable Background { get; private set; }
 		public void Show() { IsShowing = true; Sync(); }
 		public void Hide() { IsShowing = false; Sync(); }
@@ -414,7 +415,7 @@ namespace Android.App
 				((ViewGroup)m_activity.Window.DecorView).AddView(m_bar, 0, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 			}
 			m_bar.RemoveAllViews();
-			CustomView = view;
+			m_customView = view;
 			if (view != null)
 			{
 				m_bar.AddView(view, layoutParams);

@@ -348,8 +348,8 @@ namespace Android.Content.Res
 		string Val(int index) { return ResourceTable.Resolve(Raw(index)); }
 		public string GetString(int index) { return XmlAttributeSet.Text(Raw(index)); }
 		public string GetNonResourceString(int index) { return Raw(index); }
-		public Java.Lang.ICharSequence GetText(int index) { var s = GetString(index); return s == null ? null : new Java.Lang.String(s); }
-		public string GetTextFormatted(int index) { return GetString(index); }
+		public string GetText(int index) { return GetString(index); }
+		public Java.Lang.ICharSequence GetTextFormatted(int index) { var s = GetString(index); return s == null ? null : new Java.Lang.String(s); }
 		public bool GetBoolean(int index, bool defValue) { var v = Val(index); return v == null ? defValue : bool.Parse(v); }
 		public int GetInt(int index, int defValue) { var v = Val(index); return v == null ? defValue : ParseInt(index, v); }
 		public int GetInteger(int index, int defValue) { return GetInt(index, defValue); }
@@ -402,7 +402,7 @@ namespace Android.Util
 namespace Android.Content.PM
 {
 	[Flags]
-	public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64 }
+	public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64, MatchDefaults = 65536 }
 	public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12, FullUser = 13, Locked = 14 }
 	[Flags]
 	public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4, ScreenLayout = 256, UiMode = 512 }

@@ -53,11 +53,6 @@ namespace Android.Util
 
 namespace Android.Content.Res
 {
-	public enum Orientation
-	{
-		Undefined = 0, Portrait = 1, Landscape = 2, Square = 3,
-	}
-
 	[Flags]
 	public enum ScreenLayout
 	{
@@ -66,7 +61,6 @@ namespace Android.Content.Res
 
 	public class Configuration : Java.Lang.Object
 	{
-		public Orientation Orientation = Android.Util.DisplayMetrics.DefaultWidthPixels >= Android.Util.DisplayMetrics.DefaultHeightPixels ? Orientation.Landscape : Orientation.Portrait;
 		public ScreenLayout ScreenLayout = ScreenLayout.SizeXlarge;
 		public int SmallestScreenWidthDp = (int)(Math.Min(Android.Util.DisplayMetrics.DefaultWidthPixels, Android.Util.DisplayMetrics.DefaultHeightPixels) / Android.Util.DisplayMetrics.DefaultDensity);
 		public Java.Util.Locale Locale = Java.Util.Locale.Default;

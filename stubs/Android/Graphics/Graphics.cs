@@ -90,6 +90,8 @@ namespace Android.Graphics
 		public static Color Purple { get { return new Color(0xff800080); } }
 		public static Color Pink { get { return new Color(0xffffc0cb); } }
 		public static Color Brown { get { return new Color(0xffa52a2a); } }
+		public static Color LightSkyBlue { get { return new Color(0xff87cefa); } }
+		public static Color Azure { get { return new Color(0xfff0ffff); } }
 	}
 
 	public class Point : Java.Lang.Object
@@ -436,6 +438,7 @@ namespace Android.Graphics
 		public void AddRoundRect(RectF r, float[] radii, Direction dir) { AddRect(r, dir); }
 		public void AddCircle(float x, float y, float radius, Direction dir) { Add(x - radius, y - radius); Add(x + radius, y + radius); }
 		public void AddOval(RectF oval, Direction dir) { AddRect(oval, dir); }
+		public void AddArc(RectF oval, float startAngle, float sweepAngle) { AddRect(oval, Direction.Cw); }
 		public void AddPath(Path src) { m_points.AddRange(src.m_points.Select(p => new PointF(p.X, p.Y))); }
 		public void Close() { }
 		public void Reset() { m_points.Clear(); m_x = m_y = 0; }

@@ -257,6 +257,19 @@ namespace Java.Lang
 		public UnsupportedOperationException(string message) : base(message) { }
 	}
 
+	public sealed class StringBuilder : Object
+	{
+		readonly System.Text.StringBuilder m_sb = new System.Text.StringBuilder();
+		public StringBuilder Append(string s) { m_sb.Append(s); return this; }
+		public int Length() { return m_sb.Length; }
+		public override string ToString() { return m_sb.ToString(); }
+	}
+
+	public class IllegalAccessException : Exception
+	{
+		public IllegalAccessException(string message) : base(message) { }
+	}
+
 	public class NoSuchFieldException : Exception
 	{
 		public NoSuchFieldException(string message) : base(message) { }

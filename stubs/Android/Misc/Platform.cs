@@ -287,9 +287,12 @@ namespace Android.Text
 		public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
 	}
 
-	public interface IInputFilter : Android.Widget.IInputFilter { }
+	public interface IInputFilter : IJavaObject
+	{
+		Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend);
+	}
 
-	public class InputFilterLengthFilter : Java.Lang.Object, Android.Widget.IInputFilter
+	public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
 	{
 		public InputFilterLengthFilter(int max) { Max = max; }
 		public int Max { get; }
@@ -772,6 +775,7 @@ namespace Android.Webkit
 		public void Destroy() { StopLoading(); }
 		public void EvaluateJavascript(string script, IValueCallback resultCallback) { resultCallback?.OnReceiveValue(null); }
 		public void AddJavascriptInterface(Java.Lang.Object obj, string name) { }
+		public void RemoveJavascriptInterface(string name) { }
 	}
 
 	public interface IValueCallback : IJavaObject { void OnReceiveValue(Java.Lang.Object value); }
@@ -797,7 +801,7 @@ namespace Android.Hardware.Camera2
 	}
 
 	public enum CameraError { CameraInUse = 1, MaxCamerasInUse = 2, CameraDisabled = 3, CameraDevice = 4, CameraService = 5 }
-	public enum CameraTemplate { Preview = 1, StillCapture = 2, Record = 3 }
+	public enum CameraTemplate { Preview = 1, Still = 2, StillCapture = 2, Record = 3 }
 	public enum LensFacing { Front = 0, Back = 1, External = 2 }
 
 	public class CameraCharacteristics : Java.Lang.Object
@@ -899,6 +903,8 @@ namespace Android.Util
 		public static int Info(string tag, string format, params object[] args) { return Info(tag, string.Format(format, args)); }
 		public static int Warn(string tag, string format, params object[] args) { return Warn(tag, string.Format(format, args)); }
 		public static int Error(string tag, string format, params object[] args) { return Error(tag, string.Format(format, args)); }
+		public static int Warn(string tag, Java.Lang.Throwable tr) { return Warn(tag, tr.ToString()); }
+		public static int Error(string tag, string msg, Java.Lang.Throwable tr) { return Error(tag, msg + "\n" + tr); }
 	}
 
 	public static class FloatMath

@@ -206,8 +206,9 @@ namespace Android.Support.V4.App
 		public bool ExecutePendingTransactions() { return false; }
 		public IBackStackEntry GetBackStackEntryAt(int index) { return m_backStack[index]; }
 		public void PopBackStack() { Looper.MainLooper.Post(() => PopBackStackImmediate()); }
-		public void PopBackStack(string name, PopBackStackFlags flags) { Looper.MainLooper.Post(() => PopBackStackImmediate(name, flags)); }
-		public void PopBackStack(int id, PopBackStackFlags flags) { Looper.MainLooper.Post(() => { while (m_backStack.Count > 0 && m_backStack.Any(t => t.Id == id)) { var top = m_backStack.Last(); PopBackStackImmediate(); if (top.Id == id && flags == 0) break; } }); }
+		public const int PopBackStackInclusive = 1;
+		public void PopBackStack(string name, int flags) { Looper.MainLooper.Post(() => PopBackStackImmediate(name, flags)); }
+		public void PopBackStack(int id, int flags) { Looper.MainLooper.Post(() => { while (m_backStack.Count > 0 && m_backStack.Any(t => t.Id == id)) { var top = m_backStack.Last(); PopBackStackImmediate(); if (top.Id == id && flags == 0) break; } }); }
 		/// <summary>Undoes the last transaction put on the back stack.</summary>
 		public bool PopBackStackImmediate()
 		{
@@ -221,14 +222,14 @@ namespace Android.Support.V4.App
 			BackStackChanged?.Invoke(this, EventArgs.Empty);
 			return true;
 		}
-		public bool PopBackStackImmediate(string name, PopBackStackFlags flags)
+		public bool PopBackStackImmediate(string name, int flags)
 		{
 			var index = name == null ? m_backStack.Count - 1 : m_backStack.FindLastIndex(t => t.Name == name);
 			if (index < 0)
 			{
 				return false;
 			}
-			var stop = (flags & PopBackStackFlags.Inclusive) != 0 ? index : index + 1;
+			var stop = (flags & PopBackStackInclusive) != 0 ? index : index + 1;
 			while (m_backStack.Count > stop)
 			{
 				PopBackStackImmediate();
@@ -256,8 +257,6 @@ namespace Android.Support.V4.App
 		public interface IOnBackStackChangedListener : IJavaObject { void OnBackStackChanged(); }
 	}
 
-	[Flags]
-	public enum PopBackStackFlags { None = 0, Inclusive = 1 }
 
 	/// <summary>A transaction: its operations run in order at Commit; one added to the back stack is undone by popping it.</summary>
 	public class FragmentTransaction : Java.Lang.Object, FragmentManager.IBackStackEntry

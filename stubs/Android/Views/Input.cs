@@ -414,6 +414,8 @@ namespace Android.Views
 	public interface ISurfaceHolder : IJavaObject
 	{
 		Surface Surface { get; }
+		Rect SurfaceFrame { get; }
+		void SetFormat(Format format);
 		void AddCallback(ISurfaceHolderCallback callback);
 		void SetFixedSize(int width, int height);
 	}
@@ -430,7 +432,24 @@ namespace Android.Views
 		public SurfaceView(Context context) : base(context) { }
 		public SurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected SurfaceView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public ISurfaceHolder Holder { get { return null; } }
+		public ISurfaceHolder Holder { get { return m_holder ?? (m_holder = new SurfaceHolder(this)); } }
+		SurfaceHolder m_holder;
+		public bool ZOrderOnTop { get; private set; }
+		public void SetZOrderOnTop(bool onTop) { ZOrderOnTop = onTop; }
+
+		/// <summary>The surface of a surface view: its frame is the view's size; callbacks are kept.</summary>
+		sealed class SurfaceHolder : Java.Lang.Object, ISurfaceHolder
+		{
+			readonly SurfaceView m_view;
+			public SurfaceHolder(SurfaceView view) { m_view = view; }
+			public readonly List<ISurfaceHolderCallback> Callbacks = new List<ISurfaceHolderCallback>();
+			public Surface Surface { get; } = new Surface(null);
+			public Rect SurfaceFrame { get { return new Rect(0, 0, m_view.Width, m_view.Height); } }
+			public Format Format { get; private set; }
+			public void SetFormat(Format format) { Format = format; }
+			public void AddCallback(ISurfaceHolderCallback callback) { Callbacks.Add(callback); }
+			public void SetFixedSize(int width, int height) { }
+		}
 	}
 
 	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
@@ -448,8 +467,27 @@ namespace Android.Views
 		public Matrix GetTransform(Matrix transform) { return m_transform; }
 		public Bitmap Bitmap { get { return GetBitmap(Width, Height); } }
 		public Bitmap GetBitmap(int width, int height) { return Bitmap.CreateBitmap(Math.Max(1, width), Math.Max(1, height), Bitmap.Config.Argb8888); }
-		protected override void OnAttachedToWindow() { base.OnAttachedToWindow(); SurfaceTexture = new SurfaceTexture(0); SurfaceTextureListener?.OnSurfaceTextureAvailable(SurfaceTexture, Width, Height); }
-		protected override void OnDetachedFromWindow() { if (SurfaceTexture != null) SurfaceTextureListener?.OnSurfaceTextureDestroyed(SurfaceTexture); SurfaceTexture = null; base.OnDetachedFromWindow(); }
+		protected override void OnAttachedToWindow()
+		{
+			base.OnAttachedToWindow();
+			SurfaceTexture = new SurfaceTexture(0);
+			SurfaceTextureListener?.OnSurfaceTextureAvailable(SurfaceTexture, Width, Height);
+			SurfaceTextureAvailable?.Invoke(this, new SurfaceTextureAvailableEventArgs(SurfaceTexture, Width, Height));
+		}
+		protected override void OnDetachedFromWindow()
+		{
+			if (SurfaceTexture != null)
+			{
+				SurfaceTextureListener?.OnSurfaceTextureDestroyed(SurfaceTexture);
+				SurfaceTextureDestroyed?.Invoke(this, new SurfaceTextureDestroyedEventArgs(SurfaceTexture));
+			}
+			SurfaceTexture = null;
+			base.OnDetachedFromWindow();
+		}
+		public event EventHandler<SurfaceTextureAvailableEventArgs> SurfaceTextureAvailable;
+		public event EventHandler<SurfaceTextureDestroyedEventArgs> SurfaceTextureDestroyed;
+		public class SurfaceTextureAvailableEventArgs : EventArgs { public SurfaceTextureAvailableEventArgs(SurfaceTexture s, int w, int h) { Surface = s; Width = w; Height = h; } public SurfaceTexture Surface { get; } public int Width { get; } public int Height { get; } }
+		public class SurfaceTextureDestroyedEventArgs : EventArgs { public SurfaceTextureDestroyedEventArgs(SurfaceTexture s) { Surface = s; } public SurfaceTexture Surface { get; } public bool Handled { get; set; } = true; }
 		public interface ISurfaceTextureListener : IJavaObject
 		{
 			void OnSurfaceTextureAvailable(SurfaceTexture surface, int width, int height);
@@ -467,8 +505,6 @@ namespace Android.Views.InputMethods
 	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
 	[Flags]
 	public enum ShowFlags { Implicit = 1, Forced = 2 }
-	[Flags]
-	public enum ShowSoftInputFlags { None = 0, Implicit = 1, Forced = 2 }
 
 	/// <summary>Records whether the soft keyboard is shown and for which view.</summary>
 	public class InputMethodManager : Java.Lang.Object
@@ -478,7 +514,6 @@ namespace Android.Views.InputMethods
 		public bool IsAcceptingText { get { return ServedView != null; } }
 		public bool IsActive { get { return ServedView != null; } }
 		public bool ShowSoftInput(View view, ShowFlags flags) { ServedView = view; return true; }
-		public bool ShowSoftInput(View view, ShowSoftInputFlags flags) { ServedView = view; return true; }
 		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { var shown = ServedView != null; ServedView = null; return shown; }
 		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
 		public void RestartInput(View view) { }

@@ -32,6 +32,7 @@ namespace Android.Views
 		IViewParent Parent { get; }
 		void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
 		void RequestLayout();
+		void BringChildToFront(View child);
 	}
 
 	public partial class View : Java.Lang.Object
@@ -121,6 +122,8 @@ namespace Android.Views
 		public View FindFocus() { return RootView.m_focused; }
 		public virtual bool RequestFocus() { var old = RootView.m_focused; RootView.m_focused = this; if (old != this) { old?.OnFocusChanged(false); OnFocusChanged(true); } return true; }
 		public bool RequestFocus(FocusSearchDirection direction) { return RequestFocus(); }
+		public bool RequestFocusFromTouch() { return RequestFocus(); }
+		public bool HasWindowFocus { get { return m_attached; } }
 		public virtual void ClearFocus() { if (IsFocused) { RootView.m_focused = null; OnFocusChanged(false); } }
 		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); m_focusListener?.OnFocusChange(this, hasFocus); }
 		public bool IsInTouchMode { get { return true; } }

@@ -246,6 +246,7 @@ namespace Android.Widget
 		public Android.Graphics.Color CacheColorHint { get; set; }
 		public bool DrawSelectorOnTop { get; set; }
 		public void SmoothScrollToPosition(int position) { SetSelection(position); }
+		public void InvalidateViews() { Populate(); }
 		public void SmoothScrollToPositionFromTop(int position, int offset) { SetSelection(position); }
 		public event EventHandler<ScrollEventArgs> Scroll;
 		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
@@ -281,7 +282,7 @@ namespace Android.Widget
 		public int DividerHeight { get; set; }
 	}
 
-	public enum StretchMode { NoStretch = 0, StretchSpacing = 1, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
+	public enum StretchMode { NoStretch = 0, StretchSpacing = 1, ColumnStretch = 2, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
 
 	public class GridView : AbsListView
 	{
@@ -289,8 +290,8 @@ namespace Android.Widget
 		public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public GridView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public int NumColumns { get; private set; } = 1;
-		public void SetNumColumns(int numColumns) { NumColumns = Math.Max(1, numColumns); }
+		int m_columns = 1;
+		public int NumColumns { get { return m_columns; } set { m_columns = Math.Max(1, value); RequestLayout(); } }
 		public int ColumnWidth { get; private set; }
 		public void SetColumnWidth(int w) { ColumnWidth = w; }
 		public int HorizontalSpacing { get; private set; }
@@ -298,7 +299,8 @@ namespace Android.Widget
 		public void SetHorizontalSpacing(int s) { HorizontalSpacing = s; }
 		public void SetVerticalSpacing(int s) { VerticalSpacing = s; }
 		public StretchMode StretchMode { get; set; }
-		public GravityFlags Gravity { get; set; }
+		public GravityFlags Gravity { get; private set; }
+		public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
 
 		protected override void OnLayout(bool changed, int l, int t, int r, int b)
 		{

@@ -244,11 +244,6 @@ namespace Android.Widget
 		public class ScrollChangeEventArgs : EventArgs { public ScrollChangeEventArgs(int x, int y, int ox, int oy) { ScrollX = x; ScrollY = y; OldScrollX = ox; OldScrollY = oy; } public int ScrollX { get; } public int ScrollY { get; } public int OldScrollX { get; } public int OldScrollY { get; } }
 	}
 
-	public interface IInputFilter : IJavaObject
-	{
-		Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend);
-	}
-
 	public class TextView : View
 	{
 		string m_text = string.Empty;
@@ -423,6 +418,7 @@ namespace Android.Widget
 		public Button(Context context) : base(context) { Clickable = true; }
 		public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
 		public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
+		public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; }
 		protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
 	}
 
@@ -475,6 +471,7 @@ namespace Android.Widget
 	{
 		public RadioButton(Context context) : base(context) { }
 		public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public RadioButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public override void Toggle() { if (!Checked) base.Toggle(); }
 	}
@@ -553,7 +550,7 @@ namespace Android.Widget
 			var st = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "scaleType");
 			if (st != null)
 			{
-				if (Enum.TryParse<Android.Widget.ScaleType>(st.Replace("_", ""), true, out var parsed)) ScaleType = parsed;
+				m_scaleType = ScaleType.Parse(st);
 			}
 		}
 		public ImageView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr) { }
@@ -561,7 +558,12 @@ namespace Android.Widget
 		public Drawable Drawable { get; private set; }
 		/// <summary>The resource id of the last SetImageResource (0 after another image is set).</summary>
 		public int ImageResource { get; private set; }
-		public ScaleType ScaleType { get; private set; } = ScaleType.FitCenter;
+		ScaleType m_scaleType = ScaleType.FitCenter;
+		public ScaleType GetScaleType() { return m_scaleType; }
+		public int MaxWidth { get; private set; } = int.MaxValue;
+		public int MaxHeight { get; private set; } = int.MaxValue;
+		public void SetMaxWidth(int maxWidth) { MaxWidth = maxWidth; }
+		public void SetMaxHeight(int maxHeight) { MaxHeight = maxHeight; }
 		public bool AdjustViewBounds { get; private set; }
 		public Matrix ImageMatrix { get; set; } = new Matrix();
 		public ColorFilter ColorFilter { get; private set; }
@@ -571,7 +573,7 @@ namespace Android.Widget
 		public virtual void SetImageBitmap(Bitmap bm) { SetImageDrawable(bm == null ? null : new BitmapDrawable(Resources, bm)); }
 		public virtual void SetImageResource(int resId) { SetImageDrawable(resId == 0 ? null : Resources.GetDrawable(resId)); ImageResource = resId; }
 		public void SetImageURI(Android.Net.Uri uri) { SetImageDrawable(uri == null ? null : new BitmapDrawable(Resources, BitmapFactory.DecodeFile(uri.Path))); }
-		public void SetScaleType(ScaleType scaleType) { ScaleType = scaleType; }
+		public void SetScaleType(ScaleType scaleType) { m_scaleType = scaleType; }
 		public void SetAdjustViewBounds(bool adjustViewBounds) { AdjustViewBounds = adjustViewBounds; }
 		public void SetColorFilter(ColorFilter cf) { ColorFilter = cf; }
 		public void SetColorFilter(Color color) { ColorFilter = new PorterDuffColorFilter(color, PorterDuff.Mode.SrcAtop); }
@@ -585,9 +587,17 @@ namespace Android.Widget
 			SetMeasuredDimension(ResolveSize(Math.Max(Math.Max(w, 0) + PaddingLeft + PaddingRight, SuggestedMinimumWidth), widthMeasureSpec), ResolveSize(Math.Max(Math.Max(h, 0) + PaddingTop + PaddingBottom, SuggestedMinimumHeight), heightMeasureSpec));
 		}
 		protected override void OnDraw(Canvas canvas) { Drawable?.Draw(canvas); }
+
+		public sealed class ScaleType : Java.Lang.Object
+		{
+			ScaleType(string name) { Name = name; }
+			public string Name { get; }
+			public static readonly ScaleType Matrix = new ScaleType("matrix"), FitXy = new ScaleType("fitXY"), FitStart = new ScaleType("fitStart"), FitCenter = new ScaleType("fitCenter"), FitEnd = new ScaleType("fitEnd"), Center = new ScaleType("center"), CenterCrop = new ScaleType("centerCrop"), CenterInside = new ScaleType("centerInside");
+			internal static ScaleType Parse(string name) { return new[] { Matrix, FitXy, FitStart, FitCenter, FitEnd, Center, CenterCrop, CenterInside }.FirstOrDefault(s => s.Name == name) ?? FitCenter; }
+			public override string ToString() { return Name; }
+		}
 	}
 
-	public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
 
 	public class ImageButton : ImageView
 	{
@@ -698,6 +708,7 @@ namespace Android.Widget
 	{
 		public PopupWindow(Context context) { }
 		public PopupWindow(View contentView) : this(contentView, 0, 0, false) { }
+		public PopupWindow(int width, int height) : this(null, width, height, false) { }
 		public PopupWindow(View contentView, int width, int height) : this(contentView, width, height, false) { }
 		public PopupWindow(View contentView, int width, int height, bool focusable) { ContentView = contentView; Width = width; Height = height; Focusable = focusable; }
 		public View ContentView { get; set; }
