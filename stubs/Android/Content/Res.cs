@@ -53,11 +53,6 @@ namespace Android.Util
 
 namespace Android.Content.Res
 {
-	public enum Orientation
-	{
-		Undefined = 0, Portrait = 1, Landscape = 2, Square = 3,
-	}
-
 	[Flags]
 	public enum ScreenLayout
 	{
@@ -66,7 +61,6 @@ namespace Android.Content.Res
 
 	public class Configuration : Java.Lang.Object
 	{
-		public Orientation Orientation = Android.Util.DisplayMetrics.DefaultWidthPixels >= Android.Util.DisplayMetrics.DefaultHeightPixels ? Orientation.Landscape : Orientation.Portrait;
 		public ScreenLayout ScreenLayout = ScreenLayout.SizeXlarge;
 		public int SmallestScreenWidthDp = (int)(Math.Min(Android.Util.DisplayMetrics.DefaultWidthPixels, Android.Util.DisplayMetrics.DefaultHeightPixels) / Android.Util.DisplayMetrics.DefaultDensity);
 		public Java.Util.Locale Locale = Java.Util.Locale.Default;
@@ -397,6 +391,13 @@ namespace Android.Content.Res
 								{
 									continue;
 								}
+								foreach (var attr in el.DescendantsAndSelf().Where(a => a.Name.LocalName == "attr"))
+								{
+									foreach (var en in attr.Elements().Where(x => x.Name.LocalName == "enum" || x.Name.LocalName == "flag"))
+									{
+										values["enum/" + (string)attr.Attribute("name") + "/" + (string)en.Attribute("name")] = (string)en.Attribute("value");
+									}
+								}
 								var kind = el.Name.LocalName == "item" ? (string)el.Attribute("type") ?? "item" : el.Name.LocalName;
 								values[kind + "/" + name] = el.HasElements ? string.Concat(el.Nodes()) : el.Value;
 							}
@@ -486,13 +487,13 @@ namespace Android.Content.Res
 		}
 	}
 
-	public class NotFoundException : Java.Lang.RuntimeException
-	{
-		public NotFoundException(string message) : base(message) { }
-	}
-
 	public partial class Resources : Java.Lang.Object
 	{
+		public class NotFoundException : Java.Lang.RuntimeException
+		{
+			public NotFoundException(string message) : base(message) { }
+		}
+
 		static Resources s_system;
 
 		public Resources(AssetManager assets, Android.Util.DisplayMetrics metrics, Configuration config)
