@@ -4,7 +4,7 @@ namespace Consortium.Client.Core
     using System.Threading.Tasks;
     using Siesta;
     
-    public interface ICacheStore
+    public interface ICacheStore : ISiestaCache
     {
         Task<T> Get<T>(string key) where T : class;
 

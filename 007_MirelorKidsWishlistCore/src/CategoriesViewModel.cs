@@ -154,7 +154,7 @@ namespace Mirelor.KidsWishlist.Core
         {
             SelfieLoading = false;
             Loading = false;
-            if (m_catalogue.ClearCatalogue)
+            if (CheckClearCatalogue())
                 GetCategories(m_pageLoadToken.Token);
             UpdateNavItems();
         }
@@ -213,7 +213,7 @@ namespace Mirelor.KidsWishlist.Core
                         var minPrice = (decimal)m_settings.PriceLimit;
                         LogUtility.Info("Min Price: " + minPrice);
                         var catRequest = new CategoriesRequest { CatalogueId = catalogueId, StartIndex = 0, Count = (int)m_totalCats, Depth = 2, WithTransform = false };
-                        var catResponse = await m_kwlClient.GetAsync(catRequest, ct);
+                        var catResponse = await m_kwlClient.GetAsync<CategoriesResponse>(catRequest, ct);
                         var result = catResponse.Content;
                         foreach (var resCategory in result.Categories)
                         {
@@ -221,14 +221,14 @@ namespace Mirelor.KidsWishlist.Core
                             foreach (var cat in resCategory.Categories)
                             {
                                 if (cat.MinPrice <= minPrice || m_settings.PriceLimit >= m_settings.PriceMax)
-                                    catItems.Add(cat);
+                                    catItems.Add(cat.ToCategory());
                                 foreach (var nextCat in cat.Categories)
                                 {
                                     if (nextCat.MinPrice <= minPrice || m_settings.PriceLimit >= m_settings.PriceMax)
-                                        catItems.Add(nextCat);
+                                        catItems.Add(nextCat.ToCategory());
                                 }
                             }
-                            Device.BeginInvokeOnMainThread(() => AddCategories(catItems));
+                            ThreadUtility.InvokeMain(() => AddCategories(catItems));
                         }
                         m_totalCats = result.Total;
                     }
@@ -237,9 +237,8 @@ namespace Mirelor.KidsWishlist.Core
                         bool m_wasquerying = false;
                         var n = m_cache.PageCapacity;
                         var request = new CategoriesRequest { CatalogueId = catalogueId, StartIndex = 0, Count = CAT_FETCH_COUNT, Depth = 2, WithTransform = false };
-                        var response = await m_kwlClient.GetAsync(request, ct);
+                        var response = await m_kwlClient.GetAsync<CategoriesResponse>(request, ct);
                         var result = response.Content;
-                        InfoBar.HideAll();
                         m_wasquerying = m_cache.Pages.IsFlushed(Endpoints.Categories.Url());
                         m_cache.Pages.Set(Endpoints.Categories.Url(), result.ToStreamerPages(n));
                         foreach (var resCategory in result.Categories)
@@ -248,14 +247,14 @@ namespace Mirelor.KidsWishlist.Core
                             foreach (var cat in resCategory.Categories)
                             {
                                 if (cat.MinPrice <= (decimal)m_settings.PriceLimit || m_settings.PriceLimit >= m_settings.PriceMax)
-                                    catItems.Add(cat);
+                                    catItems.Add(cat.ToCategory());
                                 foreach (var nextCat in cat.Categories)
                                 {
                                     if (nextCat.MinPrice <= (decimal)m_settings.PriceLimit || m_settings.PriceLimit >= m_settings.PriceMax)
-                                        catItems.Add(nextCat);
+                                        catItems.Add(nextCat.ToCategory());
                                 }
                             }
-                            Device.BeginInvokeOnMainThread(() => AddCategories(catItems));
+                            ThreadUtility.InvokeMain(() => AddCategories(catItems));
                         }
                         m_totalCats = CAT_FETCH_COUNT;
                         BoredHelper = false;

@@ -2,7 +2,8 @@ using System;
 
 using Consortium.Client.Core;
 
-using NLog;
+using Consortium.Client.Core.Utility;
+using Mirelor.KidsWishlist.Api.Models;
 
 namespace Mirelor.KidsWishlist.Core {
 
@@ -10,12 +11,22 @@ namespace Mirelor.KidsWishlist.Core {
     public class KWLCacheService : CacheService {
         private readonly FileService m_fileService;
 
-        public KWLCacheService ( FileService fileService, ICacheFileWriter writer, Logger logger ) : base ( fileService, writer, logger ) {
+        public KWLCacheService ( FileService fileService, ICacheFileWriter writer, ILogger logger ) : base ( fileService, writer, logger ) {
             m_fileService = fileService;
         }
 
+        /// <summary>
+        /// Categories per page that the page store keeps
+        /// </summary>
+        public int PageCapacity { get; } = 50;
+
+        /// <summary>
+        /// Pages of the categories each endpoint returned
+        /// </summary>
+        public KWLCachePages Pages { get; } = new KWLCachePages ();
+
         public bool HasDurationEnded<T> ( string key ) where T : class {
-            var result = Details<T> ( key );
+            var result = Details<T> ( key ).Result;
 
             if ( result != null && result.Duration != TimeSpan.MaxValue &&
                  result.CreatedDate + result.Duration < DateTime.UtcNow ) {
@@ -27,7 +38,7 @@ namespace Mirelor.KidsWishlist.Core {
 
         public T Get<T> ( string key ) where T : class {
             try {
-                var result = Details<T> ( key );
+                var result = Details<T> ( key ).Result;
 
                 if ( result != null ) {
                     return result.Data;
@@ -50,6 +61,24 @@ namespace Mirelor.KidsWishlist.Core {
                 // Delete file from file system
                 m_fileService.Delete ( file );
             }
+        }
+    }
+
+    /// <summary>
+    /// Pages of categories by endpoint URL, for this run
+    /// </summary>
+    public class KWLCachePages {
+        private readonly System.Collections.Generic.Dictionary<string, KWLCategory[][]> m_pages = new System.Collections.Generic.Dictionary<string, KWLCategory[][]> ();
+
+        /// <summary>
+        /// TRUE when no pages are kept for the URL
+        /// </summary>
+        public bool IsFlushed ( string url ) {
+            return !m_pages.ContainsKey ( url );
+        }
+
+        public void Set ( string url, KWLCategory[][] pages ) {
+            m_pages[url] = pages;
         }
     }
 }

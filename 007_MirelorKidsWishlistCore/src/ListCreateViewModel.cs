@@ -58,6 +58,15 @@ namespace Mirelor.KidsWishlist.Core
             this.SetNavItems();
         }
 
+        public void OnReturn(string action)
+        {
+            // A wishlist made in ListSelfie: the wishlists screen reloads and opens it
+            if (action == "reload")
+                this.Close(action);
+            else
+                this.OnReturn();
+        }
+
         private void SetNavItems()
         {
             var items = new List<NavigationItem>

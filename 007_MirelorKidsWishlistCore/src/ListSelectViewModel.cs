@@ -4,7 +4,6 @@ namespace Mirelor.KidsWishlist.Core
 {
     using Consortium.Client.Core;
 
-    using global::Mirelor.KidsWishlist.Api.Providers;
     using global::Mirelor.KidsWishlist.Shared.Providers;
 
     using System;
@@ -188,7 +187,7 @@ namespace Mirelor.KidsWishlist.Core
             if (this.WishlistsFull)
             {
                 this.ShowViewModel<ErrorViewModel>(
-                    new { Message = "THERE ARE TOO MANY WISHLISTS. ASK A GROWN UP TO DELETE SOME IN THE SETTINGS SO YOU CAN CARRY ON", Title = string.Empty },
+                    new { error = "THERE ARE TOO MANY WISHLISTS. ASK A GROWN UP TO DELETE SOME IN THE SETTINGS SO YOU CAN CARRY ON", retry = string.Empty },
                     ViewShowType.ClearStackAndPush);
                 return;
             }            

@@ -137,7 +137,7 @@ namespace Mirelor.KidsWishlist.Core
             if (SelectedWishlist.Profile.Name != text)
             {
                 SelectedWishlist.Profile.Name = text;
-                m_wishlistService.SaveList(SelectedWishlist);
+                m_wishlistService.SaveList(SelectedWishlist, null);
 
                 var index = this.Items.FindIndex(i => i.Id == SelectedWishlist.Id);
                 this.Items[index] = SelectedWishlist;

@@ -7,6 +7,7 @@ using Siesta;
 using Consortium.Client.Core;
 using Mirelor.KidsWishlist.Shared;
 using Mirelor.KidsWishlist.Api;
+using Mirelor.KidsWishlist.Api.Responses;
 
 namespace Mirelor.KidsWishlist.Core
 {
@@ -244,7 +245,7 @@ namespace Mirelor.KidsWishlist.Core
             string catUri = $"KWL://categories?start={m_catIndex}&pageSize={CAT_FETCH_COUNT}";
 
             var req = m_kwlClient.CreateRequest(catUri);
-            var resp = await req.CacheFor(CacheDuration, CacheMode.CacheOrNetworkDeferred).GetAsync(ct);
+            var resp = await req.CacheFor(CacheDuration, CacheMode.CacheOrNetworkDeferred).GetAsync<CategoriesResponse>(ct);
             // 200 = New data, 304 = cached
             if (resp.Response.StatusCode == HttpStatusCode.OK || resp.Response.StatusCode == HttpStatusCode.NotModified)
             {

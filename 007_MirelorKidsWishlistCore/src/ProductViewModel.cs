@@ -157,7 +157,7 @@ namespace Mirelor.KidsWishlist.Core
             else
             {
                 this.ShowViewModel<ErrorViewModel>(
-                    new { Message = "OOPS!\nASK A GROWN UP TO CHECK THE INTERNET CONNECTION AND TRY AGAIN", Title = string.Empty },
+                    new { error = "OOPS!\nASK A GROWN UP TO CHECK THE INTERNET CONNECTION AND TRY AGAIN", retry = string.Empty },
                     ViewShowType.ClearStackAndPush);
             }
 
@@ -175,7 +175,7 @@ namespace Mirelor.KidsWishlist.Core
             if (this.IsFull)
             {
                 this.ShowViewModel<ErrorViewModel>(
-                    new { Message = "SORRY YOUR WISHLIST IS FULL, YOU CANNOT SELECT ANY MORE GIFTS", Title = string.Empty },
+                    new { error = "SORRY YOUR WISHLIST IS FULL, YOU CANNOT SELECT ANY MORE GIFTS", retry = string.Empty },
                     ViewShowType.ClearStackAndPush);
                 return;
             }

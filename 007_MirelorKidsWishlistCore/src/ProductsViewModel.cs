@@ -224,8 +224,8 @@ namespace Mirelor.KidsWishlist.Core
 					if (catalogueId != null && m_totalProducts != null && m_totalProducts != 0)
 					{
 						var minPrice = (decimal)m_settings.PriceLimit;
-						var catRequest = new ProductsRequest { CatalogueId = catalogueId, StartIndex = m_productIndex, Count = (int)m_totalProducts, Withprice = true, WithPrices = true };
-						var productResponse = await m_kwlClient.GetAsync(catRequest, ct);
+						var catRequest = new ProductsRequest { CatagoryId = Category.Id, CatalogueId = catalogueId, StartIndex = m_productIndex, Count = (int)m_totalProducts, Withprice = true, WithPrices = true };
+						var productResponse = await m_kwlClient.GetAsync<ProductsResponse>(catRequest, ct);
 						var result = productResponse.Content;
 						
 						var products = new List<Product>();
@@ -233,23 +233,23 @@ namespace Mirelor.KidsWishlist.Core
 						foreach (var resProduct in result.Products)
 						{
 							if (resProduct.Price <= minPrice || m_settings.PriceLimit >= m_settings.PriceMax)
-								products.Add(resProduct);
+								products.Add(resProduct.ToProduct());
 						}
-						Device.BeginInvokeOnMainThread(() => AddProducts(products));
+						ThreadUtility.InvokeMain(() => AddProducts(products));
 						m_totalProducts = result.Total;
 					}
 					else
 					{
-						var request = new ProductsRequest { CatalogueId = catalogueId, StartIndex = m_productIndex, Count = PRODUCT_FETCH_COUNT, Withprice = true, WithPrices = true };
-						var response = await m_kwlClient.GetAsync(request, ct);
+						var request = new ProductsRequest { CatagoryId = Category.Id, CatalogueId = catalogueId, StartIndex = m_productIndex, Count = PRODUCT_FETCH_COUNT, Withprice = true, WithPrices = true };
+						var response = await m_kwlClient.GetAsync<ProductsResponse>(request, ct);
 						var result = response.Content;
 						var products = new List<Product>();
 						foreach (var resProduct in result.Products)
 						{
 							if (resProduct.Price <= (decimal)m_settings.PriceLimit || m_settings.PriceLimit >= m_settings.PriceMax)
-								products.Add(resProduct);
+								products.Add(resProduct.ToProduct());
 						}
-						Device.BeginInvokeOnMainThread(() => AddProducts(products));
+						ThreadUtility.InvokeMain(() => AddProducts(products));
 						m_totalProducts = PRODUCT_FETCH_COUNT;
 						BoredHelper = false;
 					}

@@ -30,6 +30,7 @@ namespace Mirelor.KidsWishlist.Core
 		public int ItemsMin { get; } = 5;
 		public int PriceMax { get; } = 251;
 		public int PriceMin { get; } = 1;
+		public string Tier => PriceLimit >= PriceMax ? "No Limit" : $"£{PriceLimit}";
 
 		readonly FileService  m_file;
 

@@ -6,7 +6,7 @@ using Mirelor.KidsWishlist.Api.Models;
 using Mirelor.KidsWishlist.Shared.Models;
 using System.Linq;
 
-namespace Mirelor.KidsWishlist.Shared
+namespace Mirelor.KidsWishlist.Shared.Extensions
 {
 	public static class KWLMappingExtensions
 	{

@@ -23,6 +23,13 @@ namespace Siesta
         /// </summary>
         public int Code { get; set; }
         /// <summary>
+        /// HTTP status code
+        /// </summary>
+        public System.Net.HttpStatusCode StatusCode
+        {
+            get { return (System.Net.HttpStatusCode)Code; }
+        }
+        /// <summary>
         /// Status message
         /// </summary>
         public string Message { get; set; }

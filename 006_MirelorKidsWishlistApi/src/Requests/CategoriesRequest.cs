@@ -6,9 +6,11 @@ namespace Mirelor.KidsWishlist.Api.Requests
     public class CategoriesRequest
     {
         public int StartIndex { get; set; }
-        public int FetchCount { get; set; }
+        public int Count { get; set; }
         public int? CatalogueId { get; set; }
         public decimal? MaxPrice { get; set; }
         public decimal? MinPrice { get; set; }
+        public int Depth { get; set; }
+        public bool WithTransform { get; set; }
     }
 }

@@ -6,9 +6,11 @@ namespace Mirelor.KidsWishlist.Api.Requests
     public class ProductsRequest
     {
         public int StartIndex { get; set; }
-        public int FetchCount { get; set; }
+        public int Count { get; set; }
         public int CatagoryId { get; set; }
         public int? CatalogueId { get; set; }
         public decimal? MaxPrice { get; set; }
+        public bool Withprice { get; set; }
+        public bool WithPrices { get; set; }
     }
 }

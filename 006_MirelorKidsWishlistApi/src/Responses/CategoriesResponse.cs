@@ -6,7 +6,7 @@ namespace Mirelor.KidsWishlist.Api.Responses
     {
         public int StartIndex { get; set; }
         public int FetchCount { get; set; }
-        public int TotalCount { get; set; }
+        public int Total { get; set; }
         public int CatalogueId { get; set; }
         public KWLCategory[] Categories { get; set; }
     }

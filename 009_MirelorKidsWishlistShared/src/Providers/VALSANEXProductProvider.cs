@@ -1,6 +1,6 @@
 /*
  * Fetches one product from the catalogue service through a SiestaClient and maps it into a
- * Product. The constructor sets the base URI and registers VALSANEXProductSerializer. GetProductAsync
+ * Product. The constructor sets the base URI from the app's ApiSettings and registers VALSANEXProductSerializer. GetProductAsync
  * sends an VALSANEXProductRequest and maps the first returned product with VALSANEXProductMapperV2. When the
  * request fails, it stores a readable message in LastError and returns null.
  */
@@ -26,7 +26,6 @@ namespace Mirelor.KidsWishlist.Shared.Providers
 	{
 		#region Constants
 
-		private const string API_URI = "https://api.catalogue.example";
 		private const string API_KEY = "YOUR_API_KEY";
 
 		#endregion
@@ -39,11 +38,11 @@ namespace Mirelor.KidsWishlist.Shared.Providers
 
 		#region Constructor
 
-		public VALSANEXProductProvider()
+		public VALSANEXProductProvider(ApiSettings settings)
 		{
 			m_client = new SiestaClient(new SiestaHttpClient());
 
-			m_client.BaseUri = new Uri(API_URI);
+			m_client.BaseUri = new Uri(settings.ApiBaseUrl);
 			m_client.RegisterSerializer(new VALSANEXProductSerializer(), false);
 		}
 

@@ -1,0 +1,34 @@
+using System;
+using AutoMapper;
+using Consortium.Client.Core;
+using Mirelor.KidsWishlist.Shared;
+using Mirelor.KidsWishlist.Shared.Models;
+using Siesta;
+using TinyIoC;
+
+namespace Mirelor.KidsWishlist.Core
+{
+	/// <summary>
+	/// The app's start: the "KWL" client of the wishlist API (at the ApiSettings base address, caching
+	/// through KWLCacheService) and the product mapping.
+	/// </summary>
+	public class KWLSetup : IConsortiumSetup
+	{
+		public void InitialiseFirst()
+		{
+			TinyIoCContainer.Current.Register<SiestaClient>((c, p) =>
+			{
+				var client = new RestClient(c.Resolve<IMobileDevice>());
+				client.BaseUri = new Uri(c.Resolve<ApiSettings>().ApiBaseUrl);
+				client.Cache = c.Resolve<KWLCacheService>();
+				return client;
+			}, "KWL");
+
+			Mapper.Initialize(cfg => cfg.CreateMap<Product, ProductItem>());
+		}
+
+		public void InitialiseLast()
+		{
+		}
+	}
+}
