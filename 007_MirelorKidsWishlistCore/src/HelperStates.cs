@@ -68,6 +68,16 @@ namespace Mirelor.KidsWishlist.Core
 
             AddState(State.None, new string[] { String.Empty });
 
+            AddState(State.MultiIdle, new string[] { "Idle_01", "Action_01", "Idle_02" });
+            AddState(State.LookAround, new string[] { "Idle_01" });
+            AddState(State.LockedIdle, new string[] { "Idle_01" });
+            AddState(State.LockedSelectedIdle, new string[] { "Idle_02" });
+            AddState(State.ClickAnim, new string[] { "Jump" });
+            AddState(State.Capture, new string[] { "Frame" });
+            AddState(State.Voting, new string[] { "Pointing" });
+            AddState(State.BoredBeneathBasket, new string[] { "Wave" });
+            AddState(State.HappyBeneathBasket, new string[] { "Celebration" });
+
             m_FPS.Add("Fly_Jump", 20);
             m_FPS.Add("Gil_Jump", 20);
             m_FPS.Add("Mo_Jump", 20);
@@ -218,7 +228,16 @@ namespace Mirelor.KidsWishlist.Core
             EyesIdle,
             EyesActive,
             SelectIdle,
-            None
+            None,
+            MultiIdle,
+            Voting,
+            LockedIdle,
+            LockedSelectedIdle,
+            ClickAnim,
+            LookAround,
+            Capture,
+            BoredBeneathBasket,
+            HappyBeneathBasket
         }
 
         #endregion
