@@ -15,14 +15,8 @@ namespace Mirelor.KidsWishlist.Core {
             m_fileService = fileService;
         }
 
-        /// <summary>
-        /// Categories per page that the page store keeps
-        /// </summary>
         public int PageCapacity { get; } = 50;
 
-        /// <summary>
-        /// Pages of the categories each endpoint returned
-        /// </summary>
         public KWLCachePages Pages { get; } = new KWLCachePages ();
 
         public bool HasDurationEnded<T> ( string key ) where T : class {
@@ -64,15 +58,9 @@ namespace Mirelor.KidsWishlist.Core {
         }
     }
 
-    /// <summary>
-    /// Pages of categories by endpoint URL, for this run
-    /// </summary>
     public class KWLCachePages {
         private readonly System.Collections.Generic.Dictionary<string, KWLCategory[][]> m_pages = new System.Collections.Generic.Dictionary<string, KWLCategory[][]> ();
 
-        /// <summary>
-        /// TRUE when no pages are kept for the URL
-        /// </summary>
         public bool IsFlushed ( string url ) {
             return !m_pages.ContainsKey ( url );
         }
