@@ -2,7 +2,8 @@ using System;
 
 using Consortium.Client.Core;
 
-using NLog;
+using Consortium.Client.Core.Utility;
+using Mirelor.KidsWishlist.Api.Models;
 
 namespace Mirelor.KidsWishlist.Core {
 
@@ -10,12 +11,16 @@ namespace Mirelor.KidsWishlist.Core {
     public class KWLCacheService : CacheService {
         private readonly FileService m_fileService;
 
-        public KWLCacheService ( FileService fileService, ICacheFileWriter writer, Logger logger ) : base ( fileService, writer, logger ) {
+        public KWLCacheService ( FileService fileService, ICacheFileWriter writer, ILogger logger ) : base ( fileService, writer, logger ) {
             m_fileService = fileService;
         }
 
+        public int PageCapacity { get; } = 50;
+
+        public KWLCachePages Pages { get; } = new KWLCachePages ();
+
         public bool HasDurationEnded<T> ( string key ) where T : class {
-            var result = Details<T> ( key );
+            var result = Details<T> ( key ).Result;
 
             if ( result != null && result.Duration != TimeSpan.MaxValue &&
                  result.CreatedDate + result.Duration < DateTime.UtcNow ) {
@@ -27,7 +32,7 @@ namespace Mirelor.KidsWishlist.Core {
 
         public T Get<T> ( string key ) where T : class {
             try {
-                var result = Details<T> ( key );
+                var result = Details<T> ( key ).Result;
 
                 if ( result != null ) {
                     return result.Data;
@@ -50,6 +55,18 @@ namespace Mirelor.KidsWishlist.Core {
                 // Delete file from file system
                 m_fileService.Delete ( file );
             }
+        }
+    }
+
+    public class KWLCachePages {
+        private readonly System.Collections.Generic.Dictionary<string, KWLCategory[][]> m_pages = new System.Collections.Generic.Dictionary<string, KWLCategory[][]> ();
+
+        public bool IsFlushed ( string url ) {
+            return !m_pages.ContainsKey ( url );
+        }
+
+        public void Set ( string url, KWLCategory[][] pages ) {
+            m_pages[url] = pages;
         }
     }
 }
