@@ -23,16 +23,10 @@ namespace Android.App
 		public string Icon { get; set; }
 		public string Name { get; set; }
 		public bool NoHistory { get; set; }
-		public bool Exported { get; set; }
 		public bool HardwareAccelerated { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
-		public ConfigChanges ConfigurationChanges { get; set; }
 		public LaunchMode LaunchMode { get; set; }
-		public SoftInput WindowSoftInputMode { get; set; }
-		public bool AlwaysRetainTaskState { get; set; }
-		public bool ClearTaskOnLaunch { get; set; }
 		public bool ExcludeFromRecents { get; set; }
-		public bool FinishOnTaskLaunch { get; set; }
 		public bool Immersive { get; set; }
 	}
 
@@ -44,9 +38,7 @@ namespace Android.App
 		public string Icon { get; set; }
 		public string Name { get; set; }
 		public bool Debuggable { get; set; }
-		public bool AllowBackup { get; set; }
 		public bool HardwareAccelerated { get; set; }
-		public bool LargeHeap { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -55,8 +47,6 @@ namespace Android.App
 		public IntentFilterAttribute(string[] actions) { Actions = actions; }
 		public string[] Actions { get; }
 		public string[] Categories { get; set; }
-		public string DataScheme { get; set; }
-		public string DataHost { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
@@ -226,7 +216,6 @@ namespace Android.App
 		public bool IsFinishing { get; private set; }
 		public bool IsDestroyed { get; private set; }
 		public bool IsResumed { get { return m_resumed; } }
-		public bool IsChangingConfigurations { get { return false; } }
 		public View CurrentFocus { get { return Window.CurrentFocus; } }
 		public string Title { get; set; }
 		public void SetTitle(int titleId) { Title = GetString(titleId); }
@@ -234,7 +223,6 @@ namespace Android.App
 		public FragmentManager FragmentManager { get { return m_fragmentManager ?? (m_fragmentManager = new FragmentManager(this)); } }
 		FragmentManager m_fragmentManager;
 		public ComponentName ComponentName { get { return new ComponentName(this, GetType()); } }
-		public ComponentName CallingActivity { get { return Caller == null ? null : new ComponentName(this, Caller.GetType()); } }
 		/// <summary>The last transition asked for by OverridePendingTransition (enter, exit).</summary>
 		public (int Enter, int Exit) PendingTransition { get; private set; }
 
@@ -242,7 +230,6 @@ namespace Android.App
 		public virtual void SetContentView(int layoutResID) { Window.ContentFrame.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, Window.ContentFrame, true); OnContentChanged(); }
 		public virtual void SetContentView(View view) { Window.SetContentView(view); OnContentChanged(); }
 		public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; Window.SetContentView(view); OnContentChanged(); }
-		public void AddContentView(View view, ViewGroup.LayoutParams @params) { Window.ContentFrame.AddView(view, @params); }
 		public virtual void OnContentChanged() { }
 		public View FindViewById(int id) { return Window.FindViewById(id); }
 		public T FindViewById<T>(int id) where T : View { return (T)Window.FindViewById(id); }
@@ -276,7 +263,6 @@ namespace Android.App
 			IsFinishing = true;
 			Looper.MainLooper.Post(() => FinishNow(true));
 		}
-		public void FinishAffinity() { foreach (var a in ActivityStack.Activities.ToList()) a.Finish(); }
 
 		internal void FinishNow(bool resumeBelow)
 		{
@@ -327,9 +313,7 @@ namespace Android.App
 		protected virtual void OnPause() { }
 		protected virtual void OnStop() { }
 		protected virtual void OnDestroy() { }
-		protected virtual void OnNewIntent(Intent intent) { }
 		protected virtual void OnSaveInstanceState(Bundle outState) { }
-		protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 		public virtual void OnBackPressed() { Finish(); }
 		public virtual void OnUserInteraction() { }
@@ -337,10 +321,7 @@ namespace Android.App
 		public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
 		public virtual void OnAttachedToWindow() { }
 		public virtual void OnLowMemory() { }
-		public virtual bool OnCreateOptionsMenu(IMenu menu) { return true; }
 		public virtual bool OnPrepareOptionsMenu(IMenu menu) { return true; }
-		public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
-		public void InvalidateOptionsMenu() { OnPrepareOptionsMenu(new Menu()); }
 
 		/// <summary>A touch for this activity: user interaction on down, then the window's views, then OnTouchEvent.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent ev)
@@ -400,8 +381,6 @@ namespace Android.App
 		public void SetDisplayShowCustomEnabled(bool on) { Option(ActionBarDisplayOptions.ShowCustom, on); }
 		public void SetDisplayShowTitleEnabled(bool on) { Option(ActionBarDisplayOptions.ShowTitle, on); }
 		public void SetDisplayShowHomeEnabled(bool on) { Option(ActionBarDisplayOptions.ShowHome, on); }
-		public void SetDisplayUseLogoEnabled(bool on) { Option(ActionBarDisplayOptions.UseLogo, on); }
-		public void SetHomeButtonEnabled(bool on) { }
 		public void SetIcon(int resId) { }
 		public void SetIcon(Drawable icon) { }
 		public void SetBackgroundDrawable(Drawable d) { Background = d; }
@@ -674,12 +653,4 @@ namespace Android.App
 		public Activity Activity { get; }
 	}
 
-	public class PendingIntent : Java.Lang.Object
-	{
-		public Intent Intent { get; private set; }
-		public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent { Intent = intent }; }
-	}
-
-	[Flags]
-	public enum PendingIntentFlags { UpdateCurrent = 134217728, OneShot = 1073741824, CancelCurrent = 268435456 }
 }

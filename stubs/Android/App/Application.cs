@@ -67,10 +67,6 @@ namespace Android.App
 		{
 		}
 
-		public virtual void OnTerminate()
-		{
-		}
-
 		public virtual void OnLowMemory()
 		{
 		}

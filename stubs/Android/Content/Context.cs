@@ -15,9 +15,6 @@ namespace Android.Content
 		public const string CameraService = "camera";
 		public const string ConnectivityService = "connectivity";
 		public const string AudioService = "audio";
-		public const string VibratorService = "vibrator";
-		public const string ClipboardService = "clipboard";
-		public const string ActivityService = "activity";
 
 		static AssetManager s_assets;
 		static Resources s_resources;
@@ -27,13 +24,9 @@ namespace Android.Content
 
 		public virtual AssetManager Assets { get { return s_assets ?? (s_assets = new AssetManager()); } }
 		public virtual Resources Resources { get { return s_resources ?? (s_resources = new Resources(Assets, new Android.Util.DisplayMetrics(), new Configuration())); } }
-		public virtual Context ApplicationContext { get { return Application.Context; } }
 		public virtual string PackageName { get { return ResourceTable.PackageName; } }
 		public virtual Java.IO.File FilesDir { get { return Dir("files"); } }
 		public virtual Java.IO.File CacheDir { get { return Dir("cache"); } }
-		public virtual Java.IO.File ExternalCacheDir { get { return Dir("external-cache"); } }
-		public virtual Java.IO.File GetExternalFilesDir(string type) { return Dir(Path.Combine("external-files", type ?? string.Empty)); }
-		public virtual Java.IO.File GetDir(string name, FileCreationMode mode) { return Dir("app_" + name); }
 
 		static Java.IO.File Dir(string name)
 		{
@@ -44,12 +37,6 @@ namespace Android.Content
 
 		public string GetString(int resId) { return Resources.GetString(resId); }
 		public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
-	}
-
-	public enum FileCreationMode
-	{
-		Private = 0,
-		Append = 32768,
 	}
 
 	public partial class ContextWrapper : Context

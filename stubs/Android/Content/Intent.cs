@@ -40,12 +40,9 @@ namespace Android.Content
 		public virtual ContentResolver ContentResolver { get { return ContentResolver.Instance; } }
 		Resources.Theme m_theme;
 		public virtual Resources.Theme Theme { get { return m_theme ?? (m_theme = new Resources.Theme(Resources)); } }
-		public virtual void SetTheme(int resid) { Theme.ApplyStyle(resid, true); }
 		public virtual void StartActivity(Intent intent) { ActivityStack.Start(this, intent, -1); }
 		public virtual void StartActivity(Intent intent, Bundle options) { StartActivity(intent); }
 		public virtual void StartActivity(Type type) { StartActivity(new Intent(this, type)); }
-		public virtual void SendBroadcast(Intent intent) { }
-		public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) { return SharedPreferences.Get(name); }
 
 		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) { return Theme.ObtainStyledAttributes(set, attrs, 0, 0); }
 		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) { return Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes); }
@@ -95,14 +92,7 @@ namespace Android.Content
 	{
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionDial = "android.intent.action.DIAL";
-		public const string ActionMain = "android.intent.action.MAIN";
-		public const string ActionSend = "android.intent.action.SEND";
-		public const string ActionPick = "android.intent.action.PICK";
-		public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-		public const string ExtraText = "android.intent.extra.TEXT";
-		public const string ExtraSubject = "android.intent.extra.SUBJECT";
-		public const string ExtraEmail = "android.intent.extra.EMAIL";
 
 		public Intent() { }
 		public Intent(string action) { Action = action; }
@@ -112,7 +102,6 @@ namespace Android.Content
 
 		public string Action { get; set; }
 		public Android.Net.Uri Data { get; set; }
-		public string DataString { get { return Data?.ToString(); } }
 		public string Type { get; set; }
 		/// <summary>The activity class this intent starts (stand-in for a ComponentName).</summary>
 		public Type Component { get; set; }
@@ -122,12 +111,10 @@ namespace Android.Content
 
 		public Intent SetAction(string action) { Action = action; return this; }
 		public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
-		public Intent SetType(string type) { Type = type; return this; }
 		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
 		public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent AddCategory(string category) { Categories.Add(category); return this; }
-		public Intent SetClass(Context packageContext, Type type) { Component = type; return this; }
 		Bundle E { get { return Extras ?? (Extras = new Bundle()); } }
 		public Intent PutExtra(string name, string value) { E.PutString(name, value); return this; }
 		public Intent PutExtra(string name, int value) { E.PutInt(name, value); return this; }
@@ -138,17 +125,8 @@ namespace Android.Content
 		public Intent PutExtra(string name, string[] value) { E.PutStringArray(name, value); return this; }
 		public Intent PutExtra(string name, byte[] value) { E.PutByteArray(name, value); return this; }
 		public Intent PutExtra(string name, Bundle value) { E.PutBundle(name, value); return this; }
-		public Intent PutExtras(Bundle extras) { E.PutAll(extras); return this; }
-		public bool HasExtra(string name) { return Extras != null && Extras.ContainsKey(name); }
 		public string GetStringExtra(string name) { return Extras?.GetString(name); }
 		public int GetIntExtra(string name, int defaultValue) { return Extras == null ? defaultValue : Extras.GetInt(name, defaultValue); }
-		public long GetLongExtra(string name, long defaultValue) { return Extras == null ? defaultValue : Extras.GetLong(name, defaultValue); }
-		public bool GetBooleanExtra(string name, bool defaultValue) { return Extras == null ? defaultValue : Extras.GetBoolean(name, defaultValue); }
-		public float GetFloatExtra(string name, float defaultValue) { return Extras == null ? defaultValue : Extras.GetFloat(name, defaultValue); }
-		public string[] GetStringArrayExtra(string name) { return Extras?.GetStringArray(name); }
-		public byte[] GetByteArrayExtra(string name) { return Extras?.GetByteArray(name); }
-		public Bundle GetBundleExtra(string name) { return Extras?.GetBundle(name); }
-		public static Intent CreateChooser(Intent target, string title) { return target; }
 		public override string ToString() { return "Intent { " + (Action != null ? "act=" + Action + " " : "") + (Data != null ? "dat=" + Data + " " : "") + (Component != null ? "cmp=" + Component.FullName + " " : "") + "}"; }
 	}
 
@@ -166,7 +144,6 @@ namespace Android.Content
 		public const string MimetypeTextPlain = "text/plain";
 		public string Label { get; }
 		public string[] MimeTypes { get; }
-		public bool HasMimeType(string mimeType) { return MimeTypes.Contains(mimeType); }
 	}
 
 	public class ClipData : Java.Lang.Object
@@ -178,14 +155,12 @@ namespace Android.Content
 		public ClipDescription Description { get; }
 		public int ItemCount { get { return m_items.Count; } }
 		public Item GetItemAt(int index) { return m_items[index]; }
-		public void AddItem(Item item) { m_items.Add(item); }
 		public class Item : Java.Lang.Object
 		{
 			public Item(string text) { Text = text; }
 			public Item(Intent intent) { Intent = intent; }
 			public string Text { get; }
 			public Intent Intent { get; }
-			public string CoerceToText(Context context) { return Text ?? Intent?.ToString(); }
 		}
 	}
 
@@ -193,9 +168,6 @@ namespace Android.Content
 	{
 		public static readonly ContentResolver Instance = new ContentResolver();
 		/// <summary>Opens file:// and plain paths on disk.</summary>
-		public System.IO.Stream OpenInputStream(Android.Net.Uri uri) { return System.IO.File.OpenRead(uri.Path); }
-		public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) { return System.IO.File.Create(uri.Path); }
-		public void NotifyChange(Android.Net.Uri uri, Java.Lang.Object observer) { }
 	}
 
 	public interface IDialogInterface : IJavaObject
@@ -207,7 +179,6 @@ namespace Android.Content
 	public interface IDialogInterfaceOnClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which); }
 	public interface IDialogInterfaceOnDismissListener : IJavaObject { void OnDismiss(IDialogInterface dialog); }
 	public interface IDialogInterfaceOnCancelListener : IJavaObject { void OnCancel(IDialogInterface dialog); }
-	public interface IDialogInterfaceOnShowListener : IJavaObject { void OnShow(IDialogInterface dialog); }
 	public interface IDialogInterfaceOnKeyListener : IJavaObject { bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e); }
 
 	public class DialogClickEventArgs : EventArgs
@@ -229,11 +200,9 @@ namespace Android.Content.Res
 			readonly List<int> m_styles = new List<int>();
 			public Theme(Resources resources) { Resources = resources; }
 			public Resources Resources { get; }
-			public void ApplyStyle(int resId, bool force) { m_styles.Add(resId); }
 			public TypedArray ObtainStyledAttributes(int[] attrs) { return new TypedArray(Resources, attrs, null, null); }
 			public TypedArray ObtainStyledAttributes(int resid, int[] attrs) { return new TypedArray(Resources, attrs, null, null); }
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) { return new TypedArray(Resources, attrs, set, null); }
-			public bool ResolveAttribute(int resid, Android.Util.TypedValueHolder outValue, bool resolveRefs) { return false; }
 		}
 
 		public Color GetColor(int id) { return Color.Parse(Value("color", id)); }
@@ -250,11 +219,6 @@ namespace Android.Content.Res
 			}
 			return global::System.IO.File.OpenRead(file);
 		}
-		public AssetFileDescriptor OpenRawResourceFd(int id)
-		{
-			var file = ResourceTable.FindFile("raw", id, out var name, out var owner);
-			return file == null ? null : new AssetFileDescriptor(file);
-		}
 	}
 
 	public class ColorStateList : Java.Lang.Object
@@ -265,21 +229,6 @@ namespace Android.Content.Res
 		public int[][] States { get; }
 		public int[] Colors { get; }
 		public Color DefaultColor { get; }
-		public int GetColorForState(int[] stateSet, int defaultColor)
-		{
-			if (States == null)
-			{
-				return DefaultColor.ToArgb();
-			}
-			for (var i = 0; i < States.Length; i++)
-			{
-				if (States[i].All(s => s > 0 ? stateSet.Contains(s) : !stateSet.Contains(-s)))
-				{
-					return Colors[i];
-				}
-			}
-			return defaultColor;
-		}
 	}
 
 	/// <summary>
@@ -341,15 +290,11 @@ namespace Android.Content.Res
 
 		public int Length() { return m_values.Length; }
 		public int IndexCount { get { return m_values.Count(v => v != null); } }
-		public int GetIndex(int at) { return Enumerable.Range(0, m_values.Length).Where(i => m_values[i] != null).ElementAt(at); }
 		public bool HasValue(int index) { return index >= 0 && index < m_values.Length && m_values[index] != null; }
-		public bool HasValueOrEmpty(int index) { return HasValue(index); }
 		string Raw(int index) { return HasValue(index) ? m_values[index] : null; }
 		string Val(int index) { return ResourceTable.Resolve(Raw(index)); }
 		public string GetString(int index) { return XmlAttributeSet.Text(Raw(index)); }
-		public string GetNonResourceString(int index) { return Raw(index); }
 		public string GetText(int index) { return GetString(index); }
-		public Java.Lang.ICharSequence GetTextFormatted(int index) { var s = GetString(index); return s == null ? null : new Java.Lang.String(s); }
 		public bool GetBoolean(int index, bool defValue) { var v = Val(index); return v == null ? defValue : bool.Parse(v); }
 		public int GetInt(int index, int defValue) { var v = Val(index); return v == null ? defValue : ParseInt(index, v); }
 		public int GetInteger(int index, int defValue) { return GetInt(index, defValue); }
@@ -360,7 +305,6 @@ namespace Android.Content.Res
 		public float GetDimension(int index, float defValue) { var v = Val(index); return v == null ? defValue : ResourceTable.ParseDimension(v, m_resources.DisplayMetrics); }
 		public int GetDimensionPixelSize(int index, int defValue) { return (int)Math.Round(GetDimension(index, defValue)); }
 		public int GetDimensionPixelOffset(int index, int defValue) { return (int)GetDimension(index, defValue); }
-		public int GetLayoutDimension(int index, int defValue) { var v = Val(index); return v == "match_parent" || v == "fill_parent" ? -1 : v == "wrap_content" ? -2 : GetDimensionPixelSize(index, defValue); }
 		public int GetResourceId(int index, int defValue) { var v = Raw(index); return v == null ? defValue : m_set != null ? m_set.ResolveReference(v, defValue) : defValue; }
 		public Drawable GetDrawable(int index) { var v = Raw(index); return v == null ? null : Drawable.FromAttribute(Android.App.Application.Context, v, m_set); }
 		public void Recycle() { }
@@ -392,11 +336,6 @@ namespace Android.Content.Res
 
 namespace Android.Util
 {
-	public class TypedValueHolder : Java.Lang.Object
-	{
-		public int Data;
-		public int ResourceId;
-	}
 }
 
 namespace Android.Content.PM
@@ -404,8 +343,6 @@ namespace Android.Content.PM
 	[Flags]
 	public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64, MatchDefaults = 65536 }
 	public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12, FullUser = 13, Locked = 14 }
-	[Flags]
-	public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4, ScreenLayout = 256, UiMode = 512 }
 	[Flags]
 	public enum ApplicationInfoFlags { Debuggable = 2, System = 1 }
 	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
@@ -418,15 +355,12 @@ namespace Android.Content.PM
 		public Java.Lang.ICharSequence NonLocalizedLabel;
 		public int Icon;
 		public Bundle MetaData;
-		public string LoadLabel(PackageManager pm) { return NonLocalizedLabel?.ToString() ?? Name; }
 	}
 
 	public class ApplicationInfo : PackageItemInfo
 	{
 		public ApplicationInfoFlags Flags;
 		public string DataDir;
-		public string SourceDir;
-		public int TargetSdkVersion = (int)Build.VERSION.SdkInt;
 	}
 
 	public class ActivityInfo : PackageItemInfo
@@ -445,8 +379,6 @@ namespace Android.Content.PM
 		public string PackageName;
 		public string VersionName;
 		public int VersionCode;
-		public long FirstInstallTime;
-		public long LastUpdateTime;
 		public ApplicationInfo ApplicationInfo;
 	}
 
@@ -520,7 +452,5 @@ namespace Android.Content.PM
 			return list;
 		}
 
-		public Drawable GetApplicationIcon(string packageName) { return null; }
-		public bool HasSystemFeature(string name) { return false; }
 	}
 }

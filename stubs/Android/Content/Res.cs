@@ -20,13 +20,6 @@ namespace Android.Util
 		public float Density = DefaultDensity;
 		public float ScaledDensity = DefaultDensity;
 		public float Xdpi = 160 * DefaultDensity;
-		public float Ydpi = 160 * DefaultDensity;
-		public DisplayMetricsDensity DensityDpi = (DisplayMetricsDensity)(int)(160 * DefaultDensity);
-	}
-
-	public enum DisplayMetricsDensity
-	{
-		Low = 120, Medium = 160, Tv = 213, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640,
 	}
 
 	public enum ComplexUnitType
@@ -62,7 +55,6 @@ namespace Android.Content.Res
 	public class Configuration : Java.Lang.Object
 	{
 		public ScreenLayout ScreenLayout = ScreenLayout.SizeXlarge;
-		public int SmallestScreenWidthDp = (int)(Math.Min(Android.Util.DisplayMetrics.DefaultWidthPixels, Android.Util.DisplayMetrics.DefaultHeightPixels) / Android.Util.DisplayMetrics.DefaultDensity);
 		public Java.Util.Locale Locale = Java.Util.Locale.Default;
 	}
 
@@ -73,9 +65,7 @@ namespace Android.Content.Res
 		public string FilePath { get; }
 		public long StartOffset { get { return 0; } }
 		public long Length { get; }
-		public long DeclaredLength { get { return Length; } }
 		public Java.IO.File FileDescriptor { get { return new Java.IO.File(FilePath); } }
-		public Stream CreateInputStream() { return File.OpenRead(FilePath); }
 		public void Close() { }
 	}
 
@@ -521,7 +511,6 @@ namespace Android.Content.Res
 		public string GetString(int id) { return Value("string", id); }
 		public string GetString(int id, params Java.Lang.Object[] formatArgs) { return string.Format(GetString(id), formatArgs); }
 		public Java.Lang.ICharSequence GetText(int id) { return new Java.Lang.String(GetString(id)); }
-		public string GetQuantityString(int id, int quantity) { return GetString(id); }
 		public bool GetBoolean(int id) { return bool.Parse(Value("bool", id).Trim()); }
 		public int GetInteger(int id) { return int.Parse(Value("integer", id).Trim(), CultureInfo.InvariantCulture); }
 		public float GetDimension(int id) { return ResourceTable.ParseDimension(Value("dimen", id), DisplayMetrics); }
@@ -538,7 +527,6 @@ namespace Android.Content.Res
 			return name;
 		}
 
-		public string GetResourceName(int id) { var (kind, name) = ResourceTable.Find(id); return name == null ? throw new NotFoundException("Resource ID #0x" + id.ToString("x")) : ResourceTable.PackageName + ":" + kind.ToLowerInvariant() + "/" + name; }
 
 		/// <summary>The id of a named resource ("name" or "type/name" or "pkg:type/name"), or 0.</summary>
 		public int GetIdentifier(string name, string defType, string defPackage)
@@ -565,7 +553,7 @@ namespace Java.Util
 {
 	public sealed class Locale : Java.Lang.Object
 	{
-		public Locale(string language, string country = "") { Language = language; Country = country; }
+		public Locale(string language, string country) { Language = language; Country = country; }
 		public static Locale Default { get { var c = CultureInfo.CurrentCulture; return new Locale(c.TwoLetterISOLanguageName, c.Name.Contains("-") ? c.Name.Substring(c.Name.IndexOf('-') + 1) : ""); } }
 		public string Language { get; }
 		public string Country { get; }

@@ -25,7 +25,6 @@ namespace OpenTK
 		public static Vector3 operator /(Vector3 a, float s) { return new Vector3(a.X / s, a.Y / s, a.Z / s); }
 		public float Length { get { return (float)Math.Sqrt(X * X + Y * Y + Z * Z); } }
 		public void NormalizeFast() { var l = Length; if (l > 0) { X /= l; Y /= l; Z /= l; } }
-		public void Normalize() { NormalizeFast(); }
 		public static readonly Vector3 UnitZ = new Vector3(0, 0, 1);
 	}
 
@@ -43,13 +42,6 @@ namespace OpenTK
 		{
 			float c = (float)Math.Cos(-angle), s = (float)Math.Sin(-angle), t = 1 - c, x = axis.X, y = axis.Y, z = axis.Z;
 			return new Matrix4 { M = new[] { t * x * x + c, t * x * y - s * z, t * x * z + s * y, 0, t * x * y + s * z, t * y * y + c, t * y * z - s * x, 0, t * x * z - s * y, t * y * z + s * x, t * z * z + c, 0, 0, 0, 0, 1 } };
-		}
-		public static Matrix4 CreateOrthographicOffCenter(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			var m = Identity;
-			m.M[0] = 2 / (right - left); m.M[5] = 2 / (top - bottom); m.M[10] = -2 / (zFar - zNear);
-			m.M[12] = -(right + left) / (right - left); m.M[13] = -(top + bottom) / (top - bottom); m.M[14] = -(zFar + zNear) / (zFar - zNear);
-			return m;
 		}
 		public static Matrix4 operator *(Matrix4 a, Matrix4 b)
 		{
@@ -172,7 +164,6 @@ namespace OpenTK.Platform.Android
 		public OpenTK.Graphics.GLVersion ContextRenderingApi { get; set; }
 		public OpenTK.Graphics.GraphicsMode GraphicsMode { get; set; }
 		public bool RenderOnUIThread { get; set; }
-		public bool AutoSetContextOnRenderFrame { get; set; } = true;
 		public bool IsRunning { get; private set; }
 		public event EventHandler<OpenTK.FrameEventArgs> RenderFrame;
 		public event EventHandler<OpenTK.FrameEventArgs> UpdateFrame;
@@ -224,7 +215,6 @@ namespace Square.Picasso
 		public static readonly List<string> Requests = new List<string>();
 		public static Picasso With(Context context) { return s_instance; }
 		public bool LoggingEnabled { get; set; }
-		public bool IndicatorsEnabled { get; set; }
 		public RequestCreator Load(string path)
 		{
 			lock (Requests) Requests.Add(path);
@@ -239,10 +229,8 @@ namespace Square.Picasso
 		public string Path { get; }
 		public bool Fade { get; private set; } = true;
 		public RequestCreator NoFade() { Fade = false; return this; }
-		public RequestCreator Fit() { return this; }
 		public RequestCreator CenterCrop() { return this; }
 		public RequestCreator Resize(int w, int h) { return this; }
-		public RequestCreator Placeholder(int resId) { return this; }
 		public RequestCreator Error(int resId) { return this; }
 		public void Into(global::Android.Widget.ImageView target) { Into(target, null); }
 		public void Into(global::Android.Widget.ImageView target, ICallback callback)
@@ -266,8 +254,6 @@ namespace Android.Gms.Analytics
 		public readonly List<Tracker> Trackers = new List<Tracker>();
 		public void SetLocalDispatchPeriod(int seconds) { LocalDispatchPeriod = seconds; }
 		public Tracker NewTracker(string trackingId) { var t = new Tracker(trackingId); Trackers.Add(t); return t; }
-		public bool AppOptOut { get; set; }
-		public bool DryRun { get; set; }
 	}
 
 	/// <summary>Keeps each hit it is sent (with the screen name set at the time).</summary>
@@ -303,7 +289,6 @@ namespace Android.Gms.Analytics
 			protected readonly Dictionary<string, string> m_values = new Dictionary<string, string>();
 			protected T Put(string key, string value) { m_values[key] = value; return (T)this; }
 			public T Set(string key, string value) { return Put(key, value); }
-			public T SetCustomDimension(int index, string dimension) { return Put("&cd" + index, dimension); }
 			public IDictionary<string, string> Build() { return new Dictionary<string, string>(m_values); }
 		}
 		public class ScreenViewBuilder : HitBuilder<ScreenViewBuilder> { public ScreenViewBuilder() { Put("&t", "screenview"); } }

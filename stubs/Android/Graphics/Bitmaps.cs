@@ -19,12 +19,7 @@ namespace Android.Graphics
 		public int Height { get; private set; }
 		public Config GetConfig { get; }
 		public bool IsRecycled { get; private set; }
-		public bool IsMutable { get { return true; } }
-		public bool HasAlpha { get { return true; } }
 		public int Density { get; set; } = 160;
-		public int ByteCount { get { return Width * Height * 4; } }
-		public int RowBytes { get { return Width * 4; } }
-		public int AllocationByteCount { get { return ByteCount; } }
 		/// <summary>Where the bitmap was read from, if it was (stand-in only).</summary>
 		public string Source { get; internal set; }
 		int[] Pixels { get { return m_pixels ?? (m_pixels = new int[Width * Height]); } }
@@ -67,13 +62,9 @@ namespace Android.Graphics
 		}
 		public Bitmap Copy(Config config, bool isMutable) { var b = CreateBitmap(this); return b; }
 		public int GetPixel(int x, int y) { return m_pixels == null ? 0 : m_pixels[y * Width + x]; }
-		public void SetPixel(int x, int y, int color) { Pixels[y * Width + x] = color; }
-		public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height) { for (var j = 0; j < height; j++) for (var i = 0; i < width; i++) pixels[offset + j * stride + i] = GetPixel(x + i, y + j); }
-		public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height) { for (var j = 0; j < height; j++) for (var i = 0; i < width; i++) Pixels[(y + j) * Width + x + i] = pixels[offset + j * stride + i]; }
 		public void EraseColor(int color) { Array.Fill(Pixels, color); }
 		public void EraseColor(Color color) { EraseColor(color.ToArgb()); }
 		public void Recycle() { IsRecycled = true; m_pixels = null; }
-		public Bitmap ExtractAlpha() { return CreateBitmap(this); }
 
 		/// <summary>Writes the pixels as a PNG (any format asked for: no JPEG encoder here).</summary>
 		public bool Compress(CompressFormat format, int quality, Stream stream)
@@ -134,11 +125,6 @@ namespace Android.Graphics
 			public bool InJustDecodeBounds;
 			public int InSampleSize = 1;
 			public Bitmap.Config InPreferredConfig = Bitmap.Config.Argb8888;
-			public bool InScaled = true;
-			public bool InPurgeable;
-			public bool InMutable;
-			public int InDensity;
-			public int InTargetDensity;
 			public int OutWidth = -1;
 			public int OutHeight = -1;
 			public string OutMimeType;
@@ -225,32 +211,25 @@ namespace Android.Graphics
 		public int Height { get { return Bitmap?.Height ?? 0; } }
 		public Matrix Matrix { get; private set; } = new Matrix();
 		public readonly List<string> Calls = new List<string>();
-		public int SaveCount { get { return m_saves.Count + 1; } }
 		internal void Record(string name, params object[] args) { Calls.Add(name + "(" + string.Join(", ", args) + ")"); }
 		public int Save() { m_saves.Push(new Matrix(Matrix)); return m_saves.Count; }
 		public int Save(SaveFlags flags) { return Save(); }
 		public int SaveLayer(RectF bounds, Paint paint) { return Save(); }
 		public int SaveLayer(RectF bounds, Paint paint, SaveFlags flags) { return Save(); }
-		public int SaveLayerAlpha(RectF bounds, int alpha, SaveFlags flags) { return Save(); }
 		public void Restore() { if (m_saves.Count > 0) Matrix = m_saves.Pop(); }
 		public void RestoreToCount(int count) { while (m_saves.Count >= count && m_saves.Count > 0) Restore(); }
-		public void Translate(float dx, float dy) { Matrix.PreTranslate(dx, dy); }
 		public void Scale(float sx, float sy) { Matrix.PreScale(sx, sy); }
 		public void Scale(float sx, float sy, float px, float py) { Matrix.PreScale(sx, sy, px, py); }
 		public void Rotate(float degrees) { Matrix.PreRotate(degrees); }
 		public void Rotate(float degrees, float px, float py) { Matrix.PreRotate(degrees, px, py); }
 		public void Concat(Matrix m) { Matrix.PreConcat(m); }
-		public void SetMatrix(Matrix m) { Matrix = new Matrix(m); }
 		public bool ClipRect(Rect r) { Record("clipRect", r); return true; }
 		public bool ClipRect(RectF r) { Record("clipRect", r); return true; }
 		public bool ClipRect(float l, float t, float r, float b) { Record("clipRect", l, t, r, b); return true; }
 		public bool ClipRect(int l, int t, int r, int b) { Record("clipRect", l, t, r, b); return true; }
 		public bool ClipPath(Path path) { Record("clipPath"); return true; }
-		public bool GetClipBounds(Rect bounds) { bounds.Set(0, 0, Width, Height); return Width > 0; }
 		public void DrawColor(Color color) { Record("drawColor", color); Bitmap?.EraseColor(color); }
 		public void DrawColor(Color color, PorterDuff.Mode mode) { Record("drawColor", color, mode); if (mode == PorterDuff.Mode.Clear || mode == PorterDuff.Mode.Src) Bitmap?.EraseColor(color); }
-		public void DrawARGB(int a, int r, int g, int b) { DrawColor(new Color(r, g, b, a)); }
-		public void DrawRGB(int r, int g, int b) { DrawColor(new Color(r, g, b)); }
 		public void DrawPaint(Paint paint) { Record("drawPaint", paint.Color); }
 		public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { Record("drawBitmap", bitmap?.Source, left, top); }
 		public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { Record("drawBitmap", bitmap?.Source, dst); }
@@ -260,23 +239,16 @@ namespace Android.Graphics
 		public void DrawRect(Rect rect, Paint paint) { Record("drawRect", rect); }
 		public void DrawRect(float l, float t, float r, float b, Paint paint) { Record("drawRect", l, t, r, b); }
 		public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { Record("drawRoundRect", rect, rx, ry); }
-		public void DrawOval(RectF oval, Paint paint) { Record("drawOval", oval); }
 		public void DrawCircle(float cx, float cy, float radius, Paint paint) { Record("drawCircle", cx, cy, radius); }
-		public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { Record("drawArc", oval, startAngle, sweepAngle); }
 		public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { Record("drawLine", x0, y0, x1, y1); }
-		public void DrawLines(float[] pts, Paint paint) { Record("drawLines", pts.Length / 4); }
-		public void DrawPoint(float x, float y, Paint paint) { Record("drawPoint", x, y); }
-		public void DrawPath(Path path, Paint paint) { Record("drawPath"); }
 		public void DrawText(string text, float x, float y, Paint paint) { Record("drawText", text, x, y); }
 		public void DrawText(char[] text, int index, int count, float x, float y, Paint paint) { Record("drawText", new string(text, index, count), x, y); }
 		public void DrawText(string text, int start, int end, float x, float y, Paint paint) { Record("drawText", text.Substring(start, end - start), x, y); }
 		public void DrawTextOnPath(string text, Path path, float hOffset, float vOffset, Paint paint) { Record("drawTextOnPath", text); }
-		public void DrawPicture(Picture picture) { Record("drawPicture"); }
 		[Flags]
 		public enum SaveFlags { Matrix = 1, Clip = 2, HasAlphaLayer = 4, FullColorLayer = 8, ClipToLayer = 16, All = 31 }
 	}
 
-	public class Picture : Java.Lang.Object { }
 }
 
 namespace Android.Graphics.Drawables
@@ -294,7 +266,6 @@ namespace Android.Graphics.Drawables
 		public virtual int MinimumWidth { get { return Math.Max(0, IntrinsicWidth); } }
 		public virtual int MinimumHeight { get { return Math.Max(0, IntrinsicHeight); } }
 		public virtual int Alpha { get; set; } = 255;
-		public virtual int Opacity { get { return (int)Format.Translucent; } }
 		public ColorFilter ColorFilter { get; private set; }
 		public int Level { get; private set; }
 		public int[] State { get; private set; } = new int[0];
@@ -308,14 +279,8 @@ namespace Android.Graphics.Drawables
 		public virtual void SetColorFilter(ColorFilter cf) { ColorFilter = cf; }
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) { ColorFilter = new PorterDuffColorFilter(color, mode); }
 		public void ClearColorFilter() { ColorFilter = null; }
-		public void SetTint(int tint) { ColorFilter = new PorterDuffColorFilter(new Color(tint), PorterDuff.Mode.SrcIn); }
-		public void SetTintList(ColorStateList tint) { if (tint != null) SetTint(tint.DefaultColor.ToArgb()); }
-		public bool SetLevel(int level) { Level = level; return true; }
-		public virtual bool SetState(int[] stateSet) { State = stateSet; return true; }
 		public bool SetVisible(bool visible, bool restart) { var changed = IsVisible != visible; IsVisible = visible; return changed; }
-		public virtual Drawable Mutate() { return this; }
 		public void InvalidateSelf() { Callback?.InvalidateDrawable(this); }
-		public virtual ConstantState GetConstantState() { return new ConstantState(this); }
 		public interface ICallback : IJavaObject { void InvalidateDrawable(Drawable who); }
 		public class ConstantState : Java.Lang.Object { readonly Drawable m_d; public ConstantState(Drawable d) { m_d = d; } public Drawable NewDrawable() { return m_d; } public Drawable NewDrawable(Resources res) { return m_d; } }
 
@@ -379,8 +344,6 @@ namespace Android.Graphics.Drawables
 			return new Drawable { Source = name };
 		}
 
-		public static Drawable CreateFromPath(string pathName) { return File.Exists(pathName) ? new BitmapDrawable(Resources.System, BitmapFactory.DecodeFile(pathName)) { Source = pathName } : null; }
-		public static Drawable CreateFromStream(Stream s, string srcName) { return new BitmapDrawable(Resources.System, BitmapFactory.DecodeStream(s)) { Source = srcName }; }
 	}
 
 	public class BitmapDrawable : Drawable
@@ -392,10 +355,6 @@ namespace Android.Graphics.Drawables
 		public Bitmap Bitmap { get; private set; }
 		public Paint Paint { get; } = new Paint();
 		public Android.Views.GravityFlags Gravity { get; set; }
-		public Shader.TileMode TileModeX { get; set; }
-		public Shader.TileMode TileModeY { get; set; }
-		public void SetTileModeXY(Shader.TileMode x, Shader.TileMode y) { TileModeX = x; TileModeY = y; }
-		public void SetAntiAlias(bool aa) { Paint.AntiAlias = aa; }
 		public override int IntrinsicWidth { get { return Bitmap?.Width ?? -1; } }
 		public override int IntrinsicHeight { get { return Bitmap?.Height ?? -1; } }
 	}
@@ -420,15 +379,9 @@ namespace Android.Graphics.Drawables
 		public float CornerRadius { get; private set; }
 		public ShapeType Shape { get; private set; }
 		public int StrokeWidth { get; private set; }
-		public Color StrokeColor { get; private set; }
 		public void SetColor(int argb) { Color = new Color(argb); }
 		public void SetColor(Color color) { Color = color; }
 		public void SetCornerRadius(float radius) { CornerRadius = radius; }
-		public void SetCornerRadii(float[] radii) { CornerRadius = radii.Length > 0 ? radii[0] : 0; }
-		public void SetShape(ShapeType shape) { Shape = shape; }
-		public void SetStroke(int width, Color color) { StrokeWidth = width; StrokeColor = color; }
-		public void SetColors(int[] colors) { Colors = colors; }
-		public void SetSize(int width, int height) { }
 		public enum Orientation { TopBottom = 0, TrBl = 1, RightLeft = 2, BrTl = 3, BottomTop = 4, BlTr = 5, LeftRight = 6, TlBr = 7 }
 	}
 
@@ -444,14 +397,7 @@ namespace Android.Graphics.Drawables
 	{
 		public LayerDrawable(Drawable[] layers) { Layers = layers; }
 		public Drawable[] Layers { get; }
-		public int NumberOfLayers { get { return Layers.Length; } }
 		public Drawable GetDrawable(int index) { return Layers[index]; }
-	}
-
-	public class StateListDrawable : Drawable
-	{
-		public readonly List<(int[] States, Drawable Drawable)> States = new List<(int[], Drawable)>();
-		public void AddState(int[] stateSet, Drawable drawable) { States.Add((stateSet, drawable)); }
 	}
 
 	public interface IAnimatable : IJavaObject
@@ -466,12 +412,8 @@ namespace Android.Graphics.Drawables
 	{
 		readonly List<(Drawable Frame, int Duration)> m_frames = new List<(Drawable, int)>();
 		public bool OneShot { get; set; }
-		public int NumberOfFrames { get { return m_frames.Count; } }
 		public int CurrentFrame { get; private set; }
 		public bool IsRunning { get; private set; }
-		public void AddFrame(Drawable frame, int duration) { m_frames.Add((frame, duration)); }
-		public Drawable GetFrame(int index) { return m_frames[index].Frame; }
-		public int GetDuration(int i) { return m_frames[i].Duration; }
 		public Drawable Current { get { return m_frames.Count == 0 ? null : m_frames[CurrentFrame].Frame; } }
 		public void Start()
 		{
@@ -508,10 +450,6 @@ namespace Android.Graphics.Drawables
 	public class TransitionDrawable : LayerDrawable
 	{
 		public TransitionDrawable(Drawable[] layers) : base(layers) { }
-		public bool CrossFadeEnabled { get; set; }
-		public void StartTransition(int durationMillis) { }
-		public void ReverseTransition(int duration) { }
-		public void ResetTransition() { }
 	}
 }
 
@@ -523,7 +461,5 @@ namespace Android.Graphics.Drawables.Shapes
 		public float Height { get; private set; }
 		public void Resize(float width, float height) { Width = width; Height = height; }
 	}
-	public class RectShape : Shape { }
-	public class OvalShape : Shape { }
 	public class RoundRectShape : Shape { public RoundRectShape(float[] outerRadii, RectF inset, float[] innerRadii) { OuterRadii = outerRadii; } public float[] OuterRadii { get; } }
 }

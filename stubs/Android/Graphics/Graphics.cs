@@ -30,16 +30,9 @@ namespace Android.Graphics
 		public override bool Equals(object obj) { return obj is Color c && c.m_argb == m_argb; }
 		public override int GetHashCode() { return (int)m_argb; }
 		public override string ToString() { return "#" + m_argb.ToString("X8"); }
-		public float GetHue() { return System.Drawing.Color.FromArgb(ToArgb()).GetHue(); }
-		public float GetSaturation() { return System.Drawing.Color.FromArgb(ToArgb()).GetSaturation(); }
 		public float GetBrightness() { return System.Drawing.Color.FromArgb(ToArgb()).GetBrightness(); }
 
-		public static int GetAlphaComponent(int color) { return (color >> 24) & 255; }
-		public static int GetRedComponent(int color) { return (color >> 16) & 255; }
-		public static int GetGreenComponent(int color) { return (color >> 8) & 255; }
-		public static int GetBlueComponent(int color) { return color & 255; }
 		public static Color Rgb(int r, int g, int b) { return new Color(r, g, b); }
-		public static Color Argb(int a, int r, int g, int b) { return new Color(r, g, b, a); }
 		public static Color HSVToColor(float[] hsv) { return HSVToColor(255, hsv); }
 		public static Color HSVToColor(int alpha, float[] hsv)
 		{
@@ -49,7 +42,6 @@ namespace Android.Graphics
 			var rgb = new[] { new[] { v, t, p }, new[] { q, v, p }, new[] { p, v, t }, new[] { p, q, v }, new[] { t, p, v }, new[] { v, p, q } }[i < 0 ? i + 6 : i];
 			return new Color((int)(rgb[0] * 255), (int)(rgb[1] * 255), (int)(rgb[2] * 255), alpha);
 		}
-		public static void ColorToHSV(Color color, float[] hsv) { var c = System.Drawing.Color.FromArgb(color.ToArgb()); hsv[0] = c.GetHue(); var max = Math.Max(c.R, Math.Max(c.G, c.B)) / 255f; var min = Math.Min(c.R, Math.Min(c.G, c.B)) / 255f; hsv[1] = max == 0 ? 0 : (max - min) / max; hsv[2] = max; }
 
 		/// <summary>"#RGB", "#ARGB", "#RRGGBB", "#AARRGGBB" or a colour name.</summary>
 		public static Color ParseColor(string s) { return Parse(s); }
@@ -80,16 +72,7 @@ namespace Android.Graphics
 		public static Color Red { get { return new Color(0xffff0000); } }
 		public static Color Green { get { return new Color(0xff00ff00); } }
 		public static Color Blue { get { return new Color(0xff0000ff); } }
-		public static Color Yellow { get { return new Color(0xffffff00); } }
-		public static Color Cyan { get { return new Color(0xff00ffff); } }
-		public static Color Magenta { get { return new Color(0xffff00ff); } }
 		public static Color Gray { get { return new Color(0xff888888); } }
-		public static Color DarkGray { get { return new Color(0xff444444); } }
-		public static Color LightGray { get { return new Color(0xffcccccc); } }
-		public static Color Orange { get { return new Color(0xffffa500); } }
-		public static Color Purple { get { return new Color(0xff800080); } }
-		public static Color Pink { get { return new Color(0xffffc0cb); } }
-		public static Color Brown { get { return new Color(0xffa52a2a); } }
 		public static Color LightSkyBlue { get { return new Color(0xff87cefa); } }
 		public static Color Azure { get { return new Color(0xfff0ffff); } }
 	}
@@ -135,8 +118,6 @@ namespace Android.Graphics
 		public int Height() { return Bottom - Top; }
 		public int CenterX() { return (Left + Right) / 2; }
 		public int CenterY() { return (Top + Bottom) / 2; }
-		public float ExactCenterX() { return (Left + Right) / 2f; }
-		public float ExactCenterY() { return (Top + Bottom) / 2f; }
 		public bool IsEmpty { get { return Left >= Right || Top >= Bottom; } }
 		public bool Contains(int x, int y) { return x >= Left && x < Right && y >= Top && y < Bottom; }
 		public bool Contains(Rect r) { return r.Left >= Left && r.Right <= Right && r.Top >= Top && r.Bottom <= Bottom; }
@@ -146,7 +127,6 @@ namespace Android.Graphics
 		public bool Intersect(Rect r) { if (!Intersects(this, r)) return false; Set(Math.Max(Left, r.Left), Math.Max(Top, r.Top), Math.Min(Right, r.Right), Math.Min(Bottom, r.Bottom)); return true; }
 		public static bool Intersects(Rect a, Rect b) { return a.Left < b.Right && b.Left < a.Right && a.Top < b.Bottom && b.Top < a.Bottom; }
 		public void Union(Rect r) { Set(Math.Min(Left, r.Left), Math.Min(Top, r.Top), Math.Max(Right, r.Right), Math.Max(Bottom, r.Bottom)); }
-		public void SetEmpty() { Set(0, 0, 0, 0); }
 		public override bool Equals(object obj) { return obj is Rect r && r.Left == Left && r.Top == Top && r.Right == Right && r.Bottom == Bottom; }
 		public override int GetHashCode() { return ((Left * 31 + Top) * 31 + Right) * 31 + Bottom; }
 		public override string ToString() { return "Rect(" + Left + ", " + Top + " - " + Right + ", " + Bottom + ")"; }
@@ -181,15 +161,12 @@ namespace Android.Graphics
 	/// <summary>A 3x3 affine matrix (row major: scaleX, skewX, transX, skewY, scaleY, transY, 0, 0, 1).</summary>
 	public class Matrix : Java.Lang.Object
 	{
-		public const int MscaleX = 0, MskewX = 1, MtransX = 2, MskewY = 3, MscaleY = 4, MtransY = 5, Mpersp0 = 6, Mpersp1 = 7, Mpersp2 = 8;
 		float[] m = { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
 		public Matrix() { }
 		public Matrix(Matrix src) { if (src != null) m = (float[])src.m.Clone(); }
-		public bool IsIdentity { get { return m.SequenceEqual(new float[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }); } }
 		public void Reset() { m = new float[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }; }
 		public void Set(Matrix src) { m = src == null ? new float[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 } : (float[])src.m.Clone(); }
 		public void GetValues(float[] values) { Array.Copy(m, values, 9); }
-		public void SetValues(float[] values) { Array.Copy(values, m, 9); }
 		static float[] Mul(float[] a, float[] b)
 		{
 			var r = new float[9];
@@ -204,7 +181,6 @@ namespace Android.Graphics
 		public void SetScale(float sx, float sy, float px, float py) { m = S(sx, sy, px, py); }
 		public void SetRotate(float degrees) { m = R(degrees, 0, 0); }
 		public void SetRotate(float degrees, float px, float py) { m = R(degrees, px, py); }
-		public bool PreTranslate(float dx, float dy) { m = Mul(m, T(dx, dy)); return true; }
 		public bool PreScale(float sx, float sy) { m = Mul(m, S(sx, sy, 0, 0)); return true; }
 		public bool PreScale(float sx, float sy, float px, float py) { m = Mul(m, S(sx, sy, px, py)); return true; }
 		public bool PreRotate(float degrees) { m = Mul(m, R(degrees, 0, 0)); return true; }
@@ -217,16 +193,6 @@ namespace Android.Graphics
 		public bool PostRotate(float degrees, float px, float py) { m = Mul(R(degrees, px, py), m); return true; }
 		public bool PostConcat(Matrix other) { m = Mul(other.m, m); return true; }
 		public bool SetConcat(Matrix a, Matrix b) { m = Mul(a.m, b.m); return true; }
-		public bool Invert(Matrix inverse)
-		{
-			var det = m[0] * m[4] - m[1] * m[3];
-			if (Math.Abs(det) < 1e-12)
-			{
-				return false;
-			}
-			inverse.m = new float[] { m[4] / det, -m[1] / det, (m[1] * m[5] - m[4] * m[2]) / det, -m[3] / det, m[0] / det, (m[3] * m[2] - m[0] * m[5]) / det, 0, 0, 1 };
-			return true;
-		}
 		public void MapPoints(float[] pts)
 		{
 			for (var i = 0; i + 1 < pts.Length; i += 2)
@@ -237,7 +203,6 @@ namespace Android.Graphics
 			}
 		}
 		public void MapPoints(float[] dst, float[] src) { Array.Copy(src, dst, src.Length); MapPoints(dst); }
-		public void MapVectors(float[] vecs) { for (var i = 0; i + 1 < vecs.Length; i += 2) { float x = vecs[i], y = vecs[i + 1]; vecs[i] = m[0] * x + m[1] * y; vecs[i + 1] = m[3] * x + m[4] * y; } }
 		public bool MapRect(RectF rect)
 		{
 			var p = new[] { rect.Left, rect.Top, rect.Right, rect.Top, rect.Left, rect.Bottom, rect.Right, rect.Bottom };
@@ -246,20 +211,8 @@ namespace Android.Graphics
 			return m[1] == 0 && m[3] == 0;
 		}
 		public bool MapRect(RectF dst, RectF src) { dst.Set(src); return MapRect(dst); }
-		public float MapRadius(float radius) { return radius * (float)Math.Sqrt(Math.Abs(m[0] * m[4] - m[1] * m[3])); }
-		public bool SetRectToRect(RectF src, RectF dst, ScaleToFit stf)
-		{
-			float sx = dst.Width() / src.Width(), sy = dst.Height() / src.Height();
-			if (stf != ScaleToFit.Fill) sx = sy = Math.Min(sx, sy);
-			float tx = dst.Left - src.Left * sx, ty = dst.Top - src.Top * sy;
-			if (stf == ScaleToFit.Center) { tx += (dst.Width() - src.Width() * sx) / 2; ty += (dst.Height() - src.Height() * sy) / 2; }
-			else if (stf == ScaleToFit.End) { tx += dst.Width() - src.Width() * sx; ty += dst.Height() - src.Height() * sy; }
-			m = new float[] { sx, 0, tx, 0, sy, ty, 0, 0, 1 };
-			return true;
-		}
 		public override bool Equals(object obj) { return obj is Matrix o && o.m.SequenceEqual(m); }
 		public override int GetHashCode() { return m.Aggregate(17, (h, v) => h * 31 + v.GetHashCode()); }
-		public enum ScaleToFit { Fill = 0, Start = 1, Center = 2, End = 3 }
 	}
 
 	public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
@@ -270,16 +223,9 @@ namespace Android.Graphics
 		Typeface(string source, TypefaceStyle style) { Source = source; Style = style; }
 		public string Source { get; }
 		public TypefaceStyle Style { get; }
-		public bool IsBold { get { return (Style & TypefaceStyle.Bold) != 0; } }
-		public bool IsItalic { get { return (Style & TypefaceStyle.Italic) != 0; } }
 		public static readonly Typeface Default = new Typeface("sans-serif", TypefaceStyle.Normal);
-		public static readonly Typeface DefaultBold = new Typeface("sans-serif", TypefaceStyle.Bold);
-		public static readonly Typeface SansSerif = Default;
-		public static readonly Typeface Serif = new Typeface("serif", TypefaceStyle.Normal);
-		public static readonly Typeface Monospace = new Typeface("monospace", TypefaceStyle.Normal);
 		public static Typeface Create(string familyName, TypefaceStyle style) { return new Typeface(familyName ?? "sans-serif", style); }
 		public static Typeface Create(Typeface family, TypefaceStyle style) { return new Typeface(family?.Source ?? "sans-serif", style); }
-		public static Typeface DefaultFromStyle(TypefaceStyle style) { return new Typeface("sans-serif", style); }
 		/// <summary>Checks the asset exists (Android throws for a missing font asset).</summary>
 		public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path)
 		{
@@ -319,11 +265,6 @@ namespace Android.Graphics
 		public float[] GetArray() { return m_array; }
 		public void Set(float[] src) { m_array = src.ToArray(); }
 		public void Reset() { m_array = new float[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0 }; }
-		public void SetSaturation(float sat)
-		{
-			float r = 0.213f * (1 - sat), g = 0.715f * (1 - sat), b = 0.072f * (1 - sat);
-			m_array = new[] { r + sat, g, b, 0, 0, r, g + sat, b, 0, 0, r, g, b + sat, 0, 0, 0, 0, 0, 1, 0 };
-		}
 		public void SetScale(float r, float g, float b, float a) { m_array = new[] { r, 0, 0, 0, 0, 0, g, 0, 0, 0, 0, 0, b, 0, 0, 0, 0, 0, a, 0 }; }
 		public void PostConcat(ColorMatrix post) { SetConcat(post, this); }
 		public void PreConcat(ColorMatrix pre) { SetConcat(this, pre); }
@@ -344,9 +285,6 @@ namespace Android.Graphics
 	public class Shader : Java.Lang.Object
 	{
 		public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 }
-		public Matrix LocalMatrix { get; private set; } = new Matrix();
-		public void SetLocalMatrix(Matrix m) { LocalMatrix = new Matrix(m); }
-		public bool GetLocalMatrix(Matrix m) { m.Set(LocalMatrix); return !LocalMatrix.IsIdentity; }
 	}
 	public class BitmapShader : Shader { public BitmapShader(Bitmap bitmap, TileMode tileX, TileMode tileY) { Bitmap = bitmap; } public Bitmap Bitmap { get; } }
 	public class LinearGradient : Shader { public LinearGradient(float x0, float y0, float x1, float y1, int color0, int color1, TileMode tile) { } public LinearGradient(float x0, float y0, float x1, float y1, int[] colors, float[] positions, TileMode tile) { } }
@@ -355,9 +293,7 @@ namespace Android.Graphics
 	public class Paint : Java.Lang.Object
 	{
 		public enum Style { Fill = 0, Stroke = 1, FillAndStroke = 2 }
-		public enum Cap { Butt = 0, Round = 1, Square = 2 }
 		public enum Join { Miter = 0, Round = 1, Bevel = 2 }
-		public enum Align { Left = 0, Center = 1, Right = 2 }
 		public Paint() { }
 		public Paint(PaintFlags flags) { Flags = flags; }
 		public Paint(Paint other) { Color = other.Color; StrokeWidth = other.StrokeWidth; TextSize = other.TextSize; Flags = other.Flags; m_style = other.m_style; Typeface = other.Typeface; }
@@ -366,11 +302,7 @@ namespace Android.Graphics
 		public Color Color { get; set; } = Color.Black;
 		public int Alpha { get { return Color.A; } set { var c = Color; c.A = (byte)value; Color = c; } }
 		public float StrokeWidth { get; set; }
-		public float StrokeMiter { get; set; } = 4;
-		public Cap StrokeCap { get; set; }
-		public Join StrokeJoin { get; set; }
 		public float TextSize { get; set; } = 12;
-		public Align TextAlign { get; set; }
 		public Typeface Typeface { get; private set; } = Typeface.Default;
 		public Typeface SetTypeface(Typeface typeface) { Typeface = typeface; return typeface; }
 		public Shader Shader { get; private set; }
@@ -385,22 +317,13 @@ namespace Android.Graphics
 		public bool FakeBoldText { get; set; }
 		public float TextScaleX { get; set; } = 1f;
 		public void SetStyle(Style style) { m_style = style; }
-		public Style GetStyle() { return m_style; }
-		public void SetARGB(int a, int r, int g, int b) { Color = new Color(r, g, b, a); }
 		public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
-		public void ClearShadowLayer() { }
-		public void SetPathEffect(PathEffect effect) { }
-		public void SetMaskFilter(MaskFilter filter) { }
 		public void Reset() { Color = Color.Black; StrokeWidth = 0; TextSize = 12; Flags = 0; m_style = Style.Fill; }
 		/// <summary>An estimate: each character 0.55 of the text size wide.</summary>
 		public float MeasureText(string text) { return (text ?? string.Empty).Length * TextSize * 0.55f * TextScaleX; }
 		public float MeasureText(char[] text, int index, int count) { return count * TextSize * 0.55f * TextScaleX; }
 		public void GetTextBounds(string text, int start, int end, Rect bounds) { bounds.Set(0, (int)-Math.Ceiling(TextSize * 0.75f), (int)Math.Ceiling(MeasureText(text.Substring(start, end - start))), (int)Math.Ceiling(TextSize * 0.25f)); }
 		public void GetTextBounds(char[] text, int index, int count, Rect bounds) { GetTextBounds(new string(text), index, index + count, bounds); }
-		public float Ascent() { return -TextSize * 0.75f; }
-		public float Descent() { return TextSize * 0.25f; }
-		public FontMetrics GetFontMetrics() { return new FontMetrics { Ascent = Ascent(), Descent = Descent(), Top = Ascent(), Bottom = Descent() }; }
-		public class FontMetrics : Java.Lang.Object { public float Ascent, Descent, Top, Bottom, Leading; }
 	}
 
 	[Flags]
@@ -421,35 +344,19 @@ namespace Android.Graphics
 		public enum Direction { Cw = 0, Ccw = 1 }
 		public enum FillType { Winding = 0, EvenOdd = 1, InverseWinding = 2, InverseEvenOdd = 3 }
 		public FillType Fill { get; set; }
-		public void SetFillType(FillType ft) { Fill = ft; }
 		public bool IsEmpty { get { return m_points.Count == 0; } }
 		void Add(float x, float y) { m_points.Add(new PointF(x, y)); m_x = x; m_y = y; }
-		public void MoveTo(float x, float y) { Add(x, y); }
-		public void LineTo(float x, float y) { Add(x, y); }
-		public void RMoveTo(float dx, float dy) { Add(m_x + dx, m_y + dy); }
-		public void RLineTo(float dx, float dy) { Add(m_x + dx, m_y + dy); }
-		public void QuadTo(float x1, float y1, float x2, float y2) { Add(x1, y1); Add(x2, y2); }
-		public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { Add(x1, y1); Add(x2, y2); Add(x3, y3); }
 		public void ArcTo(RectF oval, float startAngle, float sweepAngle) { AddRect(oval, Direction.Cw); }
 		public void ArcTo(RectF oval, float startAngle, float sweepAngle, bool forceMoveTo) { AddRect(oval, Direction.Cw); }
 		public void AddRect(RectF r, Direction dir) { Add(r.Left, r.Top); Add(r.Right, r.Bottom); }
 		public void AddRect(float l, float t, float r, float b, Direction dir) { Add(l, t); Add(r, b); }
 		public void AddRoundRect(RectF r, float rx, float ry, Direction dir) { AddRect(r, dir); }
 		public void AddRoundRect(RectF r, float[] radii, Direction dir) { AddRect(r, dir); }
-		public void AddCircle(float x, float y, float radius, Direction dir) { Add(x - radius, y - radius); Add(x + radius, y + radius); }
-		public void AddOval(RectF oval, Direction dir) { AddRect(oval, dir); }
 		public void AddArc(RectF oval, float startAngle, float sweepAngle) { AddRect(oval, Direction.Cw); }
-		public void AddPath(Path src) { m_points.AddRange(src.m_points.Select(p => new PointF(p.X, p.Y))); }
 		public void Close() { }
 		public void Reset() { m_points.Clear(); m_x = m_y = 0; }
-		public void Rewind() { Reset(); }
 		public void Offset(float dx, float dy) { foreach (var p in m_points) p.Offset(dx, dy); }
 		public void Transform(Matrix matrix) { foreach (var p in m_points) { var a = new[] { p.X, p.Y }; matrix.MapPoints(a); p.Set(a[0], a[1]); } }
-		public void ComputeBounds(RectF bounds, bool exact)
-		{
-			if (m_points.Count == 0) { bounds.Set(0, 0, 0, 0); return; }
-			bounds.Set(m_points.Min(p => p.X), m_points.Min(p => p.Y), m_points.Max(p => p.X), m_points.Max(p => p.Y));
-		}
 	}
 
 	public enum ImageFormatType { Unknown = 0, Jpeg = 256, Yuv420888 = 35, Nv21 = 17, Rgb565 = 4 }
@@ -463,12 +370,7 @@ namespace Android.Graphics
 		public int BufferWidth { get; private set; }
 		public int BufferHeight { get; private set; }
 		public void SetDefaultBufferSize(int width, int height) { BufferWidth = width; BufferHeight = height; }
-		public void UpdateTexImage() { }
-		public void GetTransformMatrix(float[] mtx) { for (var i = 0; i < 16; i++) mtx[i] = i % 5 == 0 ? 1 : 0; }
-		public long Timestamp { get { return 0; } }
 		public void Release() { }
-		public event EventHandler<FrameAvailableEventArgs> FrameAvailable;
-		public class FrameAvailableEventArgs : EventArgs { }
 	}
 
 	/// <summary>A GIF or other movie: its size from the file header; it has no frames to draw.</summary>
@@ -491,7 +393,6 @@ namespace Android.Graphics
 		public int Width() { return m_w; }
 		public int Height() { return m_h; }
 		public int Duration() { return 0; }
-		public bool IsOpaque { get { return false; } }
 		public bool SetTime(int relativeMilliseconds) { m_time = relativeMilliseconds; return true; }
 		public void Draw(Canvas canvas, float x, float y) { canvas?.Record("drawMovie", x, y); }
 		public void Draw(Canvas canvas, float x, float y, Paint paint) { Draw(canvas, x, y); }

@@ -32,17 +32,14 @@ namespace Java.IO
 		public File(File parent, string child) : this(parent?.Path, child) { }
 		public string Path { get; }
 		public string AbsolutePath { get { return System.IO.Path.GetFullPath(Path); } }
-		public string CanonicalPath { get { return AbsolutePath; } }
 		public string Name { get { return System.IO.Path.GetFileName(Path); } }
 		public string Parent { get { return System.IO.Path.GetDirectoryName(AbsolutePath); } }
-		public File ParentFile { get { return Parent == null ? null : new File(Parent); } }
 		public bool IsDirectory { get { return System.IO.Directory.Exists(Path); } }
 		public bool IsFile { get { return System.IO.File.Exists(Path); } }
 		public bool Exists() { return IsFile || IsDirectory; }
 		public long Length() { return IsFile ? new System.IO.FileInfo(Path).Length : 0; }
 		public long LastModified() { return Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(Path)).ToUnixTimeMilliseconds() : 0; }
 		public bool Mkdirs() { if (IsDirectory) return false; System.IO.Directory.CreateDirectory(Path); return true; }
-		public bool Mkdir() { return Mkdirs(); }
 		public bool Delete()
 		{
 			if (IsFile) { System.IO.File.Delete(Path); return true; }
@@ -50,7 +47,6 @@ namespace Java.IO
 			return false;
 		}
 		public string[] List() { return IsDirectory ? System.IO.Directory.GetFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null; }
-		public File[] ListFiles() { return IsDirectory ? System.IO.Directory.GetFileSystemEntries(Path).Select(p => new File(p)).ToArray() : null; }
 		public override string ToString() { return Path; }
 		public override bool Equals(object obj) { return obj is File f && f.AbsolutePath == AbsolutePath; }
 		public override int GetHashCode() { return AbsolutePath.GetHashCode(); }
@@ -82,7 +78,6 @@ namespace Java.Net
 
 	public class Proxy : Java.Lang.Object
 	{
-		public static readonly Proxy NoProxy = new Proxy();
 	}
 
 	public class Socket : Java.Lang.Object, Java.IO.ICloseable
@@ -103,7 +98,6 @@ namespace Java.Net
 		public string Domain { get; set; }
 		public string Path { get; set; }
 		public int Version { get; set; }
-		public long MaxAge { get; set; } = -1;
 		public bool Secure { get; set; }
 
 		public override string ToString()
@@ -221,9 +215,6 @@ namespace Java.Nio
 	{
 		readonly byte[] m_data;
 		ByteBuffer(byte[] data) { m_data = data; }
-		public static ByteBuffer Allocate(int capacity) { return new ByteBuffer(new byte[capacity]); }
-		public static ByteBuffer Wrap(byte[] data) { return new ByteBuffer(data); }
-		public int Capacity() { return m_data.Length; }
 		public int Remaining() { return m_data.Length; }
 		public byte[] ToArray() { return m_data; }
 		public ByteBuffer Get(byte[] dst) { Array.Copy(m_data, dst, Math.Min(dst.Length, m_data.Length)); return this; }
@@ -237,8 +228,6 @@ namespace Java.Util.Concurrent
 		readonly long m_nanos;
 		readonly string m_name;
 		TimeUnit(string name, long nanos) { m_name = name; m_nanos = nanos; }
-		public static readonly TimeUnit Nanoseconds = new TimeUnit("NANOSECONDS", 1);
-		public static readonly TimeUnit Microseconds = new TimeUnit("MICROSECONDS", 1000);
 		public static readonly TimeUnit Milliseconds = new TimeUnit("MILLISECONDS", 1000000);
 		public static readonly TimeUnit Seconds = new TimeUnit("SECONDS", 1000000000);
 		public static readonly TimeUnit Minutes = new TimeUnit("MINUTES", 60000000000);
@@ -246,9 +235,7 @@ namespace Java.Util.Concurrent
 		public static readonly TimeUnit Days = new TimeUnit("DAYS", 86400000000000);
 		public long ToNanos(long duration) { return duration * m_nanos; }
 		public long ToMillis(long duration) { return duration * m_nanos / 1000000; }
-		public long ToSeconds(long duration) { return duration * m_nanos / 1000000000; }
 		public long Convert(long sourceDuration, TimeUnit sourceUnit) { return sourceUnit.ToNanos(sourceDuration) / m_nanos; }
-		public TimeSpan ToTimeSpan(long duration) { return TimeSpan.FromTicks(duration * m_nanos / 100); }
 		public override string ToString() { return m_name; }
 	}
 }

@@ -59,7 +59,6 @@ namespace Java.Lang
 		{
 		}
 
-		public virtual int HashCode() { return GetHashCode(); }
 		public virtual string Name() { return GetType().Name; }
 
 		public static implicit operator Object(string value) { return value == null ? null : new String(value); }
@@ -108,7 +107,6 @@ namespace Java.Lang
 		public int IntValue() { return Value; }
 		public static Integer ValueOf(int value) { return new Integer(value); }
 		public static int ParseInt(string s) { return int.Parse(s); }
-		public static string ToHexString(int value) { return value.ToString("x"); }
 		public const int MaxValue = int.MaxValue;
 		public const int MinValue = int.MinValue;
 	}
@@ -142,7 +140,6 @@ namespace Java.Lang
 		public Class(Type type) { Type = type; }
 		public Type Type { get; }
 		public string Name { get { return Type.FullName; } }
-		public string SimpleName { get { return Type.Name; } }
 		public static Class FromType(Type type) { return new Class(type); }
 		public Java.Lang.Reflect.Field GetDeclaredField(string name)
 		{
@@ -175,7 +172,6 @@ namespace Java.Lang
 		public Thread(Action action) { m_thread = new System.Threading.Thread(() => action()) { IsBackground = true }; }
 		public Thread(IRunnable runnable) : this(runnable.Run) { }
 		public void Start() { m_thread.Start(); }
-		public static void Sleep(long ms) { System.Threading.Thread.Sleep((int)ms); }
 	}
 
 	public sealed class Runtime : Object
@@ -185,15 +181,6 @@ namespace Java.Lang
 		public long MaxMemory() { return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes; }
 		public long TotalMemory() { return GC.GetGCMemoryInfo().HeapSizeBytes; }
 		public long FreeMemory() { return Math.Max(0, TotalMemory() - GC.GetTotalMemory(false)); }
-		public int AvailableProcessors() { return System.Environment.ProcessorCount; }
-		public void Gc() { GC.Collect(); }
-	}
-
-	public static class JavaSystem
-	{
-		public static long CurrentTimeMillis() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
-		public static long NanoTime() { return System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency); }
-		public static void Gc() { GC.Collect(); }
 	}
 
 	public partial class Throwable : System.Exception, IJavaObject, IDisposable
@@ -205,11 +192,8 @@ namespace Java.Lang
 		public Throwable(IntPtr handle, JniHandleOwnership transfer) : this() { }
 		public IntPtr Handle { get; }
 		public virtual string LocalizedMessage { get { return Message; } }
-		public Throwable Cause { get { return InnerException as Throwable; } }
 		public Class Class { get { return new Class(GetType()); } }
-		public void PrintStackTrace() { Console.Error.WriteLine(ToString()); }
 		public void Dispose() { }
-		public static Throwable FromException(System.Exception e) { return e as Throwable ?? new Throwable(e.Message, null); }
 	}
 
 	public class Exception : Throwable

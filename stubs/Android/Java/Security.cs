@@ -6,8 +6,6 @@ namespace Java.Security
 {
 	public class SecureRandom : Java.Lang.Object
 	{
-		public void NextBytes(byte[] bytes) { System.Security.Cryptography.RandomNumberGenerator.Fill(bytes); }
-		public int NextInt(int bound) { return System.Security.Cryptography.RandomNumberGenerator.GetInt32(bound); }
 	}
 
 	public class GeneralSecurityException : Java.Lang.Exception

@@ -18,7 +18,6 @@ namespace Android
 		{
 			public static int Content = 16908290;
 			public static int Text1 = 16908308;
-			public static int Text2 = 16908309;
 			public static int Title = 16908310;
 			public static int Message = 16908299;
 			public static int Button1 = 16908313;
@@ -35,17 +34,12 @@ namespace Android
 			public static int StateEnabled = 16842910;
 			public static int StateChecked = 16842912;
 			public static int StatePressed = 16842919;
-			public static int StateSelected = 16842913;
-			public static int StateFocused = 16842908;
-			public static int StateActivated = 16843518;
 			public static int Text = 16843087;
 			public static int TextColor = 16842904;
 			public static int TextSize = 16842901;
 			public static int Id = 16842960;
 			public static int Background = 16842964;
 			public static int Src = 16843033;
-			public static int LayoutWidth = 16842996;
-			public static int LayoutHeight = 16842997;
 			public static int Gravity = 16842927;
 		}
 		public sealed class Color
@@ -54,29 +48,21 @@ namespace Android
 			public static int White = 17170443;
 			public static int Black = 17170444;
 			public static int HoloBlueDark = 17170451;
-			public static int HoloBlueLight = 17170450;
 			public static int DarkerGray = 17170432;
 		}
 		public sealed class Style
 		{
 			public static int TextAppearanceMedium = 16973892;
-			public static int TextAppearanceSmall = 16973894;
-			public static int TextAppearanceLarge = 16973890;
-			public static int ThemeTranslucentNoTitleBar = 16973840;
-			public static int ThemeNoTitleBar = 16973830;
 		}
 		public sealed class Layout
 		{
-			public static int SimpleListItem1 = 17367043;
 		}
 		public sealed class Drawable
 		{
-			public static int IcDialogAlert = 17301543;
 		}
 		public sealed class Animation
 		{
 			public static int FadeIn = 17432576;
-			public static int FadeOut = 17432577;
 		}
 	}
 }
@@ -98,9 +84,6 @@ namespace Android.Net
 		public string Path { get { return Scheme == null ? m_text : Parsed?.AbsolutePath != null ? System.Uri.UnescapeDataString(Parsed.AbsolutePath) : null; } }
 		public string Query { get { var q = Parsed?.Query; return string.IsNullOrEmpty(q) ? null : q.Substring(1); } }
 		public string Fragment { get { var f = Parsed?.Fragment; return string.IsNullOrEmpty(f) ? null : f.Substring(1); } }
-		public string LastPathSegment { get { return PathSegments.LastOrDefault(); } }
-		public IList<string> PathSegments { get { return (Path ?? string.Empty).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList(); } }
-		public string GetQueryParameter(string key) { return (Query ?? string.Empty).Split('&').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p[0] == key).Select(p => p.Length > 1 ? System.Uri.UnescapeDataString(p[1]) : string.Empty).FirstOrDefault(); }
 		public override string ToString() { return m_text; }
 		public override bool Equals(object obj) { return obj is Uri u && u.m_text == m_text; }
 		public override int GetHashCode() { return m_text.GetHashCode(); }
@@ -113,7 +96,6 @@ namespace Android.Net
 		public NetworkInfo(ConnectivityType type, bool connected) { Type = type; IsConnected = connected; }
 		public ConnectivityType Type { get; }
 		public bool IsConnected { get; }
-		public bool IsConnectedOrConnecting { get { return IsConnected; } }
 		public bool IsAvailable { get { return IsConnected; } }
 		public string TypeName { get { return Type == ConnectivityType.Wifi ? "WIFI" : Type.ToString().ToUpperInvariant(); } }
 	}
@@ -135,8 +117,6 @@ namespace Android.Net
 				return up ? new NetworkInfo(ConnectivityType.Wifi, true) : null;
 			}
 		}
-		public NetworkInfo GetNetworkInfo(ConnectivityType type) { var a = ActiveNetworkInfo; return a != null && a.Type == type ? a : new NetworkInfo(type, false); }
-		public NetworkInfo[] GetAllNetworkInfo() { var a = ActiveNetworkInfo; return a == null ? new NetworkInfo[0] : new[] { a }; }
 	}
 }
 
@@ -157,8 +137,6 @@ namespace Android.Provider
 
 	public static class MediaStore
 	{
-		public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
-		public const string ExtraOutput = "output";
 	}
 }
 
@@ -260,18 +238,7 @@ namespace Android.Text
 	{
 		public TextPaint() { }
 		public TextPaint(PaintFlags flags) : base(flags) { }
-		public int BgColor;
-		public int LinkColor;
 		public float Density = 1f;
-	}
-
-	public static class TextUtils
-	{
-		public enum TruncateAt { Start = 0, Middle = 1, End = 2, Marquee = 3 }
-		public static bool IsEmpty(string str) { return string.IsNullOrEmpty(str); }
-		public static bool IsEmpty(Java.Lang.ICharSequence str) { return str == null || str.Length() == 0; }
-		public static string Join(string delimiter, IEnumerable<object> tokens) { return string.Join(delimiter, tokens); }
-		public static bool Equals(string a, string b) { return a == b; }
 	}
 
 	/// <summary>Html.FromHtml: the text without its tags and with its entities decoded.</summary>
@@ -334,7 +301,6 @@ namespace Android.Text.Method
 	{
 		public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
 	}
-	public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { }
 }
 
 namespace Android.Text.Style
@@ -374,7 +340,6 @@ namespace Android.Text.Style
 		public override void UpdateDrawState(TextPaint tp) { tp.SetTypeface(Typeface.Create(tp.Typeface, Style)); }
 		public override void UpdateMeasureState(TextPaint p) { UpdateDrawState(p); }
 	}
-	public class UnderlineSpan : CharacterStyle { public override void UpdateDrawState(TextPaint tp) { tp.Flags |= PaintFlags.UnderlineText; } }
 }
 
 namespace Android.Animation
@@ -395,9 +360,6 @@ namespace Android.Animation
 		public bool IsStarted { get; private set; }
 		public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
 		public void SetInterpolator(ITimeInterpolator value) { Interpolator = value; }
-		public void AddListener(IAnimatorListener listener) { m_listeners.Add(listener); }
-		public void RemoveListener(IAnimatorListener listener) { m_listeners.Remove(listener); }
-		public void RemoveAllListeners() { m_listeners.Clear(); }
 		public event EventHandler AnimationStart;
 		public event EventHandler AnimationEnd;
 		public event EventHandler AnimationCancel;
@@ -445,29 +407,16 @@ namespace Android.Animation
 		}
 	}
 
-	public abstract class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
-	{
-		public virtual void OnAnimationCancel(Animator animation) { }
-		public virtual void OnAnimationEnd(Animator animation) { }
-		public virtual void OnAnimationRepeat(Animator animation) { }
-		public virtual void OnAnimationStart(Animator animation) { }
-	}
-
 	public class ValueAnimator : Animator
 	{
 		protected float[] m_values = new float[0];
 		public const int Infinite = -1;
 		public int RepeatCount { get; set; }
 		public ValueAnimatorRepeatMode RepeatMode { get; set; } = ValueAnimatorRepeatMode.Restart;
-		public Java.Lang.Object AnimatedValue { get { return m_values.Length == 0 ? null : (Java.Lang.Object)m_values[m_values.Length - 1]; } }
-		public float AnimatedFraction { get { return IsRunning ? 0 : 1; } }
 		public static ValueAnimator OfFloat(params float[] values) { return new ValueAnimator { m_values = values }; }
-		public static ValueAnimator OfInt(params int[] values) { return new ValueAnimator { m_values = values.Select(v => (float)v).ToArray() }; }
-		public void SetFloatValues(params float[] values) { m_values = values; }
 		public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
 		public event EventHandler<AnimatorUpdateEventArgs> Update;
 		readonly List<IAnimatorUpdateListener> m_update = new List<IAnimatorUpdateListener>();
-		public void AddUpdateListener(IAnimatorUpdateListener l) { m_update.Add(l); }
 		public override void Start() { if (RepeatCount == Infinite) { ApplyEnd(); return; } base.Start(); }
 		protected override void ApplyEnd()
 		{
@@ -507,13 +456,6 @@ namespace Android.Animation
 		}
 	}
 
-	public class AnimatorSet : Animator
-	{
-		readonly List<Animator> m_items = new List<Animator>();
-		public void PlayTogether(params Animator[] items) { m_items.AddRange(items); Duration = items.Select(i => i.StartDelay + i.Duration).DefaultIfEmpty(0).Max(); }
-		public void PlaySequentially(params Animator[] items) { m_items.AddRange(items); Duration = items.Sum(i => i.StartDelay + i.Duration); }
-		protected override void ApplyEnd() { foreach (var a in m_items) { a.Start(); a.End(); } }
-	}
 }
 
 namespace Android.Media
@@ -524,14 +466,7 @@ namespace Android.Media
 	{
 		public static readonly AudioManager Instance = new AudioManager();
 		readonly Dictionary<Stream, int> m_volume = new Dictionary<Stream, int>();
-		public int GetStreamVolume(Stream stream) { return m_volume.TryGetValue(stream, out var v) ? v : 10; }
-		public int GetStreamMaxVolume(Stream stream) { return 15; }
-		public void SetStreamVolume(Stream stream, int index, VolumeNotificationFlags flags) { m_volume[stream] = index; }
-		public bool IsMusicActive { get { return MediaPlayer.Playing.Count > 0; } }
 	}
-
-	[Flags]
-	public enum VolumeNotificationFlags { None = 0, ShowUi = 1, PlaySound = 4 }
 
 	/// <summary>A media player with no sound: it keeps its source and state; Prepare reports prepared, Start plays to completion at once on the UI loop (looping ones keep playing).</summary>
 	public class MediaPlayer : Java.Lang.Object
@@ -548,7 +483,6 @@ namespace Android.Media
 		public float RightVolume { get; private set; } = 1f;
 		public int CurrentPosition { get; private set; }
 		public int Duration { get { return 0; } }
-		public Stream AudioStream { get; private set; }
 		public event EventHandler Prepared;
 		public event EventHandler Completion;
 		public event EventHandler<ErrorEventArgs> Error;
@@ -558,7 +492,6 @@ namespace Android.Media
 		public void SetDataSource(Context context, Android.Net.Uri uri) { DataSource = uri?.ToString(); }
 		public void SetDataSource(Java.IO.File fd, long offset, long length) { DataSource = fd.Path; }
 		public void SetDataSource(Java.IO.File fd) { DataSource = fd.Path; }
-		public void SetAudioStreamType(Stream streamtype) { AudioStream = streamtype; }
 		public void SetVolume(float left, float right) { LeftVolume = left; RightVolume = right; }
 		public void SetOnPreparedListener(IOnPreparedListener l) { m_prepared = l; }
 		public void SetOnCompletionListener(IOnCompletionListener l) { m_completion = l; }
@@ -644,7 +577,6 @@ namespace Android.Media
 		public IOnImageAvailableListener Listener { get; private set; }
 		public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { Listener = listener; }
 		public Image AcquireLatestImage() { return null; }
-		public Image AcquireNextImage() { return null; }
 		public void Close() { }
 		public interface IOnImageAvailableListener : IJavaObject { void OnImageAvailable(ImageReader reader); }
 	}
@@ -658,8 +590,6 @@ namespace Android.Media
 		public abstract class Plane : Java.Lang.Object
 		{
 			public abstract Java.Nio.ByteBuffer Buffer { get; }
-			public abstract int PixelStride { get; }
-			public abstract int RowStride { get; }
 		}
 	}
 }
@@ -671,9 +601,6 @@ namespace Android.Opengl
 	{
 		public static int[] Viewport = new int[4];
 		public static void GlViewport(int x, int y, int width, int height) { Viewport = new[] { x, y, width, height }; }
-		public const int GlColorBufferBit = 16384;
-		public static void GlClear(int mask) { }
-		public static void GlClearColor(float r, float g, float b, float a) { }
 	}
 }
 
@@ -700,20 +627,8 @@ namespace Android.Webkit
 	public class WebSettings : Java.Lang.Object
 	{
 		public bool JavaScriptEnabled { get; set; }
-		public bool DomStorageEnabled { get; set; }
-		public bool BuiltInZoomControls { get; set; }
-		public bool DisplayZoomControls { get; set; }
-		public bool LoadWithOverviewMode { get; set; }
-		public bool UseWideViewPort { get; set; }
-		public bool MediaPlaybackRequiresUserGesture { get; set; } = true;
-		public bool AllowFileAccess { get; set; } = true;
 		public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android) StandIn";
 		public CacheModes CacheMode { get; set; }
-		public void SetPluginState(PluginState state) { }
-		public void SetRenderPriority(RenderPriority priority) { }
-		public void SetSupportZoom(bool support) { }
-		public enum PluginState { On = 0, OnDemand = 1, Off = 2 }
-		public enum RenderPriority { Normal = 0, High = 1, Low = 2 }
 	}
 
 	public enum CacheModes { Default = -1, NoCache = 2, CacheElseNetwork = 1, CacheOnly = 3 }
@@ -728,11 +643,6 @@ namespace Android.Webkit
 
 	public enum ClientError { Unknown = -1, HostLookup = -2, Connect = -6, Timeout = -8, BadUrl = -12 }
 
-	public class WebChromeClient : Java.Lang.Object
-	{
-		public virtual void OnProgressChanged(WebView view, int newProgress) { }
-	}
-
 	/// <summary>A web view that loads nothing: LoadUrl asks the client whether to override, then reports started and finished with the URL on the UI loop.</summary>
 	public class WebView : Android.Widget.FrameLayout
 	{
@@ -746,10 +656,7 @@ namespace Android.Webkit
 		public readonly List<string> History = new List<string>();
 		WebViewClient m_client = new WebViewClient();
 		public void SetWebViewClient(WebViewClient client) { m_client = client ?? new WebViewClient(); }
-		public void SetWebChromeClient(WebChromeClient client) { }
 		public void SetBackgroundColor(int color) { }
-		public bool CanGoBack() { return History.Count > 1; }
-		public void GoBack() { if (CanGoBack()) { History.RemoveAt(History.Count - 1); Url = History.Last(); } }
 		public void LoadUrl(string url)
 		{
 			if (m_client.ShouldOverrideUrlLoading(this, url))
@@ -764,12 +671,7 @@ namespace Android.Webkit
 				m_client.OnPageFinished(this, url);
 			}, 0, this);
 		}
-		public void LoadData(string data, string mimeType, string encoding) { LoadedData = data; LoadUrl("data:" + mimeType + "," + data); }
-		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { LoadedData = data; LoadUrl(baseUrl ?? "about:blank"); }
 		public void StopLoading() { Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
-		public void Reload() { if (Url != null) LoadUrl(Url); }
-		public void ClearCache(bool includeDiskFiles) { }
-		public void ClearHistory() { History.Clear(); }
 		public void OnPause() { }
 		public void OnResume() { }
 		public void Destroy() { StopLoading(); }
@@ -808,7 +710,6 @@ namespace Android.Hardware.Camera2
 	{
 		public static readonly Key LensFacing = new Key("android.lens.facing");
 		public static readonly Key ScalerStreamConfigurationMap = new Key("android.scaler.streamConfigurationMap");
-		public static readonly Key SensorOrientation = new Key("android.sensor.orientation");
 		public Java.Lang.Object Get(Key key) { return null; }
 		public class Key : Java.Lang.Object { public Key(string name) { Name = name; } public string Name { get; } }
 	}
@@ -824,7 +725,6 @@ namespace Android.Hardware.Camera2
 			public abstract void OnOpened(CameraDevice camera);
 			public abstract void OnDisconnected(CameraDevice camera);
 			public abstract void OnError(CameraDevice camera, CameraError error);
-			public virtual void OnClosed(CameraDevice camera) { }
 		}
 	}
 
@@ -833,7 +733,6 @@ namespace Android.Hardware.Camera2
 		public abstract CameraDevice Device { get; }
 		public abstract int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler);
 		public abstract int Capture(CaptureRequest request, CaptureCallback listener, Handler handler);
-		public abstract void StopRepeating();
 		public abstract void Close();
 		public abstract class StateCallback : Java.Lang.Object
 		{
@@ -842,19 +741,11 @@ namespace Android.Hardware.Camera2
 		}
 		public abstract class CaptureCallback : Java.Lang.Object
 		{
-			public virtual void OnCaptureCompleted(CameraCaptureSession session, CaptureRequest request, TotalCaptureResult result) { }
-			public virtual void OnCaptureProgressed(CameraCaptureSession session, CaptureRequest request, CaptureResult partialResult) { }
 		}
 	}
 
-	public class CaptureResult : Java.Lang.Object { }
-	public class TotalCaptureResult : CaptureResult { }
-
 	public class CaptureRequest : Java.Lang.Object
 	{
-		public static readonly CameraCharacteristics.Key ControlAfMode = new CameraCharacteristics.Key("android.control.afMode");
-		public static readonly CameraCharacteristics.Key ControlAeMode = new CameraCharacteristics.Key("android.control.aeMode");
-		public static readonly CameraCharacteristics.Key JpegOrientation = new CameraCharacteristics.Key("android.jpeg.orientation");
 		public class Builder : Java.Lang.Object
 		{
 			public readonly List<Surface> Targets = new List<Surface>();
@@ -894,7 +785,6 @@ namespace Android.Util
 	public static class Log
 	{
 		static int Write(string level, string tag, string msg) { Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
-		public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
 		public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
 		public static int Info(string tag, string msg) { return Write("I", tag, msg); }
 		public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
@@ -913,6 +803,5 @@ namespace Android.Util
 		public static float Sin(float angle) { return (float)Math.Sin(angle); }
 		public static float Cos(float angle) { return (float)Math.Cos(angle); }
 		public static float Floor(float value) { return (float)Math.Floor(value); }
-		public static float Ceil(float value) { return (float)Math.Ceiling(value); }
 	}
 }

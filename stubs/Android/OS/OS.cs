@@ -24,7 +24,6 @@ namespace Android.OS
 		readonly System.Diagnostics.Stopwatch m_clock = System.Diagnostics.Stopwatch.StartNew();
 
 		public static Looper MainLooper { get { return s_main; } }
-		public static Looper MyLooper() { return s_main.IsCurrentThread ? s_main : null; }
 
 		/// <summary>Makes the calling thread the UI thread (the launcher calls this once before pumping).</summary>
 		public static void PrepareMainLooper()
@@ -158,7 +157,6 @@ namespace Android.OS
 		public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) { m_looper.Post(runnable.Run, delayMillis, runnable); return true; }
 		public void RemoveCallbacks(Java.Lang.IRunnable runnable) { m_looper.Remove((a, t) => ReferenceEquals(t, runnable)); }
 		public void RemoveCallbacks(Action action) { m_looper.Remove((a, t) => a == action); }
-		public void RemoveCallbacksAndMessages(Java.Lang.Object token) { m_looper.Remove((a, t) => ReferenceEquals(t, this) || (token != null && ReferenceEquals(t, token))); }
 	}
 
 	public enum AsyncTaskStatus
@@ -171,7 +169,6 @@ namespace Android.OS
 	public abstract class AsyncTask : Java.Lang.Object
 	{
 		volatile bool m_cancelled;
-		public AsyncTaskStatus GetStatus() { return Status; }
 		public AsyncTaskStatus Status { get; private set; }
 		public bool IsCancelled { get { return m_cancelled; } }
 
@@ -215,14 +212,7 @@ namespace Android.OS
 	{
 		public static string DirectoryDownloads = "Download";
 		public static string DirectoryPictures = "Pictures";
-		public static string DirectoryDcim = "DCIM";
-		public static string DirectoryMusic = "Music";
-		public static string DirectoryMovies = "Movies";
-		public static string DirectoryDocuments = "Documents";
-		public static string MediaMounted = "mounted";
-		public static string ExternalStorageState { get { return MediaMounted; } }
 		public static Java.IO.File ExternalStorageDirectory { get { return new Java.IO.File(System.IO.Path.Combine(Application.DataRoot, "sdcard")); } }
-		public static Java.IO.File DataDirectory { get { return new Java.IO.File(System.IO.Path.Combine(Application.DataRoot, "data")); } }
 
 		public static Java.IO.File GetExternalStoragePublicDirectory(string type)
 		{
@@ -256,16 +246,6 @@ namespace Android.OS
 	{
 	}
 
-	public interface IParcelable : Android.Runtime.IJavaObject
-	{
-	}
-
-	public static class SystemClock
-	{
-		public static long UptimeMillis() { return Looper.MainLooper.UptimeMillis; }
-		public static long ElapsedRealtime() { return Looper.MainLooper.UptimeMillis; }
-	}
-
 	/// <summary>Keeps the values it is given under their keys.</summary>
 	public class Bundle : Java.Lang.Object
 	{
@@ -273,13 +253,11 @@ namespace Android.OS
 		public Bundle() { }
 		public Bundle(Bundle other) { if (other != null) foreach (var kv in other.m_values) m_values[kv.Key] = kv.Value; }
 
-		public ICollection<string> KeySet() { return m_values.Keys.ToList(); }
 		public int Size() { return m_values.Count; }
 		public bool IsEmpty { get { return m_values.Count == 0; } }
 		public bool ContainsKey(string key) { return m_values.ContainsKey(key); }
 		public void Remove(string key) { m_values.Remove(key); }
 		public void Clear() { m_values.Clear(); }
-		public void PutAll(Bundle other) { foreach (var kv in other.m_values) m_values[kv.Key] = kv.Value; }
 		public Java.Lang.Object Get(string key) { return m_values.TryGetValue(key, out var v) ? Box(v) : null; }
 
 		T Read<T>(string key, T defaultValue)
@@ -325,23 +303,13 @@ namespace Android.OS
 		public void PutBoolean(string key, bool value) { m_values[key] = value; }
 		public void PutByteArray(string key, byte[] value) { m_values[key] = value; }
 		public void PutStringArray(string key, string[] value) { m_values[key] = value; }
-		public void PutIntArray(string key, int[] value) { m_values[key] = value; }
 		public void PutBundle(string key, Bundle value) { m_values[key] = value; }
-		public void PutParcelable(string key, IParcelable value) { m_values[key] = value; }
-		public void PutSerializable(string key, object value) { m_values[key] = value; }
 
 		public string GetString(string key) { var v = Read<object>(key, null); return v?.ToString(); }
 		public string GetString(string key, string defaultValue) { return GetString(key) ?? defaultValue; }
 		public int GetInt(string key, int defaultValue = 0) { return Read(key, defaultValue); }
-		public long GetLong(string key, long defaultValue = 0) { return Read(key, defaultValue); }
 		public float GetFloat(string key, float defaultValue = 0) { return Read(key, defaultValue); }
 		public double GetDouble(string key, double defaultValue = 0) { return Read(key, defaultValue); }
 		public bool GetBoolean(string key, bool defaultValue = false) { return Read(key, defaultValue); }
-		public byte[] GetByteArray(string key) { return Read<byte[]>(key, null); }
-		public string[] GetStringArray(string key) { return Read<string[]>(key, null); }
-		public int[] GetIntArray(string key) { return Read<int[]>(key, null); }
-		public Bundle GetBundle(string key) { return Read<Bundle>(key, null); }
-		public Java.Lang.Object GetParcelable(string key) { return Read<Java.Lang.Object>(key, null); }
-		public object GetSerializable(string key) { return Read<object>(key, null); }
 	}
 }

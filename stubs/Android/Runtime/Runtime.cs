@@ -24,19 +24,11 @@ namespace Android.Runtime
 		public string Signature { get; set; }
 		public string Connector { get; set; }
 		public bool DoNotGenerateAcw { get; set; }
-		public int ApiSince { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.ReturnValue | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field)]
 	public sealed class GeneratedEnumAttribute : Attribute
 	{
-	}
-
-	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Class)]
-	public sealed class PreserveAttribute : Attribute
-	{
-		public bool AllMembers { get; set; }
-		public bool Conditional { get; set; }
 	}
 
 	public static class ResourceIdManager
@@ -70,11 +62,4 @@ namespace Java.Interop
 		public string Name { get; }
 	}
 
-	public static class JavaObjectExtensions
-	{
-		public static TResult JavaCast<TResult>(this Android.Runtime.IJavaObject instance) where TResult : class, Android.Runtime.IJavaObject
-		{
-			return Android.Runtime.Extensions.JavaCast<TResult>(instance);
-		}
-	}
 }

@@ -24,7 +24,6 @@ namespace Android.Support.V4.App
 		public Context Context { get { return Activity; } }
 		public Android.Views.View View { get; private set; }
 		public FragmentManager FragmentManager { get; internal set; }
-		public FragmentManager ChildFragmentManager { get { return m_child ?? (m_child = new FragmentManager(Activity)); } }
 		FragmentManager m_child;
 		public Bundle Arguments { get; set; }
 		public string Tag { get; internal set; }
@@ -34,11 +33,7 @@ namespace Android.Support.V4.App
 		public bool IsHidden { get; internal set; }
 		public bool IsVisible { get { return IsAdded && !IsHidden && View != null && View.IsAttachedToWindow && View.Visibility == ViewStates.Visible; } }
 		public bool IsResumed { get { return m_state == State.Resumed; } }
-		public bool IsDetached { get { return Activity == null; } }
 		public bool IsRemoving { get; internal set; }
-		public bool RetainInstance { get; set; }
-		public bool HasOptionsMenu { get; private set; }
-		public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; }
 		public Resources Resources { get { return Activity.Resources; } }
 		public LayoutInflater LayoutInflater { get { return LayoutInflater.From(Activity); } }
 		public string GetString(int resId) { return Activity.GetString(resId); }
@@ -63,8 +58,6 @@ namespace Android.Support.V4.App
 		public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 		public virtual void OnLowMemory() { }
-		public virtual void SetMenuVisibility(bool menuVisible) { }
-		public virtual bool UserVisibleHint { get; set; } = true;
 
 		/// <summary>Attach, create, make the view into the container, and catch up with the activity's state.</summary>
 		internal void PerformAdd(FragmentActivity activity, FragmentManager manager, ViewGroup container)
@@ -138,15 +131,6 @@ namespace Android.Support.V4.App
 		}
 	}
 
-	public class DialogFragment : Fragment
-	{
-		public Dialog Dialog { get; private set; }
-		public bool Cancelable { get; set; } = true;
-		public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
-		public void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); Dialog = OnCreateDialog(null); if (View != null) Dialog.SetContentView(View); Dialog.Show(); }
-		public void Dismiss() { Dialog?.Dismiss(); FragmentManager?.BeginTransaction().Remove(this).Commit(); }
-	}
-
 	public class FragmentActivity : Android.App.Activity
 	{
 		FragmentManager m_manager;
@@ -201,10 +185,6 @@ namespace Android.Support.V4.App
 		public event EventHandler BackStackChanged;
 		public bool IsDestroyed { get { return m_activity.IsDestroyed; } }
 		public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
-		public Fragment FindFragmentById(int id) { return m_fragments.LastOrDefault(f => f.Id == id || f.ContainerId == id); }
-		public Fragment FindFragmentByTag(string tag) { return m_fragments.LastOrDefault(f => f.Tag == tag); }
-		public bool ExecutePendingTransactions() { return false; }
-		public IBackStackEntry GetBackStackEntryAt(int index) { return m_backStack[index]; }
 		public void PopBackStack() { Looper.MainLooper.Post(() => PopBackStackImmediate()); }
 		public const int PopBackStackInclusive = 1;
 		public void PopBackStack(string name, int flags) { Looper.MainLooper.Post(() => PopBackStackImmediate(name, flags)); }
@@ -236,7 +216,6 @@ namespace Android.Support.V4.App
 			}
 			return true;
 		}
-		public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) { BackStackChanged += (s, e) => listener.OnBackStackChanged(); }
 
 		internal void DoAdd(Fragment f, int containerId, string tag)
 		{
@@ -254,7 +233,6 @@ namespace Android.Support.V4.App
 		internal void DoRemove(Fragment f) { if (m_fragments.Remove(f)) f.PerformRemove(); }
 		internal void PushBackStack(FragmentTransaction t) { m_backStack.Add(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
 		public interface IBackStackEntry : IJavaObject { string Name { get; } int Id { get; } }
-		public interface IOnBackStackChangedListener : IJavaObject { void OnBackStackChanged(); }
 	}
 
 
@@ -282,9 +260,7 @@ namespace Android.Support.V4.App
 		public FragmentTransaction Attach(Fragment fragment) { m_ops.Add(("add", fragment, fragment.ContainerId, fragment.Tag)); return this; }
 		public FragmentTransaction SetCustomAnimations(int enter, int exit) { CustomAnimations = (enter, exit, 0, 0); return this; }
 		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { CustomAnimations = (enter, exit, popEnter, popExit); return this; }
-		public FragmentTransaction SetTransition(int transit) { return this; }
 		public FragmentTransaction AddToBackStack(string name) { m_addToBackStack = true; Name = name; return this; }
-		public FragmentTransaction DisallowAddToBackStack() { m_addToBackStack = false; return this; }
 		public bool IsEmpty { get { return m_ops.Count == 0; } }
 		public int Commit()
 		{
@@ -333,7 +309,6 @@ namespace Android.Support.V4.App
 			return Id;
 		}
 		public int CommitAllowingStateLoss() { return Commit(); }
-		public void CommitNow() { Commit(); }
 		internal void Undo() { for (var i = m_undo.Count - 1; i >= 0; i--) m_undo[i](); }
 	}
 }
@@ -343,17 +318,11 @@ namespace Android.Support.V4.View
 	public static class ViewCompat
 	{
 		public static void SetBackgroundTintList(Android.Views.View view, ColorStateList tint) { view.BackgroundTintList = tint; }
-		public static void SetElevation(Android.Views.View view, float elevation) { view.Elevation = elevation; }
-		public static float GetElevation(Android.Views.View view) { return view.Elevation; }
-		public static void SetTranslationZ(Android.Views.View view, float z) { view.TranslationZ = z; }
 		public static void SetAlpha(Android.Views.View view, float alpha) { view.Alpha = alpha; }
 		public static bool IsAttachedToWindow(Android.Views.View view) { return view.IsAttachedToWindow; }
 		public static void PostInvalidateOnAnimation(Android.Views.View view) { view.PostInvalidate(); }
 		public static void PostOnAnimation(Android.Views.View view, Java.Lang.IRunnable action) { view.Post(action); }
 		public static void SetLayerType(Android.Views.View view, LayerType type, Android.Graphics.Paint paint) { view.SetLayerType(type, paint); }
-		public static bool CanScrollHorizontally(Android.Views.View v, int direction) { return false; }
-		public static bool CanScrollVertically(Android.Views.View v, int direction) { return false; }
-		public static int GenerateViewId() { return System.Threading.Interlocked.Increment(ref s_nextId); }
 		static int s_nextId = 0x00100000;
 	}
 
@@ -371,8 +340,6 @@ namespace Android.Support.V4.View
 		public virtual void DestroyItem(Android.Views.View container, int position, Java.Lang.Object @object) { throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden"); }
 		public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { DestroyItem((Android.Views.View)container, position, @object); }
 		public virtual int GetItemPosition(Java.Lang.Object @object) { return PositionUnchanged; }
-		public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) { return null; }
-		public virtual float GetPageWidth(int position) { return 1f; }
 		public virtual void StartUpdate(ViewGroup container) { }
 		public virtual void FinishUpdate(ViewGroup container) { }
 		public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
@@ -473,13 +440,7 @@ namespace Android.Support.V4.View
 			}
 		}
 		public event EventHandler<PageSelectedEventArgs> PageSelected;
-		public event EventHandler<PageScrolledEventArgs> PageScrolled;
-		public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
 		public void SetOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Clear(); if (listener != null) m_listeners.Add(listener); }
-		public void AddOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Add(listener); }
-		public void RemoveOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Remove(listener); }
-		public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) { }
-		public bool ArrowScroll(int direction) { SetCurrentItem(m_current + (direction == (int)FocusSearchDirection.Right ? 1 : -1), true); return true; }
 		protected override void OnLayout(bool changed, int l, int t, int r, int b)
 		{
 			for (var i = 0; i < ChildCount; i++)
@@ -502,16 +463,7 @@ namespace Android.Support.V4.View
 			void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
 			void OnPageSelected(int position);
 		}
-		public interface IPageTransformer : IJavaObject { void TransformPage(Android.Views.View page, float position); }
-		public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
-		{
-			public virtual void OnPageScrollStateChanged(int state) { }
-			public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
-			public virtual void OnPageSelected(int position) { }
-		}
 		public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
-		public class PageScrolledEventArgs : EventArgs { public int Position { get; set; } public float PositionOffset { get; set; } public int PositionOffsetPixels { get; set; } }
-		public class PageScrollStateChangedEventArgs : EventArgs { public int State { get; set; } }
 	}
 }
 
@@ -528,11 +480,8 @@ namespace Android.Support.V4.Widget
 		protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new FrameLayout.LayoutParams(Context, attrs); }
 		public void SetDrawerListener(IDrawerListener listener) { m_listener = listener; }
-		public void AddDrawerListener(IDrawerListener listener) { m_listener = listener; }
 		public void SetDrawerShadow(int resId, int gravity) { }
 		public void SetDrawerShadow(Drawable shadow, int gravity) { }
-		public void SetDrawerLockMode(int lockMode) { }
-		public void SetScrimColor(int color) { }
 		public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
 		public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
 		Android.Views.View Drawer(int gravity)
@@ -550,7 +499,6 @@ namespace Android.Support.V4.Widget
 		}
 		public bool IsDrawerOpen(int gravity) { var d = Drawer(gravity); return d != null && m_open.Contains(d); }
 		public bool IsDrawerOpen(Android.Views.View drawer) { return m_open.Contains(drawer); }
-		public bool IsDrawerVisible(int gravity) { return IsDrawerOpen(gravity); }
 		public void OpenDrawer(int gravity) { OpenDrawer(Drawer(gravity)); }
 		public void CloseDrawer(int gravity) { CloseDrawer(Drawer(gravity)); }
 		public void OpenDrawer(Android.Views.View drawer)
@@ -573,7 +521,6 @@ namespace Android.Support.V4.Widget
 			m_listener?.OnDrawerClosed(drawer);
 			DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawer));
 		}
-		public void CloseDrawers() { foreach (var d in m_open.ToList()) CloseDrawer(d); }
 		public interface IDrawerListener : IJavaObject
 		{
 			void OnDrawerClosed(Android.Views.View drawerView);
@@ -601,11 +548,7 @@ namespace Android.Support.V4.Widget
 		public bool Refreshing { get; set; }
 		public event EventHandler Refresh;
 		IOnRefreshListener m_listener;
-		public void SetOnRefreshListener(IOnRefreshListener listener) { m_listener = listener; }
 		public void SetColorScheme(params int[] colors) { }
-		public void SetColorSchemeColors(params int[] colors) { }
-		public void SetColorSchemeResources(params int[] colorResIds) { }
-		public void SetProgressBackgroundColorSchemeColor(int color) { }
 		public void PerformRefresh()
 		{
 			Refreshing = true;

@@ -46,7 +46,6 @@ namespace Android.Util
 		public string File { get; }
 		public int AttributeCount { get { return m_attrs.Count; } }
 		public string GetAttributeName(int index) { return m_attrs[index].Name.LocalName; }
-		public string GetAttributeNamespace(int index) { return m_attrs[index].Name.NamespaceName; }
 		public string GetAttributeValue(int index) { return m_attrs[index].Value; }
 
 		/// <summary>The attribute of that name; android's namespace must match, any other namespace (res-auto, the app's) matches by name.</summary>

@@ -51,13 +51,8 @@ namespace Android.Views
 		public float GetY() { return m_y; }
 		public float GetX(int pointerIndex) { return m_x; }
 		public float GetY(int pointerIndex) { return m_y; }
-		public int GetPointerId(int pointerIndex) { return pointerIndex; }
-		public int FindPointerIndex(int pointerId) { return pointerId == 0 ? 0 : -1; }
 		public int PointerCount { get { return 1; } }
-		public int HistorySize { get { return 0; } }
-		public float Pressure { get { return 1f; } }
 		public void OffsetLocation(float dx, float dy) { m_x += dx; m_y += dy; }
-		public void SetLocation(float x, float y) { m_x = x; m_y = y; }
 		public void Recycle() { }
 	}
 
@@ -68,7 +63,6 @@ namespace Android.Views
 		public Keycode KeyCode { get; }
 		public int RepeatCount { get { return 0; } }
 		public bool IsCanceled { get { return false; } }
-		public int UnicodeChar { get { return 0; } }
 	}
 
 	public class DragEvent : Java.Lang.Object
@@ -139,12 +133,7 @@ namespace Android.Views
 		public int Width { get { return Application.Metrics.WidthPixels; } }
 		public int Height { get { return Application.Metrics.HeightPixels; } }
 		public SurfaceOrientation Rotation { get { return SurfaceOrientation.Rotation0; } }
-		public int DisplayId { get { return 0; } }
 		public void GetSize(Point outSize) { outSize.X = Width; outSize.Y = Height; }
-		public void GetRealSize(Point outSize) { GetSize(outSize); }
-		public void GetMetrics(DisplayMetrics outMetrics) { var m = Application.Metrics; outMetrics.WidthPixels = m.WidthPixels; outMetrics.HeightPixels = m.HeightPixels; outMetrics.Density = m.Density; outMetrics.ScaledDensity = m.ScaledDensity; outMetrics.DensityDpi = m.DensityDpi; outMetrics.Xdpi = m.Xdpi; outMetrics.Ydpi = m.Ydpi; }
-		public void GetRealMetrics(DisplayMetrics outMetrics) { GetMetrics(outMetrics); }
-		public void GetRectSize(Rect outSize) { outSize.Set(0, 0, Width, Height); }
 
 		static class Application
 		{
@@ -179,8 +168,6 @@ namespace Android.Views
 			public int X;
 			public int Y;
 			public float Alpha = 1f;
-			public float DimAmount;
-			public float ScreenBrightness = -1f;
 			public SoftInput SoftInputMode;
 		}
 	}
@@ -205,21 +192,15 @@ namespace Android.Views
 		public SoftInput SoftInputMode { get; private set; }
 		public IWindowManager WindowManager { get { return Android.Views.WindowManager.Instance; } }
 		public Drawable BackgroundDrawable { get; private set; }
-		public Color StatusBarColor { get; set; }
-		public Color NavigationBarColor { get; set; }
 		public bool RequestFeature(WindowFeatures featureId) { return m_features.Add(featureId); }
 		public bool HasFeature(WindowFeatures feature) { return m_features.Contains(feature); }
 		public void SetSoftInputMode(SoftInput mode) { SoftInputMode = mode; }
 		public void AddFlags(WindowManagerFlags flags) { Attributes.Flags |= flags; }
-		public void ClearFlags(WindowManagerFlags flags) { Attributes.Flags &= ~flags; }
 		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask); }
 		public void SetBackgroundDrawable(Drawable drawable) { BackgroundDrawable = drawable; }
-		public void SetBackgroundDrawableResource(int resId) { BackgroundDrawable = Context.Resources.GetDrawable(resId); }
-		public void SetLayout(int width, int height) { Attributes.Width = width; Attributes.Height = height; }
 		public void SetGravity(GravityFlags gravity) { Attributes.Gravity = gravity; }
 		public void SetContentView(View view) { ContentFrame.RemoveAllViews(); ContentFrame.AddView(view, view.LayoutParameters ?? new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
 		public View FindViewById(int id) { return DecorView.FindViewById(id); }
-		public void SetStatusBarColor(Color color) { StatusBarColor = color; }
 
 		/// <summary>Measures and lays out the decor at the display's size (the launcher runs this before showing the tree).</summary>
 		public void PerformLayout()
@@ -240,7 +221,6 @@ namespace Android.Views
 		MotionEvent m_down;
 		public GestureDetector(Context context, IOnGestureListener listener) { m_listener = listener; }
 		public GestureDetector(IOnGestureListener listener) { m_listener = listener; }
-		public bool IsLongpressEnabled { get; set; } = true;
 
 		/// <summary>A down, then an up near it is a single tap; an up far from it is a fling with the distance as velocity.</summary>
 		public bool OnTouchEvent(MotionEvent e)
@@ -291,47 +271,17 @@ namespace Android.Views
 			bool OnSingleTapConfirmed(MotionEvent e);
 		}
 
-		public class SimpleOnGestureListener : Java.Lang.Object, IOnGestureListener, IOnDoubleTapListener
-		{
-			public virtual bool OnDown(MotionEvent e) { return false; }
-			public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) { return false; }
-			public virtual void OnLongPress(MotionEvent e) { }
-			public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) { return false; }
-			public virtual void OnShowPress(MotionEvent e) { }
-			public virtual bool OnSingleTapUp(MotionEvent e) { return false; }
-			public virtual bool OnDoubleTap(MotionEvent e) { return false; }
-			public virtual bool OnDoubleTapEvent(MotionEvent e) { return false; }
-			public virtual bool OnSingleTapConfirmed(MotionEvent e) { return false; }
-		}
 	}
 
 	public class ScaleGestureDetector : Java.Lang.Object
 	{
 		public ScaleGestureDetector(Context context, IOnScaleGestureListener listener) { }
-		public float ScaleFactor { get { return 1f; } }
-		public float FocusX { get { return 0; } }
-		public float FocusY { get { return 0; } }
-		public bool IsInProgress { get { return false; } }
 		public bool OnTouchEvent(MotionEvent e) { return false; }
 		public interface IOnScaleGestureListener : IJavaObject
 		{
 			bool OnScale(ScaleGestureDetector detector);
 			bool OnScaleBegin(ScaleGestureDetector detector);
 			void OnScaleEnd(ScaleGestureDetector detector);
-		}
-	}
-
-	public static class ViewConfiguration
-	{
-		public static int TapTimeout { get { return 100; } }
-		public static int LongPressTimeout { get { return 500; } }
-		public static int DoubleTapTimeout { get { return 300; } }
-		public static Config Get(Context context) { return new Config(); }
-		public sealed class Config : Java.Lang.Object
-		{
-			public int ScaledTouchSlop { get { return 8; } }
-			public int ScaledMinimumFlingVelocity { get { return 50; } }
-			public int ScaledMaximumFlingVelocity { get { return 8000; } }
 		}
 	}
 
@@ -348,14 +298,10 @@ namespace Android.Views
 		public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
 		public ViewPropertyAnimator SetStartDelay(long startDelay) { StartDelay = startDelay; return this; }
 		public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) { return this; }
-		public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { m_listener = listener; return this; }
 		public ViewPropertyAnimator WithEndAction(Action action) { m_endAction = action; return this; }
 		public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) { m_endAction = runnable.Run; return this; }
-		public ViewPropertyAnimator WithStartAction(Action action) { m_startAction = action; return this; }
-		public ViewPropertyAnimator WithLayer() { return this; }
 		ViewPropertyAnimator Step(Action a) { m_steps.Add(a); ScheduleStart(); return this; }
 		public ViewPropertyAnimator Alpha(float value) { return Step(() => m_view.Alpha = value); }
-		public ViewPropertyAnimator AlphaBy(float value) { return Step(() => m_view.Alpha += value); }
 		public ViewPropertyAnimator TranslationX(float value) { return Step(() => m_view.TranslationX = value); }
 		public ViewPropertyAnimator TranslationY(float value) { return Step(() => m_view.TranslationY = value); }
 		public ViewPropertyAnimator TranslationXBy(float value) { return Step(() => m_view.TranslationX += value); }
@@ -363,8 +309,6 @@ namespace Android.Views
 		public ViewPropertyAnimator TranslationZ(float value) { return Step(() => m_view.TranslationZ = value); }
 		public ViewPropertyAnimator X(float value) { return Step(() => m_view.SetX(value)); }
 		public ViewPropertyAnimator Y(float value) { return Step(() => m_view.SetY(value)); }
-		public ViewPropertyAnimator XBy(float value) { return Step(() => m_view.SetX(m_view.GetX() + value)); }
-		public ViewPropertyAnimator YBy(float value) { return Step(() => m_view.SetY(m_view.GetY() + value)); }
 		public ViewPropertyAnimator ScaleX(float value) { return Step(() => m_view.ScaleX = value); }
 		public ViewPropertyAnimator ScaleY(float value) { return Step(() => m_view.ScaleY = value); }
 		public ViewPropertyAnimator ScaleXBy(float value) { return Step(() => m_view.ScaleX += value); }
@@ -464,7 +408,6 @@ namespace Android.Views
 		public bool IsAvailable { get { return SurfaceTexture != null; } }
 		Matrix m_transform = new Matrix();
 		public void SetTransform(Matrix transform) { m_transform = transform; }
-		public Matrix GetTransform(Matrix transform) { return m_transform; }
 		public Bitmap Bitmap { get { return GetBitmap(Width, Height); } }
 		public Bitmap GetBitmap(int width, int height) { return Bitmap.CreateBitmap(Math.Max(1, width), Math.Max(1, height), Bitmap.Config.Argb8888); }
 		protected override void OnAttachedToWindow()
@@ -511,12 +454,8 @@ namespace Android.Views.InputMethods
 	{
 		public static readonly InputMethodManager Instance = new InputMethodManager();
 		public View ServedView { get; private set; }
-		public bool IsAcceptingText { get { return ServedView != null; } }
-		public bool IsActive { get { return ServedView != null; } }
 		public bool ShowSoftInput(View view, ShowFlags flags) { ServedView = view; return true; }
 		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { var shown = ServedView != null; ServedView = null; return shown; }
-		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
-		public void RestartInput(View view) { }
 	}
 }
 
@@ -561,11 +500,9 @@ namespace Android.Views.Animations
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
 		public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
 		IAnimationListener m_listener;
-		public void SetAnimationListener(IAnimationListener listener) { m_listener = listener; }
 		public void SetInterpolator(IInterpolator i) { Interpolator = i; }
 		public void SetInterpolator(Context context, int resId) { }
 		public void Start() { HasStarted = true; }
-		public void StartNow() { HasStarted = true; }
 		public void Reset() { HasStarted = HasEnded = m_cancelled = false; }
 		public void Cancel() { m_cancelled = true; }
 		public virtual void Initialize(int width, int height, int parentWidth, int parentHeight) { }
@@ -648,43 +585,6 @@ namespace Android.Views.Animations
 	{
 		public AnimationSet(bool shareInterpolator) { }
 		public readonly List<Animation> Animations = new List<Animation>();
-		public void AddAnimation(Animation a) { Animations.Add(a); Duration = Math.Max(Duration, a.StartOffset + a.Duration); }
 	}
 
-	/// <summary>Loads an animation resource (Resources/anim/*.xml): its duration, offset and end values.</summary>
-	public static class AnimationUtils
-	{
-		public static Animation LoadAnimation(Context context, int id)
-		{
-			var file = Android.Content.Res.ResourceTable.FindFile("anim", id, out var name, out var owner);
-			if (file == null)
-			{
-				throw new Android.Content.Res.Resources.NotFoundException("Resource ID #0x" + id.ToString("x"));
-			}
-			return Load(System.Xml.Linq.XDocument.Load(file).Root);
-		}
-
-		static Animation Load(System.Xml.Linq.XElement e)
-		{
-			float F(string n, float d) { var v = (string)e.Attribute(System.Xml.Linq.XName.Get(n, Android.Util.XmlAttributeSet.AndroidNs)); return v == null ? d : float.Parse(v.TrimEnd('%', 'p'), System.Globalization.CultureInfo.InvariantCulture); }
-			Animation a;
-			switch (e.Name.LocalName)
-			{
-				case "alpha": a = new AlphaAnimation(F("fromAlpha", 1), F("toAlpha", 1)); break;
-				case "translate": a = new TranslateAnimation(F("fromXDelta", 0), F("toXDelta", 0), F("fromYDelta", 0), F("toYDelta", 0)); break;
-				case "scale": a = new ScaleAnimation(F("fromXScale", 1), F("toXScale", 1), F("fromYScale", 1), F("toYScale", 1)); break;
-				case "rotate": a = new RotateAnimation(F("fromDegrees", 0), F("toDegrees", 0)); break;
-				default:
-					var set = new AnimationSet(true);
-					foreach (var c in e.Elements()) set.AddAnimation(Load(c));
-					a = set;
-					break;
-			}
-			a.Duration = Math.Max(a.Duration, (long)F("duration", 0));
-			a.StartOffset = (long)F("startOffset", 0);
-			return a;
-		}
-
-		public static long CurrentAnimationTimeMillis() { return Looper.MainLooper.UptimeMillis; }
-	}
 }

@@ -22,9 +22,7 @@ namespace Android.Views
 	[Flags]
 	public enum SystemUiFlags { Visible = 0, LowProfile = 1, HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, Immersive = 2048, ImmersiveSticky = 4096 }
 	public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
-	public enum SoundEffects { Click = 0 }
 	public enum DescendantFocusability { BeforeDescendants = 131072, AfterDescendants = 262144, BlockDescendants = 393216 }
-	public enum ScrollbarStyles { InsideOverlay = 0 }
 	public enum OverScrollMode { Always = 0, IfContentScrolls = 1, Never = 2 }
 
 	public interface IViewParent : IJavaObject
@@ -126,9 +124,7 @@ namespace Android.Views
 		public bool HasWindowFocus { get { return m_attached; } }
 		public virtual void ClearFocus() { if (IsFocused) { RootView.m_focused = null; OnFocusChanged(false); } }
 		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); m_focusListener?.OnFocusChange(this, hasFocus); }
-		public bool IsInTouchMode { get { return true; } }
 		public bool SoundEffectsEnabled { get; set; } = true;
-		public bool HapticFeedbackEnabled { get; set; } = true;
 		public bool WillNotDraw { get; private set; }
 		public void SetWillNotDraw(bool willNotDraw) { WillNotDraw = willNotDraw; }
 		public LayerType LayerType { get; private set; }
@@ -143,16 +139,11 @@ namespace Android.Views
 		protected int SuggestedMinimumWidth { get { return MinimumWidth; } }
 		protected int SuggestedMinimumHeight { get { return MinimumHeight; } }
 		public bool KeepScreenOn { get; set; }
-		public bool DrawingCacheEnabled { get; set; }
 		public OverScrollMode OverScrollMode { get; set; }
-		public bool VerticalScrollBarEnabled { get; set; }
-		public bool HorizontalScrollBarEnabled { get; set; }
 		public int ScrollX { get; set; }
 		public int ScrollY { get; set; }
 		public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-		public void ScrollBy(int x, int y) { ScrollX += x; ScrollY += y; }
 		public IBinder WindowToken { get { return m_attached ? RootToken.Instance : null; } }
-		public IBinder ApplicationWindowToken { get { return WindowToken; } }
 		sealed class RootToken : Java.Lang.Object, IBinder { public static readonly RootToken Instance = new RootToken(); }
 
 		// Parents and tree
@@ -190,7 +181,6 @@ namespace Android.Views
 
 		public View FindViewById(int id) { return FindViewTraversal(id, true) ?? FindViewTraversal(id, false); }
 		public T FindViewById<T>(int id) where T : View { return (T)FindViewById(id); }
-		public View FindViewWithTag(Java.Lang.Object tag) { return Descendants(true).FirstOrDefault(v => Equals(v.Tag, tag)); }
 
 		/// <summary>A view matches by its number, or (second pass) by its layout id name when the caller's Resource class numbers that name otherwise.</summary>
 		View FindViewTraversal(int id, bool exact)
@@ -242,14 +232,10 @@ namespace Android.Views
 		public int Height { get { return Bottom - Top; } }
 		public int MeasuredWidth { get; private set; }
 		public int MeasuredHeight { get; private set; }
-		public int MeasuredWidthAndState { get { return MeasuredWidth; } }
-		public int MeasuredHeightAndState { get { return MeasuredHeight; } }
 		public int PaddingLeft { get; private set; }
 		public int PaddingTop { get; private set; }
 		public int PaddingRight { get; private set; }
 		public int PaddingBottom { get; private set; }
-		public int PaddingStart { get { return PaddingLeft; } }
-		public int PaddingEnd { get { return PaddingRight; } }
 		public virtual void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; RequestLayout(); }
 		public bool IsLayoutRequested { get; private set; }
 		public float TranslationX { get; set; }
@@ -268,8 +254,6 @@ namespace Android.Views
 		public float GetY() { return Top + TranslationY; }
 		public void SetX(float x) { TranslationX = x - Left; }
 		public void SetY(float y) { TranslationY = y - Top; }
-		public float GetZ() { return Z; }
-		public void SetZ(float z) { Z = z; }
 		public Matrix Matrix { get { var m = new Matrix(); m.SetTranslate(TranslationX, TranslationY); m.PreScale(ScaleX, ScaleY, PivotX, PivotY); return m; } }
 
 		public void GetLocationOnScreen(int[] location)
@@ -284,12 +268,9 @@ namespace Android.Views
 			location[1] = (int)y;
 		}
 
-		public void GetLocationInWindow(int[] location) { GetLocationOnScreen(location); }
 		public void GetDrawingRect(Rect outRect) { outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height); }
-		public void GetHitRect(Rect outRect) { outRect.Set((int)GetX(), (int)GetY(), (int)GetX() + Width, (int)GetY() + Height); }
 		public bool GetGlobalVisibleRect(Rect r) { var l = new int[2]; GetLocationOnScreen(l); r.Set(l[0], l[1], l[0] + Width, l[1] + Height); return IsShown && Width > 0 && Height > 0; }
 		public bool GetGlobalVisibleRect(Rect r, Point globalOffset) { return GetGlobalVisibleRect(r); }
-		public bool GetLocalVisibleRect(Rect r) { r.Set(0, 0, Width, Height); return IsShown && Width > 0 && Height > 0; }
 
 		public void Measure(int widthMeasureSpec, int heightMeasureSpec) { OnMeasure(widthMeasureSpec, heightMeasureSpec); }
 		protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -312,7 +293,6 @@ namespace Android.Views
 				default: return size;
 			}
 		}
-		public static int ResolveSizeAndState(int size, int measureSpec, int childState) { return ResolveSize(size, measureSpec); }
 
 		public void Layout(int l, int t, int r, int b)
 		{
@@ -359,10 +339,6 @@ namespace Android.Views
 		public virtual void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); }
 		public virtual void SetBackgroundResource(int resid) { Background = resid == 0 ? null : Resources.GetDrawable(resid); }
 		public ColorStateList BackgroundTintList { get; set; }
-		public Bitmap DrawingCache { get { return GetDrawingCache(false); } }
-		public Bitmap GetDrawingCache(bool autoScale) { var b = Bitmap.CreateBitmap(Math.Max(1, Width), Math.Max(1, Height), Bitmap.Config.Argb8888); Draw(new Canvas(b)); return b; }
-		public void BuildDrawingCache() { }
-		public void DestroyDrawingCache() { }
 
 		// Posting to the UI loop
 		public bool Post(Action action) { Looper.MainLooper.Post(action, 0, this); return true; }
@@ -393,11 +369,7 @@ namespace Android.Views
 		IOnDragListener m_dragListener;
 		public bool HasOnClickListeners { get { return Click != null || m_clickListener != null; } }
 		public void SetOnClickListener(IOnClickListener l) { m_clickListener = l; Clickable = true; }
-		public void SetOnLongClickListener(IOnLongClickListener l) { m_longClickListener = l; LongClickable = true; }
 		public void SetOnTouchListener(IOnTouchListener l) { m_touchListener = l; }
-		public void SetOnFocusChangeListener(IOnFocusChangeListener l) { m_focusListener = l; }
-		public void SetOnDragListener(IOnDragListener l) { m_dragListener = l; }
-		public IOnFocusChangeListener OnFocusChangeListener { get { return m_focusListener; } set { m_focusListener = value; } }
 
 		public virtual bool PerformClick()
 		{
@@ -415,22 +387,6 @@ namespace Android.Views
 			return handled;
 		}
 		public bool CallOnClick() { return PerformClick(); }
-		public virtual bool PerformLongClick()
-		{
-			if (m_longClickListener != null && m_longClickListener.OnLongClick(this))
-			{
-				return true;
-			}
-			if (LongClick != null)
-			{
-				var e = new LongClickEventArgs(true);
-				LongClick(this, e);
-				return e.Handled;
-			}
-			return false;
-		}
-		public bool PerformHapticFeedback(FeedbackConstants feedbackConstant) { return HapticFeedbackEnabled; }
-		public void PlaySoundEffect(SoundEffects soundConstant) { }
 
 		/// <summary>Touch listeners first, then OnTouchEvent; a clickable, enabled view clicks on the up that follows a down on it.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent e)
@@ -501,7 +457,6 @@ namespace Android.Views
 			DispatchDragEvent(new DragEvent(DragAction.Started, 0, 0, data, myLocalState));
 			return true;
 		}
-		public bool StartDragAndDrop(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags) { return StartDrag(data, shadowBuilder, myLocalState, flags); }
 		/// <summary>The local state and data of the drag this view started (the launcher delivers drops with it).</summary>
 		public Java.Lang.Object DragState { get; private set; }
 		public ClipData DragData { get; private set; }
@@ -528,7 +483,6 @@ namespace Android.Views
 		public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
 		public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 		public interface IOnDragListener : IJavaObject { bool OnDrag(View v, DragEvent e); }
-		public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
 		public class LongClickEventArgs : EventArgs { public LongClickEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
 		public class TouchEventArgs : EventArgs { public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public MotionEvent Event { get; } }
@@ -549,24 +503,16 @@ namespace Android.Views
 			public DragShadowBuilder() { }
 			public DragShadowBuilder(View view) { View = view; }
 			public View View { get; }
-			public virtual void OnProvideShadowMetrics(Point shadowSize, Point shadowTouchPoint) { }
-			public virtual void OnDrawShadow(Canvas canvas) { }
 		}
 	}
 
-	public enum FeedbackConstants { LongPress = 0, VirtualKey = 1, KeyboardTap = 3 }
-
 	public class ViewTreeObserver : Java.Lang.Object
 	{
-		public bool IsAlive { get { return true; } }
 		public event EventHandler GlobalLayout;
 		public event EventHandler<PreDrawEventArgs> PreDraw;
 		/// <summary>Fires the global-layout listeners (the launcher's layout pass calls this).</summary>
 		public void DispatchOnGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); m_layoutListeners.ToList().ForEach(l => l.OnGlobalLayout()); PreDraw?.Invoke(this, new PreDrawEventArgs()); }
 		readonly List<IOnGlobalLayoutListener> m_layoutListeners = new List<IOnGlobalLayoutListener>();
-		public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener l) { m_layoutListeners.Add(l); }
-		public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener l) { m_layoutListeners.Remove(l); }
-		public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener l) { m_layoutListeners.Remove(l); }
 		public interface IOnGlobalLayoutListener : IJavaObject { void OnGlobalLayout(); }
 		public class PreDrawEventArgs : EventArgs { public bool Handled { get; set; } = true; }
 	}
@@ -589,7 +535,6 @@ namespace Android.Views
 		public void SetClipChildren(bool clipChildren) { ClipChildren = clipChildren; }
 		public void SetClipToPadding(bool clipToPadding) { ClipToPadding = clipToPadding; }
 		public DescendantFocusability DescendantFocusability { get; set; }
-		public bool MotionEventSplittingEnabled { get; set; }
 		public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { m_disallowIntercept = disallowIntercept; m_parent?.RequestDisallowInterceptTouchEvent(disallowIntercept); }
 		bool m_disallowIntercept;
 
@@ -622,9 +567,7 @@ namespace Android.Views
 			}
 			RequestLayout();
 		}
-		public bool AddViewInLayout(View child, int index, LayoutParams @params) { AddView(child, index, @params); return true; }
 		public virtual void RemoveView(View view) { RemoveViewAt(m_children.IndexOf(view)); }
-		public void RemoveViewInLayout(View view) { RemoveView(view); }
 		public virtual void RemoveViewAt(int index)
 		{
 			if (index < 0 || index >= m_children.Count)
@@ -639,9 +582,7 @@ namespace Android.Views
 			ChildViewRemoved?.Invoke(this, new ChildViewRemovedEventArgs(this, child));
 			RequestLayout();
 		}
-		public void RemoveViews(int start, int count) { for (var i = 0; i < count; i++) RemoveViewAt(start); }
 		public virtual void RemoveAllViews() { while (m_children.Count > 0) RemoveViewAt(m_children.Count - 1); }
-		public void RemoveAllViewsInLayout() { RemoveAllViews(); }
 		public virtual void BringChildToFront(View child) { if (m_children.Remove(child)) { m_children.Add(child); RequestLayout(); } }
 		public virtual void OnViewAdded(View child) { }
 		public virtual void OnViewRemoved(View child) { }
@@ -709,8 +650,6 @@ namespace Android.Views
 				GetChildMeasureSpec(parentWidthMeasureSpec, PaddingLeft + PaddingRight + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0) + widthUsed, lp.Width),
 				GetChildMeasureSpec(parentHeightMeasureSpec, PaddingTop + PaddingBottom + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0) + heightUsed, lp.Height));
 		}
-		protected void MeasureChild(View child, int parentWidthMeasureSpec, int parentHeightMeasureSpec) { MeasureChildWithMargins(child, parentWidthMeasureSpec, 0, parentHeightMeasureSpec, 0); }
-		protected void MeasureChildren(int widthMeasureSpec, int heightMeasureSpec) { foreach (var c in m_children) if (c.Visibility != ViewStates.Gone) MeasureChild(c, widthMeasureSpec, heightMeasureSpec); }
 
 		public static int GetChildMeasureSpec(int spec, int padding, int childDimension)
 		{
@@ -795,8 +734,6 @@ namespace Android.Views
 				BottomMargin = Margin(c, attrs, "layout_marginBottom", all);
 			}
 			public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
-			public int MarginStart { get { return LeftMargin; } set { LeftMargin = value; } }
-			public int MarginEnd { get { return RightMargin; } set { RightMargin = value; } }
 		}
 	}
 }

@@ -55,7 +55,6 @@ namespace Android.Widget
 		public void RegisterDataSetObserver(DataSetObserver observer) { m_observers.Add(observer); }
 		public void UnregisterDataSetObserver(DataSetObserver observer) { m_observers.Remove(observer); }
 		public virtual void NotifyDataSetChanged() { foreach (var o in m_observers.ToList()) o.OnChanged(); }
-		public virtual void NotifyDataSetInvalidated() { foreach (var o in m_observers.ToList()) o.OnInvalidated(); }
 	}
 
 	public abstract class BaseAdapter<T> : BaseAdapter
@@ -108,9 +107,7 @@ namespace Android.Widget
 		public Java.Lang.Object SelectedItem { get { return SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_adapter.GetItem(SelectedItemPosition) : null; } }
 		public View SelectedView { get { return GetChildAt(SelectedItemPosition); } }
 		public View EmptyView { get; set; }
-		public Java.Lang.Object GetItemAtPosition(int position) { return m_adapter?.GetItem(position); }
 		public long GetItemIdAtPosition(int position) { return m_adapter?.GetItemId(position) ?? -1; }
-		public int GetPositionForView(View view) { for (var v = view; v != null; v = v.Parent as View) if (v.Parent == this) return IndexOfChild(v); return InvalidPosition; }
 
 		/// <summary>Remakes a child for each item, handing the old child of the same type as convert view.</summary>
 		protected virtual void Populate()
@@ -141,8 +138,6 @@ namespace Android.Widget
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 		IOnItemClickListener m_itemClickListener;
-		public IOnItemClickListener OnItemClickListener { get { return m_itemClickListener; } set { m_itemClickListener = value; } }
-		public void SetOnItemClickListener(IOnItemClickListener l) { m_itemClickListener = l; }
 
 		public virtual bool PerformItemClick(View view, int position, long id)
 		{
@@ -158,17 +153,6 @@ namespace Android.Widget
 				handled = true;
 			}
 			return handled;
-		}
-
-		public bool PerformItemLongClick(View view, int position, long id)
-		{
-			if (ItemLongClick == null)
-			{
-				return false;
-			}
-			var e = new ItemLongClickEventArgs(true, this, view, position, id);
-			ItemLongClick(this, e);
-			return e.Handled;
 		}
 
 		public virtual void SetSelection(int position)
@@ -237,17 +221,9 @@ namespace Android.Widget
 		protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public ChoiceMode ChoiceMode { get; set; }
-		public Drawable Selector { get; private set; }
 		public void SetSelector(Android.Graphics.Drawables.Drawable sel) { }
 		public void SetSelector(int resId) { }
-		public bool FastScrollEnabled { get; set; }
-		public bool SmoothScrollbarEnabled { get; set; }
-		public bool ScrollingCacheEnabled { get; set; }
-		public Android.Graphics.Color CacheColorHint { get; set; }
-		public bool DrawSelectorOnTop { get; set; }
-		public void SmoothScrollToPosition(int position) { SetSelection(position); }
 		public void InvalidateViews() { Populate(); }
-		public void SmoothScrollToPositionFromTop(int position, int offset) { SetSelection(position); }
 		public event EventHandler<ScrollEventArgs> Scroll;
 		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 		protected void OnScrollChanged(int first, int visible, int total) { Scroll?.Invoke(this, new ScrollEventArgs(this, first, visible, total)); }
@@ -278,8 +254,6 @@ namespace Android.Widget
 		public ListView(Context context) : base(context) { }
 		public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public Android.Graphics.Drawables.Drawable Divider { get; set; }
-		public int DividerHeight { get; set; }
 	}
 
 	public enum StretchMode { NoStretch = 0, StretchSpacing = 1, ColumnStretch = 2, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
@@ -293,11 +267,8 @@ namespace Android.Widget
 		int m_columns = 1;
 		public int NumColumns { get { return m_columns; } set { m_columns = Math.Max(1, value); RequestLayout(); } }
 		public int ColumnWidth { get; private set; }
-		public void SetColumnWidth(int w) { ColumnWidth = w; }
 		public int HorizontalSpacing { get; private set; }
 		public int VerticalSpacing { get; private set; }
-		public void SetHorizontalSpacing(int s) { HorizontalSpacing = s; }
-		public void SetVerticalSpacing(int s) { VerticalSpacing = s; }
 		public StretchMode StretchMode { get; set; }
 		public GravityFlags Gravity { get; private set; }
 		public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
@@ -326,8 +297,6 @@ namespace Android.Widget
 		protected Gallery(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int Spacing { get; private set; }
 		public void SetSpacing(int spacing) { Spacing = spacing; }
-		public bool CallbackDuringFling { get; set; }
-		public void SetUnselectedAlpha(float unselectedAlpha) { }
 		public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) { SetSelection(Math.Max(0, Math.Min(Count - 1, SelectedItemPosition + (velocityX < 0 ? 1 : -1)))); return true; }
 		public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) { return true; }
 		public virtual bool OnDown(MotionEvent e) { return true; }
@@ -356,11 +325,8 @@ namespace Android.Widget
 		protected NumberPicker(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int MinValue { get; set; }
 		public int MaxValue { get; set; }
-		public bool WrapSelectorWheel { get; set; } = true;
-		public string[] GetDisplayedValues() { return m_displayed; }
 		public void SetDisplayedValues(string[] values) { m_displayed = values; }
 		string[] m_displayed;
-		public DescendantFocusability DescendantFocusabilityValue { get; set; }
 		public int Value
 		{
 			get { return m_value; }
@@ -378,7 +344,6 @@ namespace Android.Widget
 		}
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;
 		IOnValueChangeListener m_listener;
-		public void SetOnValueChangedListener(IOnValueChangeListener l) { m_listener = l; }
 		public interface IOnValueChangeListener : IJavaObject { void OnValueChange(NumberPicker picker, int oldVal, int newVal); }
 		public class ValueChangeEventArgs : EventArgs { public ValueChangeEventArgs(NumberPicker p, int o, int n) { Picker = p; OldVal = o; NewVal = n; } public NumberPicker Picker { get; } public int OldVal { get; } public int NewVal { get; } }
 	}
@@ -394,12 +359,9 @@ namespace Android.Widget
 		public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer(m_minute); } set { m_minute = value.IntValue(); Changed(); } }
 		public int Hour { get { return m_hour; } set { m_hour = value; Changed(); } }
 		public int Minute { get { return m_minute; } set { m_minute = value; Changed(); } }
-		public bool Is24HourView { get; private set; }
-		public void SetIs24HourView(Java.Lang.Boolean is24) { Is24HourView = is24.BooleanValue(); }
 		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); m_listener?.OnTimeChanged(this, m_hour, m_minute); }
 		public event EventHandler<TimeChangedEventArgs> TimeChanged;
 		IOnTimeChangedListener m_listener;
-		public void SetOnTimeChangedListener(IOnTimeChangedListener l) { m_listener = l; }
 		public interface IOnTimeChangedListener : IJavaObject { void OnTimeChanged(TimePicker view, int hourOfDay, int minute); }
 		public class TimeChangedEventArgs : EventArgs { public TimeChangedEventArgs(TimePicker v, int h, int m) { View = v; HourOfDay = h; Minute = m; } public TimePicker View { get; } public int HourOfDay { get; } public int Minute { get; } }
 	}
@@ -414,8 +376,6 @@ namespace Android.Widget
 		public int Year { get; private set; }
 		public int Month { get; private set; }
 		public int DayOfMonth { get; private set; }
-		public long MinDate { get; set; }
-		public long MaxDate { get; set; }
 		public bool CalendarViewShown { get; set; }
 		public bool SpinnersShown { get; set; } = true;
 		public DateTime DateTime { get { return new DateTime(Year, Month + 1, DayOfMonth); } set { UpdateDate(value.Year, value.Month - 1, value.Day); } }
@@ -447,11 +407,6 @@ namespace Android.Widget
 		public bool IsPlaying { get; private set; }
 		public int CurrentPosition { get; private set; }
 		public int Duration { get { return 0; } }
-		public int BufferPercentage { get { return 100; } }
-		public bool CanPause() { return true; }
-		public bool CanSeekBackward() { return true; }
-		public bool CanSeekForward() { return true; }
-		public int AudioSessionId { get { return 0; } }
 		public event EventHandler Prepared;
 		public event EventHandler Completion;
 		public event EventHandler<Android.Media.MediaPlayer.ErrorEventArgs> Error;
@@ -488,7 +443,6 @@ namespace Android.Widget
 		public void Resume() { }
 		public void StopPlayback() { IsPlaying = false; Android.OS.Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
 		public void SeekTo(int msec) { CurrentPosition = msec; }
-		public void Suspend() { IsPlaying = false; }
 	}
 
 	public class MediaController : FrameLayout
@@ -526,7 +480,6 @@ namespace Android.Widget
 		public int ContentInsetLeft { get; private set; }
 		public int ContentInsetRight { get; private set; }
 		public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { ContentInsetLeft = contentInsetLeft; ContentInsetRight = contentInsetRight; }
-		public void SetContentInsetsRelative(int start, int end) { SetContentInsetsAbsolute(start, end); }
 	}
 }
 
@@ -538,13 +491,4 @@ namespace Android.Database
 		public virtual void OnInvalidated() { }
 	}
 
-	public interface ICursor : IJavaObject
-	{
-		int Count { get; }
-		bool MoveToFirst();
-		bool MoveToNext();
-		string GetString(int columnIndex);
-		int GetColumnIndex(string columnName);
-		void Close();
-	}
 }

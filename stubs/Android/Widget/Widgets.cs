@@ -29,9 +29,6 @@ namespace Android.Widget
 		public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { }
 		protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public Drawable Foreground { get; set; }
-		public GravityFlags ForegroundGravity { get; set; }
-		public bool MeasureAllChildren { get; set; }
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() { return new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent); }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new LayoutParams(Context, attrs); }
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return p is MarginLayoutParams m ? new LayoutParams(m) : new LayoutParams(p); }
@@ -94,10 +91,8 @@ namespace Android.Widget
 		protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		void ReadAttrs(IAttributeSet attrs) { Orientation = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "orientation") == "vertical" ? Orientation.Vertical : Orientation.Horizontal; SetGravity(Widgets.Gravity(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "gravity"))); }
 		public Orientation Orientation { get; set; }
-		public float WeightSum { get; set; }
 		public GravityFlags Gravity { get; private set; }
 		public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
-		public bool BaselineAligned { get; set; }
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() { return new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent); }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new LayoutParams(Context, attrs); }
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return p is MarginLayoutParams m ? new LayoutParams(m) : new LayoutParams(p); }
@@ -211,11 +206,9 @@ namespace Android.Widget
 					else if (v != null && attrs is XmlAttributeSet x) m_rules[rule] = x.ResolveId(v);
 				}
 			}
-			public int[] GetRules() { var a = new int[22]; foreach (var kv in m_rules) a[(int)kv.Key] = kv.Value; return a; }
 			public bool Has(LayoutRules rule) { return m_rules.ContainsKey(rule); }
 			public void AddRule(LayoutRules verb) { m_rules[verb] = -1; }
 			public void AddRule(LayoutRules verb, int anchor) { m_rules[verb] = anchor; }
-			public void RemoveRule(LayoutRules verb) { m_rules.Remove(verb); }
 		}
 	}
 
@@ -237,7 +230,6 @@ namespace Android.Widget
 		public bool FillViewport { get; set; }
 		public bool SmoothScrollingEnabled { get; set; } = true;
 		public void SmoothScrollTo(int x, int y) { ScrollTo(x, y); }
-		public void SmoothScrollBy(int dx, int dy) { ScrollBy(dx, dy); }
 		public bool FullScroll(FocusSearchDirection direction) { ScrollTo(direction == FocusSearchDirection.Right ? Math.Max(0, (GetChildAt(0)?.Width ?? 0) - Width) : 0, 0); return true; }
 		public event EventHandler<ScrollChangeEventArgs> ScrollChange;
 		protected virtual void OnScrollChanged(int l, int t, int oldl, int oldt) { ScrollChange?.Invoke(this, new ScrollChangeEventArgs(l, t, oldl, oldt)); }
@@ -271,7 +263,6 @@ namespace Android.Widget
 		}
 
 		public virtual string Text { get { return m_text; } set { SetText(value); } }
-		public Java.Lang.ICharSequence TextFormatted { get { return new Java.Lang.String(m_text); } set { SetText(value?.ToString()); } }
 		public int Length() { return m_text.Length; }
 
 		/// <summary>Sets the text: input filters first, then before-, on- and after-change listeners as Android calls them.</summary>
@@ -310,17 +301,11 @@ namespace Android.Widget
 		public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
 		public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 		readonly List<ITextWatcher> m_watchers = new List<ITextWatcher>();
-		public void AddTextChangedListener(ITextWatcher watcher) { m_watchers.Add(watcher); }
-		public void RemoveTextChangedListener(ITextWatcher watcher) { m_watchers.Remove(watcher); }
 
 		public string Hint { get; set; }
-		public Java.Lang.ICharSequence HintFormatted { get { return Hint == null ? null : new Java.Lang.String(Hint); } set { Hint = value?.ToString(); } }
 		public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
-		public ColorStateList TextColors { get { return new ColorStateList(new Color(CurrentTextColor)); } }
 		public void SetTextColor(Color color) { CurrentTextColor = color.ToArgb(); }
 		public void SetTextColor(ColorStateList colors) { CurrentTextColor = colors.DefaultColor.ToArgb(); }
-		public void SetHintTextColor(Color color) { HintTextColor = color; }
-		public Color HintTextColor { get; private set; }
 		public float TextSize { get; set; } = 14f * DisplayMetrics.DefaultDensity;
 		public void SetTextSize(ComplexUnitType unit, float size) { TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics); RequestLayout(); }
 		public float TextScaleX { get; set; } = 1f;
@@ -333,8 +318,6 @@ namespace Android.Widget
 		public void SetTextAppearance(Context context, int resId) { TextAppearance = resId; }
 		public void SetTextAppearance(int resId) { TextAppearance = resId; }
 		public int MaxLines { get; set; } = int.MaxValue;
-		public void SetMaxLines(int maxLines) { MaxLines = maxLines; }
-		public void SetLines(int lines) { MaxLines = lines; }
 		public void SetSingleLine(bool singleLine) { MaxLines = singleLine ? 1 : int.MaxValue; }
 		public void SetSingleLine() { MaxLines = 1; }
 		public int MinWidth { get; private set; }
@@ -345,27 +328,16 @@ namespace Android.Widget
 		public void SetMaxWidth(int px) { MaxWidth = px; }
 		public void SetMinHeight(int px) { MinHeight = px; SetMinimumHeight(px); }
 		public void SetMaxHeight(int px) { MaxHeight = px; }
-		public void SetMinLines(int lines) { }
-		public TextUtils.TruncateAt Ellipsize { get; set; }
 		public TextPaint Paint { get; } = new TextPaint();
 		public int LineCount { get { return m_text.Split('\n').Length; } }
 		public int LineHeight { get { return (int)Math.Ceiling(TextSize * 1.2f); } }
 		public InputTypes InputType { get; set; } = InputTypes.ClassText;
-		public void SetRawInputType(InputTypes type) { InputType = type; }
-		public ImeAction ImeOptions { get; set; }
 		public ITransformationMethod TransformationMethod { get; set; }
-		public IKeyListener KeyListener { get; set; }
-		public IMovementMethod MovementMethod { get; set; }
 		public void SetFilters(IInputFilter[] filters) { m_filters = filters ?? new IInputFilter[0]; }
-		public IInputFilter[] GetFilters() { return m_filters; }
-		public void SetLineSpacing(float add, float mult) { }
 		public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
 		public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
 		public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
-		public bool AllCaps { get; private set; }
-		public void SetAllCaps(bool allCaps) { AllCaps = allCaps; }
 		public TextAlignment TextAlignment { get; set; }
-		public void SetHorizontallyScrolling(bool whether) { }
 		public bool Editable { get { return this is EditText; } }
 		public int SelectionStart { get; protected set; }
 		public int SelectionEnd { get; protected set; }
@@ -379,7 +351,6 @@ namespace Android.Widget
 			m_editorListener?.OnEditorAction(this, actionCode, null);
 		}
 		IOnEditorActionListener m_editorListener;
-		public void SetOnEditorActionListener(IOnEditorActionListener l) { m_editorListener = l; }
 		public interface IOnEditorActionListener : IJavaObject { bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e); }
 
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -402,9 +373,7 @@ namespace Android.Widget
 		protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public void SetSelection(int index) { SelectionStart = SelectionEnd = Math.Max(0, Math.Min(index, Text.Length)); }
 		public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-		public void SelectAll() { SetSelection(0, Text.Length); }
 		public string Error { get; set; }
-		public void SetError(string error, Drawable icon) { Error = error; }
 	}
 
 	public class AutoCompleteTextView : EditText
@@ -453,7 +422,6 @@ namespace Android.Widget
 		public override bool PerformClick() { Toggle(); return base.PerformClick(); }
 		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 		IOnCheckedChangeListener m_listener;
-		public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) { m_listener = l; }
 		public void SetButtonDrawable(Drawable d) { }
 		public void SetButtonDrawable(int resId) { }
 		public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
@@ -494,12 +462,6 @@ namespace Android.Widget
 		public string TextOff { get; set; }
 		public Drawable ThumbDrawable { get; set; }
 		public Drawable TrackDrawable { get; set; }
-		public ColorStateList ThumbTintList { get; set; }
-		public ColorStateList TrackTintList { get; set; }
-		public bool ShowText { get; set; }
-		public int SwitchMinWidth { get; set; }
-		public void SetThumbResource(int resId) { }
-		public void SetTrackResource(int resId) { }
 	}
 
 	/// <summary>Keeps one of its radio buttons checked: checking one unchecks the others.</summary>
@@ -532,7 +494,6 @@ namespace Android.Widget
 			}
 			CheckedChange?.Invoke(this, new CheckedChangeEventArgs(id));
 		}
-		public void ClearCheck() { foreach (var rb in Descendants(false).OfType<RadioButton>()) rb.Checked = false; CheckedRadioButtonId = -1; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(-1)); }
 		public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(int checkedId) { CheckedId = checkedId; } public int CheckedId { get; } }
 	}
 
@@ -568,11 +529,9 @@ namespace Android.Widget
 		public Matrix ImageMatrix { get; set; } = new Matrix();
 		public ColorFilter ColorFilter { get; private set; }
 		public int ImageAlpha { get; set; } = 255;
-		public ColorStateList ImageTintList { get; set; }
 		public virtual void SetImageDrawable(Drawable drawable) { Drawable = drawable; ImageResource = 0; RequestLayout(); Invalidate(); }
 		public virtual void SetImageBitmap(Bitmap bm) { SetImageDrawable(bm == null ? null : new BitmapDrawable(Resources, bm)); }
 		public virtual void SetImageResource(int resId) { SetImageDrawable(resId == 0 ? null : Resources.GetDrawable(resId)); ImageResource = resId; }
-		public void SetImageURI(Android.Net.Uri uri) { SetImageDrawable(uri == null ? null : new BitmapDrawable(Resources, BitmapFactory.DecodeFile(uri.Path))); }
 		public void SetScaleType(ScaleType scaleType) { m_scaleType = scaleType; }
 		public void SetAdjustViewBounds(bool adjustViewBounds) { AdjustViewBounds = adjustViewBounds; }
 		public void SetColorFilter(ColorFilter cf) { ColorFilter = cf; }
@@ -621,13 +580,8 @@ namespace Android.Widget
 		protected ProgressBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public bool Indeterminate { get; set; }
 		public int Max { get; set; } = 100;
-		public int SecondaryProgress { get; set; }
-		public Drawable ProgressDrawable { get; set; }
-		public Drawable IndeterminateDrawable { get; set; }
-		public ColorStateList ProgressTintList { get; set; }
 		public virtual int Progress { get { return m_progress; } set { SetProgress(value, true); } }
 		internal virtual void SetProgress(int value, bool fromUser) { m_progress = Math.Max(0, Math.Min(Max, value)); }
-		public void IncrementProgressBy(int diff) { Progress += diff; }
 	}
 
 	public abstract class AbsSeekBar : ProgressBar
@@ -636,9 +590,6 @@ namespace Android.Widget
 		protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected AbsSeekBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		protected AbsSeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public Drawable Thumb { get; set; }
-		public int ThumbOffset { get; set; }
-		public void SetThumb(Drawable thumb) { Thumb = thumb; }
 	}
 
 	/// <summary>A seek bar: setting Progress from code or from the user (SetProgressFromUser) tells its listeners.</summary>
