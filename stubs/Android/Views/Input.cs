@@ -179,7 +179,7 @@ namespace Android.Views
 		public Window(Context context)
 		{
 			Context = context;
-			DecorView = new Android.Widget.FrameLayout(context) { IdName = "decor" };
+			DecorView = new Android.Widget.LinearLayout(context) { IdName = "decor", Orientation = Android.Widget.Orientation.Vertical, OwnerWindow = this };
 			ContentFrame = new Android.Widget.FrameLayout(context) { Id = Android.Resource.Id.Content, IdName = "content" };
 			ContentFrame.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 			((ViewGroup)DecorView).AddView(ContentFrame);
@@ -203,8 +203,19 @@ namespace Android.Views
 		public View FindViewById(int id) { return DecorView.FindViewById(id); }
 
 		/// <summary>Measures and lays out the decor at the display's size (the launcher runs this before showing the tree).</summary>
+		bool m_layoutScheduled;
+		internal void ScheduleLayout()
+		{
+			if (!m_layoutScheduled)
+			{
+				m_layoutScheduled = true;
+				Looper.MainLooper.Post(PerformLayout, 0, this);
+			}
+		}
+
 		public void PerformLayout()
 		{
+			m_layoutScheduled = false;
 			var dm = Context.Resources.DisplayMetrics;
 			DecorView.Measure(View.MeasureSpec.MakeMeasureSpec(dm.WidthPixels, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(dm.HeightPixels, MeasureSpecMode.Exactly));
 			DecorView.Layout(0, 0, dm.WidthPixels, dm.HeightPixels);

@@ -314,9 +314,14 @@ namespace Android.Views
 		protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
 		public event EventHandler<LayoutChangeEventArgs> LayoutChange;
 
+		internal Window OwnerWindow;
 		public virtual void RequestLayout()
 		{
 			IsLayoutRequested = true;
+			if (m_parent == null)
+			{
+				OwnerWindow?.ScheduleLayout();
+			}
 			if (m_parent != null && !(m_parent is View pv && pv.IsLayoutRequested))
 			{
 				m_parent.RequestLayout();
@@ -387,6 +392,25 @@ namespace Android.Views
 			return handled;
 		}
 		public bool CallOnClick() { return PerformClick(); }
+
+		/// <summary>A tap from the launcher (stand-in only): the activity hears of the interaction, then a down and an up at the view's centre go
+		/// through DispatchTouchEvent; a tap that no view takes inside an adapter view is an item click, as it would be on a device.</summary>
+		public bool DeliverTap()
+		{
+			(Context as Android.App.Activity)?.OnUserInteraction();
+			float x = Math.Max(0, Width / 2f), y = Math.Max(0, Height / 2f);
+			var handled = DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0));
+			handled |= DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x, y, 0));
+			for (View v = this; !handled && v.m_parent is View p; v = p)
+			{
+				if (p is Android.Widget.AdapterView list)
+				{
+					var position = list.IndexOfChild(v);
+					handled = list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
+				}
+			}
+			return handled;
+		}
 
 		/// <summary>Touch listeners first, then OnTouchEvent; a clickable, enabled view clicks on the up that follows a down on it.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent e)
