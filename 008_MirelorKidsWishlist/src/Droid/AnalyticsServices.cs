@@ -6,7 +6,7 @@ using Consortium.Client.Core;
 namespace Mirelor.KidsWishlist.Droid
 {
     [ConsortiumService]
-    public class AnalyticsServices : IAnalyticsService
+    public class AnalyticsServices : Mirelor.KidsWishlist.Core.IAnalyticsService
     {
         private readonly Tracker Tracker;
         private const string TrackingId = @"UA-XXXXXXXX-X";

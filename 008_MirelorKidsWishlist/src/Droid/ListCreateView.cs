@@ -44,7 +44,7 @@ namespace Mirelor.KidsWishlist.Droid
 
 		protected override void OnCreate (Bundle bundle)
 		{
-			MakeStickyImmersive ();
+			this.MakeStickyImmersive ();
 			base.OnCreate (bundle);
 
 			HelperControls = new List<HelperInfo> ();
@@ -68,7 +68,7 @@ namespace Mirelor.KidsWishlist.Droid
 			stik.Helper = "Stik";
 			HelperControls.Add ( new HelperInfo( stik, "Stik", FindViewById<TextView>(Resource.Id.CreateTextStik)));
 
-			CreateBindingSet<ListCreateView, ListCreateViewModel> ()
+			this.CreateBindingSet<ListCreateView, ListCreateViewModel> ()
 				.Bind (this).For (v => v.NavItems).To (vm => vm.NavigationItems)
 				.Bind (this).For (v => v.SelectedHelper).To (vm => vm.SelectedHelper)
 				.Apply ();

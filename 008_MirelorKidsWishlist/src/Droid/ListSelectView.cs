@@ -30,12 +30,12 @@ namespace Mirelor.KidsWishlist.Droid
 
 		protected override void OnCreate (Bundle bundle)
 		{
-			MakeStickyImmersive ();
+			this.MakeStickyImmersive ();
 			base.OnCreate (bundle);
 
 			m_createButton = FindViewById<FrameLayout>(Resource.Id.ListSelectCreate);
 
-			CreateBindingSet<ListSelectView, ListSelectViewModel> ()
+			this.CreateBindingSet<ListSelectView, ListSelectViewModel> ()
 				.Bind (this).For (v => v.NavItems).To (vm => vm.NavigationItems)
 				.Bind (this).For (v => v.WishlistFull).To (vm => vm.WishlistsFull)
 				.Bind (this).For (v => v.NavBarHidden).To (vm => vm.LoadingCategoryForNewWishlist )

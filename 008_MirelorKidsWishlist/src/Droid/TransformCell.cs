@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Consortium.Client.Core;
-using Consortium.Client.Droid.Bindings;
 using Consortium.Client.Droid.Extensions;
 using Android.Util;
 using Android.Graphics;

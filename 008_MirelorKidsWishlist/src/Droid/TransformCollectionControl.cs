@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Widget;
 using Android.Views;
-using Consortium.Client.Droid.Bindings;
 using System.Linq;
 using System.Collections.Generic;
 using Consortium.Client.Droid.Extensions;
