@@ -2,3 +2,4 @@ using Consortium.Client.Core;
 
 [assembly: ConsortiumServiceProvider(Priority = 400)]
 [assembly: ConsortiumViewModelProvider]
+[assembly: ConsortiumSetupProvider(Priority = 400)]

@@ -14,8 +14,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
-using Consortium.Client.Droid;
-
 using KidsWishlist.Servers;
 
 namespace KidsWishlist.Launcher
@@ -35,11 +33,26 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// The activity in front (the one started or resumed last).
+		/// The windows shown, bottom first: the activity in front, the popups over it, the dialogs over them.
 		/// </summary>
-		public Activity CurrentActivity
+		public IEnumerable<KeyValuePair<string, View>> Windows
 		{
-			get { return ConsortiumApp.CurrentActivity; }
+			get
+			{
+				var activity = ActivityStack.Current;
+				if (activity != null)
+				{
+					yield return new KeyValuePair<string, View>("screen " + activity.GetType().Name, activity.Window.DecorView);
+				}
+				foreach (var popup in WindowManager.Instance.Views.ToList())
+				{
+					yield return new KeyValuePair<string, View>("popup", popup);
+				}
+				foreach (var dialog in Dialog.Showing.ToList())
+				{
+					yield return new KeyValuePair<string, View>("dialog " + dialog.GetType().Name + (dialog.Title != null ? " \"" + dialog.Title + "\"" : string.Empty), dialog.Window.DecorView);
+				}
+			}
 		}
 
 		/// <summary>
@@ -49,10 +62,9 @@ namespace KidsWishlist.Launcher
 		{
 			Looper.PrepareMainLooper();
 
-			// as on the device, the app's personal folder (System.Environment.SpecialFolder.Personal) is its files folder
-			var files = Path.Combine(Application.DataRoot, "files");
-			Directory.CreateDirectory(files);
-			Environment.SetEnvironmentVariable("HOME", files);
+			// as on the device, the app's personal folder (System.Environment.SpecialFolder.Personal, $HOME/Documents) lies in the device's storage
+			Directory.CreateDirectory(Path.Combine(Application.DataRoot, "Documents"));
+			System.Environment.SetEnvironmentVariable("HOME", Application.DataRoot);
 
 			var root = FindRoot(AppContext.BaseDirectory);
 			foreach (var folder in s_libraryFolders)
@@ -71,12 +83,14 @@ namespace KidsWishlist.Launcher
 
 			var applicationType = assemblies.SelectMany(a => a.GetTypes()).First(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
 			var application = (Application)Activator.CreateInstance(applicationType, IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
-			application.OnCreate();
 
-			var mainType = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-			var intent = new Intent(application, mainType);
+			// as on a device, the main activity's launch is queued before the application's OnCreate runs,
+			// so that what OnCreate posts to the UI loop runs after the activity is created
+			var intent = new Intent(application, ActivityStack.MainActivityType);
 			intent.AddFlags(ActivityFlags.NewTask);
 			application.StartActivity(intent);
+
+			application.OnCreate();
 
 			Settle();
 		}
@@ -124,7 +138,7 @@ namespace KidsWishlist.Launcher
 						break;
 
 					case "back":
-						CurrentActivity.OnBackPressed();
+						ActivityStack.Back();
 						break;
 
 					case "wait":
@@ -161,19 +175,22 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Prints the screen in front: each view's class, id name, text, visibility and state.
+		/// Prints what is shown: each window's views with their class, id name, text, visibility and state.
 		/// </summary>
 		public void Show()
 		{
-			var activity = CurrentActivity;
-			if (activity == null)
+			var any = false;
+			foreach (var window in Windows)
 			{
-				m_output.WriteLine("(no screen)");
-				return;
+				any = true;
+				m_output.WriteLine(window.Key);
+				Print(window.Value, 1);
 			}
 
-			m_output.WriteLine("screen " + activity.GetType().Name);
-			Print(activity.Window.DecorView, 1);
+			if (!any)
+			{
+				m_output.WriteLine("(no screen)");
+			}
 		}
 
 		private void Print(View view, int depth)
@@ -228,43 +245,14 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Taps the index-th shown view with that id name: the click goes to it or to the first of its parents that takes clicks,
-		/// and a tap inside a list's cell selects the cell.
+		/// Taps the index-th shown view with that id name, the top window's first: a down and an up at its centre, as a finger would.
 		/// </summary>
 		private void Tap(string id, int index)
 		{
-			var target = Find(id, index);
-			View child = null;
-
-			for (var view = target; view != null; child = view, view = view.Parent as View)
+			if (!Find(id, index).DeliverTap())
 			{
-				if (!view.Enabled)
-				{
-					m_output.WriteLine("not enabled: " + (IdName(view) ?? view.GetType().Name));
-					return;
-				}
-
-				var list = view as AdapterView;
-				if (list != null && child != null)
-				{
-					list.PerformItemClick(child, list.FirstVisiblePosition + list.IndexOfChild(child), 0);
-					return;
-				}
-
-				// a switch toggles on its own click; other views take the tap when a click listener ran
-				if (view is CompoundButton)
-				{
-					view.PerformClick();
-					return;
-				}
-
-				if (view.PerformClick())
-				{
-					return;
-				}
+				m_output.WriteLine("nothing takes the tap on " + id);
 			}
-
-			m_output.WriteLine("nothing takes the tap on " + id);
 		}
 
 		private void Type(string id, string text)
@@ -281,11 +269,10 @@ namespace KidsWishlist.Launcher
 
 		private View Find(string id, int index)
 		{
-			var activity = CurrentActivity;
 			var found = new List<View>();
-			if (activity != null)
+			foreach (var window in Windows.Reverse())
 			{
-				Collect(activity.Window.DecorView, id, found);
+				Collect(window.Value, id, found);
 			}
 
 			if (found.Count <= index)
@@ -320,9 +307,9 @@ namespace KidsWishlist.Launcher
 
 		private static string IdName(View view)
 		{
-			if (view.Id <= 0)
+			if (view.IdName != null || view.Id <= 0)
 			{
-				return null;
+				return view.IdName;
 			}
 
 			try

@@ -3,6 +3,7 @@ using Android.App;
 using Android.Widget;
 using Android.OS;
 using Mirelor.KidsWishlist.Core;
+using Mirelor.KidsWishlist.Shared;
 using Consortium.Client.Core;
 using System.Linq.Expressions;
 using Android.Content.PM;
@@ -35,6 +36,9 @@ namespace Mirelor.KidsWishlist.Droid
 			base.InitializationComplete ();
 
 			ConsortiumApp.Instance.Orientation = ScreenOrientation.Portrait;
+
+			var metaData = PackageManager.GetApplicationInfo (PackageName, PackageInfoFlags.MetaData).MetaData;
+			TinyIoCContainer.Current.Register (new ApiSettings { ApiBaseUrl = metaData.GetString ("ApiBaseUrl") });
 
 			var fileService = TinyIoCContainer.Current.Resolve<FileService> ();
 			var documentsFolder = System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal);
