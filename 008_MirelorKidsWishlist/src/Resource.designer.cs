@@ -405,214 +405,220 @@ namespace Mirelor.KidsWishlist.Droid {
 			public static int MenuWishlists = 2132017209;
 			
 			// aapt resource value: 0x7f14003a
-			public static int NavName = 2132017210;
+			public static int MoodboardColours = 2132017210;
 			
 			// aapt resource value: 0x7f14003b
-			public static int NavNormalImage = 2132017211;
+			public static int MoodboardStickers = 2132017211;
 			
 			// aapt resource value: 0x7f14003c
-			public static int NavNormalText = 2132017212;
+			public static int NavName = 2132017212;
 			
 			// aapt resource value: 0x7f14003d
-			public static int NavPhoto = 2132017213;
+			public static int NavNormalImage = 2132017213;
 			
 			// aapt resource value: 0x7f14003e
-			public static int NavProfileBitmap = 2132017214;
+			public static int NavNormalText = 2132017214;
 			
 			// aapt resource value: 0x7f14003f
-			public static int NavProfileButton = 2132017215;
+			public static int NavPhoto = 2132017215;
 			
 			// aapt resource value: 0x7f140040
-			public static int NavProfileTitle = 2132017216;
+			public static int NavProfileBitmap = 2132017216;
 			
 			// aapt resource value: 0x7f140041
-			public static int NoEmailClose = 2132017217;
+			public static int NavProfileButton = 2132017217;
 			
 			// aapt resource value: 0x7f140042
-			public static int NoEmailSettings = 2132017218;
+			public static int NavProfileTitle = 2132017218;
 			
 			// aapt resource value: 0x7f140043
-			public static int OnboardingClose = 2132017219;
+			public static int NoEmailClose = 2132017219;
 			
 			// aapt resource value: 0x7f140044
-			public static int OnboardingNext = 2132017220;
+			public static int NoEmailSettings = 2132017220;
 			
 			// aapt resource value: 0x7f140045
-			public static int OnboardingPrevious = 2132017221;
+			public static int OnboardingClose = 2132017221;
 			
 			// aapt resource value: 0x7f140046
-			public static int OnboardingText = 2132017222;
+			public static int OnboardingNext = 2132017222;
 			
 			// aapt resource value: 0x7f140047
-			public static int OnboardingTitle = 2132017223;
+			public static int OnboardingPrevious = 2132017223;
 			
 			// aapt resource value: 0x7f140048
-			public static int Overlay = 2132017224;
+			public static int OnboardingText = 2132017224;
 			
 			// aapt resource value: 0x7f140049
-			public static int Pager = 2132017225;
+			public static int OnboardingTitle = 2132017225;
 			
 			// aapt resource value: 0x7f14004a
-			public static int pages = 2132017226;
+			public static int Overlay = 2132017226;
 			
 			// aapt resource value: 0x7f14004b
-			public static int ParentalAnswer = 2132017227;
+			public static int Pager = 2132017227;
 			
 			// aapt resource value: 0x7f14004c
-			public static int ParentalClose = 2132017228;
+			public static int pages = 2132017228;
 			
 			// aapt resource value: 0x7f14004d
-			public static int ParentalKey0 = 2132017229;
+			public static int ParentalAnswer = 2132017229;
 			
 			// aapt resource value: 0x7f14004e
-			public static int ParentalKey1 = 2132017230;
+			public static int ParentalClose = 2132017230;
 			
 			// aapt resource value: 0x7f14004f
-			public static int ParentalKey2 = 2132017231;
+			public static int ParentalKey0 = 2132017231;
 			
 			// aapt resource value: 0x7f140050
-			public static int ParentalKey3 = 2132017232;
+			public static int ParentalKey1 = 2132017232;
 			
 			// aapt resource value: 0x7f140051
-			public static int ParentalKey4 = 2132017233;
+			public static int ParentalKey2 = 2132017233;
 			
 			// aapt resource value: 0x7f140052
-			public static int ParentalKey5 = 2132017234;
+			public static int ParentalKey3 = 2132017234;
 			
 			// aapt resource value: 0x7f140053
-			public static int ParentalKey6 = 2132017235;
+			public static int ParentalKey4 = 2132017235;
 			
 			// aapt resource value: 0x7f140054
-			public static int ParentalKey7 = 2132017236;
+			public static int ParentalKey5 = 2132017236;
 			
 			// aapt resource value: 0x7f140055
-			public static int ParentalKey8 = 2132017237;
+			public static int ParentalKey6 = 2132017237;
 			
 			// aapt resource value: 0x7f140056
-			public static int ParentalKey9 = 2132017238;
+			public static int ParentalKey7 = 2132017238;
 			
 			// aapt resource value: 0x7f140057
-			public static int ParentalQuestion = 2132017239;
+			public static int ParentalKey8 = 2132017239;
 			
 			// aapt resource value: 0x7f140058
-			public static int ParticleFrame = 2132017240;
+			public static int ParentalKey9 = 2132017240;
 			
 			// aapt resource value: 0x7f140059
-			public static int ProductAdd = 2132017241;
+			public static int ParentalQuestion = 2132017241;
 			
 			// aapt resource value: 0x7f14005a
-			public static int ProductClose = 2132017242;
+			public static int ParticleFrame = 2132017242;
 			
 			// aapt resource value: 0x7f14005b
-			public static int ProductName = 2132017243;
+			public static int ProductAdd = 2132017243;
 			
 			// aapt resource value: 0x7f14005c
-			public static int ProductRemove = 2132017244;
+			public static int ProductClose = 2132017244;
 			
 			// aapt resource value: 0x7f14005d
-			public static int ProductTitle = 2132017245;
+			public static int ProductName = 2132017245;
 			
 			// aapt resource value: 0x7f14005e
-			public static int ScrollThumbnails = 2132017246;
+			public static int ProductRemove = 2132017246;
 			
 			// aapt resource value: 0x7f14005f
-			public static int selectFrame = 2132017247;
+			public static int ProductTitle = 2132017247;
 			
 			// aapt resource value: 0x7f140060
-			public static int SelfieCamera = 2132017248;
+			public static int ScrollThumbnails = 2132017248;
 			
 			// aapt resource value: 0x7f140061
-			public static int SelfiePhoto = 2132017249;
+			public static int selectFrame = 2132017249;
 			
 			// aapt resource value: 0x7f140062
-			public static int SelfieScrollLeft = 2132017250;
+			public static int SelfieCamera = 2132017250;
 			
 			// aapt resource value: 0x7f140063
-			public static int SelfieScrollRight = 2132017251;
+			public static int SelfiePhoto = 2132017251;
 			
 			// aapt resource value: 0x7f140064
-			public static int SelfieTabs = 2132017252;
+			public static int SelfieScrollLeft = 2132017252;
 			
 			// aapt resource value: 0x7f140065
-			public static int SelfieTakePhoto = 2132017253;
+			public static int SelfieScrollRight = 2132017253;
 			
 			// aapt resource value: 0x7f140066
-			public static int SendCompleteClose = 2132017254;
+			public static int SelfieTabs = 2132017254;
 			
 			// aapt resource value: 0x7f140067
-			public static int SendCompletePlay = 2132017255;
+			public static int SelfieTakePhoto = 2132017255;
 			
 			// aapt resource value: 0x7f140068
-			public static int SendCompleteTitle = 2132017256;
+			public static int SendCompleteClose = 2132017256;
 			
 			// aapt resource value: 0x7f140069
-			public static int SendCompleteWishlists = 2132017257;
+			public static int SendCompletePlay = 2132017257;
 			
 			// aapt resource value: 0x7f14006a
-			public static int SettingsEmail = 2132017258;
+			public static int SendCompleteTitle = 2132017258;
 			
 			// aapt resource value: 0x7f14006b
-			public static int SettingsEmailInvalid = 2132017259;
+			public static int SendCompleteWishlists = 2132017259;
 			
 			// aapt resource value: 0x7f14006c
-			public static int SettingsFaq = 2132017260;
+			public static int SettingsEmail = 2132017260;
 			
 			// aapt resource value: 0x7f14006d
-			public static int SettingsItems = 2132017261;
+			public static int SettingsEmailInvalid = 2132017261;
 			
 			// aapt resource value: 0x7f14006e
-			public static int SettingsManage = 2132017262;
+			public static int SettingsFaq = 2132017262;
 			
 			// aapt resource value: 0x7f14006f
-			public static int SettingsMusic = 2132017263;
+			public static int SettingsItems = 2132017263;
 			
 			// aapt resource value: 0x7f140070
-			public static int SettingsOffers = 2132017264;
+			public static int SettingsManage = 2132017264;
 			
 			// aapt resource value: 0x7f140071
-			public static int SettingsPrice = 2132017265;
+			public static int SettingsMusic = 2132017265;
 			
 			// aapt resource value: 0x7f140072
-			public static int SettingsPriceText = 2132017266;
+			public static int SettingsOffers = 2132017266;
 			
 			// aapt resource value: 0x7f140073
-			public static int SettingsPrivacy = 2132017267;
+			public static int SettingsPrice = 2132017267;
 			
 			// aapt resource value: 0x7f140074
-			public static int SettingsSound = 2132017268;
+			public static int SettingsPriceText = 2132017268;
 			
 			// aapt resource value: 0x7f140075
-			public static int SettingsTutorial = 2132017269;
+			public static int SettingsPrivacy = 2132017269;
 			
 			// aapt resource value: 0x7f140076
-			public static int ShoppingBasket = 2132017270;
+			public static int SettingsSound = 2132017270;
 			
 			// aapt resource value: 0x7f140077
-			public static int stickerhorizontal = 2132017271;
+			public static int SettingsTutorial = 2132017271;
 			
 			// aapt resource value: 0x7f140078
-			public static int stickerling = 2132017272;
+			public static int ShoppingBasket = 2132017272;
 			
 			// aapt resource value: 0x7f140079
-			public static int stickers = 2132017273;
+			public static int stickerhorizontal = 2132017273;
 			
 			// aapt resource value: 0x7f14007a
-			public static int ThumbnailCollection = 2132017274;
+			public static int stickerling = 2132017274;
 			
 			// aapt resource value: 0x7f14007b
-			public static int transform = 2132017275;
+			public static int stickers = 2132017275;
 			
 			// aapt resource value: 0x7f14007c
-			public static int WebImage = 2132017276;
+			public static int ThumbnailCollection = 2132017276;
 			
 			// aapt resource value: 0x7f14007d
-			public static int WishlistName = 2132017277;
+			public static int transform = 2132017277;
 			
 			// aapt resource value: 0x7f14007e
-			public static int WishlistPhoto = 2132017278;
+			public static int WebImage = 2132017278;
 			
 			// aapt resource value: 0x7f14007f
-			public static int wishlists = 2132017279;
+			public static int WishlistName = 2132017279;
+			
+			// aapt resource value: 0x7f140080
+			public static int WishlistPhoto = 2132017280;
+			
+			// aapt resource value: 0x7f140081
+			public static int wishlists = 2132017281;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

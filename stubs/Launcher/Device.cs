@@ -204,6 +204,12 @@ namespace KidsWishlist.Launcher
 				line.Append(" #").Append(name);
 			}
 
+			var image = ImageName(view);
+			if (image != null)
+			{
+				line.Append(" [").Append(image).Append(']');
+			}
+
 			var text = view as TextView;
 			if (text != null && !string.IsNullOrEmpty(text.Text))
 			{
@@ -245,7 +251,7 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Taps the index-th shown view with that id name, the top window's first: a down and an up at its centre, as a finger would.
+		/// Taps the index-th shown view with that id name (or showing the image of that name), the top window's first: a down and an up at its centre, as a finger would.
 		/// </summary>
 		private void Tap(string id, int index)
 		{
@@ -290,7 +296,7 @@ namespace KidsWishlist.Launcher
 				return;
 			}
 
-			if (IdName(view) == id)
+			if (IdName(view) == id || ImageName(view) == id)
 			{
 				found.Add(view);
 			}
@@ -303,6 +309,15 @@ namespace KidsWishlist.Launcher
 					Collect(group.GetChildAt(i), id, found);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The name of the drawable an image view shows (what a user sees on a button with no id).
+		/// </summary>
+		private static string ImageName(View view)
+		{
+			var image = view as ImageView;
+			return image == null || image.Drawable == null ? null : image.Drawable.Source;
 		}
 
 		private static string IdName(View view)
