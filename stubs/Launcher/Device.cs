@@ -92,6 +92,14 @@ namespace KidsWishlist.Launcher
 
 			application.OnCreate();
 
+			// the main activity is the splash: the start is over when the app has moved on from it
+			var mainType = ActivityStack.MainActivityType;
+			var deadline = DateTime.UtcNow.AddSeconds(10);
+			while (DateTime.UtcNow < deadline && (ActivityStack.Current == null || ActivityStack.Current.GetType() == mainType))
+			{
+				Looper.MainLooper.RunFor(50);
+			}
+
 			Settle();
 		}
 
