@@ -57,15 +57,16 @@ namespace Consortium.Client.Droid
                 setup.InitialiseLast();
             }
 
-            // The observers register as their activities are created, so the callbacks wait for the UI loop
+            // The observers register as the UI loop creates their activities (the launch it has queued), so the
+            // callbacks go behind what the loop holds
             var handler = new Handler(Looper.MainLooper);
-            handler.Post(() =>
+            handler.Post(() => handler.Post(() =>
             {
                 m_initializationComplete();
 
                 var splash = ConsortiumApp.CurrentActivity as ConsortiumAppActivity;
                 handler.PostDelayed(m_splashComplete, splash != null ? splash.SplashDurationMs : 0);
-            });
+            }));
         }
 
         private static void RegisterServices(TinyIoCContainer container, IEnumerable<Assembly> assemblies)
