@@ -39,6 +39,7 @@ namespace KidsWishlist.Tests.Droid
 			public const int droid_kids = 0x7f7e0104;
 			public const int droid_cell = 0x7f7e0105;
 			public const int droid_page = 0x7f7e0106;
+			public const int droid_pages = 0x7f7e0107;
 		}
 	}
 }
@@ -64,7 +65,7 @@ namespace KidsWishlist.Tests
 		public void OnTap() { Taps++; }
 		public void OnPick(object kid) { Picked = kid; }
 		public void OnReturn(string answer) { Returned = answer; }
-		public void Show<T>(object parameters = null) { ShowViewModel<T>(parameters); }
+		public void Show<T>(object parameters = null, ViewShowType showType = ViewShowType.Default) { ShowViewModel<T>(parameters, showType); }
 	}
 
 	public class DroidChildViewModel : ConsortiumViewModel
@@ -199,10 +200,15 @@ namespace KidsWishlist.Tests
 			((DroidChildViewModel)child.ViewModel).Show<DroidPageViewModel>(ViewShowType.Overlay);
 			Pump();
 			Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Last());
+
+			vm.Show<DroidPageViewModel>(null, ViewShowType.Modal);
+			Pump();
+			var modal = Assert.IsType<ConsortiumModalWrapper>(ActivityStack.Current);
+			Assert.IsType<DroidPageView>(modal.SupportFragmentManager.Fragments.Single());
 		}
 
 		[Fact]
-		public void BindInflate_BindsProperties_TwoWay_Commands_AndTheCollection()
+		public void BindInflate_BindsProperties_TwoWay_Commands_AndTheControlsItems()
 		{
 			Start();
 			var home = ShowHome();
@@ -221,7 +227,12 @@ namespace KidsWishlist.Tests
 			Assert.Equal(2, kids.Adapter.Count);
 			var cell = kids.Adapter.GetView(1, null, kids);
 			Assert.Equal("Bo", cell.FindViewById<TextView>(Resource.Id.droid_cell).Text);
-			kids.PerformItemClick(cell, 1, 1);
+			kids.PerformItemClick(cell, 0, 0);
+			Assert.Same(vm.Kids[0], vm.Picked);
+
+			var pages = home.FindViewById<PagerControl>(Resource.Id.droid_pages);
+			Assert.Equal(new[] { "Ann", "Bo" }, pages.Descendants(false).OfType<TextView>().Select(t => t.Text));
+			pages.ScrollToPage(1, false);
 			Assert.Same(vm.Kids[1], vm.Picked);
 		}
 
