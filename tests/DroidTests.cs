@@ -93,12 +93,17 @@ namespace KidsWishlist.Tests
 		public DroidPageView() : base(Resource.Layout.droid_page) { }
 	}
 
-	public class DroidTests : IConsortiumStartupObserver
+	/// <summary>The app's first activity: the splash that waits for the start-up.</summary>
+	public class DroidSplash : ConsortiumAppActivity
 	{
-		readonly List<string> m_calls = new List<string>();
+		public readonly List<string> Calls = new List<string>();
+		public DroidSplash() { SplashDurationMs = 0; }
+		public override void InitializationComplete() { Calls.Add("init"); }
+		public override void SplashComplete() { Calls.Add("splash"); }
+	}
 
-		public void InitializationComplete() { m_calls.Add("init"); }
-		public void SplashComplete() { m_calls.Add("splash"); }
+	public class DroidTests
+	{
 
 		static T Get<T>() where T : class { return TinyIoCContainer.Current.Resolve<T>(); }
 		static void Pump() { Looper.MainLooper.RunUntilIdle(20, 5000); }
@@ -121,15 +126,17 @@ namespace KidsWishlist.Tests
 			}
 			Pump();
 
+			var log = NLog.LogManager.Configuration;
 			var app = new ConsortiumApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
 			app.OnCreate();
-			app.RegisterStartUpObserver(this);
+			app.StartActivity(new Intent(app, typeof(DroidSplash)).AddFlags(ActivityFlags.NewTask));
 			// Caches other tests' set-ups may have filled from the container
 			foreach (var field in new[] { typeof(ConsortiumViewModel).GetField("s_manager", BindingFlags.NonPublic | BindingFlags.Static), typeof(ThreadUtility).GetField("m_device", BindingFlags.NonPublic | BindingFlags.Static) })
 			{
 				field.SetValue(null, null);
 			}
 			Pump();
+			NLog.LogManager.Configuration = log;
 			return app;
 		}
 
@@ -146,7 +153,7 @@ namespace KidsWishlist.Tests
 		{
 			var app = Start();
 
-			Assert.Equal(new[] { "init", "splash" }, m_calls);
+			Assert.Equal(new[] { "init", "splash" }, Assert.IsType<DroidSplash>(ActivityStack.Current).Calls);
 			Assert.IsType<ConsortiumPresenter>(Get<IConsortiumPresenter>());
 			Assert.Same(Get<IConsortiumPresenter>(), Get<IConsortiumViewResolver>());
 			Assert.IsType<MobileDevice>(Get<IMobileDevice>());
