@@ -206,7 +206,10 @@ namespace KidsWishlist.Tests
 			var child = (DroidChildView)ActivityStack.Current;
 			((DroidChildViewModel)child.ViewModel).Show<DroidPageViewModel>(ViewShowType.Overlay);
 			Pump();
-			Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Last());
+			var over = Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Last());
+			((DroidChildViewModel)child.ViewModel).Show<DroidPageViewModel>(ViewShowType.ClearStackAndPush);
+			Pump();
+			Assert.NotSame(over, Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Single()));
 
 			vm.Show<DroidPageViewModel>(null, ViewShowType.Modal);
 			Pump();

@@ -74,17 +74,14 @@ namespace Consortium.Client.Droid
             var host = ConsortiumApp.CurrentActivity as FragmentActivity;
             if (request.ShowType == ViewShowType.ClearStackAndPush && host != null)
             {
-                while (host.SupportFragmentManager.BackStackEntryCount > 0)
-                {
-                    host.SupportFragmentManager.PopBackStack();
-                }
+                host.SupportFragmentManager.PopBackStackImmediate(null, Android.Support.V4.App.FragmentManager.PopBackStackInclusive);
             }
 
             var fragment = (ConsortiumFragment)Activator.CreateInstance(viewType);
             fragment.ViewRequest = request;
 
-            // Default, Transition and ClearStackAndPush attach to the target the fragment asks for
-            if (request.ShowType != ViewShowType.Overlay && request.ShowType != ViewShowType.Popover)
+            // Default and Transition attach to the target the fragment asks for
+            if (request.ShowType == ViewShowType.Default || request.ShowType == ViewShowType.Transition)
             {
                 if (request.ViewAttachType == null)
                 {
