@@ -102,8 +102,17 @@ namespace KidsWishlist.Tests
 		public override void SplashComplete() { Calls.Add("splash"); }
 	}
 
-	public class DroidTests
+	public class DroidTests : IDisposable
 	{
+		/// <summary>Forgets the services that static caches took from the container, which each test set-up fills anew.</summary>
+		public void Dispose()
+		{
+			foreach (var field in new[] { typeof(ConsortiumViewModel).GetField("s_manager", BindingFlags.NonPublic | BindingFlags.Static), typeof(ThreadUtility).GetField("m_device", BindingFlags.NonPublic | BindingFlags.Static) })
+			{
+				field.SetValue(null, null);
+			}
+		}
+
 
 		static T Get<T>() where T : class { return TinyIoCContainer.Current.Resolve<T>(); }
 		static void Pump() { Looper.MainLooper.RunUntilIdle(20, 5000); }
@@ -130,11 +139,7 @@ namespace KidsWishlist.Tests
 			var app = new ConsortiumApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
 			app.OnCreate();
 			app.StartActivity(new Intent(app, typeof(DroidSplash)).AddFlags(ActivityFlags.NewTask));
-			// Caches other tests' set-ups may have filled from the container
-			foreach (var field in new[] { typeof(ConsortiumViewModel).GetField("s_manager", BindingFlags.NonPublic | BindingFlags.Static), typeof(ThreadUtility).GetField("m_device", BindingFlags.NonPublic | BindingFlags.Static) })
-			{
-				field.SetValue(null, null);
-			}
+			Dispose();
 			Pump();
 			NLog.LogManager.Configuration = log;
 			return app;
