@@ -20,50 +20,21 @@ namespace Android.App
 		public bool MainLauncher { get; set; }
 		public string Label { get; set; }
 		public string Theme { get; set; }
-		public string Icon { get; set; }
-		public string Name { get; set; }
 		public bool NoHistory { get; set; }
-		public bool HardwareAccelerated { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
-		public LaunchMode LaunchMode { get; set; }
-		public bool ExcludeFromRecents { get; set; }
 		public bool Immersive { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class ApplicationAttribute : Attribute
 	{
-		public string Label { get; set; }
-		public string Theme { get; set; }
-		public string Icon { get; set; }
-		public string Name { get; set; }
 		public bool Debuggable { get; set; }
-		public bool HardwareAccelerated { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class IntentFilterAttribute : Attribute
-	{
-		public IntentFilterAttribute(string[] actions) { Actions = actions; }
-		public string[] Actions { get; }
-		public string[] Categories { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
 	public sealed class MetaDataAttribute : Attribute
 	{
-		public MetaDataAttribute(string name) { Name = name; }
-		public string Name { get; }
 		public string Value { get; set; }
-		public string Resource { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-	public sealed class UsesPermissionAttribute : Attribute
-	{
-		public UsesPermissionAttribute() { }
-		public UsesPermissionAttribute(string name) { Name = name; }
-		public string Name { get; set; }
 	}
 
 	/// <summary>The running activities, oldest first; the launcher reads Current and the dialogs/popups over it.</summary>
@@ -187,8 +158,6 @@ namespace Android.App
 	public class ContextThemeWrapper : ContextWrapper
 	{
 		public ContextThemeWrapper() { }
-		public ContextThemeWrapper(Context baseContext, int themeResId) : base(baseContext) { }
-		protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	public partial class Activity : ContextThemeWrapper
@@ -197,7 +166,6 @@ namespace Android.App
 		ActionBar m_actionBar;
 		bool m_resumed, m_started;
 		public Activity() { }
-		protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		internal Activity Caller;
 		internal int RequestCode = -1;
@@ -219,10 +187,6 @@ namespace Android.App
 		public View CurrentFocus { get { return Window.CurrentFocus; } }
 		public string Title { get; set; }
 		public void SetTitle(int titleId) { Title = GetString(titleId); }
-		public Activity Parent { get { return null; } }
-		public FragmentManager FragmentManager { get { return m_fragmentManager ?? (m_fragmentManager = new FragmentManager(this)); } }
-		FragmentManager m_fragmentManager;
-		public ComponentName ComponentName { get { return new ComponentName(this, GetType()); } }
 		/// <summary>The last transition asked for by OverridePendingTransition (enter, exit).</summary>
 		public (int Enter, int Exit) PendingTransition { get; private set; }
 
@@ -319,8 +283,6 @@ namespace Android.App
 		public virtual void OnUserInteraction() { }
 		public virtual void OnWindowFocusChanged(bool hasFocus) { }
 		public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-		public virtual void OnAttachedToWindow() { }
-		public virtual void OnLowMemory() { }
 		public virtual bool OnPrepareOptionsMenu(IMenu menu) { return true; }
 
 		/// <summary>A touch for this activity: user interaction on down, then the window's views, then OnTouchEvent.</summary>
@@ -367,13 +329,10 @@ namespace Android.App
 		internal ActionBar(Activity activity) { m_activity = activity; }
 		public bool IsShowing { get; private set; } = true;
 		public string Title { get; set; }
-		public string Subtitle { get; set; }
 		public float Elevation { get; set; }
-		public int Height { get { return m_bar?.Height ?? 0; } }
 		public ActionBarDisplayOptions DisplayOptions { get; set; }
 		public View CustomView { get { return m_customView; } set { SetCustomView(value); } }
 		View m_customView;
-		public Drawable Background { get; private set; }
 		public void Show() { IsShowing = true; Sync(); }
 		public void Hide() { IsShowing = false; Sync(); }
 		void Option(ActionBarDisplayOptions o, bool on) { DisplayOptions = on ? DisplayOptions | o : DisplayOptions & ~o; Sync(); }
@@ -381,10 +340,6 @@ namespace Android.App
 		public void SetDisplayShowCustomEnabled(bool on) { Option(ActionBarDisplayOptions.ShowCustom, on); }
 		public void SetDisplayShowTitleEnabled(bool on) { Option(ActionBarDisplayOptions.ShowTitle, on); }
 		public void SetDisplayShowHomeEnabled(bool on) { Option(ActionBarDisplayOptions.ShowHome, on); }
-		public void SetIcon(int resId) { }
-		public void SetIcon(Drawable icon) { }
-		public void SetBackgroundDrawable(Drawable d) { Background = d; }
-		public void SetCustomView(int resId) { SetCustomView(m_activity.LayoutInflater.Inflate(resId, null)); }
 		public void SetCustomView(View view) { SetCustomView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
 		public void SetCustomView(View view, ViewGroup.LayoutParams layoutParams)
 		{
@@ -412,8 +367,6 @@ namespace Android.App
 	{
 		internal static readonly List<Dialog> s_showing = new List<Dialog>();
 		public static IReadOnlyList<Dialog> Showing { get { return s_showing; } }
-
-		public Dialog(Context context) : this(context, 0) { }
 		public Dialog(Context context, int themeResId) { Context = context; Window = new Window(context); }
 		public Context Context { get; }
 		public Window Window { get; }
@@ -435,10 +388,7 @@ namespace Android.App
 		public void SetCancelable(bool flag) { Cancelable = flag; }
 		public void SetCanceledOnTouchOutside(bool cancel) { CanceledOnTouchOutside = cancel; }
 		public void SetOnDismissListener(IDialogInterfaceOnDismissListener l) { m_dismissListener = l; }
-		public void SetOnCancelListener(IDialogInterfaceOnCancelListener l) { m_cancelListener = l; }
 		public void SetOnKeyListener(IDialogInterfaceOnKeyListener l) { m_keyListener = l; }
-		public bool RequestWindowFeature(int featureId) { return Window.RequestFeature((WindowFeatures)featureId); }
-		public bool RequestWindowFeature(WindowFeatures featureId) { return Window.RequestFeature(featureId); }
 		public virtual void SetContentView(View view) { Window.SetContentView(view); }
 		public virtual void SetContentView(int layoutResID) { Window.ContentFrame.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, Window.ContentFrame, true); }
 		public View FindViewById(int id) { return Window.FindViewById(id); }
@@ -547,7 +497,6 @@ namespace Android.App
 		public override void SetTitle(string title) { base.SetTitle(title); m_title.Text = title; m_title.Visibility = title == null ? ViewStates.Gone : ViewStates.Visible; }
 		public void SetMessage(string message) { m_message.Text = message; m_message.Visibility = message == null ? ViewStates.Gone : ViewStates.Visible; }
 		public void SetView(View view) { m_custom.RemoveAllViews(); if (view != null) m_custom.AddView(view); }
-		public void SetIcon(int resId) { }
 		public override void SetContentView(View view) { SetView(view); }
 		public Button GetButton(int whichButton) { return m_buttons.Descendants(false).OfType<Button>().FirstOrDefault(b => b.Id == ButtonId(whichButton)); }
 		static int ButtonId(int which) { return which == (int)DialogButtonType.Positive ? Android.Resource.Id.Button1 : which == (int)DialogButtonType.Negative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3; }
@@ -567,7 +516,6 @@ namespace Android.App
 			};
 			m_buttons.AddView(b);
 		}
-		public void SetButton(DialogButtonType whichButton, string text, EventHandler<DialogClickEventArgs> handler) { SetButton((int)whichButton, text, handler); }
 		public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(-1, text, handler); }
 
 		internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
@@ -600,7 +548,6 @@ namespace Android.App
 			public Builder SetTitle(int titleId) { return SetTitle(m_context.GetString(titleId)); }
 			public Builder SetMessage(string message) { return Step(d => d.SetMessage(message)); }
 			public Builder SetMessage(int messageId) { return SetMessage(m_context.GetString(messageId)); }
-			public Builder SetIcon(int iconId) { return this; }
 			public Builder SetView(View view) { return Step(d => d.SetView(view)); }
 			public Builder SetView(int layoutResId) { return Step(d => d.SetView(LayoutInflater.From(m_context).Inflate(layoutResId, null))); }
 			public Builder SetCancelable(bool cancelable) { return Step(d => d.SetCancelable(cancelable)); }
@@ -614,9 +561,6 @@ namespace Android.App
 			public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener l) { return SetNeutralButton(text, Of(l)); }
 			public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetItems(items, handler)); }
 			public Builder SetItems(string[] items, IDialogInterfaceOnClickListener l) { return SetItems(items, Of(l)); }
-			public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener l) { return Step(d => d.SetOnDismissListener(l)); }
-			public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener l) { return Step(d => d.SetOnCancelListener(l)); }
-			public Builder SetOnKeyListener(IDialogInterfaceOnKeyListener l) { return Step(d => d.SetOnKeyListener(l)); }
 			public AlertDialog Create() { var d = new AlertDialog(m_context, m_theme); m_steps.ForEach(s => s(d)); return d; }
 			public AlertDialog Show() { var d = Create(); d.Show(); return d; }
 		}
@@ -627,7 +571,6 @@ namespace Android.App
 	public class ProgressDialog : AlertDialog
 	{
 		public ProgressDialog(Context context) : base(context) { }
-		public ProgressDialog(Context context, int theme) : base(context, theme) { }
 		public bool Indeterminate { get; set; } = true;
 		public int Progress { get; set; }
 		public int Max { get; set; } = 100;
@@ -644,13 +587,6 @@ namespace Android.App
 			d.Show();
 			return d;
 		}
-	}
-
-	/// <summary>The platform fragment manager of an activity (the support one is in Android.Support.V4.App).</summary>
-	public class FragmentManager : Java.Lang.Object
-	{
-		internal FragmentManager(Activity activity) { Activity = activity; }
-		public Activity Activity { get; }
 	}
 
 }

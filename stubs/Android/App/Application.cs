@@ -66,9 +66,5 @@ namespace Android.App
 		public virtual void OnCreate()
 		{
 		}
-
-		public virtual void OnLowMemory()
-		{
-		}
 	}
 }

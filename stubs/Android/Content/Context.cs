@@ -42,7 +42,6 @@ namespace Android.Content
 	public partial class ContextWrapper : Context
 	{
 		public ContextWrapper() { }
-		public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
 		public ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		Context m_base;
 		public virtual Context BaseContext { get { return m_base ?? (this is Application ? this : Application.Context); } private set { m_base = value; } }

@@ -36,18 +36,12 @@ namespace Android.Content
 		}
 
 		public virtual PackageManager PackageManager { get { return PackageManager.Instance; } }
-		public virtual ApplicationInfo ApplicationInfo { get { return PackageManager.GetApplicationInfo(PackageName, PackageInfoFlags.MetaData); } }
 		public virtual ContentResolver ContentResolver { get { return ContentResolver.Instance; } }
 		Resources.Theme m_theme;
 		public virtual Resources.Theme Theme { get { return m_theme ?? (m_theme = new Resources.Theme(Resources)); } }
 		public virtual void StartActivity(Intent intent) { ActivityStack.Start(this, intent, -1); }
-		public virtual void StartActivity(Intent intent, Bundle options) { StartActivity(intent); }
-		public virtual void StartActivity(Type type) { StartActivity(new Intent(this, type)); }
 
 		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) { return Theme.ObtainStyledAttributes(set, attrs, 0, 0); }
-		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) { return Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes); }
-		public TypedArray ObtainStyledAttributes(int[] attrs) { return Theme.ObtainStyledAttributes(attrs); }
-		public TypedArray ObtainStyledAttributes(int resid, int[] attrs) { return Theme.ObtainStyledAttributes(resid, attrs); }
 	}
 
 	public interface ISharedPreferences : IJavaObject
@@ -93,12 +87,9 @@ namespace Android.Content
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionDial = "android.intent.action.DIAL";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-
-		public Intent() { }
 		public Intent(string action) { Action = action; }
 		public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
 		public Intent(Context packageContext, Type type) { Component = type; }
-		public Intent(Intent other) { Action = other.Action; Data = other.Data; Type = other.Type; Component = other.Component; Flags = other.Flags; Extras = other.Extras == null ? null : new Bundle(other.Extras); }
 
 		public string Action { get; set; }
 		public Android.Net.Uri Data { get; set; }
@@ -108,8 +99,6 @@ namespace Android.Content
 		public ActivityFlags Flags { get; set; }
 		public Bundle Extras { get; private set; }
 		public readonly List<string> Categories = new List<string>();
-
-		public Intent SetAction(string action) { Action = action; return this; }
 		public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
 		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
 		public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
@@ -132,10 +121,7 @@ namespace Android.Content
 
 	public class ComponentName : Java.Lang.Object
 	{
-		public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-		public ComponentName(Context pkg, Type cls) { PackageName = pkg.PackageName; ClassName = cls.FullName; }
 		public string PackageName { get; }
-		public string ClassName { get; }
 	}
 
 	public class ClipDescription : Java.Lang.Object
@@ -150,17 +136,13 @@ namespace Android.Content
 	{
 		readonly List<Item> m_items = new List<Item>();
 		public ClipData(string label, string[] mimeTypes, Item item) { Description = new ClipDescription(label, mimeTypes); m_items.Add(item); }
-		public ClipData(ClipDescription description, Item item) { Description = description; m_items.Add(item); }
 		public static ClipData NewPlainText(string label, string text) { return new ClipData(label, new[] { ClipDescription.MimetypeTextPlain }, new Item(text)); }
 		public ClipDescription Description { get; }
-		public int ItemCount { get { return m_items.Count; } }
 		public Item GetItemAt(int index) { return m_items[index]; }
 		public class Item : Java.Lang.Object
 		{
 			public Item(string text) { Text = text; }
-			public Item(Intent intent) { Intent = intent; }
 			public string Text { get; }
-			public Intent Intent { get; }
 		}
 	}
 
@@ -197,19 +179,13 @@ namespace Android.Content.Res
 		/// <summary>A theme: styled attributes come from the XML attribute set, then the theme's applied styles (Resources/values styles).</summary>
 		public class Theme : Java.Lang.Object
 		{
-			readonly List<int> m_styles = new List<int>();
 			public Theme(Resources resources) { Resources = resources; }
 			public Resources Resources { get; }
-			public TypedArray ObtainStyledAttributes(int[] attrs) { return new TypedArray(Resources, attrs, null, null); }
-			public TypedArray ObtainStyledAttributes(int resid, int[] attrs) { return new TypedArray(Resources, attrs, null, null); }
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) { return new TypedArray(Resources, attrs, set, null); }
 		}
 
 		public Color GetColor(int id) { return Color.Parse(Value("color", id)); }
-		public Color GetColor(int id, Theme theme) { return GetColor(id); }
-		public ColorStateList GetColorStateList(int id) { return new ColorStateList(GetColor(id)); }
 		public Drawable GetDrawable(int id) { return Drawable.FromResource(this, id); }
-		public Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
 		public global::System.IO.Stream OpenRawResource(int id)
 		{
 			var file = ResourceTable.FindFile("raw", id, out var name, out var owner);
@@ -301,10 +277,8 @@ namespace Android.Content.Res
 		public float GetFloat(int index, float defValue) { var v = Val(index); return v == null ? defValue : float.Parse(v.TrimEnd('%'), CultureInfo.InvariantCulture); }
 		public Color GetColor(int index, Color defValue) { var v = Val(index); return v == null ? defValue : Color.Parse(v); }
 		public Color GetColor(int index, int defValue) { return GetColor(index, new Color(defValue)); }
-		public ColorStateList GetColorStateList(int index) { var v = Val(index); return v == null ? null : new ColorStateList(Color.Parse(v)); }
 		public float GetDimension(int index, float defValue) { var v = Val(index); return v == null ? defValue : ResourceTable.ParseDimension(v, m_resources.DisplayMetrics); }
 		public int GetDimensionPixelSize(int index, int defValue) { return (int)Math.Round(GetDimension(index, defValue)); }
-		public int GetDimensionPixelOffset(int index, int defValue) { return (int)GetDimension(index, defValue); }
 		public int GetResourceId(int index, int defValue) { var v = Raw(index); return v == null ? defValue : m_set != null ? m_set.ResolveReference(v, defValue) : defValue; }
 		public Drawable GetDrawable(int index) { var v = Raw(index); return v == null ? null : Drawable.FromAttribute(Android.App.Application.Context, v, m_set); }
 		public void Recycle() { }
@@ -334,10 +308,6 @@ namespace Android.Content.Res
 	}
 }
 
-namespace Android.Util
-{
-}
-
 namespace Android.Content.PM
 {
 	[Flags]
@@ -345,7 +315,6 @@ namespace Android.Content.PM
 	public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12, FullUser = 13, Locked = 14 }
 	[Flags]
 	public enum ApplicationInfoFlags { Debuggable = 2, System = 1 }
-	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 
 	public class PackageItemInfo : Java.Lang.Object
 	{
@@ -353,7 +322,6 @@ namespace Android.Content.PM
 		public string PackageName;
 		public int LabelRes;
 		public Java.Lang.ICharSequence NonLocalizedLabel;
-		public int Icon;
 		public Bundle MetaData;
 	}
 
@@ -366,7 +334,6 @@ namespace Android.Content.PM
 	public class ActivityInfo : PackageItemInfo
 	{
 		public ScreenOrientation ScreenOrientation = ScreenOrientation.Unspecified;
-		public ApplicationInfo ApplicationInfo;
 	}
 
 	public class ResolveInfo : Java.Lang.Object

@@ -46,16 +46,9 @@ namespace Android.Util
 
 namespace Android.Content.Res
 {
-	[Flags]
-	public enum ScreenLayout
-	{
-		SizeMask = 15, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4,
-	}
 
 	public class Configuration : Java.Lang.Object
 	{
-		public ScreenLayout ScreenLayout = ScreenLayout.SizeXlarge;
-		public Java.Util.Locale Locale = Java.Util.Locale.Default;
 	}
 
 	public class AssetFileDescriptor : Java.Lang.Object, Java.IO.ICloseable
@@ -118,8 +111,6 @@ namespace Android.Content.Res
 			return File.OpenRead(full);
 		}
 
-		public Stream Open(string fileName, Access accessMode) { return Open(fileName); }
-
 		public AssetFileDescriptor OpenFd(string fileName)
 		{
 			var full = Find(fileName);
@@ -143,11 +134,6 @@ namespace Android.Content.Res
 				}
 			}
 			return names.ToArray();
-		}
-
-		public enum Access
-		{
-			Unknown = 0, Random = 1, Streaming = 2, Buffer = 3,
 		}
 	}
 
@@ -510,7 +496,6 @@ namespace Android.Content.Res
 
 		public string GetString(int id) { return Value("string", id); }
 		public string GetString(int id, params Java.Lang.Object[] formatArgs) { return string.Format(GetString(id), formatArgs); }
-		public Java.Lang.ICharSequence GetText(int id) { return new Java.Lang.String(GetString(id)); }
 		public bool GetBoolean(int id) { return bool.Parse(Value("bool", id).Trim()); }
 		public int GetInteger(int id) { return int.Parse(Value("integer", id).Trim(), CultureInfo.InvariantCulture); }
 		public float GetDimension(int id) { return ResourceTable.ParseDimension(Value("dimen", id), DisplayMetrics); }
@@ -553,8 +538,6 @@ namespace Java.Util
 {
 	public sealed class Locale : Java.Lang.Object
 	{
-		public Locale(string language, string country) { Language = language; Country = country; }
-		public static Locale Default { get { var c = CultureInfo.CurrentCulture; return new Locale(c.TwoLetterISOLanguageName, c.Name.Contains("-") ? c.Name.Substring(c.Name.IndexOf('-') + 1) : ""); } }
 		public string Language { get; }
 		public string Country { get; }
 		public override string ToString() { return Country.Length > 0 ? Language + "_" + Country : Language; }

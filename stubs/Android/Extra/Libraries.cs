@@ -33,11 +33,9 @@ namespace OpenTK
 	{
 		public float[] M;
 		public static Matrix4 Identity { get { return new Matrix4 { M = new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 } }; } }
-		public static Matrix4 Scale(float s) { var m = Identity; m.M[0] = m.M[5] = m.M[10] = s; return m; }
 		public static Matrix4 Scale(float x, float y, float z) { return Scale(new Vector3(x, y, z)); }
 		public static Matrix4 Scale(Vector3 s) { var m = Identity; m.M[0] = s.X; m.M[5] = s.Y; m.M[10] = s.Z; return m; }
 		public static Matrix4 CreateTranslation(Vector3 v) { var m = Identity; m.M[12] = v.X; m.M[13] = v.Y; m.M[14] = v.Z; return m; }
-		public static Matrix4 CreateTranslation(float x, float y, float z) { return CreateTranslation(new Vector3(x, y, z)); }
 		public static Matrix4 CreateFromAxisAngle(Vector3 axis, float angle)
 		{
 			float c = (float)Math.Cos(-angle), s = (float)Math.Sin(-angle), t = 1 - c, x = axis.X, y = axis.Y, z = axis.Z;
@@ -53,9 +51,6 @@ namespace OpenTK
 
 	public class FrameEventArgs : EventArgs
 	{
-		public FrameEventArgs() { }
-		public FrameEventArgs(double elapsed) { Time = elapsed; }
-		public double Time { get; }
 	}
 }
 
@@ -64,7 +59,6 @@ namespace OpenTK.Graphics
 	public struct Color4
 	{
 		public float R, G, B, A;
-		public Color4(float r, float g, float b, float a) { R = r; G = g; B = b; A = a; }
 		public Color4(byte r, byte g, byte b, byte a) { R = r / 255f; G = g / 255f; B = b / 255f; A = a / 255f; }
 	}
 
@@ -139,13 +133,10 @@ namespace OpenTK.Graphics.ES20
 		public static void ReadPixels<T>(int x, int y, int width, int height, PixelFormat format, PixelType type, T[] pixels) where T : struct { }
 		public static void ShaderSource(int shader, int count, string[] source, int[] length) { }
 		public static void TexImage2D<T>(TextureTarget target, int level, PixelInternalFormat internalformat, int width, int height, int border, PixelFormat format, PixelType type, T[] pixels) where T : struct { }
-		public static void TexImage2D(TextureTarget target, int level, PixelInternalFormat internalformat, int width, int height, int border, PixelFormat format, PixelType type, IntPtr pixels) { }
 		public static void TexParameter(TextureTarget target, TextureParameterName pname, float param) { }
 		public static void TexParameter(TextureTarget target, TextureParameterName pname, int param) { }
 		public static void Uniform1(int location, int x) { }
-		public static void Uniform1(int location, float x) { }
 		public static void Uniform4(int location, OpenTK.Graphics.Color4 color) { }
-		public static void Uniform4(int location, float x, float y, float z, float w) { }
 		public static void UniformMatrix4(int location, bool transpose, ref OpenTK.Matrix4 matrix) { }
 		public static void UseProgram(int program) { }
 		public static void ValidateProgram(int program) { }
@@ -160,43 +151,17 @@ namespace OpenTK.Platform.Android
 	{
 		public AndroidGameView(Context context) : base(context) { }
 		public AndroidGameView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected AndroidGameView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public OpenTK.Graphics.GLVersion ContextRenderingApi { get; set; }
 		public OpenTK.Graphics.GraphicsMode GraphicsMode { get; set; }
 		public bool RenderOnUIThread { get; set; }
-		public bool IsRunning { get; private set; }
 		public event EventHandler<OpenTK.FrameEventArgs> RenderFrame;
-		public event EventHandler<OpenTK.FrameEventArgs> UpdateFrame;
 		protected virtual void CreateFrameBuffer() { }
 		protected virtual void OnLoad(EventArgs e) { }
 		protected virtual void OnResize(EventArgs e) { }
 		protected virtual void OnContextSet(EventArgs e) { }
 		protected virtual void OnContextLost(EventArgs e) { }
 		protected virtual void OnRenderFrame(OpenTK.FrameEventArgs e) { RenderFrame?.Invoke(this, e); }
-		protected virtual void OnUpdateFrame(OpenTK.FrameEventArgs e) { UpdateFrame?.Invoke(this, e); }
-		public void MakeCurrent() { }
 		public void SwapBuffers() { }
-		public void Run() { Run(0); }
-		public void Run(double updatesPerSecond)
-		{
-			if (IsRunning)
-			{
-				return;
-			}
-			IsRunning = true;
-			global::Android.OS.Looper.MainLooper.Post(() =>
-			{
-				CreateFrameBuffer();
-				OnContextSet(EventArgs.Empty);
-				OnLoad(EventArgs.Empty);
-				OnResize(EventArgs.Empty);
-				OnUpdateFrame(new OpenTK.FrameEventArgs(0));
-				OnRenderFrame(new OpenTK.FrameEventArgs(0));
-			}, 0, this);
-		}
-		public void Stop() { IsRunning = false; }
-		public virtual void Pause() { }
-		public virtual void Resume() { }
 	}
 }
 
@@ -229,10 +194,7 @@ namespace Square.Picasso
 		public string Path { get; }
 		public bool Fade { get; private set; } = true;
 		public RequestCreator NoFade() { Fade = false; return this; }
-		public RequestCreator CenterCrop() { return this; }
-		public RequestCreator Resize(int w, int h) { return this; }
 		public RequestCreator Error(int resId) { return this; }
-		public void Into(global::Android.Widget.ImageView target) { Into(target, null); }
 		public void Into(global::Android.Widget.ImageView target, ICallback callback)
 		{
 			global::Android.OS.Looper.MainLooper.Post(() =>
@@ -270,7 +232,6 @@ namespace Android.Gms.Analytics
 		public void EnableAdvertisingIdCollection(bool enable) { AdvertisingIdCollection = enable; }
 		public void EnableAutoActivityTracking(bool enable) { AutoActivityTracking = enable; }
 		public void SetScreenName(string screenName) { ScreenName = screenName; }
-		public void Set(string key, string value) { if (key == "&cd") ScreenName = value; }
 		public void Send(IDictionary<string, string> @params)
 		{
 			var hit = new Dictionary<string, string>(@params);
@@ -288,14 +249,12 @@ namespace Android.Gms.Analytics
 		{
 			protected readonly Dictionary<string, string> m_values = new Dictionary<string, string>();
 			protected T Put(string key, string value) { m_values[key] = value; return (T)this; }
-			public T Set(string key, string value) { return Put(key, value); }
 			public IDictionary<string, string> Build() { return new Dictionary<string, string>(m_values); }
 		}
 		public class ScreenViewBuilder : HitBuilder<ScreenViewBuilder> { public ScreenViewBuilder() { Put("&t", "screenview"); } }
 		public class EventBuilder : HitBuilder<EventBuilder>
 		{
 			public EventBuilder() { Put("&t", "event"); }
-			public EventBuilder(string category, string action) : this() { SetCategory(category); SetAction(action); }
 			public EventBuilder SetCategory(string category) { return Put("&ec", category); }
 			public EventBuilder SetAction(string action) { return Put("&ea", action); }
 			public EventBuilder SetLabel(string label) { return Put("&el", label); }

@@ -19,7 +19,6 @@ namespace Android.Graphics
 		public int Height { get; private set; }
 		public Config GetConfig { get; }
 		public bool IsRecycled { get; private set; }
-		public int Density { get; set; } = 160;
 		/// <summary>Where the bitmap was read from, if it was (stand-in only).</summary>
 		public string Source { get; internal set; }
 		int[] Pixels { get { return m_pixels ?? (m_pixels = new int[Width * Height]); } }
@@ -32,7 +31,6 @@ namespace Android.Graphics
 			}
 			return new Bitmap(width, height, config);
 		}
-		public static Bitmap CreateBitmap(Bitmap src) { return CreateBitmap(src, 0, 0, src.Width, src.Height); }
 		public static Bitmap CreateBitmap(Bitmap src, int x, int y, int width, int height)
 		{
 			var b = CreateBitmap(width, height, src.GetConfig);
@@ -40,15 +38,6 @@ namespace Android.Graphics
 			b.Source = src.Source;
 			return b;
 		}
-		public static Bitmap CreateBitmap(Bitmap src, int x, int y, int width, int height, Matrix m, bool filter)
-		{
-			var r = new RectF(0, 0, width, height);
-			m?.MapRect(r);
-			var b = CreateBitmap(Math.Max(1, (int)Math.Round(r.Width())), Math.Max(1, (int)Math.Round(r.Height())), src.GetConfig);
-			b.Source = src.Source;
-			return b;
-		}
-		public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config) { var b = CreateBitmap(width, height, config); Array.Copy(colors, b.Pixels, Math.Min(colors.Length, b.Pixels.Length)); return b; }
 		/// <summary>Scaled by nearest neighbour.</summary>
 		public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
 		{
@@ -60,7 +49,6 @@ namespace Android.Graphics
 			b.Source = src.Source;
 			return b;
 		}
-		public Bitmap Copy(Config config, bool isMutable) { var b = CreateBitmap(this); return b; }
 		public int GetPixel(int x, int y) { return m_pixels == null ? 0 : m_pixels[y * Width + x]; }
 		public void EraseColor(int color) { Array.Fill(Pixels, color); }
 		public void EraseColor(Color color) { EraseColor(color.ToArgb()); }
@@ -136,12 +124,6 @@ namespace Android.Graphics
 		public static Bitmap DecodeStream(Stream s, Rect outPadding, Options opts) { if (s == null) return null; var m = new MemoryStream(); s.CopyTo(m); return Decode(m.ToArray(), opts, null); }
 		public static Bitmap DecodeFile(string pathName) { return DecodeFile(pathName, null); }
 		public static Bitmap DecodeFile(string pathName, Options opts) { return File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName), opts, pathName) : null; }
-		public static Bitmap DecodeResource(Resources res, int id) { return DecodeResource(res, id, null); }
-		public static Bitmap DecodeResource(Resources res, int id, Options opts)
-		{
-			var file = ResourceTable.FindFile("drawable", id, out var name, out var owner) ?? ResourceTable.FindFile("mipmap", id, out name, out owner);
-			return file == null ? null : Decode(File.ReadAllBytes(file), opts, file);
-		}
 
 		static Bitmap Decode(byte[] d, Options opts, string source)
 		{
@@ -213,40 +195,17 @@ namespace Android.Graphics
 		public readonly List<string> Calls = new List<string>();
 		internal void Record(string name, params object[] args) { Calls.Add(name + "(" + string.Join(", ", args) + ")"); }
 		public int Save() { m_saves.Push(new Matrix(Matrix)); return m_saves.Count; }
-		public int Save(SaveFlags flags) { return Save(); }
-		public int SaveLayer(RectF bounds, Paint paint) { return Save(); }
-		public int SaveLayer(RectF bounds, Paint paint, SaveFlags flags) { return Save(); }
 		public void Restore() { if (m_saves.Count > 0) Matrix = m_saves.Pop(); }
 		public void RestoreToCount(int count) { while (m_saves.Count >= count && m_saves.Count > 0) Restore(); }
-		public void Scale(float sx, float sy) { Matrix.PreScale(sx, sy); }
-		public void Scale(float sx, float sy, float px, float py) { Matrix.PreScale(sx, sy, px, py); }
-		public void Rotate(float degrees) { Matrix.PreRotate(degrees); }
-		public void Rotate(float degrees, float px, float py) { Matrix.PreRotate(degrees, px, py); }
-		public void Concat(Matrix m) { Matrix.PreConcat(m); }
-		public bool ClipRect(Rect r) { Record("clipRect", r); return true; }
-		public bool ClipRect(RectF r) { Record("clipRect", r); return true; }
-		public bool ClipRect(float l, float t, float r, float b) { Record("clipRect", l, t, r, b); return true; }
-		public bool ClipRect(int l, int t, int r, int b) { Record("clipRect", l, t, r, b); return true; }
 		public bool ClipPath(Path path) { Record("clipPath"); return true; }
-		public void DrawColor(Color color) { Record("drawColor", color); Bitmap?.EraseColor(color); }
 		public void DrawColor(Color color, PorterDuff.Mode mode) { Record("drawColor", color, mode); if (mode == PorterDuff.Mode.Clear || mode == PorterDuff.Mode.Src) Bitmap?.EraseColor(color); }
-		public void DrawPaint(Paint paint) { Record("drawPaint", paint.Color); }
 		public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { Record("drawBitmap", bitmap?.Source, left, top); }
 		public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { Record("drawBitmap", bitmap?.Source, dst); }
-		public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint) { Record("drawBitmap", bitmap?.Source, dst); }
-		public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { Record("drawBitmap", bitmap?.Source); }
-		public void DrawRect(RectF rect, Paint paint) { Record("drawRect", rect); }
 		public void DrawRect(Rect rect, Paint paint) { Record("drawRect", rect); }
-		public void DrawRect(float l, float t, float r, float b, Paint paint) { Record("drawRect", l, t, r, b); }
 		public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { Record("drawRoundRect", rect, rx, ry); }
 		public void DrawCircle(float cx, float cy, float radius, Paint paint) { Record("drawCircle", cx, cy, radius); }
 		public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { Record("drawLine", x0, y0, x1, y1); }
-		public void DrawText(string text, float x, float y, Paint paint) { Record("drawText", text, x, y); }
-		public void DrawText(char[] text, int index, int count, float x, float y, Paint paint) { Record("drawText", new string(text, index, count), x, y); }
-		public void DrawText(string text, int start, int end, float x, float y, Paint paint) { Record("drawText", text.Substring(start, end - start), x, y); }
 		public void DrawTextOnPath(string text, Path path, float hOffset, float vOffset, Paint paint) { Record("drawTextOnPath", text); }
-		[Flags]
-		public enum SaveFlags { Matrix = 1, Clip = 2, HasAlphaLayer = 4, FullColorLayer = 8, ClipToLayer = 16, All = 31 }
 	}
 
 }
@@ -257,32 +216,21 @@ namespace Android.Graphics.Drawables
 	public class Drawable : Java.Lang.Object
 	{
 		public Drawable() { }
-		protected Drawable(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Rect Bounds { get; private set; } = new Rect();
 		/// <summary>The resource name or file this drawable was loaded from (stand-in only).</summary>
 		public string Source { get; set; }
 		public virtual int IntrinsicWidth { get { return -1; } }
 		public virtual int IntrinsicHeight { get { return -1; } }
-		public virtual int MinimumWidth { get { return Math.Max(0, IntrinsicWidth); } }
-		public virtual int MinimumHeight { get { return Math.Max(0, IntrinsicHeight); } }
 		public virtual int Alpha { get; set; } = 255;
 		public ColorFilter ColorFilter { get; private set; }
-		public int Level { get; private set; }
-		public int[] State { get; private set; } = new int[0];
 		public ICallback Callback { get; set; }
-		public bool IsVisible { get; private set; } = true;
 		public void SetBounds(int left, int top, int right, int bottom) { Bounds = new Rect(left, top, right, bottom); OnBoundsChange(Bounds); }
-		public void SetBounds(Rect bounds) { SetBounds(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom); }
 		protected virtual void OnBoundsChange(Rect bounds) { }
 		public virtual void Draw(Canvas canvas) { canvas?.Record("drawDrawable", Source ?? GetType().Name, Bounds); }
-		public virtual void SetAlpha(int alpha) { Alpha = alpha; }
-		public virtual void SetColorFilter(ColorFilter cf) { ColorFilter = cf; }
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) { ColorFilter = new PorterDuffColorFilter(color, mode); }
 		public void ClearColorFilter() { ColorFilter = null; }
-		public bool SetVisible(bool visible, bool restart) { var changed = IsVisible != visible; IsVisible = visible; return changed; }
 		public void InvalidateSelf() { Callback?.InvalidateDrawable(this); }
 		public interface ICallback : IJavaObject { void InvalidateDrawable(Drawable who); }
-		public class ConstantState : Java.Lang.Object { readonly Drawable m_d; public ConstantState(Drawable d) { m_d = d; } public Drawable NewDrawable() { return m_d; } public Drawable NewDrawable(Resources res) { return m_d; } }
 
 		/// <summary>The drawable a resource id names: an image file gives a BitmapDrawable, a colour value a ColorDrawable, an XML drawable a plain drawable.</summary>
 		public static Drawable FromResource(Resources res, int id)
@@ -351,10 +299,7 @@ namespace Android.Graphics.Drawables
 		public BitmapDrawable() { }
 		public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; Source = bitmap?.Source; }
 		public BitmapDrawable(Resources res, Bitmap bitmap) : this(bitmap) { }
-		public BitmapDrawable(Resources res, string filepath) : this(BitmapFactory.DecodeFile(filepath)) { Source = filepath; }
 		public Bitmap Bitmap { get; private set; }
-		public Paint Paint { get; } = new Paint();
-		public Android.Views.GravityFlags Gravity { get; set; }
 		public override int IntrinsicWidth { get { return Bitmap?.Width ?? -1; } }
 		public override int IntrinsicHeight { get { return Bitmap?.Height ?? -1; } }
 	}
@@ -362,42 +307,14 @@ namespace Android.Graphics.Drawables
 
 	public class ColorDrawable : Drawable
 	{
-		public ColorDrawable() { }
 		public ColorDrawable(Color color) { Color = color; }
 		public Color Color { get; set; }
 		public override int Alpha { get { return Color.A; } set { var c = Color; c.A = (byte)value; Color = c; } }
 	}
 
-	public enum ShapeType { Rectangle = 0, Oval = 1, Line = 2, Ring = 3 }
-
 	public class GradientDrawable : Drawable
 	{
 		public GradientDrawable() { }
-		public GradientDrawable(Orientation orientation, int[] colors) { Colors = colors; }
-		public int[] Colors { get; private set; }
-		public Color Color { get; private set; }
-		public float CornerRadius { get; private set; }
-		public ShapeType Shape { get; private set; }
-		public int StrokeWidth { get; private set; }
-		public void SetColor(int argb) { Color = new Color(argb); }
-		public void SetColor(Color color) { Color = color; }
-		public void SetCornerRadius(float radius) { CornerRadius = radius; }
-		public enum Orientation { TopBottom = 0, TrBl = 1, RightLeft = 2, BrTl = 3, BottomTop = 4, BlTr = 5, LeftRight = 6, TlBr = 7 }
-	}
-
-	public class ShapeDrawable : Drawable
-	{
-		public ShapeDrawable() { }
-		public ShapeDrawable(Android.Graphics.Drawables.Shapes.Shape shape) { Shape = shape; }
-		public Android.Graphics.Drawables.Shapes.Shape Shape { get; set; }
-		public Paint Paint { get; } = new Paint();
-	}
-
-	public class LayerDrawable : Drawable
-	{
-		public LayerDrawable(Drawable[] layers) { Layers = layers; }
-		public Drawable[] Layers { get; }
-		public Drawable GetDrawable(int index) { return Layers[index]; }
 	}
 
 	public interface IAnimatable : IJavaObject
@@ -446,20 +363,11 @@ namespace Android.Graphics.Drawables
 		public void Stop() { IsRunning = false; }
 		public override void Draw(Canvas canvas) { Current?.Draw(canvas); }
 	}
-
-	public class TransitionDrawable : LayerDrawable
-	{
-		public TransitionDrawable(Drawable[] layers) : base(layers) { }
-	}
 }
 
 namespace Android.Graphics.Drawables.Shapes
 {
 	public abstract class Shape : Java.Lang.Object
 	{
-		public float Width { get; private set; }
-		public float Height { get; private set; }
-		public void Resize(float width, float height) { Width = width; Height = height; }
 	}
-	public class RoundRectShape : Shape { public RoundRectShape(float[] outerRadii, RectF inset, float[] innerRadii) { OuterRadii = outerRadii; } public float[] OuterRadii { get; } }
 }

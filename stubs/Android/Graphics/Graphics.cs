@@ -8,14 +8,13 @@ using Android.Runtime;
 
 namespace Android.Graphics
 {
-	public struct Color : IEquatable<Color>
+	public struct Color
 	{
 		uint m_argb;
 		public Color(int argb) { m_argb = unchecked((uint)argb); }
 		public Color(uint argb) { m_argb = argb; }
 		public Color(int r, int g, int b) : this(r, g, b, 255) { }
 		public Color(int r, int g, int b, int a) { m_argb = (uint)((a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)); }
-		public Color(byte r, byte g, byte b) : this(r, g, b, (byte)255) { }
 		public Color(byte r, byte g, byte b, byte a) : this((int)r, g, b, a) { }
 		public byte A { get { return (byte)(m_argb >> 24); } set { m_argb = (m_argb & 0x00ffffff) | ((uint)value << 24); } }
 		public byte R { get { return (byte)(m_argb >> 16); } set { m_argb = (m_argb & 0xff00ffff) | ((uint)value << 16); } }
@@ -26,22 +25,10 @@ namespace Android.Graphics
 		public static explicit operator Color(int argb) { return new Color(argb); }
 		public static bool operator ==(Color a, Color b) { return a.m_argb == b.m_argb; }
 		public static bool operator !=(Color a, Color b) { return a.m_argb != b.m_argb; }
-		public bool Equals(Color other) { return m_argb == other.m_argb; }
 		public override bool Equals(object obj) { return obj is Color c && c.m_argb == m_argb; }
 		public override int GetHashCode() { return (int)m_argb; }
 		public override string ToString() { return "#" + m_argb.ToString("X8"); }
 		public float GetBrightness() { return System.Drawing.Color.FromArgb(ToArgb()).GetBrightness(); }
-
-		public static Color Rgb(int r, int g, int b) { return new Color(r, g, b); }
-		public static Color HSVToColor(float[] hsv) { return HSVToColor(255, hsv); }
-		public static Color HSVToColor(int alpha, float[] hsv)
-		{
-			float h = hsv[0] / 60f, s = hsv[1], v = hsv[2];
-			int i = (int)Math.Floor(h) % 6;
-			float f = h - (float)Math.Floor(h), p = v * (1 - s), q = v * (1 - f * s), t = v * (1 - (1 - f) * s);
-			var rgb = new[] { new[] { v, t, p }, new[] { q, v, p }, new[] { p, v, t }, new[] { p, q, v }, new[] { t, p, v }, new[] { v, p, q } }[i < 0 ? i + 6 : i];
-			return new Color((int)(rgb[0] * 255), (int)(rgb[1] * 255), (int)(rgb[2] * 255), alpha);
-		}
 
 		/// <summary>"#RGB", "#ARGB", "#RRGGBB", "#AARRGGBB" or a colour name.</summary>
 		public static Color ParseColor(string s) { return Parse(s); }
@@ -70,8 +57,6 @@ namespace Android.Graphics
 		public static Color Black { get { return new Color(0xff000000); } }
 		public static Color White { get { return new Color(0xffffffff); } }
 		public static Color Red { get { return new Color(0xffff0000); } }
-		public static Color Green { get { return new Color(0xff00ff00); } }
-		public static Color Blue { get { return new Color(0xff0000ff); } }
 		public static Color Gray { get { return new Color(0xff888888); } }
 		public static Color LightSkyBlue { get { return new Color(0xff87cefa); } }
 		public static Color Azure { get { return new Color(0xfff0ffff); } }
@@ -82,9 +67,6 @@ namespace Android.Graphics
 		public int X;
 		public int Y;
 		public Point() { }
-		public Point(int x, int y) { X = x; Y = y; }
-		public void Set(int x, int y) { X = x; Y = y; }
-		public void Offset(int dx, int dy) { X += dx; Y += dy; }
 		public override bool Equals(object obj) { return obj is Point p && p.X == X && p.Y == Y; }
 		public override int GetHashCode() { return X * 31 + Y; }
 		public override string ToString() { return "Point(" + X + ", " + Y + ")"; }
@@ -96,9 +78,6 @@ namespace Android.Graphics
 		public float Y;
 		public PointF() { }
 		public PointF(float x, float y) { X = x; Y = y; }
-		public PointF(Point p) { X = p.X; Y = p.Y; }
-		public void Set(float x, float y) { X = x; Y = y; }
-		public void Offset(float dx, float dy) { X += dx; Y += dy; }
 		public float Length() { return (float)Math.Sqrt(X * X + Y * Y); }
 		public static float Length(float x, float y) { return (float)Math.Sqrt(x * x + y * y); }
 		public override bool Equals(object obj) { return obj is PointF p && p.X == X && p.Y == Y; }
@@ -111,22 +90,13 @@ namespace Android.Graphics
 		public int Left, Top, Right, Bottom;
 		public Rect() { }
 		public Rect(int left, int top, int right, int bottom) { Set(left, top, right, bottom); }
-		public Rect(Rect r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
 		public void Set(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-		public void Set(Rect r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
 		public int Width() { return Right - Left; }
 		public int Height() { return Bottom - Top; }
-		public int CenterX() { return (Left + Right) / 2; }
-		public int CenterY() { return (Top + Bottom) / 2; }
-		public bool IsEmpty { get { return Left >= Right || Top >= Bottom; } }
 		public bool Contains(int x, int y) { return x >= Left && x < Right && y >= Top && y < Bottom; }
 		public bool Contains(Rect r) { return r.Left >= Left && r.Right <= Right && r.Top >= Top && r.Bottom <= Bottom; }
 		public void Offset(int dx, int dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
 		public void OffsetTo(int x, int y) { Offset(x - Left, y - Top); }
-		public void Inset(int dx, int dy) { Left += dx; Right -= dx; Top += dy; Bottom -= dy; }
-		public bool Intersect(Rect r) { if (!Intersects(this, r)) return false; Set(Math.Max(Left, r.Left), Math.Max(Top, r.Top), Math.Min(Right, r.Right), Math.Min(Bottom, r.Bottom)); return true; }
-		public static bool Intersects(Rect a, Rect b) { return a.Left < b.Right && b.Left < a.Right && a.Top < b.Bottom && b.Top < a.Bottom; }
-		public void Union(Rect r) { Set(Math.Min(Left, r.Left), Math.Min(Top, r.Top), Math.Max(Right, r.Right), Math.Max(Bottom, r.Bottom)); }
 		public override bool Equals(object obj) { return obj is Rect r && r.Left == Left && r.Top == Top && r.Right == Right && r.Bottom == Bottom; }
 		public override int GetHashCode() { return ((Left * 31 + Top) * 31 + Right) * 31 + Bottom; }
 		public override string ToString() { return "Rect(" + Left + ", " + Top + " - " + Right + ", " + Bottom + ")"; }
@@ -137,24 +107,7 @@ namespace Android.Graphics
 		public float Left, Top, Right, Bottom;
 		public RectF() { }
 		public RectF(float left, float top, float right, float bottom) { Set(left, top, right, bottom); }
-		public RectF(Rect r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
-		public RectF(RectF r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
 		public void Set(float left, float top, float right, float bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-		public void Set(RectF r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
-		public float Width() { return Right - Left; }
-		public float Height() { return Bottom - Top; }
-		public float CenterX() { return (Left + Right) / 2f; }
-		public float CenterY() { return (Top + Bottom) / 2f; }
-		public bool IsEmpty { get { return Left >= Right || Top >= Bottom; } }
-		public bool Contains(float x, float y) { return x >= Left && x < Right && y >= Top && y < Bottom; }
-		public bool Contains(RectF r) { return r.Left >= Left && r.Right <= Right && r.Top >= Top && r.Bottom <= Bottom; }
-		public void Offset(float dx, float dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
-		public void OffsetTo(float x, float y) { Offset(x - Left, y - Top); }
-		public void Inset(float dx, float dy) { Left += dx; Right -= dx; Top += dy; Bottom -= dy; }
-		public bool Intersect(RectF r) { if (!Intersects(this, r)) return false; Set(Math.Max(Left, r.Left), Math.Max(Top, r.Top), Math.Min(Right, r.Right), Math.Min(Bottom, r.Bottom)); return true; }
-		public static bool Intersects(RectF a, RectF b) { return a.Left < b.Right && b.Left < a.Right && a.Top < b.Bottom && b.Top < a.Bottom; }
-		public void Union(RectF r) { Set(Math.Min(Left, r.Left), Math.Min(Top, r.Top), Math.Max(Right, r.Right), Math.Max(Bottom, r.Bottom)); }
-		public void Round(Rect dst) { dst.Set((int)Math.Round(Left), (int)Math.Round(Top), (int)Math.Round(Right), (int)Math.Round(Bottom)); }
 		public override string ToString() { return "RectF(" + Left + ", " + Top + ", " + Right + ", " + Bottom + ")"; }
 	}
 
@@ -165,8 +118,6 @@ namespace Android.Graphics
 		public Matrix() { }
 		public Matrix(Matrix src) { if (src != null) m = (float[])src.m.Clone(); }
 		public void Reset() { m = new float[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }; }
-		public void Set(Matrix src) { m = src == null ? new float[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 } : (float[])src.m.Clone(); }
-		public void GetValues(float[] values) { Array.Copy(m, values, 9); }
 		static float[] Mul(float[] a, float[] b)
 		{
 			var r = new float[9];
@@ -175,42 +126,8 @@ namespace Android.Graphics
 		}
 		static float[] T(float dx, float dy) { return new float[] { 1, 0, dx, 0, 1, dy, 0, 0, 1 }; }
 		static float[] S(float sx, float sy, float px, float py) { return Mul(T(px, py), Mul(new float[] { sx, 0, 0, 0, sy, 0, 0, 0, 1 }, T(-px, -py))); }
-		static float[] R(float deg, float px, float py) { var r = deg * Math.PI / 180; float c = (float)Math.Cos(r), s = (float)Math.Sin(r); return Mul(T(px, py), Mul(new float[] { c, -s, 0, s, c, 0, 0, 0, 1 }, T(-px, -py))); }
-		public void SetTranslate(float dx, float dy) { m = T(dx, dy); }
-		public void SetScale(float sx, float sy) { m = S(sx, sy, 0, 0); }
 		public void SetScale(float sx, float sy, float px, float py) { m = S(sx, sy, px, py); }
-		public void SetRotate(float degrees) { m = R(degrees, 0, 0); }
-		public void SetRotate(float degrees, float px, float py) { m = R(degrees, px, py); }
-		public bool PreScale(float sx, float sy) { m = Mul(m, S(sx, sy, 0, 0)); return true; }
-		public bool PreScale(float sx, float sy, float px, float py) { m = Mul(m, S(sx, sy, px, py)); return true; }
-		public bool PreRotate(float degrees) { m = Mul(m, R(degrees, 0, 0)); return true; }
-		public bool PreRotate(float degrees, float px, float py) { m = Mul(m, R(degrees, px, py)); return true; }
-		public bool PreConcat(Matrix other) { m = Mul(m, other.m); return true; }
 		public bool PostTranslate(float dx, float dy) { m = Mul(T(dx, dy), m); return true; }
-		public bool PostScale(float sx, float sy) { m = Mul(S(sx, sy, 0, 0), m); return true; }
-		public bool PostScale(float sx, float sy, float px, float py) { m = Mul(S(sx, sy, px, py), m); return true; }
-		public bool PostRotate(float degrees) { m = Mul(R(degrees, 0, 0), m); return true; }
-		public bool PostRotate(float degrees, float px, float py) { m = Mul(R(degrees, px, py), m); return true; }
-		public bool PostConcat(Matrix other) { m = Mul(other.m, m); return true; }
-		public bool SetConcat(Matrix a, Matrix b) { m = Mul(a.m, b.m); return true; }
-		public void MapPoints(float[] pts)
-		{
-			for (var i = 0; i + 1 < pts.Length; i += 2)
-			{
-				float x = pts[i], y = pts[i + 1];
-				pts[i] = m[0] * x + m[1] * y + m[2];
-				pts[i + 1] = m[3] * x + m[4] * y + m[5];
-			}
-		}
-		public void MapPoints(float[] dst, float[] src) { Array.Copy(src, dst, src.Length); MapPoints(dst); }
-		public bool MapRect(RectF rect)
-		{
-			var p = new[] { rect.Left, rect.Top, rect.Right, rect.Top, rect.Left, rect.Bottom, rect.Right, rect.Bottom };
-			MapPoints(p);
-			rect.Set(Math.Min(Math.Min(p[0], p[2]), Math.Min(p[4], p[6])), Math.Min(Math.Min(p[1], p[3]), Math.Min(p[5], p[7])), Math.Max(Math.Max(p[0], p[2]), Math.Max(p[4], p[6])), Math.Max(Math.Max(p[1], p[3]), Math.Max(p[5], p[7])));
-			return m[1] == 0 && m[3] == 0;
-		}
-		public bool MapRect(RectF dst, RectF src) { dst.Set(src); return MapRect(dst); }
 		public override bool Equals(object obj) { return obj is Matrix o && o.m.SequenceEqual(m); }
 		public override int GetHashCode() { return m.Aggregate(17, (h, v) => h * 31 + v.GetHashCode()); }
 	}
@@ -224,7 +141,6 @@ namespace Android.Graphics
 		public string Source { get; }
 		public TypefaceStyle Style { get; }
 		public static readonly Typeface Default = new Typeface("sans-serif", TypefaceStyle.Normal);
-		public static Typeface Create(string familyName, TypefaceStyle style) { return new Typeface(familyName ?? "sans-serif", style); }
 		public static Typeface Create(Typeface family, TypefaceStyle style) { return new Typeface(family?.Source ?? "sans-serif", style); }
 		/// <summary>Checks the asset exists (Android throws for a missing font asset).</summary>
 		public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path)
@@ -235,8 +151,6 @@ namespace Android.Graphics
 			}
 			return new Typeface("asset:" + path, TypefaceStyle.Normal);
 		}
-		public static Typeface CreateFromFile(string path) { if (!File.Exists(path)) throw new Java.Lang.RuntimeException("Font not found " + path); return new Typeface("file:" + path, TypefaceStyle.Normal); }
-		public static Typeface CreateFromFile(Java.IO.File file) { return CreateFromFile(file.Path); }
 		public override string ToString() { return Source + (Style != TypefaceStyle.Normal ? "," + Style : ""); }
 	}
 
@@ -249,37 +163,15 @@ namespace Android.Graphics
 	public class PorterDuffXfermode : Xfermode { public PorterDuffXfermode(PorterDuff.Mode mode) { Mode = mode; } public PorterDuff.Mode Mode { get; } }
 	public class ColorFilter : Java.Lang.Object { }
 	public class PorterDuffColorFilter : ColorFilter { public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { Color = color; Mode = mode; } public Color Color { get; } public PorterDuff.Mode Mode { get; } }
-	public class LightingColorFilter : ColorFilter { public LightingColorFilter(int mul, int add) { Mul = mul; Add = add; } public int Mul { get; } public int Add { get; } }
 	public class ColorMatrixColorFilter : ColorFilter
 	{
-		public ColorMatrixColorFilter(ColorMatrix matrix) { Values = matrix.GetArray().ToArray(); }
-		public ColorMatrixColorFilter(float[] array) { Values = array.ToArray(); }
 		public float[] Values { get; }
 	}
 
 	public class ColorMatrix : Java.Lang.Object
 	{
 		float[] m_array = { 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0 };
-		public ColorMatrix() { }
-		public ColorMatrix(float[] src) { Set(src); }
-		public float[] GetArray() { return m_array; }
-		public void Set(float[] src) { m_array = src.ToArray(); }
 		public void Reset() { m_array = new float[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0 }; }
-		public void SetScale(float r, float g, float b, float a) { m_array = new[] { r, 0, 0, 0, 0, 0, g, 0, 0, 0, 0, 0, b, 0, 0, 0, 0, 0, a, 0 }; }
-		public void PostConcat(ColorMatrix post) { SetConcat(post, this); }
-		public void PreConcat(ColorMatrix pre) { SetConcat(this, pre); }
-		public void SetConcat(ColorMatrix a, ColorMatrix b)
-		{
-			var r = new float[20];
-			for (var i = 0; i < 4; i++)
-			{
-				for (var j = 0; j < 5; j++)
-				{
-					r[i * 5 + j] = a.m_array[i * 5] * b.m_array[j] + a.m_array[i * 5 + 1] * b.m_array[5 + j] + a.m_array[i * 5 + 2] * b.m_array[10 + j] + a.m_array[i * 5 + 3] * b.m_array[15 + j] + (j == 4 ? a.m_array[i * 5 + 4] : 0);
-				}
-			}
-			m_array = r;
-		}
 	}
 
 	public class Shader : Java.Lang.Object
@@ -287,16 +179,12 @@ namespace Android.Graphics
 		public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 }
 	}
 	public class BitmapShader : Shader { public BitmapShader(Bitmap bitmap, TileMode tileX, TileMode tileY) { Bitmap = bitmap; } public Bitmap Bitmap { get; } }
-	public class LinearGradient : Shader { public LinearGradient(float x0, float y0, float x1, float y1, int color0, int color1, TileMode tile) { } public LinearGradient(float x0, float y0, float x1, float y1, int[] colors, float[] positions, TileMode tile) { } }
-	public class RadialGradient : Shader { public RadialGradient(float x, float y, float radius, int color0, int color1, TileMode tile) { } }
 
 	public class Paint : Java.Lang.Object
 	{
 		public enum Style { Fill = 0, Stroke = 1, FillAndStroke = 2 }
-		public enum Join { Miter = 0, Round = 1, Bevel = 2 }
 		public Paint() { }
 		public Paint(PaintFlags flags) { Flags = flags; }
-		public Paint(Paint other) { Color = other.Color; StrokeWidth = other.StrokeWidth; TextSize = other.TextSize; Flags = other.Flags; m_style = other.m_style; Typeface = other.Typeface; }
 		Style m_style;
 		public PaintFlags Flags { get; set; }
 		public Color Color { get; set; } = Color.Black;
@@ -309,30 +197,17 @@ namespace Android.Graphics
 		public Shader SetShader(Shader shader) { Shader = shader; return shader; }
 		public Xfermode Xfermode { get; private set; }
 		public Xfermode SetXfermode(Xfermode x) { Xfermode = x; return x; }
-		public ColorFilter ColorFilter { get; private set; }
-		public ColorFilter SetColorFilter(ColorFilter f) { ColorFilter = f; return f; }
 		public bool AntiAlias { get { return (Flags & PaintFlags.AntiAlias) != 0; } set { Flags = value ? Flags | PaintFlags.AntiAlias : Flags & ~PaintFlags.AntiAlias; } }
-		public bool FilterBitmap { get; set; }
-		public bool Dither { get; set; }
-		public bool FakeBoldText { get; set; }
 		public float TextScaleX { get; set; } = 1f;
 		public void SetStyle(Style style) { m_style = style; }
-		public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
 		public void Reset() { Color = Color.Black; StrokeWidth = 0; TextSize = 12; Flags = 0; m_style = Style.Fill; }
 		/// <summary>An estimate: each character 0.55 of the text size wide.</summary>
 		public float MeasureText(string text) { return (text ?? string.Empty).Length * TextSize * 0.55f * TextScaleX; }
-		public float MeasureText(char[] text, int index, int count) { return count * TextSize * 0.55f * TextScaleX; }
 		public void GetTextBounds(string text, int start, int end, Rect bounds) { bounds.Set(0, (int)-Math.Ceiling(TextSize * 0.75f), (int)Math.Ceiling(MeasureText(text.Substring(start, end - start))), (int)Math.Ceiling(TextSize * 0.25f)); }
-		public void GetTextBounds(char[] text, int index, int count, Rect bounds) { GetTextBounds(new string(text), index, index + count, bounds); }
 	}
 
 	[Flags]
 	public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4, UnderlineText = 8, StrikeThruText = 16, FakeBoldText = 32, LinearText = 64, SubpixelText = 128 }
-	public class PathEffect : Java.Lang.Object { }
-	public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { } }
-	public class CornerPathEffect : PathEffect { public CornerPathEffect(float radius) { } }
-	public class MaskFilter : Java.Lang.Object { }
-	public class BlurMaskFilter : MaskFilter { public BlurMaskFilter(float radius, BlurStyle style) { } public enum BlurStyle { Normal = 0, Solid = 1, Outer = 2, Inner = 3 } }
 
 	/// <summary>A path: keeps its points so that its bounds can be computed.</summary>
 	public class Path : Java.Lang.Object
@@ -340,23 +215,13 @@ namespace Android.Graphics
 		readonly List<PointF> m_points = new List<PointF>();
 		float m_x, m_y;
 		public Path() { }
-		public Path(Path src) { m_points.AddRange(src.m_points.Select(p => new PointF(p.X, p.Y))); }
 		public enum Direction { Cw = 0, Ccw = 1 }
-		public enum FillType { Winding = 0, EvenOdd = 1, InverseWinding = 2, InverseEvenOdd = 3 }
-		public FillType Fill { get; set; }
-		public bool IsEmpty { get { return m_points.Count == 0; } }
 		void Add(float x, float y) { m_points.Add(new PointF(x, y)); m_x = x; m_y = y; }
-		public void ArcTo(RectF oval, float startAngle, float sweepAngle) { AddRect(oval, Direction.Cw); }
-		public void ArcTo(RectF oval, float startAngle, float sweepAngle, bool forceMoveTo) { AddRect(oval, Direction.Cw); }
 		public void AddRect(RectF r, Direction dir) { Add(r.Left, r.Top); Add(r.Right, r.Bottom); }
-		public void AddRect(float l, float t, float r, float b, Direction dir) { Add(l, t); Add(r, b); }
 		public void AddRoundRect(RectF r, float rx, float ry, Direction dir) { AddRect(r, dir); }
-		public void AddRoundRect(RectF r, float[] radii, Direction dir) { AddRect(r, dir); }
 		public void AddArc(RectF oval, float startAngle, float sweepAngle) { AddRect(oval, Direction.Cw); }
 		public void Close() { }
 		public void Reset() { m_points.Clear(); m_x = m_y = 0; }
-		public void Offset(float dx, float dy) { foreach (var p in m_points) p.Offset(dx, dy); }
-		public void Transform(Matrix matrix) { foreach (var p in m_points) { var a = new[] { p.X, p.Y }; matrix.MapPoints(a); p.Set(a[0], a[1]); } }
 	}
 
 	public enum ImageFormatType { Unknown = 0, Jpeg = 256, Yuv420888 = 35, Nv21 = 17, Rgb565 = 4 }
@@ -370,7 +235,6 @@ namespace Android.Graphics
 		public int BufferWidth { get; private set; }
 		public int BufferHeight { get; private set; }
 		public void SetDefaultBufferSize(int width, int height) { BufferWidth = width; BufferHeight = height; }
-		public void Release() { }
 	}
 
 	/// <summary>A GIF or other movie: its size from the file header; it has no frames to draw.</summary>
@@ -389,12 +253,10 @@ namespace Android.Graphics
 			}
 			return new Movie(head[6] | head[7] << 8, head[8] | head[9] << 8);
 		}
-		public static Movie DecodeFile(string path) { using (var s = File.OpenRead(path)) return DecodeStream(s); }
 		public int Width() { return m_w; }
 		public int Height() { return m_h; }
 		public int Duration() { return 0; }
 		public bool SetTime(int relativeMilliseconds) { m_time = relativeMilliseconds; return true; }
 		public void Draw(Canvas canvas, float x, float y) { canvas?.Record("drawMovie", x, y); }
-		public void Draw(Canvas canvas, float x, float y, Paint paint) { Draw(canvas, x, y); }
 	}
 }

@@ -15,13 +15,10 @@ namespace Java.IO
 	{
 		public IOException() { }
 		public IOException(string message) : base(message) { }
-		public IOException(string message, Java.Lang.Throwable cause) : base(message, cause) { }
-		public IOException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	public class FileNotFoundException : IOException
 	{
-		public FileNotFoundException() { }
 		public FileNotFoundException(string message) : base(message) { }
 	}
 
@@ -33,12 +30,10 @@ namespace Java.IO
 		public string Path { get; }
 		public string AbsolutePath { get { return System.IO.Path.GetFullPath(Path); } }
 		public string Name { get { return System.IO.Path.GetFileName(Path); } }
-		public string Parent { get { return System.IO.Path.GetDirectoryName(AbsolutePath); } }
 		public bool IsDirectory { get { return System.IO.Directory.Exists(Path); } }
 		public bool IsFile { get { return System.IO.File.Exists(Path); } }
 		public bool Exists() { return IsFile || IsDirectory; }
 		public long Length() { return IsFile ? new System.IO.FileInfo(Path).Length : 0; }
-		public long LastModified() { return Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(Path)).ToUnixTimeMilliseconds() : 0; }
 		public bool Mkdirs() { if (IsDirectory) return false; System.IO.Directory.CreateDirectory(Path); return true; }
 		public bool Delete()
 		{
@@ -46,7 +41,6 @@ namespace Java.IO
 			if (IsDirectory && !System.IO.Directory.EnumerateFileSystemEntries(Path).Any()) { System.IO.Directory.Delete(Path); return true; }
 			return false;
 		}
-		public string[] List() { return IsDirectory ? System.IO.Directory.GetFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null; }
 		public override string ToString() { return Path; }
 		public override bool Equals(object obj) { return obj is File f && f.AbsolutePath == AbsolutePath; }
 		public override int GetHashCode() { return AbsolutePath.GetHashCode(); }
@@ -66,23 +60,9 @@ namespace Java.Net
 			}
 		}
 		public string Host { get { return m_uri.Host; } }
-		public int Port { get { return m_uri.IsDefaultPort ? -1 : m_uri.Port; } }
-		public int DefaultPort { get { return m_uri.Port; } }
-		public string Protocol { get { return m_uri.Scheme; } }
 		public string Path { get { return m_uri.AbsolutePath; } }
-		public string Query { get { return m_uri.Query.Length > 0 ? m_uri.Query.Substring(1) : null; } }
-		public string File { get { return m_uri.PathAndQuery; } }
 		public Uri ToURI() { return m_uri; }
 		public override string ToString() { return m_uri.OriginalString; }
-	}
-
-	public class Proxy : Java.Lang.Object
-	{
-	}
-
-	public class Socket : Java.Lang.Object, Java.IO.ICloseable
-	{
-		public void Close() { }
 	}
 
 	public class MalformedURLException : Java.IO.IOException
@@ -214,9 +194,7 @@ namespace Java.Nio
 	public class ByteBuffer : Java.Lang.Object
 	{
 		readonly byte[] m_data;
-		ByteBuffer(byte[] data) { m_data = data; }
 		public int Remaining() { return m_data.Length; }
-		public byte[] ToArray() { return m_data; }
 		public ByteBuffer Get(byte[] dst) { Array.Copy(m_data, dst, Math.Min(dst.Length, m_data.Length)); return this; }
 	}
 }
@@ -229,13 +207,7 @@ namespace Java.Util.Concurrent
 		readonly string m_name;
 		TimeUnit(string name, long nanos) { m_name = name; m_nanos = nanos; }
 		public static readonly TimeUnit Milliseconds = new TimeUnit("MILLISECONDS", 1000000);
-		public static readonly TimeUnit Seconds = new TimeUnit("SECONDS", 1000000000);
-		public static readonly TimeUnit Minutes = new TimeUnit("MINUTES", 60000000000);
-		public static readonly TimeUnit Hours = new TimeUnit("HOURS", 3600000000000);
-		public static readonly TimeUnit Days = new TimeUnit("DAYS", 86400000000000);
-		public long ToNanos(long duration) { return duration * m_nanos; }
 		public long ToMillis(long duration) { return duration * m_nanos / 1000000; }
-		public long Convert(long sourceDuration, TimeUnit sourceUnit) { return sourceUnit.ToNanos(sourceDuration) / m_nanos; }
 		public override string ToString() { return m_name; }
 	}
 }

@@ -28,19 +28,6 @@ namespace Java.Lang
 		public Class Class { get { return new Class(GetType()); } }
 		public bool IsDisposed { get; private set; }
 
-		public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class
-		{
-			Object o = null;
-			lock (s_peers)
-			{
-				if (handle != IntPtr.Zero && s_peers.TryGetValue(handle, out var w))
-				{
-					w.TryGetTarget(out o);
-				}
-			}
-			return o as T;
-		}
-
 		public void Dispose()
 		{
 			if (IsDisposed)
@@ -58,8 +45,6 @@ namespace Java.Lang
 		protected virtual void Dispose(bool disposing)
 		{
 		}
-
-		public virtual string Name() { return GetType().Name; }
 
 		public static implicit operator Object(string value) { return value == null ? null : new String(value); }
 		public static implicit operator Object(int value) { return new Integer(value); }
@@ -82,23 +67,22 @@ namespace Java.Lang
 	}
 
 	/// <summary>Boxes a .NET value as a Java object.</summary>
-	public abstract class ValueObject<T> : Object, IComparable
+	public abstract class ValueObject<T> : Object
 	{
 		protected ValueObject(T value) { Value = value; }
 		public T Value { get; }
 		public override string ToString() { return Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture); }
 		public override bool Equals(object obj) { return obj is ValueObject<T> o && Equals(o.Value, Value); }
 		public override int GetHashCode() { return Value == null ? 0 : Value.GetHashCode(); }
-		public int CompareTo(object obj) { return Comparer<T>.Default.Compare(Value, ((ValueObject<T>)obj).Value); }
 	}
 
 	public sealed class String : ValueObject<string>, ICharSequence
 	{
+		public IEnumerator<char> GetEnumerator() { return Value.GetEnumerator(); }
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return Value.GetEnumerator(); }
 		public String(string value) : base(value ?? string.Empty) { }
 		public int Length() { return Value.Length; }
 		public char CharAt(int index) { return Value[index]; }
-		public IEnumerator<char> GetEnumerator() { return Value.GetEnumerator(); }
-		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return Value.GetEnumerator(); }
 	}
 
 	public sealed class Integer : ValueObject<int>
@@ -106,9 +90,6 @@ namespace Java.Lang
 		public Integer(int value) : base(value) { }
 		public int IntValue() { return Value; }
 		public static Integer ValueOf(int value) { return new Integer(value); }
-		public static int ParseInt(string s) { return int.Parse(s); }
-		public const int MaxValue = int.MaxValue;
-		public const int MinValue = int.MinValue;
 	}
 
 	public sealed class Long : ValueObject<long>
@@ -161,17 +142,8 @@ namespace Java.Lang
 	public class Runnable : Object, IRunnable
 	{
 		readonly Action m_action;
-		public Runnable() { }
 		public Runnable(Action handler) { m_action = handler; }
 		public virtual void Run() { m_action?.Invoke(); }
-	}
-
-	public class Thread : Object
-	{
-		readonly System.Threading.Thread m_thread;
-		public Thread(Action action) { m_thread = new System.Threading.Thread(() => action()) { IsBackground = true }; }
-		public Thread(IRunnable runnable) : this(runnable.Run) { }
-		public void Start() { m_thread.Start(); }
 	}
 
 	public sealed class Runtime : Object
@@ -188,11 +160,8 @@ namespace Java.Lang
 		static long s_next = 1L << 40;
 		public Throwable() : base() { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
 		public Throwable(string message) : base(message) { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
-		public Throwable(string message, Throwable cause) : base(message, cause) { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
-		public Throwable(IntPtr handle, JniHandleOwnership transfer) : this() { }
 		public IntPtr Handle { get; }
 		public virtual string LocalizedMessage { get { return Message; } }
-		public Class Class { get { return new Class(GetType()); } }
 		public void Dispose() { }
 	}
 
@@ -200,69 +169,47 @@ namespace Java.Lang
 	{
 		public Exception() { }
 		public Exception(string message) : base(message) { }
-		public Exception(string message, Throwable cause) : base(message, cause) { }
-		public Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	public class Error : Throwable
 	{
-		public Error() { }
-		public Error(string message) : base(message) { }
 	}
 
 	public class RuntimeException : Exception
 	{
 		public RuntimeException() { }
 		public RuntimeException(string message) : base(message) { }
-		public RuntimeException(string message, Throwable cause) : base(message, cause) { }
 	}
 
 	public class IllegalStateException : RuntimeException
 	{
-		public IllegalStateException() { }
 		public IllegalStateException(string message) : base(message) { }
 	}
 
 	public class IllegalArgumentException : RuntimeException
 	{
-		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-	}
-
-	public class NullPointerException : RuntimeException
-	{
-		public NullPointerException() { }
-		public NullPointerException(string message) : base(message) { }
 	}
 
 	public class UnsupportedOperationException : RuntimeException
 	{
-		public UnsupportedOperationException() { }
 		public UnsupportedOperationException(string message) : base(message) { }
 	}
 
 	public sealed class StringBuilder : Object
 	{
 		readonly System.Text.StringBuilder m_sb = new System.Text.StringBuilder();
-		public StringBuilder Append(string s) { m_sb.Append(s); return this; }
 		public int Length() { return m_sb.Length; }
 		public override string ToString() { return m_sb.ToString(); }
 	}
 
 	public class IllegalAccessException : Exception
 	{
-		public IllegalAccessException(string message) : base(message) { }
 	}
 
 	public class NoSuchFieldException : Exception
 	{
 		public NoSuchFieldException(string message) : base(message) { }
-	}
-
-	public class OutOfMemoryError : Error
-	{
-		public OutOfMemoryError() { }
-		public OutOfMemoryError(string message) : base(message) { }
 	}
 }
 
@@ -273,11 +220,7 @@ namespace Java.Lang.Reflect
 		readonly System.Reflection.FieldInfo m_field;
 		public Field(System.Reflection.FieldInfo field) { m_field = field; }
 		public bool Accessible { get; set; }
-		public string Name { get { return m_field.Name; } }
 		public Java.Lang.Object Get(Java.Lang.Object obj) { return Box(m_field.GetValue(obj)); }
-		public int GetInt(Java.Lang.Object obj) { return Convert.ToInt32(m_field.GetValue(obj)); }
-		public void Set(Java.Lang.Object obj, Java.Lang.Object value) { m_field.SetValue(obj, value is Java.Lang.ValueObject<int> i ? (object)i.Value : value); }
-		public void SetInt(Java.Lang.Object obj, int value) { m_field.SetValue(obj, value); }
 		static Java.Lang.Object Box(object v)
 		{
 			switch (v)

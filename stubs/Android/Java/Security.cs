@@ -7,16 +7,6 @@ namespace Java.Security
 	public class SecureRandom : Java.Lang.Object
 	{
 	}
-
-	public class GeneralSecurityException : Java.Lang.Exception
-	{
-		public GeneralSecurityException(string message) : base(message) { }
-	}
-
-	public class NoSuchAlgorithmException : GeneralSecurityException
-	{
-		public NoSuchAlgorithmException(string message) : base(message) { }
-	}
 }
 
 namespace Java.Security.Cert

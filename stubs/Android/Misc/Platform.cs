@@ -25,44 +25,22 @@ namespace Android
 			public static int Button3 = 16908315;
 			public static int Custom = 16908331;
 			public static int List = 16908298;
-			public static int Empty = 16908292;
-			public static int Home = 16908332;
-			public static int Icon = 16908294;
 		}
 		public sealed class Attribute
 		{
 			public static int StateEnabled = 16842910;
 			public static int StateChecked = 16842912;
 			public static int StatePressed = 16842919;
-			public static int Text = 16843087;
-			public static int TextColor = 16842904;
-			public static int TextSize = 16842901;
-			public static int Id = 16842960;
-			public static int Background = 16842964;
-			public static int Src = 16843033;
-			public static int Gravity = 16842927;
 		}
 		public sealed class Color
 		{
 			public static int Transparent = 17170445;
-			public static int White = 17170443;
-			public static int Black = 17170444;
 			public static int HoloBlueDark = 17170451;
 			public static int DarkerGray = 17170432;
 		}
 		public sealed class Style
 		{
 			public static int TextAppearanceMedium = 16973892;
-		}
-		public sealed class Layout
-		{
-		}
-		public sealed class Drawable
-		{
-		}
-		public sealed class Animation
-		{
-			public static int FadeIn = 17432576;
 		}
 	}
 }
@@ -75,15 +53,9 @@ namespace Android.Net
 		Uri(string text) { m_text = text; }
 		public static Uri Parse(string uriString) { return new Uri(uriString); }
 		public static Uri FromFile(Java.IO.File file) { return new Uri("file://" + file.AbsolutePath); }
-		public const string UriSchemeHttp = "http";
-		public const string UriSchemeHttps = "https";
 		System.Uri Parsed { get { System.Uri.TryCreate(m_text, UriKind.Absolute, out var u); return u; } }
 		public string Scheme { get { var i = m_text.IndexOf(':'); return i > 0 ? m_text.Substring(0, i) : null; } }
-		public string Host { get { return Parsed?.Host; } }
-		public int Port { get { return Parsed?.Port ?? -1; } }
 		public string Path { get { return Scheme == null ? m_text : Parsed?.AbsolutePath != null ? System.Uri.UnescapeDataString(Parsed.AbsolutePath) : null; } }
-		public string Query { get { var q = Parsed?.Query; return string.IsNullOrEmpty(q) ? null : q.Substring(1); } }
-		public string Fragment { get { var f = Parsed?.Fragment; return string.IsNullOrEmpty(f) ? null : f.Substring(1); } }
 		public override string ToString() { return m_text; }
 		public override bool Equals(object obj) { return obj is Uri u && u.m_text == m_text; }
 		public override int GetHashCode() { return m_text.GetHashCode(); }
@@ -96,8 +68,6 @@ namespace Android.Net
 		public NetworkInfo(ConnectivityType type, bool connected) { Type = type; IsConnected = connected; }
 		public ConnectivityType Type { get; }
 		public bool IsConnected { get; }
-		public bool IsAvailable { get { return IsConnected; } }
-		public string TypeName { get { return Type == ConnectivityType.Wifi ? "WIFI" : Type.ToString().ToUpperInvariant(); } }
 	}
 
 	/// <summary>The machine's network as the device's: an interface that is up counts as Wi-Fi (settable for tests).</summary>
@@ -203,11 +173,9 @@ namespace Android.Text
 	{
 		public SpannableStringBuilder() : base(string.Empty) { }
 		public SpannableStringBuilder(string text) : base(text) { }
-		public SpannableStringBuilder(Java.Lang.ICharSequence text) : base(text) { }
 		public IEditable Append(string text) { m_text += text; return this; }
 		public SpannableStringBuilder Append(Java.Lang.ICharSequence text) { m_text += text?.ToString(); return this; }
 		public void Clear() { m_text = string.Empty; m_spans.Clear(); }
-		public SpannableStringBuilder Insert(int where, string text) { m_text = m_text.Insert(where, text); return this; }
 		public SpannableStringBuilder Replace(int start, int end, string text) { m_text = m_text.Substring(0, start) + text + m_text.Substring(end); return this; }
 		public SpannableStringBuilder Delete(int start, int end) { return Replace(start, end, string.Empty); }
 	}
@@ -237,21 +205,6 @@ namespace Android.Text
 	public class TextPaint : Paint
 	{
 		public TextPaint() { }
-		public TextPaint(PaintFlags flags) : base(flags) { }
-		public float Density = 1f;
-	}
-
-	/// <summary>Html.FromHtml: the text without its tags and with its entities decoded.</summary>
-	public static class Html
-	{
-		public static ISpanned FromHtml(string source)
-		{
-			var text = System.Text.RegularExpressions.Regex.Replace(source ?? string.Empty, "<br\\s*/?>|</p>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-			text = System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", string.Empty);
-			return new SpannedString(System.Net.WebUtility.HtmlDecode(text).Trim());
-		}
-		public static ISpanned FromHtml(string source, FromHtmlOptions flags) { return FromHtml(source); }
-		public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
 	}
 
 	public interface IInputFilter : IJavaObject
@@ -277,7 +230,6 @@ namespace Android.Text.Method
 	{
 		Java.Lang.ICharSequence GetTransformationFormatted(Java.Lang.ICharSequence source, View view);
 	}
-	public interface IKeyListener : IJavaObject { }
 	public interface IMovementMethod : IJavaObject { }
 	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
 	{
@@ -291,12 +243,6 @@ namespace Android.Text.Method
 		public Java.Lang.ICharSequence GetTransformationFormatted(Java.Lang.ICharSequence source, View view) { return new Java.Lang.String(source?.ToString().Replace('\r', ' ') ?? string.Empty); }
 	}
 	public class SingleLineTransformationMethod : HideReturnsTransformationMethod { }
-	public class DigitsKeyListener : Java.Lang.Object, IKeyListener
-	{
-		public static DigitsKeyListener GetInstance(string accepted) { return new DigitsKeyListener { Accepted = accepted }; }
-		public static DigitsKeyListener GetInstance(bool sign, bool @decimal) { return new DigitsKeyListener { Accepted = "0123456789" + (sign ? "-" : "") + (@decimal ? "." : "") }; }
-		public string Accepted { get; private set; }
-	}
 	public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
 	{
 		public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
@@ -312,13 +258,6 @@ namespace Android.Text.Style
 	public abstract class MetricAffectingSpan : CharacterStyle
 	{
 		public abstract void UpdateMeasureState(TextPaint p);
-	}
-	public class TypefaceSpan : MetricAffectingSpan
-	{
-		public TypefaceSpan(string family) { Family = family; }
-		public string Family { get; }
-		public override void UpdateDrawState(TextPaint tp) { tp.SetTypeface(Typeface.Create(Family, TypefaceStyle.Normal)); }
-		public override void UpdateMeasureState(TextPaint p) { UpdateDrawState(p); }
 	}
 	public class ForegroundColorSpan : CharacterStyle
 	{
@@ -358,12 +297,10 @@ namespace Android.Animation
 		public ITimeInterpolator Interpolator { get; set; }
 		public bool IsRunning { get; private set; }
 		public bool IsStarted { get; private set; }
-		public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
 		public void SetInterpolator(ITimeInterpolator value) { Interpolator = value; }
 		public event EventHandler AnimationStart;
 		public event EventHandler AnimationEnd;
 		public event EventHandler AnimationCancel;
-		public event EventHandler AnimationRepeat;
 		protected abstract void ApplyEnd();
 		public virtual void Start()
 		{
@@ -412,9 +349,6 @@ namespace Android.Animation
 		protected float[] m_values = new float[0];
 		public const int Infinite = -1;
 		public int RepeatCount { get; set; }
-		public ValueAnimatorRepeatMode RepeatMode { get; set; } = ValueAnimatorRepeatMode.Restart;
-		public static ValueAnimator OfFloat(params float[] values) { return new ValueAnimator { m_values = values }; }
-		public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
 		public event EventHandler<AnimatorUpdateEventArgs> Update;
 		readonly List<IAnimatorUpdateListener> m_update = new List<IAnimatorUpdateListener>();
 		public override void Start() { if (RepeatCount == Infinite) { ApplyEnd(); return; } base.Start(); }
@@ -426,8 +360,6 @@ namespace Android.Animation
 		public interface IAnimatorUpdateListener : IJavaObject { void OnAnimationUpdate(ValueAnimator animation); }
 		public class AnimatorUpdateEventArgs : EventArgs { public AnimatorUpdateEventArgs(ValueAnimator a) { Animation = a; } public ValueAnimator Animation { get; } }
 	}
-
-	public enum ValueAnimatorRepeatMode { Restart = 1, Reverse = 2 }
 
 	/// <summary>Sets the named float property (Alpha, TranslationX, ScaleY, Rotation ... or any settable property) of its target to the last value.</summary>
 	public class ObjectAnimator : ValueAnimator
@@ -460,12 +392,10 @@ namespace Android.Animation
 
 namespace Android.Media
 {
-	public enum Stream { Music = 3, Alarm = 4, Notification = 5, Ring = 2, System = 1, VoiceCall = 0 }
 
 	public class AudioManager : Java.Lang.Object
 	{
 		public static readonly AudioManager Instance = new AudioManager();
-		readonly Dictionary<Stream, int> m_volume = new Dictionary<Stream, int>();
 	}
 
 	/// <summary>A media player with no sound: it keeps its source and state; Prepare reports prepared, Start plays to completion at once on the UI loop (looping ones keep playing).</summary>
@@ -474,28 +404,18 @@ namespace Android.Media
 		public static readonly List<MediaPlayer> Playing = new List<MediaPlayer>();
 		IOnPreparedListener m_prepared;
 		IOnCompletionListener m_completion;
-		IOnErrorListener m_error;
 		public string DataSource { get; private set; }
 		public bool IsPlaying { get; private set; }
 		public bool Looping { get; set; }
 		public bool IsPrepared { get; private set; }
 		public float LeftVolume { get; private set; } = 1f;
 		public float RightVolume { get; private set; } = 1f;
-		public int CurrentPosition { get; private set; }
-		public int Duration { get { return 0; } }
 		public event EventHandler Prepared;
 		public event EventHandler Completion;
 		public event EventHandler<ErrorEventArgs> Error;
-		public static MediaPlayer Create(Context context, int resid) { var p = new MediaPlayer { DataSource = "res:" + resid }; p.IsPrepared = true; return p; }
-		public static MediaPlayer Create(Context context, Android.Net.Uri uri) { var p = new MediaPlayer { DataSource = uri?.ToString() }; p.IsPrepared = true; return p; }
-		public void SetDataSource(string path) { DataSource = path; }
-		public void SetDataSource(Context context, Android.Net.Uri uri) { DataSource = uri?.ToString(); }
 		public void SetDataSource(Java.IO.File fd, long offset, long length) { DataSource = fd.Path; }
-		public void SetDataSource(Java.IO.File fd) { DataSource = fd.Path; }
 		public void SetVolume(float left, float right) { LeftVolume = left; RightVolume = right; }
 		public void SetOnPreparedListener(IOnPreparedListener l) { m_prepared = l; }
-		public void SetOnCompletionListener(IOnCompletionListener l) { m_completion = l; }
-		public void SetOnErrorListener(IOnErrorListener l) { m_error = l; }
 		public void Prepare()
 		{
 			if (DataSource == null)
@@ -538,13 +458,12 @@ namespace Android.Media
 		void Stopped() { IsPlaying = false; lock (Playing) Playing.Remove(this); }
 		public void Pause() { Stopped(); }
 		public void Stop() { Stopped(); IsPrepared = false; }
-		public void SeekTo(int msec) { CurrentPosition = msec; }
 		public void Reset() { Stopped(); IsPrepared = false; DataSource = null; }
 		public void Release() { Reset(); Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
 		public interface IOnPreparedListener : IJavaObject { void OnPrepared(MediaPlayer mp); }
 		public interface IOnCompletionListener : IJavaObject { void OnCompletion(MediaPlayer mp); }
 		public interface IOnErrorListener : IJavaObject { bool OnError(MediaPlayer mp, MediaError what, int extra); }
-		public class ErrorEventArgs : EventArgs { public ErrorEventArgs(bool handled, MediaError what, int extra) { Handled = handled; What = what; Extra = extra; } public bool Handled { get; set; } public MediaError What { get; } public int Extra { get; } }
+		public class ErrorEventArgs : EventArgs { public MediaError What { get; } public int Extra { get; } }
 	}
 
 	public enum MediaError { Unknown = 1, ServerDied = 100 }
@@ -577,7 +496,6 @@ namespace Android.Media
 		public IOnImageAvailableListener Listener { get; private set; }
 		public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { Listener = listener; }
 		public Image AcquireLatestImage() { return null; }
-		public void Close() { }
 		public interface IOnImageAvailableListener : IJavaObject { void OnImageAvailable(ImageReader reader); }
 	}
 
@@ -628,10 +546,7 @@ namespace Android.Webkit
 	{
 		public bool JavaScriptEnabled { get; set; }
 		public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android) StandIn";
-		public CacheModes CacheMode { get; set; }
 	}
-
-	public enum CacheModes { Default = -1, NoCache = 2, CacheElseNetwork = 1, CacheOnly = 3 }
 
 	public class WebViewClient : Java.Lang.Object
 	{
@@ -646,17 +561,14 @@ namespace Android.Webkit
 	/// <summary>A web view that loads nothing: LoadUrl asks the client whether to override, then reports started and finished with the URL on the UI loop.</summary>
 	public class WebView : Android.Widget.FrameLayout
 	{
-		public WebView(Context context) : base(context) { }
 		public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public WebView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		protected WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public WebSettings Settings { get; } = new WebSettings();
 		public string Url { get; private set; }
 		public string LoadedData { get; private set; }
 		public readonly List<string> History = new List<string>();
 		WebViewClient m_client = new WebViewClient();
 		public void SetWebViewClient(WebViewClient client) { m_client = client ?? new WebViewClient(); }
-		public void SetBackgroundColor(int color) { }
 		public void LoadUrl(string url)
 		{
 			if (m_client.ShouldOverrideUrlLoading(this, url))
@@ -671,16 +583,9 @@ namespace Android.Webkit
 				m_client.OnPageFinished(this, url);
 			}, 0, this);
 		}
-		public void StopLoading() { Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
-		public void OnPause() { }
-		public void OnResume() { }
-		public void Destroy() { StopLoading(); }
-		public void EvaluateJavascript(string script, IValueCallback resultCallback) { resultCallback?.OnReceiveValue(null); }
 		public void AddJavascriptInterface(Java.Lang.Object obj, string name) { }
 		public void RemoveJavascriptInterface(string name) { }
 	}
-
-	public interface IValueCallback : IJavaObject { void OnReceiveValue(Java.Lang.Object value); }
 }
 
 namespace Android.Hardware.Camera2
@@ -751,7 +656,6 @@ namespace Android.Hardware.Camera2
 			public readonly List<Surface> Targets = new List<Surface>();
 			public readonly Dictionary<string, Java.Lang.Object> Values = new Dictionary<string, Java.Lang.Object>();
 			public void AddTarget(Surface outputTarget) { Targets.Add(outputTarget); }
-			public void Set(CameraCharacteristics.Key key, Java.Lang.Object value) { Values[key.Name] = value; }
 			public CaptureRequest Build() { return new CaptureRequest(); }
 		}
 	}
@@ -761,7 +665,6 @@ namespace Android.Hardware.Camera2.Params
 {
 	public class StreamConfigurationMap : Java.Lang.Object
 	{
-		public Android.Util.Size[] GetOutputSizes(int format) { return new Android.Util.Size[0]; }
 		public Android.Util.Size[] GetOutputSizes(Java.Lang.Class klass) { return new Android.Util.Size[0]; }
 	}
 }
@@ -775,7 +678,6 @@ namespace Android.Util
 
 	public class Size : Java.Lang.Object
 	{
-		public Size(int width, int height) { Width = width; Height = height; }
 		public int Width { get; }
 		public int Height { get; }
 		public override string ToString() { return Width + "x" + Height; }
@@ -785,13 +687,8 @@ namespace Android.Util
 	public static class Log
 	{
 		static int Write(string level, string tag, string msg) { Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
-		public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
-		public static int Info(string tag, string msg) { return Write("I", tag, msg); }
 		public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
 		public static int Error(string tag, string msg) { return Write("E", tag, msg); }
-		public static int Debug(string tag, string format, params object[] args) { return Debug(tag, string.Format(format, args)); }
-		public static int Info(string tag, string format, params object[] args) { return Info(tag, string.Format(format, args)); }
-		public static int Warn(string tag, string format, params object[] args) { return Warn(tag, string.Format(format, args)); }
 		public static int Error(string tag, string format, params object[] args) { return Error(tag, string.Format(format, args)); }
 		public static int Warn(string tag, Java.Lang.Throwable tr) { return Warn(tag, tr.ToString()); }
 		public static int Error(string tag, string msg, Java.Lang.Throwable tr) { return Error(tag, msg + "\n" + tr); }
@@ -799,9 +696,7 @@ namespace Android.Util
 
 	public static class FloatMath
 	{
-		public static float Sqrt(float value) { return (float)Math.Sqrt(value); }
 		public static float Sin(float angle) { return (float)Math.Sin(angle); }
 		public static float Cos(float angle) { return (float)Math.Cos(angle); }
-		public static float Floor(float value) { return (float)Math.Floor(value); }
 	}
 }

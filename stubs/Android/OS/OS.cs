@@ -230,15 +230,11 @@ namespace Android.OS
 	{
 		public static string Manufacturer = "StandIn";
 		public static string Model = "net10.0";
-		public static string Brand = "StandIn";
-		public static string Device = "standin";
-		public static string Product = "standin";
 
 		public static class VERSION
 		{
 			public static BuildVersionCodes SdkInt = BuildVersionCodes.LollipopMr1;
 			public static string Sdk { get { return ((int)SdkInt).ToString(); } }
-			public static string Release = "5.1";
 		}
 	}
 
@@ -251,13 +247,10 @@ namespace Android.OS
 	{
 		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 		public Bundle() { }
-		public Bundle(Bundle other) { if (other != null) foreach (var kv in other.m_values) m_values[kv.Key] = kv.Value; }
 
 		public int Size() { return m_values.Count; }
-		public bool IsEmpty { get { return m_values.Count == 0; } }
 		public bool ContainsKey(string key) { return m_values.ContainsKey(key); }
 		public void Remove(string key) { m_values.Remove(key); }
-		public void Clear() { m_values.Clear(); }
 		public Java.Lang.Object Get(string key) { return m_values.TryGetValue(key, out var v) ? Box(v) : null; }
 
 		T Read<T>(string key, T defaultValue)

@@ -19,11 +19,7 @@ namespace Android.Runtime
 	public sealed class RegisterAttribute : Attribute
 	{
 		public RegisterAttribute(string name) { Name = name; }
-		public RegisterAttribute(string name, string signature, string connector) : this(name) { Signature = signature; Connector = connector; }
 		public string Name { get; }
-		public string Signature { get; set; }
-		public string Connector { get; set; }
-		public bool DoNotGenerateAcw { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.ReturnValue | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field)]
@@ -57,7 +53,6 @@ namespace Java.Interop
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
 	public sealed class ExportAttribute : Attribute
 	{
-		public ExportAttribute() { }
 		public ExportAttribute(string name) { Name = name; }
 		public string Name { get; }
 	}

@@ -19,25 +19,18 @@ namespace Android.Support.V4.App
 		enum State { Initial, Created, ViewCreated, Started, Resumed }
 		State m_state;
 		public Fragment() { }
-		protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public FragmentActivity Activity { get; internal set; }
 		public Context Context { get { return Activity; } }
 		public Android.Views.View View { get; private set; }
 		public FragmentManager FragmentManager { get; internal set; }
-		FragmentManager m_child;
-		public Bundle Arguments { get; set; }
 		public string Tag { get; internal set; }
 		public int Id { get; internal set; }
 		public int ContainerId { get; internal set; }
-		public bool IsAdded { get { return Activity != null && m_state >= State.Created; } }
 		public bool IsHidden { get; internal set; }
-		public bool IsVisible { get { return IsAdded && !IsHidden && View != null && View.IsAttachedToWindow && View.Visibility == ViewStates.Visible; } }
-		public bool IsResumed { get { return m_state == State.Resumed; } }
 		public bool IsRemoving { get; internal set; }
 		public Resources Resources { get { return Activity.Resources; } }
 		public LayoutInflater LayoutInflater { get { return LayoutInflater.From(Activity); } }
 		public string GetString(int resId) { return Activity.GetString(resId); }
-		public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
 		public void StartActivityForResult(Intent intent, int requestCode) { Activity.StartActivityForResult(intent, requestCode); }
 
 		public virtual void OnAttach(Android.App.Activity activity) { }
@@ -57,7 +50,6 @@ namespace Android.Support.V4.App
 		public virtual void OnHiddenChanged(bool hidden) { }
 		public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
-		public virtual void OnLowMemory() { }
 
 		/// <summary>Attach, create, make the view into the container, and catch up with the activity's state.</summary>
 		internal void PerformAdd(FragmentActivity activity, FragmentManager manager, ViewGroup container)
@@ -135,7 +127,6 @@ namespace Android.Support.V4.App
 	{
 		FragmentManager m_manager;
 		public FragmentActivity() { }
-		protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public FragmentManager SupportFragmentManager { get { return m_manager ?? (m_manager = new FragmentManager(this)); } }
 		internal bool IsStartedForFragments { get; private set; }
 		public virtual void OnAttachFragment(Fragment fragment) { }
@@ -183,12 +174,10 @@ namespace Android.Support.V4.App
 		public IList<Fragment> Fragments { get { return m_fragments.ToList(); } }
 		public int BackStackEntryCount { get { return m_backStack.Count; } }
 		public event EventHandler BackStackChanged;
-		public bool IsDestroyed { get { return m_activity.IsDestroyed; } }
 		public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
 		public void PopBackStack() { Looper.MainLooper.Post(() => PopBackStackImmediate()); }
 		public const int PopBackStackInclusive = 1;
 		public void PopBackStack(string name, int flags) { Looper.MainLooper.Post(() => PopBackStackImmediate(name, flags)); }
-		public void PopBackStack(int id, int flags) { Looper.MainLooper.Post(() => { while (m_backStack.Count > 0 && m_backStack.Any(t => t.Id == id)) { var top = m_backStack.Last(); PopBackStackImmediate(); if (top.Id == id && flags == 0) break; } }); }
 		/// <summary>Undoes the last transaction put on the back stack.</summary>
 		public bool PopBackStackImmediate()
 		{
@@ -250,18 +239,12 @@ namespace Android.Support.V4.App
 		public (int Enter, int Exit, int PopEnter, int PopExit) CustomAnimations { get; private set; }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment) { return Add(containerViewId, fragment, null); }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("add", fragment, containerViewId, tag)); return this; }
-		public FragmentTransaction Add(Fragment fragment, string tag) { m_ops.Add(("add", fragment, 0, tag)); return this; }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Replace(containerViewId, fragment, null); }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("replace", fragment, containerViewId, tag)); return this; }
-		public FragmentTransaction Remove(Fragment fragment) { m_ops.Add(("remove", fragment, 0, null)); return this; }
 		public FragmentTransaction Hide(Fragment fragment) { m_ops.Add(("hide", fragment, 0, null)); return this; }
 		public FragmentTransaction Show(Fragment fragment) { m_ops.Add(("show", fragment, 0, null)); return this; }
-		public FragmentTransaction Detach(Fragment fragment) { return Remove(fragment); }
-		public FragmentTransaction Attach(Fragment fragment) { m_ops.Add(("add", fragment, fragment.ContainerId, fragment.Tag)); return this; }
 		public FragmentTransaction SetCustomAnimations(int enter, int exit) { CustomAnimations = (enter, exit, 0, 0); return this; }
-		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { CustomAnimations = (enter, exit, popEnter, popExit); return this; }
 		public FragmentTransaction AddToBackStack(string name) { m_addToBackStack = true; Name = name; return this; }
-		public bool IsEmpty { get { return m_ops.Count == 0; } }
 		public int Commit()
 		{
 			if (m_committed)
@@ -318,12 +301,6 @@ namespace Android.Support.V4.View
 	public static class ViewCompat
 	{
 		public static void SetBackgroundTintList(Android.Views.View view, ColorStateList tint) { view.BackgroundTintList = tint; }
-		public static void SetAlpha(Android.Views.View view, float alpha) { view.Alpha = alpha; }
-		public static bool IsAttachedToWindow(Android.Views.View view) { return view.IsAttachedToWindow; }
-		public static void PostInvalidateOnAnimation(Android.Views.View view) { view.PostInvalidate(); }
-		public static void PostOnAnimation(Android.Views.View view, Java.Lang.IRunnable action) { view.Post(action); }
-		public static void SetLayerType(Android.Views.View view, LayerType type, Android.Graphics.Paint paint) { view.SetLayerType(type, paint); }
-		static int s_nextId = 0x00100000;
 	}
 
 	public abstract class PagerAdapter : Java.Lang.Object
@@ -332,7 +309,6 @@ namespace Android.Support.V4.View
 		public const int PositionNone = -2;
 		internal event EventHandler Changed;
 		protected PagerAdapter() { }
-		protected PagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public abstract int Count { get; }
 		public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
 		public virtual Java.Lang.Object InstantiateItem(Android.Views.View container, int position) { throw new Java.Lang.UnsupportedOperationException("Required method instantiateItem was not overridden"); }
@@ -343,7 +319,6 @@ namespace Android.Support.V4.View
 		public virtual void StartUpdate(ViewGroup container) { }
 		public virtual void FinishUpdate(ViewGroup container) { }
 		public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
-		public virtual void NotifyDataSetChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 	}
 
 	/// <summary>A pager: the adapter instantiates the current page and its neighbours (OffscreenPageLimit each side) into the pager; changing page tells the listeners.</summary>
@@ -355,7 +330,6 @@ namespace Android.Support.V4.View
 		readonly List<IOnPageChangeListener> m_listeners = new List<IOnPageChangeListener>();
 		public ViewPager(Context context) : base(context) { }
 		public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int OffscreenPageLimit { get; set; } = 1;
 		public int PageMargin { get; set; }
 		public PagerAdapter Adapter
@@ -474,14 +448,10 @@ namespace Android.Support.V4.Widget
 	{
 		readonly HashSet<Android.Views.View> m_open = new HashSet<Android.Views.View>();
 		IDrawerListener m_listener;
-		public DrawerLayout(Context context) : base(context) { }
 		public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public DrawerLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new FrameLayout.LayoutParams(Context, attrs); }
 		public void SetDrawerListener(IDrawerListener listener) { m_listener = listener; }
 		public void SetDrawerShadow(int resId, int gravity) { }
-		public void SetDrawerShadow(Drawable shadow, int gravity) { }
 		public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
 		public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
 		Android.Views.View Drawer(int gravity)
@@ -499,8 +469,6 @@ namespace Android.Support.V4.Widget
 		}
 		public bool IsDrawerOpen(int gravity) { var d = Drawer(gravity); return d != null && m_open.Contains(d); }
 		public bool IsDrawerOpen(Android.Views.View drawer) { return m_open.Contains(drawer); }
-		public void OpenDrawer(int gravity) { OpenDrawer(Drawer(gravity)); }
-		public void CloseDrawer(int gravity) { CloseDrawer(Drawer(gravity)); }
 		public void OpenDrawer(Android.Views.View drawer)
 		{
 			if (drawer == null || !m_open.Add(drawer))
@@ -542,9 +510,7 @@ namespace Android.Support.V4.Widget
 	/// <summary>Pull to refresh: Refreshing is kept; PerformRefresh (the launcher's pull) sets it and raises Refresh.</summary>
 	public class SwipeRefreshLayout : ViewGroup
 	{
-		public SwipeRefreshLayout(Context context) : base(context) { }
 		public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public bool Refreshing { get; set; }
 		public event EventHandler Refresh;
 		IOnRefreshListener m_listener;

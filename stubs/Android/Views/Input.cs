@@ -24,9 +24,6 @@ namespace Android.Views
 	public enum WindowFeatures { OptionsPanel = 0, NoTitle = 1, Progress = 2, LeftIcon = 3, RightIcon = 4, IndeterminateProgress = 5, ContextMenu = 6, CustomTitle = 7, ActionBar = 8, ActionBarOverlay = 9, ActionModeOverlay = 10, ContentTransitions = 12 }
 	[Flags]
 	public enum SoftInput { StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustUnspecified = 0, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
-	[Flags]
-	public enum WindowManagerFlags { Fullscreen = 1024, KeepScreenOn = 128, ForceNotFullscreen = 2048, LayoutNoLimits = 512, TranslucentStatus = 67108864, TranslucentNavigation = 134217728, HardwareAccelerated = 16777216, Secure = 8192, DrawsSystemBarBackgrounds = unchecked((int)0x80000000) }
-	public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
 	public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
 
 	public sealed class MotionEvent : Java.Lang.Object
@@ -53,7 +50,6 @@ namespace Android.Views
 		public float GetY(int pointerIndex) { return m_y; }
 		public int PointerCount { get { return 1; } }
 		public void OffsetLocation(float dx, float dy) { m_x += dx; m_y += dy; }
-		public void Recycle() { }
 	}
 
 	public class KeyEvent : Java.Lang.Object
@@ -61,8 +57,6 @@ namespace Android.Views
 		public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
 		public KeyEventActions Action { get; }
 		public Keycode KeyCode { get; }
-		public int RepeatCount { get { return 0; } }
-		public bool IsCanceled { get { return false; } }
 	}
 
 	public class DragEvent : Java.Lang.Object
@@ -74,9 +68,7 @@ namespace Android.Views
 		public float GetX() { return X; }
 		public float GetY() { return Y; }
 		public ClipData ClipData { get; }
-		public ClipDescription ClipDescription { get { return ClipData?.Description; } }
 		public Java.Lang.Object LocalState { get; }
-		public bool Result { get; set; }
 	}
 
 	public interface IMenuItem : IJavaObject
@@ -132,7 +124,6 @@ namespace Android.Views
 	{
 		public int Width { get { return Application.Metrics.WidthPixels; } }
 		public int Height { get { return Application.Metrics.HeightPixels; } }
-		public SurfaceOrientation Rotation { get { return SurfaceOrientation.Rotation0; } }
 		public void GetSize(Point outSize) { outSize.X = Width; outSize.Y = Height; }
 
 		static class Application
@@ -161,14 +152,10 @@ namespace Android.Views
 
 		public class LayoutParams : ViewGroup.LayoutParams
 		{
-			public LayoutParams() : base(MatchParent, MatchParent) { }
 			public LayoutParams(int w, int h) : base(w, h) { }
-			public WindowManagerFlags Flags;
-			public GravityFlags Gravity;
 			public int X;
 			public int Y;
 			public float Alpha = 1f;
-			public SoftInput SoftInputMode;
 		}
 	}
 
@@ -188,17 +175,11 @@ namespace Android.Views
 		public View DecorView { get; }
 		public Android.Widget.FrameLayout ContentFrame { get; }
 		public View CurrentFocus { get { return DecorView.FindFocus(); } }
-		public WindowManager.LayoutParams Attributes { get; set; } = new WindowManager.LayoutParams();
 		public SoftInput SoftInputMode { get; private set; }
 		public IWindowManager WindowManager { get { return Android.Views.WindowManager.Instance; } }
-		public Drawable BackgroundDrawable { get; private set; }
 		public bool RequestFeature(WindowFeatures featureId) { return m_features.Add(featureId); }
 		public bool HasFeature(WindowFeatures feature) { return m_features.Contains(feature); }
 		public void SetSoftInputMode(SoftInput mode) { SoftInputMode = mode; }
-		public void AddFlags(WindowManagerFlags flags) { Attributes.Flags |= flags; }
-		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask); }
-		public void SetBackgroundDrawable(Drawable drawable) { BackgroundDrawable = drawable; }
-		public void SetGravity(GravityFlags gravity) { Attributes.Gravity = gravity; }
 		public void SetContentView(View view) { ContentFrame.RemoveAllViews(); ContentFrame.AddView(view, view.LayoutParameters ?? new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
 		public View FindViewById(int id) { return DecorView.FindViewById(id); }
 
@@ -230,7 +211,6 @@ namespace Android.Views
 	{
 		readonly IOnGestureListener m_listener;
 		MotionEvent m_down;
-		public GestureDetector(Context context, IOnGestureListener listener) { m_listener = listener; }
 		public GestureDetector(IOnGestureListener listener) { m_listener = listener; }
 
 		/// <summary>A down, then an up near it is a single tap; an up far from it is a fling with the distance as velocity.</summary>
@@ -284,18 +264,6 @@ namespace Android.Views
 
 	}
 
-	public class ScaleGestureDetector : Java.Lang.Object
-	{
-		public ScaleGestureDetector(Context context, IOnScaleGestureListener listener) { }
-		public bool OnTouchEvent(MotionEvent e) { return false; }
-		public interface IOnScaleGestureListener : IJavaObject
-		{
-			bool OnScale(ScaleGestureDetector detector);
-			bool OnScaleBegin(ScaleGestureDetector detector);
-			void OnScaleEnd(ScaleGestureDetector detector);
-		}
-	}
-
 	/// <summary>Sets the end values at Start (or at once after its delay on the UI loop) and calls the end action: no frames in between.</summary>
 	public class ViewPropertyAnimator : Java.Lang.Object
 	{
@@ -309,7 +277,6 @@ namespace Android.Views
 		public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
 		public ViewPropertyAnimator SetStartDelay(long startDelay) { StartDelay = startDelay; return this; }
 		public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) { return this; }
-		public ViewPropertyAnimator WithEndAction(Action action) { m_endAction = action; return this; }
 		public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) { m_endAction = runnable.Run; return this; }
 		ViewPropertyAnimator Step(Action a) { m_steps.Add(a); ScheduleStart(); return this; }
 		public ViewPropertyAnimator Alpha(float value) { return Step(() => m_view.Alpha = value); }
@@ -317,17 +284,11 @@ namespace Android.Views
 		public ViewPropertyAnimator TranslationY(float value) { return Step(() => m_view.TranslationY = value); }
 		public ViewPropertyAnimator TranslationXBy(float value) { return Step(() => m_view.TranslationX += value); }
 		public ViewPropertyAnimator TranslationYBy(float value) { return Step(() => m_view.TranslationY += value); }
-		public ViewPropertyAnimator TranslationZ(float value) { return Step(() => m_view.TranslationZ = value); }
-		public ViewPropertyAnimator X(float value) { return Step(() => m_view.SetX(value)); }
-		public ViewPropertyAnimator Y(float value) { return Step(() => m_view.SetY(value)); }
 		public ViewPropertyAnimator ScaleX(float value) { return Step(() => m_view.ScaleX = value); }
 		public ViewPropertyAnimator ScaleY(float value) { return Step(() => m_view.ScaleY = value); }
 		public ViewPropertyAnimator ScaleXBy(float value) { return Step(() => m_view.ScaleX += value); }
 		public ViewPropertyAnimator ScaleYBy(float value) { return Step(() => m_view.ScaleY += value); }
-		public ViewPropertyAnimator Rotation(float value) { return Step(() => m_view.Rotation = value); }
 		public ViewPropertyAnimator RotationBy(float value) { return Step(() => m_view.Rotation += value); }
-		public ViewPropertyAnimator RotationX(float value) { return Step(() => m_view.RotationX = value); }
-		public ViewPropertyAnimator RotationY(float value) { return Step(() => m_view.RotationY = value); }
 		bool m_scheduled;
 		void ScheduleStart() { if (!m_scheduled) { m_scheduled = true; Looper.MainLooper.Post(Start, 0, this); } }
 
@@ -362,8 +323,6 @@ namespace Android.Views
 	{
 		public Surface(SurfaceTexture texture) { Texture = texture; }
 		public SurfaceTexture Texture { get; }
-		public bool IsValid { get { return true; } }
-		public void Release() { }
 	}
 
 	public interface ISurfaceHolder : IJavaObject
@@ -386,7 +345,6 @@ namespace Android.Views
 	{
 		public SurfaceView(Context context) : base(context) { }
 		public SurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected SurfaceView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public ISurfaceHolder Holder { get { return m_holder ?? (m_holder = new SurfaceHolder(this)); } }
 		SurfaceHolder m_holder;
 		public bool ZOrderOnTop { get; private set; }
@@ -410,17 +368,9 @@ namespace Android.Views
 	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
 	public class TextureView : View
 	{
-		public TextureView(Context context) : base(context) { }
 		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 		public SurfaceTexture SurfaceTexture { get; private set; }
-		public bool IsAvailable { get { return SurfaceTexture != null; } }
-		Matrix m_transform = new Matrix();
-		public void SetTransform(Matrix transform) { m_transform = transform; }
-		public Bitmap Bitmap { get { return GetBitmap(Width, Height); } }
-		public Bitmap GetBitmap(int width, int height) { return Bitmap.CreateBitmap(Math.Max(1, width), Math.Max(1, height), Bitmap.Config.Argb8888); }
 		protected override void OnAttachedToWindow()
 		{
 			base.OnAttachedToWindow();
@@ -441,7 +391,7 @@ namespace Android.Views
 		public event EventHandler<SurfaceTextureAvailableEventArgs> SurfaceTextureAvailable;
 		public event EventHandler<SurfaceTextureDestroyedEventArgs> SurfaceTextureDestroyed;
 		public class SurfaceTextureAvailableEventArgs : EventArgs { public SurfaceTextureAvailableEventArgs(SurfaceTexture s, int w, int h) { Surface = s; Width = w; Height = h; } public SurfaceTexture Surface { get; } public int Width { get; } public int Height { get; } }
-		public class SurfaceTextureDestroyedEventArgs : EventArgs { public SurfaceTextureDestroyedEventArgs(SurfaceTexture s) { Surface = s; } public SurfaceTexture Surface { get; } public bool Handled { get; set; } = true; }
+		public class SurfaceTextureDestroyedEventArgs : EventArgs { public SurfaceTextureDestroyedEventArgs(SurfaceTexture s) { Surface = s; } public SurfaceTexture Surface { get; } }
 		public interface ISurfaceTextureListener : IJavaObject
 		{
 			void OnSurfaceTextureAvailable(SurfaceTexture surface, int width, int height);
@@ -481,15 +431,8 @@ namespace Android.Views.Animations
 		public float GetInterpolation(float input) { return m_f(input); }
 	}
 	public class LinearInterpolator : BaseInterpolator { public LinearInterpolator() : base(t => t) { } }
-	public class AccelerateInterpolator : BaseInterpolator { public AccelerateInterpolator() : base(t => t * t) { } public AccelerateInterpolator(float factor) : base(t => (float)Math.Pow(t, 2 * factor)) { } }
-	public class DecelerateInterpolator : BaseInterpolator { public DecelerateInterpolator() : base(t => 1 - (1 - t) * (1 - t)) { } public DecelerateInterpolator(float factor) : base(t => 1 - (float)Math.Pow(1 - t, 2 * factor)) { } }
+	public class AccelerateInterpolator : BaseInterpolator { public AccelerateInterpolator() : base(t => t * t) { } }
 	public class AccelerateDecelerateInterpolator : BaseInterpolator { public AccelerateDecelerateInterpolator() : base(t => (float)(Math.Cos((t + 1) * Math.PI) / 2 + 0.5)) { } }
-	public class OvershootInterpolator : BaseInterpolator { public OvershootInterpolator() : this(2f) { } public OvershootInterpolator(float tension) : base(t => { t -= 1; return t * t * ((tension + 1) * t + tension) + 1; }) { } }
-	public class AnticipateInterpolator : BaseInterpolator { public AnticipateInterpolator() : this(2f) { } public AnticipateInterpolator(float tension) : base(t => t * t * ((tension + 1) * t - tension)) { } }
-	public class BounceInterpolator : BaseInterpolator { public BounceInterpolator() : base(t => t) { } }
-	public class CycleInterpolator : BaseInterpolator { public CycleInterpolator(float cycles) : base(t => (float)Math.Sin(2 * cycles * Math.PI * t)) { } }
-
-	public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
 	public enum RepeatMode { Restart = 1, Reverse = 2 }
 
 	/// <summary>A view animation: applies its end state when run (after its offset and duration on the UI loop) and tells its listener.</summary>
@@ -504,19 +447,13 @@ namespace Android.Views.Animations
 		public bool FillEnabled { get; set; }
 		public int RepeatCount { get; set; }
 		public RepeatMode RepeatMode { get; set; } = RepeatMode.Restart;
-		public IInterpolator Interpolator { get; set; }
 		public bool HasStarted { get; private set; }
 		public bool HasEnded { get; private set; }
 		public event EventHandler<AnimationStartEventArgs> AnimationStart;
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-		public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
 		IAnimationListener m_listener;
-		public void SetInterpolator(IInterpolator i) { Interpolator = i; }
-		public void SetInterpolator(Context context, int resId) { }
-		public void Start() { HasStarted = true; }
 		public void Reset() { HasStarted = HasEnded = m_cancelled = false; }
 		public void Cancel() { m_cancelled = true; }
-		public virtual void Initialize(int width, int height, int parentWidth, int parentHeight) { }
 		protected virtual void ApplyEnd(View view) { }
 
 		internal void Run(View view)
@@ -558,7 +495,6 @@ namespace Android.Views.Animations
 
 		public class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
 		public class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-		public class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
 	}
 
 	public class AlphaAnimation : Animation
@@ -567,35 +503,6 @@ namespace Android.Views.Animations
 		public float FromAlpha { get; }
 		public float ToAlpha { get; }
 		protected override void ApplyEnd(View view) { view.Alpha = ToAlpha; }
-	}
-
-	public class TranslateAnimation : Animation
-	{
-		public TranslateAnimation(float fromXDelta, float toXDelta, float fromYDelta, float toYDelta) { ToX = toXDelta; ToY = toYDelta; }
-		public TranslateAnimation(Dimension fromXType, float fromXValue, Dimension toXType, float toXValue, Dimension fromYType, float fromYValue, Dimension toYType, float toYValue) { ToX = toXValue; ToY = toYValue; }
-		public float ToX { get; }
-		public float ToY { get; }
-	}
-
-	public class ScaleAnimation : Animation
-	{
-		public ScaleAnimation(float fromX, float toX, float fromY, float toY) { ToX = toX; ToY = toY; }
-		public ScaleAnimation(float fromX, float toX, float fromY, float toY, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) : this(fromX, toX, fromY, toY) { }
-		public float ToX { get; }
-		public float ToY { get; }
-	}
-
-	public class RotateAnimation : Animation
-	{
-		public RotateAnimation(float fromDegrees, float toDegrees) { ToDegrees = toDegrees; }
-		public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) : this(fromDegrees, toDegrees) { }
-		public float ToDegrees { get; }
-	}
-
-	public class AnimationSet : Animation
-	{
-		public AnimationSet(bool shareInterpolator) { }
-		public readonly List<Animation> Animations = new List<Animation>();
 	}
 
 }

@@ -21,9 +21,6 @@ namespace Android.Views
 	public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
 	[Flags]
 	public enum SystemUiFlags { Visible = 0, LowProfile = 1, HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, Immersive = 2048, ImmersiveSticky = 4096 }
-	public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
-	public enum DescendantFocusability { BeforeDescendants = 131072, AfterDescendants = 262144, BlockDescendants = 393216 }
-	public enum OverScrollMode { Always = 0, IfContentScrolls = 1, Never = 2 }
 
 	public interface IViewParent : IJavaObject
 	{
@@ -42,7 +39,6 @@ namespace Android.Views
 		bool m_selected, m_pressed, m_activated;
 		IOnClickListener m_clickListener;
 		IOnTouchListener m_touchListener;
-		IOnLongClickListener m_longClickListener;
 		Drawable m_background;
 		internal IViewParent m_parent;
 		bool m_attached;
@@ -51,8 +47,6 @@ namespace Android.Views
 		public View(Context context) { Context = context ?? Android.App.Application.Context; }
 		public View(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
 		public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context) { if (attrs != null) ApplyAttributes(attrs); }
-		public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr) { }
-		protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Context = Android.App.Application.Context; }
 
 		/// <summary>Reads the android: attributes every view takes (id, visibility, enabled, tag, padding, alpha, background ...).</summary>
 		void ApplyAttributes(IAttributeSet attrs)
@@ -119,7 +113,6 @@ namespace Android.Views
 		View m_focused;
 		public View FindFocus() { return RootView.m_focused; }
 		public virtual bool RequestFocus() { var old = RootView.m_focused; RootView.m_focused = this; if (old != this) { old?.OnFocusChanged(false); OnFocusChanged(true); } return true; }
-		public bool RequestFocus(FocusSearchDirection direction) { return RequestFocus(); }
 		public bool RequestFocusFromTouch() { return RequestFocus(); }
 		public bool HasWindowFocus { get { return m_attached; } }
 		public virtual void ClearFocus() { if (IsFocused) { RootView.m_focused = null; OnFocusChanged(false); } }
@@ -138,8 +131,6 @@ namespace Android.Views
 		public void SetMinimumHeight(int h) { MinimumHeight = h; }
 		protected int SuggestedMinimumWidth { get { return MinimumWidth; } }
 		protected int SuggestedMinimumHeight { get { return MinimumHeight; } }
-		public bool KeepScreenOn { get; set; }
-		public OverScrollMode OverScrollMode { get; set; }
 		public int ScrollX { get; set; }
 		public int ScrollY { get; set; }
 		public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
@@ -151,7 +142,6 @@ namespace Android.Views
 		public View RootView { get { var v = this; while (v.m_parent is View p) v = p; return v; } }
 		public bool IsAttachedToWindow { get { return m_attached; } }
 		public bool IsShown { get { for (View v = this; v != null; v = v.m_parent as View) if (v.m_visibility != ViewStates.Visible) return false; return m_attached; } }
-		public Display Display { get { return m_attached ? new Display() : null; } }
 
 		internal void DispatchAttached(bool attached)
 		{
@@ -248,13 +238,10 @@ namespace Android.Views
 		public float PivotX { get; set; }
 		public float PivotY { get; set; }
 		public float Rotation { get; set; }
-		public float RotationX { get; set; }
-		public float RotationY { get; set; }
 		public float GetX() { return Left + TranslationX; }
 		public float GetY() { return Top + TranslationY; }
 		public void SetX(float x) { TranslationX = x - Left; }
 		public void SetY(float y) { TranslationY = y - Top; }
-		public Matrix Matrix { get { var m = new Matrix(); m.SetTranslate(TranslationX, TranslationY); m.PreScale(ScaleX, ScaleY, PivotX, PivotY); return m; } }
 
 		public void GetLocationOnScreen(int[] location)
 		{
@@ -332,10 +319,7 @@ namespace Android.Views
 		// Drawing: nothing is drawn; Invalidate is counted and Draw runs OnDraw on a recording canvas when asked.
 		public int InvalidateCount { get; private set; }
 		public virtual void Invalidate() { InvalidateCount++; }
-		public void Invalidate(Rect dirty) { Invalidate(); }
-		public void PostInvalidate() { Post(Invalidate); }
 		public void PostInvalidateDelayed(long delayMilliseconds) { PostDelayed(Invalidate, delayMilliseconds); }
-		public void PostInvalidateOnAnimation() { Post(Invalidate); }
 		public virtual void Draw(Canvas canvas) { m_background?.Draw(canvas); OnDraw(canvas); DispatchDraw(canvas); }
 		protected virtual void OnDraw(Canvas canvas) { }
 		protected virtual void DispatchDraw(Canvas canvas) { }
@@ -350,7 +334,6 @@ namespace Android.Views
 		public bool Post(Java.Lang.IRunnable action) { Looper.MainLooper.Post(action.Run, 0, action); return true; }
 		public bool PostDelayed(Action action, long delayMillis) { Looper.MainLooper.Post(action, delayMillis, this); return true; }
 		public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { Looper.MainLooper.Post(action.Run, delayMillis, action); return true; }
-		public void PostOnAnimation(Action action) { Post(action); }
 		public bool RemoveCallbacks(Java.Lang.IRunnable action) { Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, action)); return true; }
 		public bool RemoveCallbacks(Action action) { Looper.MainLooper.Remove((a, t) => a == action); return true; }
 		public ViewTreeObserver ViewTreeObserver { get { return m_observer ?? (m_observer = new ViewTreeObserver()); } }
@@ -508,7 +491,7 @@ namespace Android.Views
 		public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 		public interface IOnDragListener : IJavaObject { bool OnDrag(View v, DragEvent e); }
 
-		public class LongClickEventArgs : EventArgs { public LongClickEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
+		public class LongClickEventArgs : EventArgs { }
 		public class TouchEventArgs : EventArgs { public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public MotionEvent Event { get; } }
 		public class DragEventArgs : EventArgs { public DragEventArgs(bool handled, DragEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public DragEvent Event { get; } }
 		public class KeyEventArgs : EventArgs { public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; } public bool Handled { get; set; } public Keycode KeyCode { get; } public KeyEvent Event { get; } }
@@ -524,7 +507,6 @@ namespace Android.Views
 
 		public class DragShadowBuilder : Java.Lang.Object
 		{
-			public DragShadowBuilder() { }
 			public DragShadowBuilder(View view) { View = view; }
 			public View View { get; }
 		}
@@ -538,7 +520,7 @@ namespace Android.Views
 		public void DispatchOnGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); m_layoutListeners.ToList().ForEach(l => l.OnGlobalLayout()); PreDraw?.Invoke(this, new PreDrawEventArgs()); }
 		readonly List<IOnGlobalLayoutListener> m_layoutListeners = new List<IOnGlobalLayoutListener>();
 		public interface IOnGlobalLayoutListener : IJavaObject { void OnGlobalLayout(); }
-		public class PreDrawEventArgs : EventArgs { public bool Handled { get; set; } = true; }
+		public class PreDrawEventArgs : EventArgs { }
 	}
 
 	public class ViewGroup : View, IViewParent
@@ -547,8 +529,6 @@ namespace Android.Views
 		public ViewGroup(Context context) : base(context) { }
 		public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { }
-		protected ViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		internal IReadOnlyList<View> Children { get { return m_children; } }
 		public int ChildCount { get { return m_children.Count; } }
@@ -558,7 +538,6 @@ namespace Android.Views
 		public bool ClipToPadding { get; private set; } = true;
 		public void SetClipChildren(bool clipChildren) { ClipChildren = clipChildren; }
 		public void SetClipToPadding(bool clipToPadding) { ClipToPadding = clipToPadding; }
-		public DescendantFocusability DescendantFocusability { get; set; }
 		public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { m_disallowIntercept = disallowIntercept; m_parent?.RequestDisallowInterceptTouchEvent(disallowIntercept); }
 		bool m_disallowIntercept;
 

@@ -40,7 +40,6 @@ namespace Android.Widget
 	{
 		readonly List<DataSetObserver> m_observers = new List<DataSetObserver>();
 		protected BaseAdapter() { }
-		protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public abstract int Count { get; }
 		public abstract Java.Lang.Object GetItem(int position);
 		public abstract long GetItemId(int position);
@@ -57,26 +56,6 @@ namespace Android.Widget
 		public virtual void NotifyDataSetChanged() { foreach (var o in m_observers.ToList()) o.OnChanged(); }
 	}
 
-	public abstract class BaseAdapter<T> : BaseAdapter
-	{
-		public abstract T this[int position] { get; }
-		public override Java.Lang.Object GetItem(int position) { var v = this[position]; return v as Java.Lang.Object ?? (v == null ? null : (Java.Lang.Object)v.ToString()); }
-	}
-
-	public class ArrayAdapter<T> : BaseAdapter<T>
-	{
-		readonly List<T> m_items;
-		readonly Context m_context;
-		public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) { m_context = context; m_items = objects.ToList(); }
-		public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : this(context, textViewResourceId, (IList<T>)objects) { }
-		public override T this[int position] { get { return m_items[position]; } }
-		public override int Count { get { return m_items.Count; } }
-		public override long GetItemId(int position) { return position; }
-		public override View GetView(int position, View convertView, ViewGroup parent) { var t = convertView as TextView ?? new TextView(m_context); t.Text = m_items[position]?.ToString(); return t; }
-		public void Add(T item) { m_items.Add(item); NotifyDataSetChanged(); }
-		public void Clear() { m_items.Clear(); NotifyDataSetChanged(); }
-	}
-
 	/// <summary>An adapter view: one child per item, made by the adapter and remade on each data-set change; a tap on a child is an item click.</summary>
 	public abstract class AdapterView : ViewGroup
 	{
@@ -86,7 +65,6 @@ namespace Android.Widget
 		protected AdapterView(Context context) : base(context) { m_observer = new Observer(this); }
 		protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { m_observer = new Observer(this); }
 		protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { m_observer = new Observer(this); }
-		protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { m_observer = new Observer(this); }
 
 		protected IAdapter RawAdapter
 		{
@@ -104,8 +82,6 @@ namespace Android.Widget
 		public int FirstVisiblePosition { get { return 0; } }
 		public int LastVisiblePosition { get { return Math.Max(0, ChildCount - 1); } }
 		public int SelectedItemPosition { get; private set; } = InvalidPosition;
-		public Java.Lang.Object SelectedItem { get { return SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_adapter.GetItem(SelectedItemPosition) : null; } }
-		public View SelectedView { get { return GetChildAt(SelectedItemPosition); } }
 		public View EmptyView { get; set; }
 		public long GetItemIdAtPosition(int position) { return m_adapter?.GetItemId(position) ?? -1; }
 
@@ -195,12 +171,11 @@ namespace Android.Widget
 			readonly AdapterView m_view;
 			public Observer(AdapterView view) { m_view = view; }
 			public override void OnChanged() { m_view.Populate(); }
-			public override void OnInvalidated() { m_view.Populate(); }
 		}
 
 		public interface IOnItemClickListener : IJavaObject { void OnItemClick(AdapterView parent, View view, int position, long id); }
 		public class ItemClickEventArgs : EventArgs { public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
-		public class ItemLongClickEventArgs : EventArgs { public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; } public bool Handled { get; set; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
+		public class ItemLongClickEventArgs : EventArgs { public View View { get; } public int Position { get; } }
 		public class ItemSelectedEventArgs : EventArgs { public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
 		public class NothingSelectedEventArgs : EventArgs { public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; } public AdapterView Parent { get; } }
 	}
@@ -210,7 +185,6 @@ namespace Android.Widget
 		protected AdapterView(Context context) : base(context) { }
 		protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public virtual T Adapter { get { return (T)RawAdapter; } set { RawAdapter = value; } }
 	}
 
@@ -219,9 +193,6 @@ namespace Android.Widget
 		protected AbsListView(Context context) : base(context) { }
 		protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public ChoiceMode ChoiceMode { get; set; }
-		public void SetSelector(Android.Graphics.Drawables.Drawable sel) { }
 		public void SetSelector(int resId) { }
 		public void InvalidateViews() { Populate(); }
 		public event EventHandler<ScrollEventArgs> Scroll;
@@ -234,15 +205,13 @@ namespace Android.Widget
 		}
 		protected override void Populate() { base.Populate(); OnScrollChanged(0, ChildCount, Count); }
 		public class ScrollEventArgs : EventArgs { public ScrollEventArgs(AbsListView view, int first, int visible, int total) { View = view; FirstVisibleItem = first; VisibleItemCount = visible; TotalItemCount = total; } public AbsListView View { get; } public int FirstVisibleItem { get; } public int VisibleItemCount { get; } public int TotalItemCount { get; } }
-		public class ScrollStateChangedEventArgs : EventArgs { public ScrollStateChangedEventArgs(AbsListView view, ScrollState state) { View = view; ScrollState = state; } public AbsListView View { get; } public ScrollState ScrollState { get; } }
+		public class ScrollStateChangedEventArgs : EventArgs { public AbsListView View { get; } public ScrollState ScrollState { get; } }
 
 		public new class LayoutParams : ViewGroup.LayoutParams
 		{
 			public LayoutParams(int width, int height) : base(width, height) { }
-			public LayoutParams(int width, int height, int viewType) : base(width, height) { ViewType = viewType; }
 			public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
 			public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-			public int ViewType;
 		}
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() { return new LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent); }
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return new LayoutParams(p); }
@@ -251,9 +220,7 @@ namespace Android.Widget
 
 	public class ListView : AbsListView
 	{
-		public ListView(Context context) : base(context) { }
 		public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	public enum StretchMode { NoStretch = 0, StretchSpacing = 1, ColumnStretch = 2, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
@@ -263,7 +230,6 @@ namespace Android.Widget
 		public GridView(Context context) : base(context) { }
 		public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public GridView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		int m_columns = 1;
 		public int NumColumns { get { return m_columns; } set { m_columns = Math.Max(1, value); RequestLayout(); } }
 		public int ColumnWidth { get; private set; }
@@ -294,12 +260,10 @@ namespace Android.Widget
 		public Gallery(Context context) : base(context) { }
 		public Gallery(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public Gallery(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected Gallery(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int Spacing { get; private set; }
 		public void SetSpacing(int spacing) { Spacing = spacing; }
 		public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) { SetSelection(Math.Max(0, Math.Min(Count - 1, SelectedItemPosition + (velocityX < 0 ? 1 : -1)))); return true; }
 		public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) { return true; }
-		public virtual bool OnDown(MotionEvent e) { return true; }
 	}
 
 	public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -307,12 +271,10 @@ namespace Android.Widget
 		protected AbsSpinner(Context context) : base(context) { }
 		protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected AbsSpinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected AbsSpinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	public class Spinner : AbsSpinner
 	{
-		public Spinner(Context context) : base(context) { }
 		public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
 	}
 
@@ -320,13 +282,9 @@ namespace Android.Widget
 	public class NumberPicker : LinearLayout
 	{
 		int m_value;
-		public NumberPicker(Context context) : base(context) { }
 		public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected NumberPicker(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int MinValue { get; set; }
 		public int MaxValue { get; set; }
-		public void SetDisplayedValues(string[] values) { m_displayed = values; }
-		string[] m_displayed;
 		public int Value
 		{
 			get { return m_value; }
@@ -351,14 +309,9 @@ namespace Android.Widget
 	public class TimePicker : FrameLayout
 	{
 		int m_hour, m_minute;
-		public TimePicker(Context context) : base(context) { }
 		public TimePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public TimePicker(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		protected TimePicker(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Java.Lang.Integer CurrentHour { get { return new Java.Lang.Integer(m_hour); } set { m_hour = value.IntValue(); Changed(); } }
 		public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer(m_minute); } set { m_minute = value.IntValue(); Changed(); } }
-		public int Hour { get { return m_hour; } set { m_hour = value; Changed(); } }
-		public int Minute { get { return m_minute; } set { m_minute = value; Changed(); } }
 		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); m_listener?.OnTimeChanged(this, m_hour, m_minute); }
 		public event EventHandler<TimeChangedEventArgs> TimeChanged;
 		IOnTimeChangedListener m_listener;
@@ -370,25 +323,15 @@ namespace Android.Widget
 	public class DatePicker : FrameLayout
 	{
 		IOnDateChangedListener m_listener;
-		public DatePicker(Context context) : base(context) { var now = DateTime.Now; Year = now.Year; Month = now.Month - 1; DayOfMonth = now.Day; }
 		public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs) { var now = DateTime.Now; Year = now.Year; Month = now.Month - 1; DayOfMonth = now.Day; }
-		protected DatePicker(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int Year { get; private set; }
 		public int Month { get; private set; }
 		public int DayOfMonth { get; private set; }
 		public bool CalendarViewShown { get; set; }
 		public bool SpinnersShown { get; set; } = true;
-		public DateTime DateTime { get { return new DateTime(Year, Month + 1, DayOfMonth); } set { UpdateDate(value.Year, value.Month - 1, value.Day); } }
 		public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener listener) { Year = year; Month = monthOfYear; DayOfMonth = dayOfMonth; m_listener = listener; }
-		public void UpdateDate(int year, int month, int dayOfMonth)
-		{
-			Year = year; Month = month; DayOfMonth = dayOfMonth;
-			m_listener?.OnDateChanged(this, year, month, dayOfMonth);
-			DateChanged?.Invoke(this, new DateChangedEventArgs(this, year, month, dayOfMonth));
-		}
-		public event EventHandler<DateChangedEventArgs> DateChanged;
 		public interface IOnDateChangedListener : IJavaObject { void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth); }
-		public class DateChangedEventArgs : EventArgs { public DateChangedEventArgs(DatePicker v, int y, int m, int d) { View = v; Year = y; MonthOfYear = m; DayOfMonth = d; } public DatePicker View { get; } public int Year { get; } public int MonthOfYear { get; } public int DayOfMonth { get; } }
+		public class DateChangedEventArgs : EventArgs { public int Year { get; } public int DayOfMonth { get; } }
 	}
 
 	/// <summary>A video view: records the source; Start plays nothing and reports completion on the UI loop (after Prepared).</summary>
@@ -396,11 +339,9 @@ namespace Android.Widget
 	{
 		Android.Media.MediaPlayer.IOnCompletionListener m_completion;
 		Android.Media.MediaPlayer.IOnPreparedListener m_prepared;
-		Android.Media.MediaPlayer.IOnErrorListener m_error;
 		public VideoView(Context context) : base(context) { }
 		public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public VideoView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-		protected VideoView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public string VideoPath { get; private set; }
 		public Android.Net.Uri VideoUri { get; private set; }
 		public MediaController MediaController { get; private set; }
@@ -412,11 +353,8 @@ namespace Android.Widget
 		public event EventHandler<Android.Media.MediaPlayer.ErrorEventArgs> Error;
 		public void SetVideoPath(string path) { VideoPath = path; Prepare(); }
 		public void SetVideoURI(Android.Net.Uri uri) { VideoUri = uri; Prepare(); }
-		public void SetVideoURI(Android.Net.Uri uri, IDictionary<string, string> headers) { SetVideoURI(uri); }
 		public void SetMediaController(MediaController controller) { MediaController = controller; controller?.SetMediaPlayer(this); }
 		public void SetOnCompletionListener(Android.Media.MediaPlayer.IOnCompletionListener l) { m_completion = l; }
-		public void SetOnPreparedListener(Android.Media.MediaPlayer.IOnPreparedListener l) { m_prepared = l; }
-		public void SetOnErrorListener(Android.Media.MediaPlayer.IOnErrorListener l) { m_error = l; }
 		void Prepare()
 		{
 			Android.OS.Looper.MainLooper.Post(() =>
@@ -449,7 +387,6 @@ namespace Android.Widget
 	{
 		public MediaController(Context context) : base(context) { }
 		public MediaController(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public MediaController(Context context, bool useFastForward) : base(context) { }
 		public IMediaPlayerControl Player { get; private set; }
 		public View AnchorView { get; private set; }
 		public bool IsShowing { get; private set; }
@@ -471,12 +408,8 @@ namespace Android.Widget
 
 	public class Toolbar : ViewGroup
 	{
-		public Toolbar(Context context) : base(context) { }
 		public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public Toolbar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected Toolbar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public string Title { get; set; }
-		public string Subtitle { get; set; }
 		public int ContentInsetLeft { get; private set; }
 		public int ContentInsetRight { get; private set; }
 		public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { ContentInsetLeft = contentInsetLeft; ContentInsetRight = contentInsetRight; }
@@ -488,7 +421,6 @@ namespace Android.Database
 	public abstract class DataSetObserver : Java.Lang.Object
 	{
 		public virtual void OnChanged() { }
-		public virtual void OnInvalidated() { }
 	}
 
 }

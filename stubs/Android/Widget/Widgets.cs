@@ -18,8 +18,6 @@ namespace Android.Widget
 	public enum Orientation { Horizontal = 0, Vertical = 1 }
 	public enum ToastLength { Short = 0, Long = 1 }
 	public enum ScrollState { Idle = 0, TouchScroll = 1, Fling = 2 }
-	public enum TextAlignment { Inherit = 0, Gravity = 1, TextStart = 2, TextEnd = 3, Center = 4 }
-	public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
 	public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15, AlignParentStart = 20, AlignParentEnd = 21 }
 
 	public class FrameLayout : ViewGroup
@@ -28,7 +26,6 @@ namespace Android.Widget
 		public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { }
-		protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() { return new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent); }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new LayoutParams(Context, attrs); }
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return p is MarginLayoutParams m ? new LayoutParams(m) : new LayoutParams(p); }
@@ -88,7 +85,6 @@ namespace Android.Widget
 		public LinearLayout(Context context) : base(context) { }
 		public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { ReadAttrs(attrs); }
 		public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { ReadAttrs(attrs); }
-		protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		void ReadAttrs(IAttributeSet attrs) { Orientation = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "orientation") == "vertical" ? Orientation.Vertical : Orientation.Horizontal; SetGravity(Widgets.Gravity(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "gravity"))); }
 		public Orientation Orientation { get; set; }
 		public GravityFlags Gravity { get; private set; }
@@ -158,9 +154,6 @@ namespace Android.Widget
 		public RelativeLayout(Context context) : base(context) { }
 		public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public GravityFlags Gravity { get; private set; }
-		public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() { return new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent); }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new LayoutParams(Context, attrs); }
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return p is MarginLayoutParams m ? new LayoutParams(m) : new LayoutParams(p); }
@@ -208,32 +201,17 @@ namespace Android.Widget
 			}
 			public bool Has(LayoutRules rule) { return m_rules.ContainsKey(rule); }
 			public void AddRule(LayoutRules verb) { m_rules[verb] = -1; }
-			public void AddRule(LayoutRules verb, int anchor) { m_rules[verb] = anchor; }
 		}
 	}
 
 	public class ScrollView : FrameLayout
 	{
-		public ScrollView(Context context) : base(context) { }
 		public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public bool FillViewport { get; set; }
-		public bool SmoothScrollingEnabled { get; set; } = true;
-		public void SmoothScrollTo(int x, int y) { ScrollTo(x, y); }
-		public bool FullScroll(FocusSearchDirection direction) { ScrollTo(0, direction == FocusSearchDirection.Down ? Math.Max(0, (GetChildAt(0)?.Height ?? 0) - Height) : 0); return true; }
 	}
 
 	public class HorizontalScrollView : FrameLayout
 	{
-		public HorizontalScrollView(Context context) : base(context) { }
 		public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		public bool FillViewport { get; set; }
-		public bool SmoothScrollingEnabled { get; set; } = true;
-		public void SmoothScrollTo(int x, int y) { ScrollTo(x, y); }
-		public bool FullScroll(FocusSearchDirection direction) { ScrollTo(direction == FocusSearchDirection.Right ? Math.Max(0, (GetChildAt(0)?.Width ?? 0) - Width) : 0, 0); return true; }
-		public event EventHandler<ScrollChangeEventArgs> ScrollChange;
-		protected virtual void OnScrollChanged(int l, int t, int oldl, int oldt) { ScrollChange?.Invoke(this, new ScrollChangeEventArgs(l, t, oldl, oldt)); }
-		public class ScrollChangeEventArgs : EventArgs { public ScrollChangeEventArgs(int x, int y, int ox, int oy) { ScrollX = x; ScrollY = y; OldScrollX = ox; OldScrollY = oy; } public int ScrollX { get; } public int ScrollY { get; } public int OldScrollX { get; } public int OldScrollY { get; } }
 	}
 
 	public class TextView : View
@@ -244,7 +222,6 @@ namespace Android.Widget
 		public TextView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
 		public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { ReadAttrs(attrs); }
 		public TextView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr) { }
-		protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		void ReadAttrs(IAttributeSet attrs)
 		{
@@ -294,9 +271,6 @@ namespace Android.Widget
 			RequestLayout();
 		}
 		bool m_set;
-		public void SetText(Java.Lang.ICharSequence text, BufferType type) { SetText(text?.ToString()); }
-		public void SetText(int resid) { SetText(Resources.GetString(resid)); }
-		public void Append(string text) { SetText(m_text + text); }
 		public event EventHandler<TextChangedEventArgs> TextChanged;
 		public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
 		public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
@@ -305,40 +279,26 @@ namespace Android.Widget
 		public string Hint { get; set; }
 		public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
 		public void SetTextColor(Color color) { CurrentTextColor = color.ToArgb(); }
-		public void SetTextColor(ColorStateList colors) { CurrentTextColor = colors.DefaultColor.ToArgb(); }
 		public float TextSize { get; set; } = 14f * DisplayMetrics.DefaultDensity;
 		public void SetTextSize(ComplexUnitType unit, float size) { TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics); RequestLayout(); }
-		public float TextScaleX { get; set; } = 1f;
 		public GravityFlags Gravity { get; set; } = GravityFlags.Top | GravityFlags.Left;
-		public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
 		public Typeface Typeface { get; set; } = Typeface.Default;
-		public void SetTypeface(Typeface tf) { Typeface = tf; }
 		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = Typeface.Create(tf, style); }
 		public int TextAppearance { get; private set; }
 		public void SetTextAppearance(Context context, int resId) { TextAppearance = resId; }
-		public void SetTextAppearance(int resId) { TextAppearance = resId; }
 		public int MaxLines { get; set; } = int.MaxValue;
-		public void SetSingleLine(bool singleLine) { MaxLines = singleLine ? 1 : int.MaxValue; }
-		public void SetSingleLine() { MaxLines = 1; }
 		public int MinWidth { get; private set; }
 		public int MaxWidth { get; private set; } = int.MaxValue;
 		public int MinHeight { get; private set; }
-		public int MaxHeight { get; private set; } = int.MaxValue;
 		public void SetMinWidth(int px) { MinWidth = px; SetMinimumWidth(px); }
 		public void SetMaxWidth(int px) { MaxWidth = px; }
 		public void SetMinHeight(int px) { MinHeight = px; SetMinimumHeight(px); }
-		public void SetMaxHeight(int px) { MaxHeight = px; }
 		public TextPaint Paint { get; } = new TextPaint();
 		public int LineCount { get { return m_text.Split('\n').Length; } }
 		public int LineHeight { get { return (int)Math.Ceiling(TextSize * 1.2f); } }
 		public InputTypes InputType { get; set; } = InputTypes.ClassText;
 		public ITransformationMethod TransformationMethod { get; set; }
 		public void SetFilters(IInputFilter[] filters) { m_filters = filters ?? new IInputFilter[0]; }
-		public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
-		public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
-		public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
-		public TextAlignment TextAlignment { get; set; }
-		public bool Editable { get { return this is EditText; } }
 		public int SelectionStart { get; protected set; }
 		public int SelectionEnd { get; protected set; }
 
@@ -360,8 +320,6 @@ namespace Android.Widget
 			var h = lines * LineHeight + PaddingTop + PaddingBottom;
 			SetMeasuredDimension(ResolveSize(Math.Max(w, Math.Max(MinWidth, SuggestedMinimumWidth)), widthMeasureSpec), ResolveSize(Math.Max(h, Math.Max(MinHeight, SuggestedMinimumHeight)), heightMeasureSpec));
 		}
-
-		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 		public class EditorActionEventArgs : EventArgs { public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; } public bool Handled { get; set; } public ImeAction ActionId { get; } public KeyEvent Event { get; } }
 	}
 
@@ -370,15 +328,12 @@ namespace Android.Widget
 		public EditText(Context context) : base(context) { Focusable = true; FocusableInTouchMode = true; }
 		public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = true; FocusableInTouchMode = true; }
 		public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Focusable = true; FocusableInTouchMode = true; }
-		protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public void SetSelection(int index) { SelectionStart = SelectionEnd = Math.Max(0, Math.Min(index, Text.Length)); }
-		public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
 		public string Error { get; set; }
 	}
 
 	public class AutoCompleteTextView : EditText
 	{
-		public AutoCompleteTextView(Context context) : base(context) { }
 		public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 	}
 
@@ -388,7 +343,6 @@ namespace Android.Widget
 		public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
 		public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
 		public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { Clickable = true; }
-		protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
 	}
 
 	public interface ICheckable : IJavaObject
@@ -403,7 +357,6 @@ namespace Android.Widget
 		protected CompoundButton(Context context) : base(context) { }
 		protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { m_checked = attrs?.GetAttributeBooleanValue(XmlAttributeSet.AndroidNs, "checked", false) ?? false; }
 		protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { m_checked = attrs?.GetAttributeBooleanValue(XmlAttributeSet.AndroidNs, "checked", false) ?? false; }
-		protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public virtual bool Checked
 		{
 			get { return m_checked; }
@@ -422,34 +375,25 @@ namespace Android.Widget
 		public override bool PerformClick() { Toggle(); return base.PerformClick(); }
 		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 		IOnCheckedChangeListener m_listener;
-		public void SetButtonDrawable(Drawable d) { }
-		public void SetButtonDrawable(int resId) { }
 		public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
 		public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
 	}
 
 	public class CheckBox : CompoundButton
 	{
-		public CheckBox(Context context) : base(context) { }
 		public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected CheckBox(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	public class RadioButton : CompoundButton
 	{
-		public RadioButton(Context context) : base(context) { }
 		public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public RadioButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public override void Toggle() { if (!Checked) base.Toggle(); }
 	}
 
 	public class ToggleButton : CompoundButton
 	{
-		public ToggleButton(Context context) : base(context) { }
 		public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public string TextOn { get; set; }
-		public string TextOff { get; set; }
 	}
 
 	public class Switch : CompoundButton
@@ -457,9 +401,6 @@ namespace Android.Widget
 		public Switch(Context context) : base(context) { }
 		public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public string TextOn { get; set; }
-		public string TextOff { get; set; }
 		public Drawable ThumbDrawable { get; set; }
 		public Drawable TrackDrawable { get; set; }
 	}
@@ -469,7 +410,6 @@ namespace Android.Widget
 	{
 		public RadioGroup(Context context) : base(context) { Orientation = Orientation.Vertical; }
 		public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected RadioGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int CheckedRadioButtonId { get; private set; } = -1;
 		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 		public override void OnViewAdded(View child)
@@ -515,7 +455,6 @@ namespace Android.Widget
 			}
 		}
 		public ImageView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr) { }
-		protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Drawable Drawable { get; private set; }
 		/// <summary>The resource id of the last SetImageResource (0 after another image is set).</summary>
 		public int ImageResource { get; private set; }
@@ -528,7 +467,6 @@ namespace Android.Widget
 		public bool AdjustViewBounds { get; private set; }
 		public Matrix ImageMatrix { get; set; } = new Matrix();
 		public ColorFilter ColorFilter { get; private set; }
-		public int ImageAlpha { get; set; } = 255;
 		public virtual void SetImageDrawable(Drawable drawable) { Drawable = drawable; ImageResource = 0; RequestLayout(); Invalidate(); }
 		public virtual void SetImageBitmap(Bitmap bm) { SetImageDrawable(bm == null ? null : new BitmapDrawable(Resources, bm)); }
 		public virtual void SetImageResource(int resId) { SetImageDrawable(resId == 0 ? null : Resources.GetDrawable(resId)); ImageResource = resId; }
@@ -538,7 +476,6 @@ namespace Android.Widget
 		public void SetColorFilter(Color color) { ColorFilter = new PorterDuffColorFilter(color, PorterDuff.Mode.SrcAtop); }
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) { ColorFilter = new PorterDuffColorFilter(color, mode); }
 		public void ClearColorFilter() { ColorFilter = null; }
-		public void SetAlpha(int alpha) { ImageAlpha = alpha; }
 		protected virtual bool SetFrame(int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; return true; }
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
 		{
@@ -560,10 +497,8 @@ namespace Android.Widget
 
 	public class ImageButton : ImageView
 	{
-		public ImageButton(Context context) : base(context) { Clickable = true; }
 		public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
 		public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
-		protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
 	}
 
 	public class ProgressBar : View
@@ -577,7 +512,6 @@ namespace Android.Widget
 			m_progress = attrs?.GetAttributeIntValue(XmlAttributeSet.AndroidNs, "progress", 0) ?? 0;
 			Indeterminate = attrs?.GetAttributeBooleanValue(XmlAttributeSet.AndroidNs, "indeterminate", false) ?? false;
 		}
-		protected ProgressBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public bool Indeterminate { get; set; }
 		public int Max { get; set; } = 100;
 		public virtual int Progress { get { return m_progress; } set { SetProgress(value, true); } }
@@ -589,7 +523,6 @@ namespace Android.Widget
 		protected AbsSeekBar(Context context) : base(context) { }
 		protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		protected AbsSeekBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected AbsSeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	/// <summary>A seek bar: setting Progress from code or from the user (SetProgressFromUser) tells its listeners.</summary>
@@ -598,7 +531,6 @@ namespace Android.Widget
 		public SeekBar(Context context) : base(context) { }
 		public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public SeekBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected SeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 		public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
 		public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
@@ -643,13 +575,7 @@ namespace Android.Widget
 		public Context Context { get; }
 		public string Text { get; private set; }
 		public ToastLength Duration { get; set; }
-		public View View { get; set; }
-		public GravityFlags Gravity { get; private set; }
 		public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(context) { Text = text, Duration = duration }; }
-		public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) { return MakeText(context, text?.ToString(), duration); }
-		public static Toast MakeText(Context context, int resId, ToastLength duration) { return MakeText(context, context.GetString(resId), duration); }
-		public void SetText(string s) { Text = s; }
-		public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { Gravity = gravity; }
 		public void Show() { lock (Shown) Shown.Add(this); }
 		public void Cancel() { lock (Shown) Shown.Remove(this); }
 	}
@@ -657,10 +583,7 @@ namespace Android.Widget
 	/// <summary>A popup: its content view is shown through the window manager while it is showing.</summary>
 	public class PopupWindow : Java.Lang.Object
 	{
-		public PopupWindow(Context context) { }
-		public PopupWindow(View contentView) : this(contentView, 0, 0, false) { }
 		public PopupWindow(int width, int height) : this(null, width, height, false) { }
-		public PopupWindow(View contentView, int width, int height) : this(contentView, width, height, false) { }
 		public PopupWindow(View contentView, int width, int height, bool focusable) { ContentView = contentView; Width = width; Height = height; Focusable = focusable; }
 		public View ContentView { get; set; }
 		public int Width { get; set; }
@@ -686,8 +609,6 @@ namespace Android.Widget
 			IsShowing = true;
 			WindowManager.Instance.AddView(ContentView, new WindowManager.LayoutParams(Width, Height) { X = x, Y = y });
 		}
-		public void Update() { }
-		public void Update(int x, int y, int width, int height) { Width = width; Height = height; }
 		public void Dismiss()
 		{
 			if (!IsShowing)
