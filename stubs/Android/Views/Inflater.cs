@@ -51,7 +51,7 @@ namespace Android.Util
 		/// <summary>The attribute of that name; android's namespace must match, any other namespace (res-auto, the app's) matches by name.</summary>
 		public string GetAttributeValue(string namespaceUri, string name)
 		{
-			var a = m_attrs.FirstOrDefault(x => x.Name.LocalName == name && (namespaceUri == AndroidNs ? x.Name.NamespaceName == AndroidNs : namespaceUri == null || x.Name.NamespaceName == namespaceUri || x.Name.NamespaceName != AndroidNs));
+			var a = m_attrs.FirstOrDefault(x => x.Name.LocalName == name && (namespaceUri == AndroidNs) == (x.Name.NamespaceName == AndroidNs));
 			return a?.Value;
 		}
 
