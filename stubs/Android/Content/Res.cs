@@ -204,6 +204,7 @@ namespace Android.Content.Res
 				}
 				foreach (var t in types.Where(t => t.Name == "Resource" && !t.IsNested && t.GetNestedTypes().Any(n => n.Name == "Id" || n.Name == "Layout" || n.Name == "Styleable" || n.Name == "Attribute")))
 				{
+					Unify(t);
 					var entry = new Entry { Type = t };
 					foreach (var nested in t.GetNestedTypes())
 					{
@@ -229,6 +230,71 @@ namespace Android.Content.Res
 			return entries.OrderBy(e => e.Type.Assembly == platform ? 1 : 0)
 				.ThenByDescending(e => e.Type.Assembly.GetReferencedAssemblies().Count(r => set.Any(a => a.GetName().Name == r.Name)))
 				.ToList();
+		}
+
+		static readonly Dictionary<string, Dictionary<string, int>> s_idOfName = new Dictionary<string, Dictionary<string, int>>();
+		static readonly Dictionary<string, Dictionary<int, string>> s_nameOfId = new Dictionary<string, Dictionary<int, string>>();
+		static readonly HashSet<Type> s_unified = new HashSet<Type>();
+		static int s_fresh = 0x7d000000;
+
+		/// <summary>
+		/// Makes a Resource class agree with those unified before it: a name another class has takes that id, an id another name holds
+		/// gets a fresh one (styleable arrays follow their attributes). Libraries built apart number their resources alike; this keeps
+		/// each id to one name, as the app's build does when it merges them.
+		/// </summary>
+		public static void Unify(Type resource)
+		{
+			lock (s_lock)
+			{
+				if (!s_unified.Add(resource))
+				{
+					return;
+				}
+				var attributeMap = new Dictionary<int, int>();
+				foreach (var nested in resource.GetNestedTypes().Where(n => n.Name != "Styleable"))
+				{
+					if (!s_idOfName.TryGetValue(nested.Name, out var ids))
+					{
+						s_idOfName[nested.Name] = ids = new Dictionary<string, int>();
+						s_nameOfId[nested.Name] = new Dictionary<int, string>();
+					}
+					var names = s_nameOfId[nested.Name];
+					foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int) && !f.IsLiteral && !f.IsInitOnly))
+					{
+						var old = (int)f.GetValue(null);
+						if (!ids.TryGetValue(f.Name, out var id))
+						{
+							id = old;
+							while (names.ContainsKey(id))
+							{
+								id = s_fresh++;
+							}
+							ids[f.Name] = id;
+							names[id] = f.Name;
+						}
+						if (id != old)
+						{
+							f.SetValue(null, id);
+							if (nested.Name == "Attribute")
+							{
+								attributeMap[old] = id;
+							}
+						}
+					}
+				}
+				var styleable = resource.GetNestedType("Styleable");
+				foreach (var f in styleable?.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int[])) ?? Enumerable.Empty<FieldInfo>())
+				{
+					var array = (int[])f.GetValue(null);
+					for (var i = 0; i < (array?.Length ?? 0); i++)
+					{
+						if (attributeMap.TryGetValue(array[i], out var id))
+						{
+							array[i] = id;
+						}
+					}
+				}
+			}
 		}
 
 		/// <summary>The Resource class nested kind for an XML type name (dimen, bool, attr, anim ...).</summary>

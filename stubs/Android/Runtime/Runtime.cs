@@ -29,9 +29,19 @@ namespace Android.Runtime
 
 	public static class ResourceIdManager
 	{
-		/// <summary>Each library keeps its own ids here: the stand-in maps ids to names per Resource class (see Android.Content.Res.ResourceTable).</summary>
+		/// <summary>Called by each Resource class as it is initialised: its ids are made to agree with those of the classes seen before
+		/// (one id per kind and name, no id for two names), as the app's build does for its libraries (see ResourceTable.Unify).</summary>
 		public static void UpdateIdValues()
 		{
+			var type = new System.Diagnostics.StackFrame(1).GetMethod()?.DeclaringType;
+			while (type?.DeclaringType != null)
+			{
+				type = type.DeclaringType;
+			}
+			if (type != null && type.Name == "Resource")
+			{
+				Android.Content.Res.ResourceTable.Unify(type);
+			}
 		}
 	}
 
