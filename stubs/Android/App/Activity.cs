@@ -20,60 +20,21 @@ namespace Android.App
 		public bool MainLauncher { get; set; }
 		public string Label { get; set; }
 		public string Theme { get; set; }
-		public string Icon { get; set; }
-		public string Name { get; set; }
 		public bool NoHistory { get; set; }
-		public bool Exported { get; set; }
-		public bool HardwareAccelerated { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
-		public ConfigChanges ConfigurationChanges { get; set; }
-		public LaunchMode LaunchMode { get; set; }
-		public SoftInput WindowSoftInputMode { get; set; }
-		public bool AlwaysRetainTaskState { get; set; }
-		public bool ClearTaskOnLaunch { get; set; }
-		public bool ExcludeFromRecents { get; set; }
-		public bool FinishOnTaskLaunch { get; set; }
 		public bool Immersive { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class ApplicationAttribute : Attribute
 	{
-		public string Label { get; set; }
-		public string Theme { get; set; }
-		public string Icon { get; set; }
-		public string Name { get; set; }
 		public bool Debuggable { get; set; }
-		public bool AllowBackup { get; set; }
-		public bool HardwareAccelerated { get; set; }
-		public bool LargeHeap { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class IntentFilterAttribute : Attribute
-	{
-		public IntentFilterAttribute(string[] actions) { Actions = actions; }
-		public string[] Actions { get; }
-		public string[] Categories { get; set; }
-		public string DataScheme { get; set; }
-		public string DataHost { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
 	public sealed class MetaDataAttribute : Attribute
 	{
-		public MetaDataAttribute(string name) { Name = name; }
-		public string Name { get; }
 		public string Value { get; set; }
-		public string Resource { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-	public sealed class UsesPermissionAttribute : Attribute
-	{
-		public UsesPermissionAttribute() { }
-		public UsesPermissionAttribute(string name) { Name = name; }
-		public string Name { get; set; }
 	}
 
 	/// <summary>The running activities, oldest first; the launcher reads Current and the dialogs/popups over it.</summary>
@@ -197,8 +158,6 @@ namespace Android.App
 	public class ContextThemeWrapper : ContextWrapper
 	{
 		public ContextThemeWrapper() { }
-		public ContextThemeWrapper(Context baseContext, int themeResId) : base(baseContext) { }
-		protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
 	public partial class Activity : ContextThemeWrapper
@@ -207,7 +166,6 @@ namespace Android.App
 		ActionBar m_actionBar;
 		bool m_resumed, m_started;
 		public Activity() { }
-		protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		internal Activity Caller;
 		internal int RequestCode = -1;
@@ -226,15 +184,9 @@ namespace Android.App
 		public bool IsFinishing { get; private set; }
 		public bool IsDestroyed { get; private set; }
 		public bool IsResumed { get { return m_resumed; } }
-		public bool IsChangingConfigurations { get { return false; } }
 		public View CurrentFocus { get { return Window.CurrentFocus; } }
 		public string Title { get; set; }
 		public void SetTitle(int titleId) { Title = GetString(titleId); }
-		public Activity Parent { get { return null; } }
-		public FragmentManager FragmentManager { get { return m_fragmentManager ?? (m_fragmentManager = new FragmentManager(this)); } }
-		FragmentManager m_fragmentManager;
-		public ComponentName ComponentName { get { return new ComponentName(this, GetType()); } }
-		public ComponentName CallingActivity { get { return Caller == null ? null : new ComponentName(this, Caller.GetType()); } }
 		/// <summary>The last transition asked for by OverridePendingTransition (enter, exit).</summary>
 		public (int Enter, int Exit) PendingTransition { get; private set; }
 
@@ -242,7 +194,6 @@ namespace Android.App
 		public virtual void SetContentView(int layoutResID) { Window.ContentFrame.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, Window.ContentFrame, true); OnContentChanged(); }
 		public virtual void SetContentView(View view) { Window.SetContentView(view); OnContentChanged(); }
 		public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; Window.SetContentView(view); OnContentChanged(); }
-		public void AddContentView(View view, ViewGroup.LayoutParams @params) { Window.ContentFrame.AddView(view, @params); }
 		public virtual void OnContentChanged() { }
 		public View FindViewById(int id) { return Window.FindViewById(id); }
 		public T FindViewById<T>(int id) where T : View { return (T)Window.FindViewById(id); }
@@ -276,7 +227,6 @@ namespace Android.App
 			IsFinishing = true;
 			Looper.MainLooper.Post(() => FinishNow(true));
 		}
-		public void FinishAffinity() { foreach (var a in ActivityStack.Activities.ToList()) a.Finish(); }
 
 		internal void FinishNow(bool resumeBelow)
 		{
@@ -327,20 +277,13 @@ namespace Android.App
 		protected virtual void OnPause() { }
 		protected virtual void OnStop() { }
 		protected virtual void OnDestroy() { }
-		protected virtual void OnNewIntent(Intent intent) { }
 		protected virtual void OnSaveInstanceState(Bundle outState) { }
-		protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 		public virtual void OnBackPressed() { Finish(); }
 		public virtual void OnUserInteraction() { }
 		public virtual void OnWindowFocusChanged(bool hasFocus) { }
 		public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-		public virtual void OnAttachedToWindow() { }
-		public virtual void OnLowMemory() { }
-		public virtual bool OnCreateOptionsMenu(IMenu menu) { return true; }
 		public virtual bool OnPrepareOptionsMenu(IMenu menu) { return true; }
-		public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
-		public void InvalidateOptionsMenu() { OnPrepareOptionsMenu(new Menu()); }
 
 		/// <summary>A touch for this activity: user interaction on down, then the window's views, then OnTouchEvent.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent ev)
@@ -386,13 +329,10 @@ namespace Android.App
 		internal ActionBar(Activity activity) { m_activity = activity; }
 		public bool IsShowing { get; private set; } = true;
 		public string Title { get; set; }
-		public string Subtitle { get; set; }
 		public float Elevation { get; set; }
-		public int Height { get { return m_bar?.Height ?? 0; } }
 		public ActionBarDisplayOptions DisplayOptions { get; set; }
 		public View CustomView { get { return m_customView; } set { SetCustomView(value); } }
 		View m_customView;
-		public Drawable Background { get; private set; }
 		public void Show() { IsShowing = true; Sync(); }
 		public void Hide() { IsShowing = false; Sync(); }
 		void Option(ActionBarDisplayOptions o, bool on) { DisplayOptions = on ? DisplayOptions | o : DisplayOptions & ~o; Sync(); }
@@ -400,12 +340,6 @@ namespace Android.App
 		public void SetDisplayShowCustomEnabled(bool on) { Option(ActionBarDisplayOptions.ShowCustom, on); }
 		public void SetDisplayShowTitleEnabled(bool on) { Option(ActionBarDisplayOptions.ShowTitle, on); }
 		public void SetDisplayShowHomeEnabled(bool on) { Option(ActionBarDisplayOptions.ShowHome, on); }
-		public void SetDisplayUseLogoEnabled(bool on) { Option(ActionBarDisplayOptions.UseLogo, on); }
-		public void SetHomeButtonEnabled(bool on) { }
-		public void SetIcon(int resId) { }
-		public void SetIcon(Drawable icon) { }
-		public void SetBackgroundDrawable(Drawable d) { Background = d; }
-		public void SetCustomView(int resId) { SetCustomView(m_activity.LayoutInflater.Inflate(resId, null)); }
 		public void SetCustomView(View view) { SetCustomView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
 		public void SetCustomView(View view, ViewGroup.LayoutParams layoutParams)
 		{
@@ -433,8 +367,6 @@ namespace Android.App
 	{
 		internal static readonly List<Dialog> s_showing = new List<Dialog>();
 		public static IReadOnlyList<Dialog> Showing { get { return s_showing; } }
-
-		public Dialog(Context context) : this(context, 0) { }
 		public Dialog(Context context, int themeResId) { Context = context; Window = new Window(context); }
 		public Context Context { get; }
 		public Window Window { get; }
@@ -448,7 +380,6 @@ namespace Android.App
 		public event EventHandler ShowEvent;
 		public event EventHandler<DialogKeyEventArgs> KeyPress;
 		IDialogInterfaceOnDismissListener m_dismissListener;
-		IDialogInterfaceOnCancelListener m_cancelListener;
 		IDialogInterfaceOnKeyListener m_keyListener;
 
 		public virtual void SetTitle(string title) { Title = title; }
@@ -456,10 +387,7 @@ namespace Android.App
 		public void SetCancelable(bool flag) { Cancelable = flag; }
 		public void SetCanceledOnTouchOutside(bool cancel) { CanceledOnTouchOutside = cancel; }
 		public void SetOnDismissListener(IDialogInterfaceOnDismissListener l) { m_dismissListener = l; }
-		public void SetOnCancelListener(IDialogInterfaceOnCancelListener l) { m_cancelListener = l; }
 		public void SetOnKeyListener(IDialogInterfaceOnKeyListener l) { m_keyListener = l; }
-		public bool RequestWindowFeature(int featureId) { return Window.RequestFeature((WindowFeatures)featureId); }
-		public bool RequestWindowFeature(WindowFeatures featureId) { return Window.RequestFeature(featureId); }
 		public virtual void SetContentView(View view) { Window.SetContentView(view); }
 		public virtual void SetContentView(int layoutResID) { Window.ContentFrame.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, Window.ContentFrame, true); }
 		public View FindViewById(int id) { return Window.FindViewById(id); }
@@ -506,7 +434,6 @@ namespace Android.App
 		public virtual void Cancel()
 		{
 			CancelEvent?.Invoke(this, EventArgs.Empty);
-			m_cancelListener?.OnCancel(this);
 			Dismiss();
 		}
 
@@ -568,7 +495,6 @@ namespace Android.App
 		public override void SetTitle(string title) { base.SetTitle(title); m_title.Text = title; m_title.Visibility = title == null ? ViewStates.Gone : ViewStates.Visible; }
 		public void SetMessage(string message) { m_message.Text = message; m_message.Visibility = message == null ? ViewStates.Gone : ViewStates.Visible; }
 		public void SetView(View view) { m_custom.RemoveAllViews(); if (view != null) m_custom.AddView(view); }
-		public void SetIcon(int resId) { }
 		public override void SetContentView(View view) { SetView(view); }
 		public Button GetButton(int whichButton) { return m_buttons.Descendants(false).OfType<Button>().FirstOrDefault(b => b.Id == ButtonId(whichButton)); }
 		static int ButtonId(int which) { return which == (int)DialogButtonType.Positive ? Android.Resource.Id.Button1 : which == (int)DialogButtonType.Negative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3; }
@@ -588,7 +514,6 @@ namespace Android.App
 			};
 			m_buttons.AddView(b);
 		}
-		public void SetButton(DialogButtonType whichButton, string text, EventHandler<DialogClickEventArgs> handler) { SetButton((int)whichButton, text, handler); }
 		public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(-1, text, handler); }
 
 		internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
@@ -621,7 +546,6 @@ namespace Android.App
 			public Builder SetTitle(int titleId) { return SetTitle(m_context.GetString(titleId)); }
 			public Builder SetMessage(string message) { return Step(d => d.SetMessage(message)); }
 			public Builder SetMessage(int messageId) { return SetMessage(m_context.GetString(messageId)); }
-			public Builder SetIcon(int iconId) { return this; }
 			public Builder SetView(View view) { return Step(d => d.SetView(view)); }
 			public Builder SetView(int layoutResId) { return Step(d => d.SetView(LayoutInflater.From(m_context).Inflate(layoutResId, null))); }
 			public Builder SetCancelable(bool cancelable) { return Step(d => d.SetCancelable(cancelable)); }
@@ -635,9 +559,6 @@ namespace Android.App
 			public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener l) { return SetNeutralButton(text, Of(l)); }
 			public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetItems(items, handler)); }
 			public Builder SetItems(string[] items, IDialogInterfaceOnClickListener l) { return SetItems(items, Of(l)); }
-			public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener l) { return Step(d => d.SetOnDismissListener(l)); }
-			public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener l) { return Step(d => d.SetOnCancelListener(l)); }
-			public Builder SetOnKeyListener(IDialogInterfaceOnKeyListener l) { return Step(d => d.SetOnKeyListener(l)); }
 			public AlertDialog Create() { var d = new AlertDialog(m_context, m_theme); m_steps.ForEach(s => s(d)); return d; }
 			public AlertDialog Show() { var d = Create(); d.Show(); return d; }
 		}
@@ -648,7 +569,6 @@ namespace Android.App
 	public class ProgressDialog : AlertDialog
 	{
 		public ProgressDialog(Context context) : base(context) { }
-		public ProgressDialog(Context context, int theme) : base(context, theme) { }
 		public bool Indeterminate { get; set; } = true;
 		public int Progress { get; set; }
 		public int Max { get; set; } = 100;
@@ -667,19 +587,4 @@ namespace Android.App
 		}
 	}
 
-	/// <summary>The platform fragment manager of an activity (the support one is in Android.Support.V4.App).</summary>
-	public class FragmentManager : Java.Lang.Object
-	{
-		internal FragmentManager(Activity activity) { Activity = activity; }
-		public Activity Activity { get; }
-	}
-
-	public class PendingIntent : Java.Lang.Object
-	{
-		public Intent Intent { get; private set; }
-		public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent { Intent = intent }; }
-	}
-
-	[Flags]
-	public enum PendingIntentFlags { UpdateCurrent = 134217728, OneShot = 1073741824, CancelCurrent = 268435456 }
 }

@@ -66,13 +66,5 @@ namespace Android.App
 		public virtual void OnCreate()
 		{
 		}
-
-		public virtual void OnTerminate()
-		{
-		}
-
-		public virtual void OnLowMemory()
-		{
-		}
 	}
 }

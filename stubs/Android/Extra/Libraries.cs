@@ -25,7 +25,6 @@ namespace OpenTK
 		public static Vector3 operator /(Vector3 a, float s) { return new Vector3(a.X / s, a.Y / s, a.Z / s); }
 		public float Length { get { return (float)Math.Sqrt(X * X + Y * Y + Z * Z); } }
 		public void NormalizeFast() { var l = Length; if (l > 0) { X /= l; Y /= l; Z /= l; } }
-		public void Normalize() { NormalizeFast(); }
 		public static readonly Vector3 UnitZ = new Vector3(0, 0, 1);
 	}
 
@@ -34,22 +33,13 @@ namespace OpenTK
 	{
 		public float[] M;
 		public static Matrix4 Identity { get { return new Matrix4 { M = new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 } }; } }
-		public static Matrix4 Scale(float s) { var m = Identity; m.M[0] = m.M[5] = m.M[10] = s; return m; }
 		public static Matrix4 Scale(float x, float y, float z) { return Scale(new Vector3(x, y, z)); }
 		public static Matrix4 Scale(Vector3 s) { var m = Identity; m.M[0] = s.X; m.M[5] = s.Y; m.M[10] = s.Z; return m; }
 		public static Matrix4 CreateTranslation(Vector3 v) { var m = Identity; m.M[12] = v.X; m.M[13] = v.Y; m.M[14] = v.Z; return m; }
-		public static Matrix4 CreateTranslation(float x, float y, float z) { return CreateTranslation(new Vector3(x, y, z)); }
 		public static Matrix4 CreateFromAxisAngle(Vector3 axis, float angle)
 		{
 			float c = (float)Math.Cos(-angle), s = (float)Math.Sin(-angle), t = 1 - c, x = axis.X, y = axis.Y, z = axis.Z;
 			return new Matrix4 { M = new[] { t * x * x + c, t * x * y - s * z, t * x * z + s * y, 0, t * x * y + s * z, t * y * y + c, t * y * z - s * x, 0, t * x * z - s * y, t * y * z + s * x, t * z * z + c, 0, 0, 0, 0, 1 } };
-		}
-		public static Matrix4 CreateOrthographicOffCenter(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			var m = Identity;
-			m.M[0] = 2 / (right - left); m.M[5] = 2 / (top - bottom); m.M[10] = -2 / (zFar - zNear);
-			m.M[12] = -(right + left) / (right - left); m.M[13] = -(top + bottom) / (top - bottom); m.M[14] = -(zFar + zNear) / (zFar - zNear);
-			return m;
 		}
 		public static Matrix4 operator *(Matrix4 a, Matrix4 b)
 		{
@@ -61,9 +51,6 @@ namespace OpenTK
 
 	public class FrameEventArgs : EventArgs
 	{
-		public FrameEventArgs() { }
-		public FrameEventArgs(double elapsed) { Time = elapsed; }
-		public double Time { get; }
 	}
 }
 
@@ -72,7 +59,6 @@ namespace OpenTK.Graphics
 	public struct Color4
 	{
 		public float R, G, B, A;
-		public Color4(float r, float g, float b, float a) { R = r; G = g; B = b; A = a; }
 		public Color4(byte r, byte g, byte b, byte a) { R = r / 255f; G = g / 255f; B = b / 255f; A = a / 255f; }
 	}
 
@@ -147,13 +133,10 @@ namespace OpenTK.Graphics.ES20
 		public static void ReadPixels<T>(int x, int y, int width, int height, PixelFormat format, PixelType type, T[] pixels) where T : struct { }
 		public static void ShaderSource(int shader, int count, string[] source, int[] length) { }
 		public static void TexImage2D<T>(TextureTarget target, int level, PixelInternalFormat internalformat, int width, int height, int border, PixelFormat format, PixelType type, T[] pixels) where T : struct { }
-		public static void TexImage2D(TextureTarget target, int level, PixelInternalFormat internalformat, int width, int height, int border, PixelFormat format, PixelType type, IntPtr pixels) { }
 		public static void TexParameter(TextureTarget target, TextureParameterName pname, float param) { }
 		public static void TexParameter(TextureTarget target, TextureParameterName pname, int param) { }
 		public static void Uniform1(int location, int x) { }
-		public static void Uniform1(int location, float x) { }
 		public static void Uniform4(int location, OpenTK.Graphics.Color4 color) { }
-		public static void Uniform4(int location, float x, float y, float z, float w) { }
 		public static void UniformMatrix4(int location, bool transpose, ref OpenTK.Matrix4 matrix) { }
 		public static void UseProgram(int program) { }
 		public static void ValidateProgram(int program) { }
@@ -168,44 +151,17 @@ namespace OpenTK.Platform.Android
 	{
 		public AndroidGameView(Context context) : base(context) { }
 		public AndroidGameView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected AndroidGameView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public OpenTK.Graphics.GLVersion ContextRenderingApi { get; set; }
 		public OpenTK.Graphics.GraphicsMode GraphicsMode { get; set; }
 		public bool RenderOnUIThread { get; set; }
-		public bool AutoSetContextOnRenderFrame { get; set; } = true;
-		public bool IsRunning { get; private set; }
 		public event EventHandler<OpenTK.FrameEventArgs> RenderFrame;
-		public event EventHandler<OpenTK.FrameEventArgs> UpdateFrame;
 		protected virtual void CreateFrameBuffer() { }
 		protected virtual void OnLoad(EventArgs e) { }
 		protected virtual void OnResize(EventArgs e) { }
 		protected virtual void OnContextSet(EventArgs e) { }
 		protected virtual void OnContextLost(EventArgs e) { }
 		protected virtual void OnRenderFrame(OpenTK.FrameEventArgs e) { RenderFrame?.Invoke(this, e); }
-		protected virtual void OnUpdateFrame(OpenTK.FrameEventArgs e) { UpdateFrame?.Invoke(this, e); }
-		public void MakeCurrent() { }
 		public void SwapBuffers() { }
-		public void Run() { Run(0); }
-		public void Run(double updatesPerSecond)
-		{
-			if (IsRunning)
-			{
-				return;
-			}
-			IsRunning = true;
-			global::Android.OS.Looper.MainLooper.Post(() =>
-			{
-				CreateFrameBuffer();
-				OnContextSet(EventArgs.Empty);
-				OnLoad(EventArgs.Empty);
-				OnResize(EventArgs.Empty);
-				OnUpdateFrame(new OpenTK.FrameEventArgs(0));
-				OnRenderFrame(new OpenTK.FrameEventArgs(0));
-			}, 0, this);
-		}
-		public void Stop() { IsRunning = false; }
-		public virtual void Pause() { }
-		public virtual void Resume() { }
 	}
 }
 
@@ -224,7 +180,6 @@ namespace Square.Picasso
 		public static readonly List<string> Requests = new List<string>();
 		public static Picasso With(Context context) { return s_instance; }
 		public bool LoggingEnabled { get; set; }
-		public bool IndicatorsEnabled { get; set; }
 		public RequestCreator Load(string path)
 		{
 			lock (Requests) Requests.Add(path);
@@ -239,12 +194,7 @@ namespace Square.Picasso
 		public string Path { get; }
 		public bool Fade { get; private set; } = true;
 		public RequestCreator NoFade() { Fade = false; return this; }
-		public RequestCreator Fit() { return this; }
-		public RequestCreator CenterCrop() { return this; }
-		public RequestCreator Resize(int w, int h) { return this; }
-		public RequestCreator Placeholder(int resId) { return this; }
 		public RequestCreator Error(int resId) { return this; }
-		public void Into(global::Android.Widget.ImageView target) { Into(target, null); }
 		public void Into(global::Android.Widget.ImageView target, ICallback callback)
 		{
 			global::Android.OS.Looper.MainLooper.Post(() =>
@@ -266,8 +216,6 @@ namespace Android.Gms.Analytics
 		public readonly List<Tracker> Trackers = new List<Tracker>();
 		public void SetLocalDispatchPeriod(int seconds) { LocalDispatchPeriod = seconds; }
 		public Tracker NewTracker(string trackingId) { var t = new Tracker(trackingId); Trackers.Add(t); return t; }
-		public bool AppOptOut { get; set; }
-		public bool DryRun { get; set; }
 	}
 
 	/// <summary>Keeps each hit it is sent (with the screen name set at the time).</summary>
@@ -284,7 +232,6 @@ namespace Android.Gms.Analytics
 		public void EnableAdvertisingIdCollection(bool enable) { AdvertisingIdCollection = enable; }
 		public void EnableAutoActivityTracking(bool enable) { AutoActivityTracking = enable; }
 		public void SetScreenName(string screenName) { ScreenName = screenName; }
-		public void Set(string key, string value) { if (key == "&cd") ScreenName = value; }
 		public void Send(IDictionary<string, string> @params)
 		{
 			var hit = new Dictionary<string, string>(@params);
@@ -302,15 +249,12 @@ namespace Android.Gms.Analytics
 		{
 			protected readonly Dictionary<string, string> m_values = new Dictionary<string, string>();
 			protected T Put(string key, string value) { m_values[key] = value; return (T)this; }
-			public T Set(string key, string value) { return Put(key, value); }
-			public T SetCustomDimension(int index, string dimension) { return Put("&cd" + index, dimension); }
 			public IDictionary<string, string> Build() { return new Dictionary<string, string>(m_values); }
 		}
 		public class ScreenViewBuilder : HitBuilder<ScreenViewBuilder> { public ScreenViewBuilder() { Put("&t", "screenview"); } }
 		public class EventBuilder : HitBuilder<EventBuilder>
 		{
 			public EventBuilder() { Put("&t", "event"); }
-			public EventBuilder(string category, string action) : this() { SetCategory(category); SetAction(action); }
 			public EventBuilder SetCategory(string category) { return Put("&ec", category); }
 			public EventBuilder SetAction(string action) { return Put("&ea", action); }
 			public EventBuilder SetLabel(string label) { return Put("&el", label); }

@@ -19,30 +19,18 @@ namespace Android.Support.V4.App
 		enum State { Initial, Created, ViewCreated, Started, Resumed }
 		State m_state;
 		public Fragment() { }
-		protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public FragmentActivity Activity { get; internal set; }
 		public Context Context { get { return Activity; } }
 		public Android.Views.View View { get; private set; }
 		public FragmentManager FragmentManager { get; internal set; }
-		public FragmentManager ChildFragmentManager { get { return m_child ?? (m_child = new FragmentManager(Activity)); } }
-		FragmentManager m_child;
-		public Bundle Arguments { get; set; }
 		public string Tag { get; internal set; }
 		public int Id { get; internal set; }
 		public int ContainerId { get; internal set; }
-		public bool IsAdded { get { return Activity != null && m_state >= State.Created; } }
 		public bool IsHidden { get; internal set; }
-		public bool IsVisible { get { return IsAdded && !IsHidden && View != null && View.IsAttachedToWindow && View.Visibility == ViewStates.Visible; } }
-		public bool IsResumed { get { return m_state == State.Resumed; } }
-		public bool IsDetached { get { return Activity == null; } }
 		public bool IsRemoving { get; internal set; }
-		public bool RetainInstance { get; set; }
-		public bool HasOptionsMenu { get; private set; }
-		public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; }
 		public Resources Resources { get { return Activity.Resources; } }
 		public LayoutInflater LayoutInflater { get { return LayoutInflater.From(Activity); } }
 		public string GetString(int resId) { return Activity.GetString(resId); }
-		public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
 		public void StartActivityForResult(Intent intent, int requestCode) { Activity.StartActivityForResult(intent, requestCode); }
 
 		public virtual void OnAttach(Android.App.Activity activity) { }
@@ -62,9 +50,6 @@ namespace Android.Support.V4.App
 		public virtual void OnHiddenChanged(bool hidden) { }
 		public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
-		public virtual void OnLowMemory() { }
-		public virtual void SetMenuVisibility(bool menuVisible) { }
-		public virtual bool UserVisibleHint { get; set; } = true;
 
 		/// <summary>Attach, create, make the view into the container, and catch up with the activity's state.</summary>
 		internal void PerformAdd(FragmentActivity activity, FragmentManager manager, ViewGroup container)
@@ -138,20 +123,10 @@ namespace Android.Support.V4.App
 		}
 	}
 
-	public class DialogFragment : Fragment
-	{
-		public Dialog Dialog { get; private set; }
-		public bool Cancelable { get; set; } = true;
-		public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
-		public void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); Dialog = OnCreateDialog(null); if (View != null) Dialog.SetContentView(View); Dialog.Show(); }
-		public void Dismiss() { Dialog?.Dismiss(); FragmentManager?.BeginTransaction().Remove(this).Commit(); }
-	}
-
 	public class FragmentActivity : Android.App.Activity
 	{
 		FragmentManager m_manager;
 		public FragmentActivity() { }
-		protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public FragmentManager SupportFragmentManager { get { return m_manager ?? (m_manager = new FragmentManager(this)); } }
 		internal bool IsStartedForFragments { get; private set; }
 		public virtual void OnAttachFragment(Fragment fragment) { }
@@ -199,16 +174,10 @@ namespace Android.Support.V4.App
 		public IList<Fragment> Fragments { get { return m_fragments.ToList(); } }
 		public int BackStackEntryCount { get { return m_backStack.Count; } }
 		public event EventHandler BackStackChanged;
-		public bool IsDestroyed { get { return m_activity.IsDestroyed; } }
 		public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
-		public Fragment FindFragmentById(int id) { return m_fragments.LastOrDefault(f => f.Id == id || f.ContainerId == id); }
-		public Fragment FindFragmentByTag(string tag) { return m_fragments.LastOrDefault(f => f.Tag == tag); }
-		public bool ExecutePendingTransactions() { return false; }
-		public IBackStackEntry GetBackStackEntryAt(int index) { return m_backStack[index]; }
 		public void PopBackStack() { Looper.MainLooper.Post(() => PopBackStackImmediate()); }
 		public const int PopBackStackInclusive = 1;
 		public void PopBackStack(string name, int flags) { Looper.MainLooper.Post(() => PopBackStackImmediate(name, flags)); }
-		public void PopBackStack(int id, int flags) { Looper.MainLooper.Post(() => { while (m_backStack.Count > 0 && m_backStack.Any(t => t.Id == id)) { var top = m_backStack.Last(); PopBackStackImmediate(); if (top.Id == id && flags == 0) break; } }); }
 		/// <summary>Undoes the last transaction put on the back stack.</summary>
 		public bool PopBackStackImmediate()
 		{
@@ -236,7 +205,6 @@ namespace Android.Support.V4.App
 			}
 			return true;
 		}
-		public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) { BackStackChanged += (s, e) => listener.OnBackStackChanged(); }
 
 		internal void DoAdd(Fragment f, int containerId, string tag)
 		{
@@ -254,7 +222,6 @@ namespace Android.Support.V4.App
 		internal void DoRemove(Fragment f) { if (m_fragments.Remove(f)) f.PerformRemove(); }
 		internal void PushBackStack(FragmentTransaction t) { m_backStack.Add(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
 		public interface IBackStackEntry : IJavaObject { string Name { get; } int Id { get; } }
-		public interface IOnBackStackChangedListener : IJavaObject { void OnBackStackChanged(); }
 	}
 
 
@@ -272,20 +239,12 @@ namespace Android.Support.V4.App
 		public (int Enter, int Exit, int PopEnter, int PopExit) CustomAnimations { get; private set; }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment) { return Add(containerViewId, fragment, null); }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("add", fragment, containerViewId, tag)); return this; }
-		public FragmentTransaction Add(Fragment fragment, string tag) { m_ops.Add(("add", fragment, 0, tag)); return this; }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Replace(containerViewId, fragment, null); }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("replace", fragment, containerViewId, tag)); return this; }
-		public FragmentTransaction Remove(Fragment fragment) { m_ops.Add(("remove", fragment, 0, null)); return this; }
 		public FragmentTransaction Hide(Fragment fragment) { m_ops.Add(("hide", fragment, 0, null)); return this; }
 		public FragmentTransaction Show(Fragment fragment) { m_ops.Add(("show", fragment, 0, null)); return this; }
-		public FragmentTransaction Detach(Fragment fragment) { return Remove(fragment); }
-		public FragmentTransaction Attach(Fragment fragment) { m_ops.Add(("add", fragment, fragment.ContainerId, fragment.Tag)); return this; }
 		public FragmentTransaction SetCustomAnimations(int enter, int exit) { CustomAnimations = (enter, exit, 0, 0); return this; }
-		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { CustomAnimations = (enter, exit, popEnter, popExit); return this; }
-		public FragmentTransaction SetTransition(int transit) { return this; }
 		public FragmentTransaction AddToBackStack(string name) { m_addToBackStack = true; Name = name; return this; }
-		public FragmentTransaction DisallowAddToBackStack() { m_addToBackStack = false; return this; }
-		public bool IsEmpty { get { return m_ops.Count == 0; } }
 		public int Commit()
 		{
 			if (m_committed)
@@ -333,7 +292,6 @@ namespace Android.Support.V4.App
 			return Id;
 		}
 		public int CommitAllowingStateLoss() { return Commit(); }
-		public void CommitNow() { Commit(); }
 		internal void Undo() { for (var i = m_undo.Count - 1; i >= 0; i--) m_undo[i](); }
 	}
 }
@@ -343,18 +301,6 @@ namespace Android.Support.V4.View
 	public static class ViewCompat
 	{
 		public static void SetBackgroundTintList(Android.Views.View view, ColorStateList tint) { view.BackgroundTintList = tint; }
-		public static void SetElevation(Android.Views.View view, float elevation) { view.Elevation = elevation; }
-		public static float GetElevation(Android.Views.View view) { return view.Elevation; }
-		public static void SetTranslationZ(Android.Views.View view, float z) { view.TranslationZ = z; }
-		public static void SetAlpha(Android.Views.View view, float alpha) { view.Alpha = alpha; }
-		public static bool IsAttachedToWindow(Android.Views.View view) { return view.IsAttachedToWindow; }
-		public static void PostInvalidateOnAnimation(Android.Views.View view) { view.PostInvalidate(); }
-		public static void PostOnAnimation(Android.Views.View view, Java.Lang.IRunnable action) { view.Post(action); }
-		public static void SetLayerType(Android.Views.View view, LayerType type, Android.Graphics.Paint paint) { view.SetLayerType(type, paint); }
-		public static bool CanScrollHorizontally(Android.Views.View v, int direction) { return false; }
-		public static bool CanScrollVertically(Android.Views.View v, int direction) { return false; }
-		public static int GenerateViewId() { return System.Threading.Interlocked.Increment(ref s_nextId); }
-		static int s_nextId = 0x00100000;
 	}
 
 	public abstract class PagerAdapter : Java.Lang.Object
@@ -363,7 +309,6 @@ namespace Android.Support.V4.View
 		public const int PositionNone = -2;
 		internal event EventHandler Changed;
 		protected PagerAdapter() { }
-		protected PagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public abstract int Count { get; }
 		public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
 		public virtual Java.Lang.Object InstantiateItem(Android.Views.View container, int position) { throw new Java.Lang.UnsupportedOperationException("Required method instantiateItem was not overridden"); }
@@ -371,12 +316,9 @@ namespace Android.Support.V4.View
 		public virtual void DestroyItem(Android.Views.View container, int position, Java.Lang.Object @object) { throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden"); }
 		public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { DestroyItem((Android.Views.View)container, position, @object); }
 		public virtual int GetItemPosition(Java.Lang.Object @object) { return PositionUnchanged; }
-		public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) { return null; }
-		public virtual float GetPageWidth(int position) { return 1f; }
 		public virtual void StartUpdate(ViewGroup container) { }
 		public virtual void FinishUpdate(ViewGroup container) { }
 		public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
-		public virtual void NotifyDataSetChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 	}
 
 	/// <summary>A pager: the adapter instantiates the current page and its neighbours (OffscreenPageLimit each side) into the pager; changing page tells the listeners.</summary>
@@ -388,7 +330,6 @@ namespace Android.Support.V4.View
 		readonly List<IOnPageChangeListener> m_listeners = new List<IOnPageChangeListener>();
 		public ViewPager(Context context) : base(context) { }
 		public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int OffscreenPageLimit { get; set; } = 1;
 		public int PageMargin { get; set; }
 		public PagerAdapter Adapter
@@ -473,13 +414,7 @@ namespace Android.Support.V4.View
 			}
 		}
 		public event EventHandler<PageSelectedEventArgs> PageSelected;
-		public event EventHandler<PageScrolledEventArgs> PageScrolled;
-		public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
 		public void SetOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Clear(); if (listener != null) m_listeners.Add(listener); }
-		public void AddOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Add(listener); }
-		public void RemoveOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Remove(listener); }
-		public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) { }
-		public bool ArrowScroll(int direction) { SetCurrentItem(m_current + (direction == (int)FocusSearchDirection.Right ? 1 : -1), true); return true; }
 		protected override void OnLayout(bool changed, int l, int t, int r, int b)
 		{
 			for (var i = 0; i < ChildCount; i++)
@@ -502,16 +437,7 @@ namespace Android.Support.V4.View
 			void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
 			void OnPageSelected(int position);
 		}
-		public interface IPageTransformer : IJavaObject { void TransformPage(Android.Views.View page, float position); }
-		public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
-		{
-			public virtual void OnPageScrollStateChanged(int state) { }
-			public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
-			public virtual void OnPageSelected(int position) { }
-		}
 		public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
-		public class PageScrolledEventArgs : EventArgs { public int Position { get; set; } public float PositionOffset { get; set; } public int PositionOffsetPixels { get; set; } }
-		public class PageScrollStateChangedEventArgs : EventArgs { public int State { get; set; } }
 	}
 }
 
@@ -522,17 +448,10 @@ namespace Android.Support.V4.Widget
 	{
 		readonly HashSet<Android.Views.View> m_open = new HashSet<Android.Views.View>();
 		IDrawerListener m_listener;
-		public DrawerLayout(Context context) : base(context) { }
 		public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public DrawerLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) { return new FrameLayout.LayoutParams(Context, attrs); }
 		public void SetDrawerListener(IDrawerListener listener) { m_listener = listener; }
-		public void AddDrawerListener(IDrawerListener listener) { m_listener = listener; }
 		public void SetDrawerShadow(int resId, int gravity) { }
-		public void SetDrawerShadow(Drawable shadow, int gravity) { }
-		public void SetDrawerLockMode(int lockMode) { }
-		public void SetScrimColor(int color) { }
 		public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
 		public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
 		Android.Views.View Drawer(int gravity)
@@ -550,9 +469,6 @@ namespace Android.Support.V4.Widget
 		}
 		public bool IsDrawerOpen(int gravity) { var d = Drawer(gravity); return d != null && m_open.Contains(d); }
 		public bool IsDrawerOpen(Android.Views.View drawer) { return m_open.Contains(drawer); }
-		public bool IsDrawerVisible(int gravity) { return IsDrawerOpen(gravity); }
-		public void OpenDrawer(int gravity) { OpenDrawer(Drawer(gravity)); }
-		public void CloseDrawer(int gravity) { CloseDrawer(Drawer(gravity)); }
 		public void OpenDrawer(Android.Views.View drawer)
 		{
 			if (drawer == null || !m_open.Add(drawer))
@@ -573,7 +489,6 @@ namespace Android.Support.V4.Widget
 			m_listener?.OnDrawerClosed(drawer);
 			DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawer));
 		}
-		public void CloseDrawers() { foreach (var d in m_open.ToList()) CloseDrawer(d); }
 		public interface IDrawerListener : IJavaObject
 		{
 			void OnDrawerClosed(Android.Views.View drawerView);
@@ -595,22 +510,14 @@ namespace Android.Support.V4.Widget
 	/// <summary>Pull to refresh: Refreshing is kept; PerformRefresh (the launcher's pull) sets it and raises Refresh.</summary>
 	public class SwipeRefreshLayout : ViewGroup
 	{
-		public SwipeRefreshLayout(Context context) : base(context) { }
 		public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public bool Refreshing { get; set; }
 		public event EventHandler Refresh;
-		IOnRefreshListener m_listener;
-		public void SetOnRefreshListener(IOnRefreshListener listener) { m_listener = listener; }
 		public void SetColorScheme(params int[] colors) { }
-		public void SetColorSchemeColors(params int[] colors) { }
-		public void SetColorSchemeResources(params int[] colorResIds) { }
-		public void SetProgressBackgroundColorSchemeColor(int color) { }
 		public void PerformRefresh()
 		{
 			Refreshing = true;
 			Refresh?.Invoke(this, EventArgs.Empty);
-			m_listener?.OnRefresh();
 		}
 		public interface IOnRefreshListener : IJavaObject { void OnRefresh(); }
 	}

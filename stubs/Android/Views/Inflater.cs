@@ -46,13 +46,12 @@ namespace Android.Util
 		public string File { get; }
 		public int AttributeCount { get { return m_attrs.Count; } }
 		public string GetAttributeName(int index) { return m_attrs[index].Name.LocalName; }
-		public string GetAttributeNamespace(int index) { return m_attrs[index].Name.NamespaceName; }
 		public string GetAttributeValue(int index) { return m_attrs[index].Value; }
 
 		/// <summary>The attribute of that name; android's namespace must match, any other namespace (res-auto, the app's) matches by name.</summary>
 		public string GetAttributeValue(string namespaceUri, string name)
 		{
-			var a = m_attrs.FirstOrDefault(x => x.Name.LocalName == name && (namespaceUri == AndroidNs ? x.Name.NamespaceName == AndroidNs : namespaceUri == null || x.Name.NamespaceName == namespaceUri || x.Name.NamespaceName != AndroidNs));
+			var a = m_attrs.FirstOrDefault(x => x.Name.LocalName == name && (namespaceUri == AndroidNs) == (x.Name.NamespaceName == AndroidNs));
 			return a?.Value;
 		}
 
