@@ -1,4 +1,3 @@
-using System.Linq;
 using Android.Content;
 using Android.Util;
 using Android.Widget;
@@ -25,10 +24,8 @@ namespace Consortium.Controls.Droid.Controls
 			var minutes = FindViewById (minuteId) as NumberPicker;
 			if (minutes != null)
 			{
-				var values = Enumerable.Range (0, 60 / increment).Select (i => (i * increment).ToString ("00")).ToArray ();
 				minutes.MinValue = 0;
-				minutes.MaxValue = values.Length - 1;
-				minutes.SetDisplayedValues (values);
+				minutes.MaxValue = 60 / increment - 1;
 			}
 		}
 	}
