@@ -6,6 +6,8 @@ using Mirelor.KidsWishlist.Shared.Models;
 using Siesta;
 using TinyIoC;
 
+[assembly: ConsortiumSetupProvider(Priority = 400)]
+
 namespace Mirelor.KidsWishlist.Core
 {
 	/// <summary>
