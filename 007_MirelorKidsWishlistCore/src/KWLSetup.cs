@@ -26,6 +26,8 @@ namespace Mirelor.KidsWishlist.Core
 				return client;
 			}, "KWL");
 
+			// The start may run again in one process (the launcher restarting the app)
+			Mapper.Reset();
 			Mapper.Initialize(cfg => cfg.CreateMap<Product, ProductItem>());
 		}
 
