@@ -12,7 +12,7 @@ namespace Mirelor.KidsWishlist.Core
 
 	/// <summary>
 	/// The wishlist API's current catalogue, kept across runs: its id comes from the root category
-	/// the onboarding prefetch finds, and a new id asks the categories screen to fetch again.
+	/// the onboarding prefetch finds, and a changed id asks the categories screen to fetch again.
 	/// </summary>
 	[ConsortiumService]
 	public class CatalogueService : CatalogueData
@@ -40,8 +40,9 @@ namespace Mirelor.KidsWishlist.Core
 			int id;
 			if (root != null && int.TryParse(root.OriginalId, out id) && id != Id)
 			{
+				// A catalogue that replaces a known one clears the categories already shown
+				ClearCatalogue = Id != null;
 				Id = id;
-				ClearCatalogue = true;
 				Save();
 			}
 		}

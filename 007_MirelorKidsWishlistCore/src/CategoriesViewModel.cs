@@ -155,7 +155,10 @@ namespace Mirelor.KidsWishlist.Core
             SelfieLoading = false;
             Loading = false;
             if (CheckClearCatalogue())
+            {
+                m_categories.Clear();
                 GetCategories(m_pageLoadToken.Token);
+            }
             UpdateNavItems();
         }
 
