@@ -14,8 +14,6 @@ using Consortium.Controls.Droid;
 using TinyIoC;
 using Xunit;
 
-// The tests share the framework's one IoC container and UI loop
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 [assembly: ConsortiumViewProvider]
 [assembly: ConsortiumViewModelProvider]
 
