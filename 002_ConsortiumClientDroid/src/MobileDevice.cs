@@ -105,11 +105,11 @@ namespace Consortium.Client.Droid
                 if (active != null)
                 {
                     if (active.Type == ConnectivityType.Wifi)
-                        return NetworkStatus.WiFi;
+                        return NetworkStatus.WIFI;
                     if (active.Type == ConnectivityType.Mobile)
-                        return NetworkStatus.Carrier;
+                        return NetworkStatus.CELLULAR;
                 }
-                return NetworkStatus.None;
+                return NetworkStatus.NONE;
             }
         }
 
