@@ -2,4 +2,3 @@ using Consortium.Client.Core;
 
 [assembly: ConsortiumServiceProvider(Priority = 400)]
 [assembly: ConsortiumViewModelProvider]
-[assembly: ConsortiumSetupProvider(Priority = 400)]

@@ -6,6 +6,8 @@ using Mirelor.KidsWishlist.Shared.Models;
 using Siesta;
 using TinyIoC;
 
+[assembly: ConsortiumSetupProvider(Priority = 400)]
+
 namespace Mirelor.KidsWishlist.Core
 {
 	/// <summary>
@@ -24,6 +26,8 @@ namespace Mirelor.KidsWishlist.Core
 				return client;
 			}, "KWL");
 
+			// The start may run again in one process (the launcher restarting the app)
+			Mapper.Reset();
 			Mapper.Initialize(cfg => cfg.CreateMap<Product, ProductItem>());
 		}
 

@@ -46,16 +46,9 @@ namespace Android.Util
 
 namespace Android.Content.Res
 {
-	[Flags]
-	public enum ScreenLayout
-	{
-		SizeMask = 15, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4,
-	}
 
 	public class Configuration : Java.Lang.Object
 	{
-		public ScreenLayout ScreenLayout = ScreenLayout.SizeXlarge;
-		public Java.Util.Locale Locale = Java.Util.Locale.Default;
 	}
 
 	public class AssetFileDescriptor : Java.Lang.Object, Java.IO.ICloseable
@@ -118,8 +111,6 @@ namespace Android.Content.Res
 			return File.OpenRead(full);
 		}
 
-		public Stream Open(string fileName, Access accessMode) { return Open(fileName); }
-
 		public AssetFileDescriptor OpenFd(string fileName)
 		{
 			var full = Find(fileName);
@@ -143,11 +134,6 @@ namespace Android.Content.Res
 				}
 			}
 			return names.ToArray();
-		}
-
-		public enum Access
-		{
-			Unknown = 0, Random = 1, Streaming = 2, Buffer = 3,
 		}
 	}
 
@@ -218,6 +204,7 @@ namespace Android.Content.Res
 				}
 				foreach (var t in types.Where(t => t.Name == "Resource" && !t.IsNested && t.GetNestedTypes().Any(n => n.Name == "Id" || n.Name == "Layout" || n.Name == "Styleable" || n.Name == "Attribute")))
 				{
+					Unify(t);
 					var entry = new Entry { Type = t };
 					foreach (var nested in t.GetNestedTypes())
 					{
@@ -243,6 +230,71 @@ namespace Android.Content.Res
 			return entries.OrderBy(e => e.Type.Assembly == platform ? 1 : 0)
 				.ThenByDescending(e => e.Type.Assembly.GetReferencedAssemblies().Count(r => set.Any(a => a.GetName().Name == r.Name)))
 				.ToList();
+		}
+
+		static readonly Dictionary<string, Dictionary<string, int>> s_idOfName = new Dictionary<string, Dictionary<string, int>>();
+		static readonly Dictionary<string, Dictionary<int, string>> s_nameOfId = new Dictionary<string, Dictionary<int, string>>();
+		static readonly HashSet<Type> s_unified = new HashSet<Type>();
+		static int s_fresh = 0x7d000000;
+
+		/// <summary>
+		/// Makes a Resource class agree with those unified before it: a name another class has takes that id, an id another name holds
+		/// gets a fresh one (styleable arrays follow their attributes). Libraries built apart number their resources alike; this keeps
+		/// each id to one name, as the app's build does when it merges them.
+		/// </summary>
+		public static void Unify(Type resource)
+		{
+			lock (s_lock)
+			{
+				if (!s_unified.Add(resource))
+				{
+					return;
+				}
+				var attributeMap = new Dictionary<int, int>();
+				foreach (var nested in resource.GetNestedTypes().Where(n => n.Name != "Styleable"))
+				{
+					if (!s_idOfName.TryGetValue(nested.Name, out var ids))
+					{
+						s_idOfName[nested.Name] = ids = new Dictionary<string, int>();
+						s_nameOfId[nested.Name] = new Dictionary<int, string>();
+					}
+					var names = s_nameOfId[nested.Name];
+					foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int) && !f.IsLiteral && !f.IsInitOnly))
+					{
+						var old = (int)f.GetValue(null);
+						if (!ids.TryGetValue(f.Name, out var id))
+						{
+							id = old;
+							while (names.ContainsKey(id))
+							{
+								id = s_fresh++;
+							}
+							ids[f.Name] = id;
+							names[id] = f.Name;
+						}
+						if (id != old)
+						{
+							f.SetValue(null, id);
+							if (nested.Name == "Attribute")
+							{
+								attributeMap[old] = id;
+							}
+						}
+					}
+				}
+				var styleable = resource.GetNestedType("Styleable");
+				foreach (var f in styleable?.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int[])) ?? Enumerable.Empty<FieldInfo>())
+				{
+					var array = (int[])f.GetValue(null);
+					for (var i = 0; i < (array?.Length ?? 0); i++)
+					{
+						if (attributeMap.TryGetValue(array[i], out var id))
+						{
+							array[i] = id;
+						}
+					}
+				}
+			}
 		}
 
 		/// <summary>The Resource class nested kind for an XML type name (dimen, bool, attr, anim ...).</summary>
@@ -510,7 +562,6 @@ namespace Android.Content.Res
 
 		public string GetString(int id) { return Value("string", id); }
 		public string GetString(int id, params Java.Lang.Object[] formatArgs) { return string.Format(GetString(id), formatArgs); }
-		public Java.Lang.ICharSequence GetText(int id) { return new Java.Lang.String(GetString(id)); }
 		public bool GetBoolean(int id) { return bool.Parse(Value("bool", id).Trim()); }
 		public int GetInteger(int id) { return int.Parse(Value("integer", id).Trim(), CultureInfo.InvariantCulture); }
 		public float GetDimension(int id) { return ResourceTable.ParseDimension(Value("dimen", id), DisplayMetrics); }
@@ -553,8 +604,6 @@ namespace Java.Util
 {
 	public sealed class Locale : Java.Lang.Object
 	{
-		public Locale(string language, string country) { Language = language; Country = country; }
-		public static Locale Default { get { var c = CultureInfo.CurrentCulture; return new Locale(c.TwoLetterISOLanguageName, c.Name.Contains("-") ? c.Name.Substring(c.Name.IndexOf('-') + 1) : ""); } }
 		public string Language { get; }
 		public string Country { get; }
 		public override string ToString() { return Country.Length > 0 ? Language + "_" + Country : Language; }
