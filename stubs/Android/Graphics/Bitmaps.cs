@@ -39,6 +39,21 @@ namespace Android.Graphics
 			return b;
 		}
 		/// <summary>Scaled by nearest neighbour.</summary>
+		/// <summary>The region mapped by the matrix: each pixel of the result takes the source pixel that lands on it (nearest neighbour).</summary>
+		public static Bitmap CreateBitmap(Bitmap src, int x, int y, int width, int height, Matrix m, bool filter)
+		{
+			var corners = new[] { m.Map(0, 0), m.Map(width, 0), m.Map(0, height), m.Map(width, height) };
+			float left = corners.Min(c => c[0]), top = corners.Min(c => c[1]);
+			var b = CreateBitmap(Math.Max(1, (int)Math.Round(corners.Max(c => c[0]) - left)), Math.Max(1, (int)Math.Round(corners.Max(c => c[1]) - top)), src.GetConfig);
+			b.Source = src.Source;
+			for (var j = 0; j < height; j++) for (var i = 0; i < width; i++)
+			{
+				var p = m.Map(i + 0.5f, j + 0.5f);
+				int u = (int)(p[0] - left), v = (int)(p[1] - top);
+				if (u >= 0 && v >= 0 && u < b.Width && v < b.Height) b.Pixels[v * b.Width + u] = src.GetPixel(x + i, y + j);
+			}
+			return b;
+		}
 		public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
 		{
 			var b = CreateBitmap(dstWidth, dstHeight, src.GetConfig);

@@ -126,7 +126,12 @@ namespace Android.Graphics
 		}
 		static float[] T(float dx, float dy) { return new float[] { 1, 0, dx, 0, 1, dy, 0, 0, 1 }; }
 		static float[] S(float sx, float sy, float px, float py) { return Mul(T(px, py), Mul(new float[] { sx, 0, 0, 0, sy, 0, 0, 0, 1 }, T(-px, -py))); }
+		static float[] R(float deg) { var r = deg * Math.PI / 180; float c = (float)Math.Cos(r), s = (float)Math.Sin(r); return new float[] { c, -s, 0, s, c, 0, 0, 0, 1 }; }
 		public void SetScale(float sx, float sy, float px, float py) { m = S(sx, sy, px, py); }
+		public void SetRotate(float degrees) { m = R(degrees); }
+		public bool PreScale(float sx, float sy) { m = Mul(m, S(sx, sy, 0, 0)); return true; }
+		/// <summary>Where the point lands.</summary>
+		internal float[] Map(float x, float y) { return new[] { m[0] * x + m[1] * y + m[2], m[3] * x + m[4] * y + m[5] }; }
 		public bool PostTranslate(float dx, float dy) { m = Mul(T(dx, dy), m); return true; }
 		public override bool Equals(object obj) { return obj is Matrix o && o.m.SequenceEqual(m); }
 		public override int GetHashCode() { return m.Aggregate(17, (h, v) => h * 31 + v.GetHashCode()); }

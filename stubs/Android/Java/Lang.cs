@@ -212,6 +212,7 @@ namespace Java.Lang.Reflect
 		public Field(System.Reflection.FieldInfo field) { m_field = field; }
 		public bool Accessible { get; set; }
 		public Java.Lang.Object Get(Java.Lang.Object obj) { return Box(m_field.GetValue(obj)); }
+		public void Set(Java.Lang.Object obj, Java.Lang.Object value) { m_field.SetValue(obj, value); }
 		static Java.Lang.Object Box(object v)
 		{
 			switch (v)

@@ -364,7 +364,12 @@ namespace Android.Views
 	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
 	public class TextureView : View
 	{
+		public TextureView(Context context) : base(context) { }
 		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
+		/// <summary>The transform the preview is drawn with.</summary>
+		public Matrix Transform { get; private set; } = new Matrix();
+		public void SetTransform(Matrix transform) { Transform = transform; }
 		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 		public SurfaceTexture SurfaceTexture { get; private set; }
 		protected override void OnAttachedToWindow()
