@@ -365,7 +365,16 @@ namespace KidsWishlist.Launcher
 			var android = XNamespace.Get("http://schemas.android.com/apk/res/android");
 			var setting = XDocument.Load(manifestPath).Descendants("meta-data").First(e => (string)e.Attribute(android + "name") == "ApiBaseUrl");
 
-			m_servers = BackEndServers.Start((string)setting.Attribute(android + "value"));
+			var url = (string)setting.Attribute(android + "value");
+			try
+			{
+				m_servers = BackEndServers.Start(url);
+			}
+			catch (System.Net.HttpListenerException ex)
+			{
+				// another launcher's stand-ins already serve this address: the app uses them
+				Console.Error.WriteLine("servers not started at " + url + " (" + ex.Message + "); using the ones there");
+			}
 		}
 
 		/// <summary>
