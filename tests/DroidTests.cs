@@ -111,7 +111,6 @@ namespace KidsWishlist.Tests
 			}
 		}
 
-
 		static T Get<T>() where T : class { return TinyIoCContainer.Current.Resolve<T>(); }
 		static void Pump() { Looper.MainLooper.RunUntilIdle(20, 5000); }
 
