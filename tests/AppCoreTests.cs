@@ -77,6 +77,11 @@ namespace KidsWishlist.Tests
 		static readonly List<string> s_requests = new List<string>();
 		static string s_mail;
 
+		public AppCoreTests()
+		{
+			DroidTests.ForgetCaches();
+		}
+
 		static AppCoreTests()
 		{
 			// As the app starts: every [ConsortiumService] registered, the device's services, the schemes, the base address, then KWLSetup.

@@ -127,6 +127,11 @@ namespace KidsWishlist.Tests
 			files.MkDir("library://");
 		}
 
+		public CoreTests()
+		{
+			DroidTests.ForgetCaches();
+		}
+
 		static T Get<T>() where T : class { return TinyIoCContainer.Current.Resolve<T>(); }
 
 		static void BindText(Label label, Type context, params string[] texts)

@@ -105,6 +105,11 @@ namespace KidsWishlist.Tests
 		/// <summary>Forgets the services that static caches took from the container, which each test set-up fills anew.</summary>
 		public void Dispose()
 		{
+			ForgetCaches();
+		}
+
+		internal static void ForgetCaches()
+		{
 			foreach (var field in new[] { typeof(ConsortiumViewModel).GetField("s_manager", BindingFlags.NonPublic | BindingFlags.Static), typeof(ThreadUtility).GetField("m_device", BindingFlags.NonPublic | BindingFlags.Static) })
 			{
 				field.SetValue(null, null);
