@@ -367,6 +367,8 @@ namespace Android.App
 	{
 		internal static readonly List<Dialog> s_showing = new List<Dialog>();
 		public static IReadOnlyList<Dialog> Showing { get { return s_showing; } }
+
+		public Dialog(Context context) : this(context, 0) { }
 		public Dialog(Context context, int themeResId) { Context = context; Window = new Window(context); }
 		public Context Context { get; }
 		public Window Window { get; }
@@ -380,6 +382,7 @@ namespace Android.App
 		public event EventHandler ShowEvent;
 		public event EventHandler<DialogKeyEventArgs> KeyPress;
 		IDialogInterfaceOnDismissListener m_dismissListener;
+		IDialogInterfaceOnCancelListener m_cancelListener;
 		IDialogInterfaceOnKeyListener m_keyListener;
 
 		public virtual void SetTitle(string title) { Title = title; }
@@ -434,6 +437,7 @@ namespace Android.App
 		public virtual void Cancel()
 		{
 			CancelEvent?.Invoke(this, EventArgs.Empty);
+			m_cancelListener?.OnCancel(this);
 			Dismiss();
 		}
 
@@ -586,5 +590,4 @@ namespace Android.App
 			return d;
 		}
 	}
-
 }

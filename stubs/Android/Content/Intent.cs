@@ -149,7 +149,6 @@ namespace Android.Content
 	public class ContentResolver : Java.Lang.Object
 	{
 		public static readonly ContentResolver Instance = new ContentResolver();
-		/// <summary>Opens file:// and plain paths on disk.</summary>
 	}
 
 	public interface IDialogInterface : IJavaObject
@@ -418,6 +417,5 @@ namespace Android.Content.PM
 			}
 			return list;
 		}
-
 	}
 }

@@ -578,7 +578,6 @@ namespace Android.Content.Res
 			return name;
 		}
 
-
 		/// <summary>The id of a named resource ("name" or "type/name" or "pkg:type/name"), or 0.</summary>
 		public int GetIdentifier(string name, string defType, string defPackage)
 		{

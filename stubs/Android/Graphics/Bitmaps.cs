@@ -38,6 +38,14 @@ namespace Android.Graphics
 			b.Source = src.Source;
 			return b;
 		}
+		public static Bitmap CreateBitmap(Bitmap src, int x, int y, int width, int height, Matrix m, bool filter)
+		{
+			var r = new RectF(0, 0, width, height);
+			m?.MapRect(r);
+			var b = CreateBitmap(Math.Max(1, (int)Math.Round(r.Width())), Math.Max(1, (int)Math.Round(r.Height())), src.GetConfig);
+			b.Source = src.Source;
+			return b;
+		}
 		/// <summary>Scaled by nearest neighbour.</summary>
 		public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
 		{
@@ -207,7 +215,6 @@ namespace Android.Graphics
 		public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { Record("drawLine", x0, y0, x1, y1); }
 		public void DrawTextOnPath(string text, Path path, float hOffset, float vOffset, Paint paint) { Record("drawTextOnPath", text); }
 	}
-
 }
 
 namespace Android.Graphics.Drawables
@@ -291,7 +298,6 @@ namespace Android.Graphics.Drawables
 			}
 			return new Drawable { Source = name };
 		}
-
 	}
 
 	public class BitmapDrawable : Drawable

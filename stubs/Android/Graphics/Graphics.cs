@@ -108,6 +108,8 @@ namespace Android.Graphics
 		public RectF() { }
 		public RectF(float left, float top, float right, float bottom) { Set(left, top, right, bottom); }
 		public void Set(float left, float top, float right, float bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+		public float Width() { return Right - Left; }
+		public float Height() { return Bottom - Top; }
 		public override string ToString() { return "RectF(" + Left + ", " + Top + ", " + Right + ", " + Bottom + ")"; }
 	}
 
@@ -126,8 +128,27 @@ namespace Android.Graphics
 		}
 		static float[] T(float dx, float dy) { return new float[] { 1, 0, dx, 0, 1, dy, 0, 0, 1 }; }
 		static float[] S(float sx, float sy, float px, float py) { return Mul(T(px, py), Mul(new float[] { sx, 0, 0, 0, sy, 0, 0, 0, 1 }, T(-px, -py))); }
+		static float[] R(float deg, float px, float py) { var r = deg * Math.PI / 180; float c = (float)Math.Cos(r), s = (float)Math.Sin(r); return Mul(T(px, py), Mul(new float[] { c, -s, 0, s, c, 0, 0, 0, 1 }, T(-px, -py))); }
 		public void SetScale(float sx, float sy, float px, float py) { m = S(sx, sy, px, py); }
+		public void SetRotate(float degrees) { m = R(degrees, 0, 0); }
+		public bool PreScale(float sx, float sy) { m = Mul(m, S(sx, sy, 0, 0)); return true; }
 		public bool PostTranslate(float dx, float dy) { m = Mul(T(dx, dy), m); return true; }
+		public void MapPoints(float[] pts)
+		{
+			for (var i = 0; i + 1 < pts.Length; i += 2)
+			{
+				float x = pts[i], y = pts[i + 1];
+				pts[i] = m[0] * x + m[1] * y + m[2];
+				pts[i + 1] = m[3] * x + m[4] * y + m[5];
+			}
+		}
+		public bool MapRect(RectF rect)
+		{
+			var p = new[] { rect.Left, rect.Top, rect.Right, rect.Top, rect.Left, rect.Bottom, rect.Right, rect.Bottom };
+			MapPoints(p);
+			rect.Set(Math.Min(Math.Min(p[0], p[2]), Math.Min(p[4], p[6])), Math.Min(Math.Min(p[1], p[3]), Math.Min(p[5], p[7])), Math.Max(Math.Max(p[0], p[2]), Math.Max(p[4], p[6])), Math.Max(Math.Max(p[1], p[3]), Math.Max(p[5], p[7])));
+			return m[1] == 0 && m[3] == 0;
+		}
 		public override bool Equals(object obj) { return obj is Matrix o && o.m.SequenceEqual(m); }
 		public override int GetHashCode() { return m.Aggregate(17, (h, v) => h * 31 + v.GetHashCode()); }
 	}

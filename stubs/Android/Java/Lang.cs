@@ -9,6 +9,7 @@ namespace Java.Lang
 	public partial class Object : IJavaObject, IDisposable
 	{
 		static long s_next;
+		static readonly Dictionary<IntPtr, WeakReference<Object>> s_peers = new Dictionary<IntPtr, WeakReference<Object>>();
 
 		public Object() : this(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
@@ -17,6 +18,10 @@ namespace Java.Lang
 		public Object(IntPtr handle, JniHandleOwnership transfer)
 		{
 			Handle = handle != IntPtr.Zero ? handle : new IntPtr(Interlocked.Increment(ref s_next));
+			lock (s_peers)
+			{
+				s_peers[Handle] = new WeakReference<Object>(this);
+			}
 		}
 
 		public IntPtr Handle { get; private set; }
@@ -31,6 +36,10 @@ namespace Java.Lang
 			}
 			IsDisposed = true;
 			Dispose(true);
+			lock (s_peers)
+			{
+				s_peers.Remove(Handle);
+			}
 		}
 
 		protected virtual void Dispose(bool disposing)
@@ -212,6 +221,7 @@ namespace Java.Lang.Reflect
 		public Field(System.Reflection.FieldInfo field) { m_field = field; }
 		public bool Accessible { get; set; }
 		public Java.Lang.Object Get(Java.Lang.Object obj) { return Box(m_field.GetValue(obj)); }
+		public void Set(Java.Lang.Object obj, Java.Lang.Object value) { m_field.SetValue(obj, value is Java.Lang.ValueObject<int> i ? (object)i.Value : value); }
 		static Java.Lang.Object Box(object v)
 		{
 			switch (v)

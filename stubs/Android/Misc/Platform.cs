@@ -387,7 +387,6 @@ namespace Android.Animation
 			base.ApplyEnd();
 		}
 	}
-
 }
 
 namespace Android.Media
@@ -403,6 +402,7 @@ namespace Android.Media
 	{
 		public static readonly List<MediaPlayer> Playing = new List<MediaPlayer>();
 		IOnPreparedListener m_prepared;
+		IOnCompletionListener m_completion;
 		public string DataSource { get; private set; }
 		public bool IsPlaying { get; private set; }
 		public bool Looping { get; set; }
@@ -450,6 +450,7 @@ namespace Android.Media
 					}
 					Stopped();
 					Completion?.Invoke(this, EventArgs.Empty);
+					m_completion?.OnCompletion(this);
 				}, 0, this);
 			}
 		}
@@ -506,6 +507,8 @@ namespace Android.Media
 		public abstract class Plane : Java.Lang.Object
 		{
 			public abstract Java.Nio.ByteBuffer Buffer { get; }
+			public abstract int PixelStride { get; }
+			public abstract int RowStride { get; }
 		}
 	}
 }
@@ -636,6 +639,7 @@ namespace Android.Hardware.Camera2
 		public abstract CameraDevice Device { get; }
 		public abstract int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler);
 		public abstract int Capture(CaptureRequest request, CaptureCallback listener, Handler handler);
+		public abstract void StopRepeating();
 		public abstract void Close();
 		public abstract class StateCallback : Java.Lang.Object
 		{

@@ -242,12 +242,16 @@ namespace Android.OS
 	{
 	}
 
+	public static class SystemClock
+	{
+		public static long UptimeMillis() { return Looper.MainLooper.UptimeMillis; }
+	}
+
 	/// <summary>Keeps the values it is given under their keys.</summary>
 	public class Bundle : Java.Lang.Object
 	{
 		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 		public Bundle() { }
-
 		public int Size() { return m_values.Count; }
 		public bool ContainsKey(string key) { return m_values.ContainsKey(key); }
 		public void Remove(string key) { m_values.Remove(key); }

@@ -66,5 +66,4 @@ namespace Java.Interop
 		public ExportAttribute(string name) { Name = name; }
 		public string Name { get; }
 	}
-
 }

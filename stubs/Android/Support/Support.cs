@@ -123,6 +123,14 @@ namespace Android.Support.V4.App
 		}
 	}
 
+	public class DialogFragment : Fragment
+	{
+		public Dialog Dialog { get; private set; }
+		public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
+		public void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); Dialog = OnCreateDialog(null); if (View != null) Dialog.SetContentView(View); Dialog.Show(); }
+		public void Dismiss() { Dialog?.Dismiss(); FragmentManager?.BeginTransaction().Remove(this).Commit(); }
+	}
+
 	public class FragmentActivity : Android.App.Activity
 	{
 		FragmentManager m_manager;
@@ -222,6 +230,7 @@ namespace Android.Support.V4.App
 		internal void DoRemove(Fragment f) { if (m_fragments.Remove(f)) f.PerformRemove(); }
 		internal void PushBackStack(FragmentTransaction t) { m_backStack.Add(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
 		public interface IBackStackEntry : IJavaObject { string Name { get; } int Id { get; } }
+		public interface IOnBackStackChangedListener : IJavaObject { void OnBackStackChanged(); }
 	}
 
 
@@ -239,8 +248,10 @@ namespace Android.Support.V4.App
 		public (int Enter, int Exit, int PopEnter, int PopExit) CustomAnimations { get; private set; }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment) { return Add(containerViewId, fragment, null); }
 		public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("add", fragment, containerViewId, tag)); return this; }
+		public FragmentTransaction Add(Fragment fragment, string tag) { m_ops.Add(("add", fragment, 0, tag)); return this; }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Replace(containerViewId, fragment, null); }
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { m_ops.Add(("replace", fragment, containerViewId, tag)); return this; }
+		public FragmentTransaction Remove(Fragment fragment) { m_ops.Add(("remove", fragment, 0, null)); return this; }
 		public FragmentTransaction Hide(Fragment fragment) { m_ops.Add(("hide", fragment, 0, null)); return this; }
 		public FragmentTransaction Show(Fragment fragment) { m_ops.Add(("show", fragment, 0, null)); return this; }
 		public FragmentTransaction SetCustomAnimations(int enter, int exit) { CustomAnimations = (enter, exit, 0, 0); return this; }
@@ -437,6 +448,7 @@ namespace Android.Support.V4.View
 			void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
 			void OnPageSelected(int position);
 		}
+		public interface IPageTransformer : IJavaObject { void TransformPage(Android.Views.View page, float position); }
 		public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
 	}
 }
@@ -513,11 +525,13 @@ namespace Android.Support.V4.Widget
 		public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public bool Refreshing { get; set; }
 		public event EventHandler Refresh;
+		IOnRefreshListener m_listener;
 		public void SetColorScheme(params int[] colors) { }
 		public void PerformRefresh()
 		{
 			Refreshing = true;
 			Refresh?.Invoke(this, EventArgs.Empty);
+			m_listener?.OnRefresh();
 		}
 		public interface IOnRefreshListener : IJavaObject { void OnRefresh(); }
 	}

@@ -261,7 +261,14 @@ namespace Android.Views
 			bool OnDoubleTapEvent(MotionEvent e);
 			bool OnSingleTapConfirmed(MotionEvent e);
 		}
+	}
 
+	public static class ViewConfiguration
+	{
+		public static Config Get(Context context) { return new Config(); }
+		public sealed class Config : Java.Lang.Object
+		{
+		}
 	}
 
 	/// <summary>Sets the end values at Start (or at once after its delay on the UI loop) and calls the end action: no frames in between.</summary>
@@ -270,6 +277,7 @@ namespace Android.Views
 		readonly View m_view;
 		readonly List<Action> m_steps = new List<Action>();
 		Action m_endAction, m_startAction;
+		Android.Animation.Animator.IAnimatorListener m_listener;
 		internal ViewPropertyAnimator(View view) { m_view = view; }
 		public long Duration { get; private set; } = 300;
 		public long StartDelay { get; private set; }
@@ -297,6 +305,7 @@ namespace Android.Views
 			var steps = m_steps.ToList();
 			var end = m_endAction;
 			var start = m_startAction;
+			var listener = m_listener;
 			m_steps.Clear();
 			m_endAction = m_startAction = null;
 			m_scheduled = false;
@@ -308,8 +317,10 @@ namespace Android.Views
 			Looper.MainLooper.Post(() =>
 			{
 				start?.Invoke();
+				listener?.OnAnimationStart(null);
 				steps.ForEach(s => s());
 				end?.Invoke();
+				listener?.OnAnimationEnd(null);
 			}, StartDelay + Duration, m_view);
 		}
 		public void Cancel() { m_steps.Clear(); m_endAction = null; Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
@@ -364,9 +375,13 @@ namespace Android.Views
 	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
 	public class TextureView : View
 	{
+		public TextureView(Context context) : base(context) { }
 		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 		public SurfaceTexture SurfaceTexture { get; private set; }
+		Matrix m_transform = new Matrix();
+		public void SetTransform(Matrix transform) { m_transform = transform; }
 		protected override void OnAttachedToWindow()
 		{
 			base.OnAttachedToWindow();
@@ -447,6 +462,7 @@ namespace Android.Views.Animations
 		public bool HasEnded { get; private set; }
 		public event EventHandler<AnimationStartEventArgs> AnimationStart;
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
+		IAnimationListener m_listener;
 		public void Reset() { HasStarted = HasEnded = m_cancelled = false; }
 		public void Cancel() { m_cancelled = true; }
 		protected virtual void ApplyEnd(View view) { }
@@ -456,6 +472,7 @@ namespace Android.Views.Animations
 			m_cancelled = false;
 			HasStarted = true;
 			AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
+			m_listener?.OnAnimationStart(this);
 			if (RepeatCount == Infinite)
 			{
 				return;
@@ -476,6 +493,7 @@ namespace Android.Views.Animations
 					view.Animation = null;
 				}
 				AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
+				m_listener?.OnAnimationEnd(this);
 			}, StartOffset + Duration * (RepeatCount + 1), view);
 		}
 
@@ -497,5 +515,4 @@ namespace Android.Views.Animations
 		public float ToAlpha { get; }
 		protected override void ApplyEnd(View view) { view.Alpha = ToAlpha; }
 	}
-
 }

@@ -116,7 +116,7 @@ namespace Android.Views
 		public bool RequestFocusFromTouch() { return RequestFocus(); }
 		public bool HasWindowFocus { get { return m_attached; } }
 		public virtual void ClearFocus() { if (IsFocused) { RootView.m_focused = null; OnFocusChanged(false); } }
-		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); }
+		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); m_focusListener?.OnFocusChange(this, hasFocus); }
 		public bool SoundEffectsEnabled { get; set; } = true;
 		public bool WillNotDraw { get; private set; }
 		public void SetWillNotDraw(bool willNotDraw) { WillNotDraw = willNotDraw; }
@@ -254,7 +254,6 @@ namespace Android.Views
 			location[0] = (int)x;
 			location[1] = (int)y;
 		}
-
 		public void GetDrawingRect(Rect outRect) { outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height); }
 		public bool GetGlobalVisibleRect(Rect r) { var l = new int[2]; GetLocationOnScreen(l); r.Set(l[0], l[1], l[0] + Width, l[1] + Height); return IsShown && Width > 0 && Height > 0; }
 		public bool GetGlobalVisibleRect(Rect r, Point globalOffset) { return GetGlobalVisibleRect(r); }
@@ -353,6 +352,8 @@ namespace Android.Views
 		public event EventHandler<DragEventArgs> Drag;
 		public event EventHandler<KeyEventArgs> KeyPress;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
+		IOnFocusChangeListener m_focusListener;
+		IOnDragListener m_dragListener;
 		public bool HasOnClickListeners { get { return Click != null || m_clickListener != null; } }
 		public void SetOnClickListener(IOnClickListener l) { m_clickListener = l; Clickable = true; }
 		public void SetOnTouchListener(IOnTouchListener l) { m_touchListener = l; }
@@ -467,6 +468,10 @@ namespace Android.Views
 		public ClipData DragData { get; private set; }
 		public virtual bool DispatchDragEvent(DragEvent e)
 		{
+			if (m_dragListener != null && m_dragListener.OnDrag(this, e))
+			{
+				return true;
+			}
 			if (Drag != null)
 			{
 				var args = new DragEventArgs(true, e);
@@ -484,6 +489,7 @@ namespace Android.Views
 		public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
 		public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 		public interface IOnDragListener : IJavaObject { bool OnDrag(View v, DragEvent e); }
+		public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
 		public class LongClickEventArgs : EventArgs { }
 		public class TouchEventArgs : EventArgs { public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public MotionEvent Event { get; } }
@@ -537,7 +543,6 @@ namespace Android.Views
 
 		public virtual void AddView(View child) { AddView(child, -1); }
 		public virtual void AddView(View child, int index) { AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams()); }
-		public virtual void AddView(View child, int width, int height) { AddView(child, -1, new LayoutParams(width, height)); }
 		public virtual void AddView(View child, LayoutParams @params) { AddView(child, -1, @params); }
 		public virtual void AddView(View child, int index, LayoutParams @params)
 		{

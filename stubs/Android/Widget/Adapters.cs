@@ -113,10 +113,16 @@ namespace Android.Widget
 		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
+		IOnItemClickListener m_itemClickListener;
 
 		public virtual bool PerformItemClick(View view, int position, long id)
 		{
 			var handled = false;
+			if (m_itemClickListener != null)
+			{
+				m_itemClickListener.OnItemClick(this, view, position, id);
+				handled = true;
+			}
 			if (ItemClick != null)
 			{
 				ItemClick(this, new ItemClickEventArgs(this, view, position, id));
@@ -279,6 +285,8 @@ namespace Android.Widget
 		public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public int MinValue { get; set; }
 		public int MaxValue { get; set; }
+		public void SetDisplayedValues(string[] values) { m_displayed = values; }
+		string[] m_displayed;
 		public int Value
 		{
 			get { return m_value; }
@@ -290,10 +298,12 @@ namespace Android.Widget
 				if (old != v)
 				{
 					ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, v));
+					m_listener?.OnValueChange(this, old, v);
 				}
 			}
 		}
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;
+		IOnValueChangeListener m_listener;
 		public interface IOnValueChangeListener : IJavaObject { void OnValueChange(NumberPicker picker, int oldVal, int newVal); }
 		public class ValueChangeEventArgs : EventArgs { public ValueChangeEventArgs(NumberPicker p, int o, int n) { Picker = p; OldVal = o; NewVal = n; } public NumberPicker Picker { get; } public int OldVal { get; } public int NewVal { get; } }
 	}
@@ -304,8 +314,9 @@ namespace Android.Widget
 		public TimePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public Java.Lang.Integer CurrentHour { get { return new Java.Lang.Integer(m_hour); } set { m_hour = value.IntValue(); Changed(); } }
 		public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer(m_minute); } set { m_minute = value.IntValue(); Changed(); } }
-		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); }
+		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); m_listener?.OnTimeChanged(this, m_hour, m_minute); }
 		public event EventHandler<TimeChangedEventArgs> TimeChanged;
+		IOnTimeChangedListener m_listener;
 		public interface IOnTimeChangedListener : IJavaObject { void OnTimeChanged(TimePicker view, int hourOfDay, int minute); }
 		public class TimeChangedEventArgs : EventArgs { public TimeChangedEventArgs(TimePicker v, int h, int m) { View = v; HourOfDay = h; Minute = m; } public TimePicker View { get; } public int HourOfDay { get; } public int Minute { get; } }
 	}
@@ -329,6 +340,7 @@ namespace Android.Widget
 	public class VideoView : SurfaceView, MediaController.IMediaPlayerControl
 	{
 		Android.Media.MediaPlayer.IOnCompletionListener m_completion;
+		Android.Media.MediaPlayer.IOnPreparedListener m_prepared;
 		public VideoView(Context context) : base(context) { }
 		public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public VideoView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
@@ -350,6 +362,7 @@ namespace Android.Widget
 			Android.OS.Looper.MainLooper.Post(() =>
 			{
 				Prepared?.Invoke(this, EventArgs.Empty);
+				m_prepared?.OnPrepared(null);
 			}, 0, this);
 		}
 		public void Start()
@@ -412,4 +425,13 @@ namespace Android.Database
 		public virtual void OnChanged() { }
 	}
 
+	public interface ICursor : IJavaObject
+	{
+		int Count { get; }
+		bool MoveToFirst();
+		bool MoveToNext();
+		string GetString(int columnIndex);
+		int GetColumnIndex(string columnName);
+		void Close();
+	}
 }
