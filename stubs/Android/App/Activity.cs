@@ -382,7 +382,6 @@ namespace Android.App
 		public event EventHandler ShowEvent;
 		public event EventHandler<DialogKeyEventArgs> KeyPress;
 		IDialogInterfaceOnDismissListener m_dismissListener;
-		IDialogInterfaceOnCancelListener m_cancelListener;
 		IDialogInterfaceOnKeyListener m_keyListener;
 
 		public virtual void SetTitle(string title) { Title = title; }
@@ -437,7 +436,6 @@ namespace Android.App
 		public virtual void Cancel()
 		{
 			CancelEvent?.Invoke(this, EventArgs.Empty);
-			m_cancelListener?.OnCancel(this);
 			Dismiss();
 		}
 

@@ -191,11 +191,11 @@ namespace Java.Net
 
 namespace Java.Nio
 {
-	public class ByteBuffer : Java.Lang.Object
+	/// <summary>A buffer of an image plane; no camera here makes one.</summary>
+	public abstract class ByteBuffer : Java.Lang.Object
 	{
-		readonly byte[] m_data;
-		public int Remaining() { return m_data.Length; }
-		public ByteBuffer Get(byte[] dst) { Array.Copy(m_data, dst, Math.Min(dst.Length, m_data.Length)); return this; }
+		public abstract int Remaining();
+		public abstract ByteBuffer Get(byte[] dst);
 	}
 }
 

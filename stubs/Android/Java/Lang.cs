@@ -9,7 +9,6 @@ namespace Java.Lang
 	public partial class Object : IJavaObject, IDisposable
 	{
 		static long s_next;
-		static readonly Dictionary<IntPtr, WeakReference<Object>> s_peers = new Dictionary<IntPtr, WeakReference<Object>>();
 
 		public Object() : this(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
@@ -18,10 +17,6 @@ namespace Java.Lang
 		public Object(IntPtr handle, JniHandleOwnership transfer)
 		{
 			Handle = handle != IntPtr.Zero ? handle : new IntPtr(Interlocked.Increment(ref s_next));
-			lock (s_peers)
-			{
-				s_peers[Handle] = new WeakReference<Object>(this);
-			}
 		}
 
 		public IntPtr Handle { get; private set; }
@@ -36,10 +31,6 @@ namespace Java.Lang
 			}
 			IsDisposed = true;
 			Dispose(true);
-			lock (s_peers)
-			{
-				s_peers.Remove(Handle);
-			}
 		}
 
 		protected virtual void Dispose(bool disposing)

@@ -402,7 +402,6 @@ namespace Android.Media
 	{
 		public static readonly List<MediaPlayer> Playing = new List<MediaPlayer>();
 		IOnPreparedListener m_prepared;
-		IOnCompletionListener m_completion;
 		public string DataSource { get; private set; }
 		public bool IsPlaying { get; private set; }
 		public bool Looping { get; set; }
@@ -450,7 +449,6 @@ namespace Android.Media
 					}
 					Stopped();
 					Completion?.Invoke(this, EventArgs.Empty);
-					m_completion?.OnCompletion(this);
 				}, 0, this);
 			}
 		}

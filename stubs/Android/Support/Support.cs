@@ -525,13 +525,11 @@ namespace Android.Support.V4.Widget
 		public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public bool Refreshing { get; set; }
 		public event EventHandler Refresh;
-		IOnRefreshListener m_listener;
 		public void SetColorScheme(params int[] colors) { }
 		public void PerformRefresh()
 		{
 			Refreshing = true;
 			Refresh?.Invoke(this, EventArgs.Empty);
-			m_listener?.OnRefresh();
 		}
 		public interface IOnRefreshListener : IJavaObject { void OnRefresh(); }
 	}

@@ -277,7 +277,6 @@ namespace Android.Views
 		readonly View m_view;
 		readonly List<Action> m_steps = new List<Action>();
 		Action m_endAction, m_startAction;
-		Android.Animation.Animator.IAnimatorListener m_listener;
 		internal ViewPropertyAnimator(View view) { m_view = view; }
 		public long Duration { get; private set; } = 300;
 		public long StartDelay { get; private set; }
@@ -305,7 +304,6 @@ namespace Android.Views
 			var steps = m_steps.ToList();
 			var end = m_endAction;
 			var start = m_startAction;
-			var listener = m_listener;
 			m_steps.Clear();
 			m_endAction = m_startAction = null;
 			m_scheduled = false;
@@ -317,10 +315,8 @@ namespace Android.Views
 			Looper.MainLooper.Post(() =>
 			{
 				start?.Invoke();
-				listener?.OnAnimationStart(null);
 				steps.ForEach(s => s());
 				end?.Invoke();
-				listener?.OnAnimationEnd(null);
 			}, StartDelay + Duration, m_view);
 		}
 		public void Cancel() { m_steps.Clear(); m_endAction = null; Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
@@ -462,7 +458,6 @@ namespace Android.Views.Animations
 		public bool HasEnded { get; private set; }
 		public event EventHandler<AnimationStartEventArgs> AnimationStart;
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-		IAnimationListener m_listener;
 		public void Reset() { HasStarted = HasEnded = m_cancelled = false; }
 		public void Cancel() { m_cancelled = true; }
 		protected virtual void ApplyEnd(View view) { }
@@ -472,7 +467,6 @@ namespace Android.Views.Animations
 			m_cancelled = false;
 			HasStarted = true;
 			AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
-			m_listener?.OnAnimationStart(this);
 			if (RepeatCount == Infinite)
 			{
 				return;
@@ -493,7 +487,6 @@ namespace Android.Views.Animations
 					view.Animation = null;
 				}
 				AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
-				m_listener?.OnAnimationEnd(this);
 			}, StartOffset + Duration * (RepeatCount + 1), view);
 		}
 

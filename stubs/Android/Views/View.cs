@@ -116,7 +116,7 @@ namespace Android.Views
 		public bool RequestFocusFromTouch() { return RequestFocus(); }
 		public bool HasWindowFocus { get { return m_attached; } }
 		public virtual void ClearFocus() { if (IsFocused) { RootView.m_focused = null; OnFocusChanged(false); } }
-		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); m_focusListener?.OnFocusChange(this, hasFocus); }
+		void OnFocusChanged(bool hasFocus) { FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus)); }
 		public bool SoundEffectsEnabled { get; set; } = true;
 		public bool WillNotDraw { get; private set; }
 		public void SetWillNotDraw(bool willNotDraw) { WillNotDraw = willNotDraw; }
@@ -352,8 +352,6 @@ namespace Android.Views
 		public event EventHandler<DragEventArgs> Drag;
 		public event EventHandler<KeyEventArgs> KeyPress;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
-		IOnFocusChangeListener m_focusListener;
-		IOnDragListener m_dragListener;
 		public bool HasOnClickListeners { get { return Click != null || m_clickListener != null; } }
 		public void SetOnClickListener(IOnClickListener l) { m_clickListener = l; Clickable = true; }
 		public void SetOnTouchListener(IOnTouchListener l) { m_touchListener = l; }
@@ -468,10 +466,6 @@ namespace Android.Views
 		public ClipData DragData { get; private set; }
 		public virtual bool DispatchDragEvent(DragEvent e)
 		{
-			if (m_dragListener != null && m_dragListener.OnDrag(this, e))
-			{
-				return true;
-			}
 			if (Drag != null)
 			{
 				var args = new DragEventArgs(true, e);

@@ -113,16 +113,10 @@ namespace Android.Widget
 		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
-		IOnItemClickListener m_itemClickListener;
 
 		public virtual bool PerformItemClick(View view, int position, long id)
 		{
 			var handled = false;
-			if (m_itemClickListener != null)
-			{
-				m_itemClickListener.OnItemClick(this, view, position, id);
-				handled = true;
-			}
 			if (ItemClick != null)
 			{
 				ItemClick(this, new ItemClickEventArgs(this, view, position, id));
@@ -298,12 +292,10 @@ namespace Android.Widget
 				if (old != v)
 				{
 					ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, v));
-					m_listener?.OnValueChange(this, old, v);
 				}
 			}
 		}
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;
-		IOnValueChangeListener m_listener;
 		public interface IOnValueChangeListener : IJavaObject { void OnValueChange(NumberPicker picker, int oldVal, int newVal); }
 		public class ValueChangeEventArgs : EventArgs { public ValueChangeEventArgs(NumberPicker p, int o, int n) { Picker = p; OldVal = o; NewVal = n; } public NumberPicker Picker { get; } public int OldVal { get; } public int NewVal { get; } }
 	}
@@ -314,9 +306,8 @@ namespace Android.Widget
 		public TimePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public Java.Lang.Integer CurrentHour { get { return new Java.Lang.Integer(m_hour); } set { m_hour = value.IntValue(); Changed(); } }
 		public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer(m_minute); } set { m_minute = value.IntValue(); Changed(); } }
-		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); m_listener?.OnTimeChanged(this, m_hour, m_minute); }
+		void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, m_hour, m_minute)); }
 		public event EventHandler<TimeChangedEventArgs> TimeChanged;
-		IOnTimeChangedListener m_listener;
 		public interface IOnTimeChangedListener : IJavaObject { void OnTimeChanged(TimePicker view, int hourOfDay, int minute); }
 		public class TimeChangedEventArgs : EventArgs { public TimeChangedEventArgs(TimePicker v, int h, int m) { View = v; HourOfDay = h; Minute = m; } public TimePicker View { get; } public int HourOfDay { get; } public int Minute { get; } }
 	}
@@ -340,7 +331,6 @@ namespace Android.Widget
 	public class VideoView : SurfaceView, MediaController.IMediaPlayerControl
 	{
 		Android.Media.MediaPlayer.IOnCompletionListener m_completion;
-		Android.Media.MediaPlayer.IOnPreparedListener m_prepared;
 		public VideoView(Context context) : base(context) { }
 		public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public VideoView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
@@ -362,7 +352,6 @@ namespace Android.Widget
 			Android.OS.Looper.MainLooper.Post(() =>
 			{
 				Prepared?.Invoke(this, EventArgs.Empty);
-				m_prepared?.OnPrepared(null);
 			}, 0, this);
 		}
 		public void Start()

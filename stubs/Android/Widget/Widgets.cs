@@ -308,9 +308,7 @@ namespace Android.Widget
 		{
 			var args = new EditorActionEventArgs(false, actionCode, null);
 			EditorAction?.Invoke(this, args);
-			m_editorListener?.OnEditorAction(this, actionCode, null);
 		}
-		IOnEditorActionListener m_editorListener;
 		public interface IOnEditorActionListener : IJavaObject { bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e); }
 
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -368,13 +366,11 @@ namespace Android.Widget
 				}
 				m_checked = value;
 				CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
-				m_listener?.OnCheckedChanged(this, value);
 			}
 		}
 		public virtual void Toggle() { Checked = !Checked; }
 		public override bool PerformClick() { Toggle(); return base.PerformClick(); }
 		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-		IOnCheckedChangeListener m_listener;
 		public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
 		public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
 	}
