@@ -387,7 +387,6 @@ namespace Android.Animation
 			base.ApplyEnd();
 		}
 	}
-
 }
 
 namespace Android.Media
@@ -506,6 +505,8 @@ namespace Android.Media
 		public abstract class Plane : Java.Lang.Object
 		{
 			public abstract Java.Nio.ByteBuffer Buffer { get; }
+			public abstract int PixelStride { get; }
+			public abstract int RowStride { get; }
 		}
 	}
 }
@@ -636,6 +637,7 @@ namespace Android.Hardware.Camera2
 		public abstract CameraDevice Device { get; }
 		public abstract int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler);
 		public abstract int Capture(CaptureRequest request, CaptureCallback listener, Handler handler);
+		public abstract void StopRepeating();
 		public abstract void Close();
 		public abstract class StateCallback : Java.Lang.Object
 		{

@@ -261,7 +261,14 @@ namespace Android.Views
 			bool OnDoubleTapEvent(MotionEvent e);
 			bool OnSingleTapConfirmed(MotionEvent e);
 		}
+	}
 
+	public static class ViewConfiguration
+	{
+		public static Config Get(Context context) { return new Config(); }
+		public sealed class Config : Java.Lang.Object
+		{
+		}
 	}
 
 	/// <summary>Sets the end values at Start (or at once after its delay on the UI loop) and calls the end action: no frames in between.</summary>
@@ -364,9 +371,13 @@ namespace Android.Views
 	/// <summary>A texture view with a surface texture made when it is attached, its listener told.</summary>
 	public class TextureView : View
 	{
+		public TextureView(Context context) : base(context) { }
 		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 		public SurfaceTexture SurfaceTexture { get; private set; }
+		Matrix m_transform = new Matrix();
+		public void SetTransform(Matrix transform) { m_transform = transform; }
 		protected override void OnAttachedToWindow()
 		{
 			base.OnAttachedToWindow();
@@ -497,5 +508,4 @@ namespace Android.Views.Animations
 		public float ToAlpha { get; }
 		protected override void ApplyEnd(View view) { view.Alpha = ToAlpha; }
 	}
-
 }

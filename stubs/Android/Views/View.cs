@@ -254,7 +254,6 @@ namespace Android.Views
 			location[0] = (int)x;
 			location[1] = (int)y;
 		}
-
 		public void GetDrawingRect(Rect outRect) { outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height); }
 		public bool GetGlobalVisibleRect(Rect r) { var l = new int[2]; GetLocationOnScreen(l); r.Set(l[0], l[1], l[0] + Width, l[1] + Height); return IsShown && Width > 0 && Height > 0; }
 		public bool GetGlobalVisibleRect(Rect r, Point globalOffset) { return GetGlobalVisibleRect(r); }
@@ -484,6 +483,7 @@ namespace Android.Views
 		public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
 		public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 		public interface IOnDragListener : IJavaObject { bool OnDrag(View v, DragEvent e); }
+		public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
 		public class LongClickEventArgs : EventArgs { }
 		public class TouchEventArgs : EventArgs { public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public MotionEvent Event { get; } }
@@ -537,7 +537,6 @@ namespace Android.Views
 
 		public virtual void AddView(View child) { AddView(child, -1); }
 		public virtual void AddView(View child, int index) { AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams()); }
-		public virtual void AddView(View child, int width, int height) { AddView(child, -1, new LayoutParams(width, height)); }
 		public virtual void AddView(View child, LayoutParams @params) { AddView(child, -1, @params); }
 		public virtual void AddView(View child, int index, LayoutParams @params)
 		{

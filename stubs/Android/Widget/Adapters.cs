@@ -279,6 +279,8 @@ namespace Android.Widget
 		public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public int MinValue { get; set; }
 		public int MaxValue { get; set; }
+		public void SetDisplayedValues(string[] values) { m_displayed = values; }
+		string[] m_displayed;
 		public int Value
 		{
 			get { return m_value; }
@@ -412,4 +414,13 @@ namespace Android.Database
 		public virtual void OnChanged() { }
 	}
 
+	public interface ICursor : IJavaObject
+	{
+		int Count { get; }
+		bool MoveToFirst();
+		bool MoveToNext();
+		string GetString(int columnIndex);
+		int GetColumnIndex(string columnName);
+		void Close();
+	}
 }
