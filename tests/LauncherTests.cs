@@ -8,7 +8,7 @@ namespace KidsWishlist.Tests
 	/// <summary>The start command's path: the launcher, on a new device folder, driven through its standard input.</summary>
 	public class LauncherTests
 	{
-		static string Launch(string data, string commands)
+		internal static string Launch(string data, string commands)
 		{
 			var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "KidsWishlist.Launcher.dll"));
