@@ -367,6 +367,8 @@ namespace Android.App
 	{
 		internal static readonly List<Dialog> s_showing = new List<Dialog>();
 		public static IReadOnlyList<Dialog> Showing { get { return s_showing; } }
+
+		public Dialog(Context context) : this(context, 0) { }
 		public Dialog(Context context, int themeResId) { Context = context; Window = new Window(context); }
 		public Context Context { get; }
 		public Window Window { get; }
@@ -586,5 +588,4 @@ namespace Android.App
 			return d;
 		}
 	}
-
 }

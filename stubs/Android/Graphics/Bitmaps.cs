@@ -38,22 +38,15 @@ namespace Android.Graphics
 			b.Source = src.Source;
 			return b;
 		}
-		/// <summary>Scaled by nearest neighbour.</summary>
-		/// <summary>The region mapped by the matrix: each pixel of the result takes the source pixel that lands on it (nearest neighbour).</summary>
 		public static Bitmap CreateBitmap(Bitmap src, int x, int y, int width, int height, Matrix m, bool filter)
 		{
-			var corners = new[] { m.Map(0, 0), m.Map(width, 0), m.Map(0, height), m.Map(width, height) };
-			float left = corners.Min(c => c[0]), top = corners.Min(c => c[1]);
-			var b = CreateBitmap(Math.Max(1, (int)Math.Round(corners.Max(c => c[0]) - left)), Math.Max(1, (int)Math.Round(corners.Max(c => c[1]) - top)), src.GetConfig);
+			var r = new RectF(0, 0, width, height);
+			m?.MapRect(r);
+			var b = CreateBitmap(Math.Max(1, (int)Math.Round(r.Width())), Math.Max(1, (int)Math.Round(r.Height())), src.GetConfig);
 			b.Source = src.Source;
-			for (var j = 0; j < height; j++) for (var i = 0; i < width; i++)
-			{
-				var p = m.Map(i + 0.5f, j + 0.5f);
-				int u = (int)(p[0] - left), v = (int)(p[1] - top);
-				if (u >= 0 && v >= 0 && u < b.Width && v < b.Height) b.Pixels[v * b.Width + u] = src.GetPixel(x + i, y + j);
-			}
 			return b;
 		}
+		/// <summary>Scaled by nearest neighbour.</summary>
 		public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
 		{
 			var b = CreateBitmap(dstWidth, dstHeight, src.GetConfig);
@@ -222,7 +215,6 @@ namespace Android.Graphics
 		public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { Record("drawLine", x0, y0, x1, y1); }
 		public void DrawTextOnPath(string text, Path path, float hOffset, float vOffset, Paint paint) { Record("drawTextOnPath", text); }
 	}
-
 }
 
 namespace Android.Graphics.Drawables
@@ -306,7 +298,6 @@ namespace Android.Graphics.Drawables
 			}
 			return new Drawable { Source = name };
 		}
-
 	}
 
 	public class BitmapDrawable : Drawable

@@ -261,7 +261,14 @@ namespace Android.Views
 			bool OnDoubleTapEvent(MotionEvent e);
 			bool OnSingleTapConfirmed(MotionEvent e);
 		}
+	}
 
+	public static class ViewConfiguration
+	{
+		public static Config Get(Context context) { return new Config(); }
+		public sealed class Config : Java.Lang.Object
+		{
+		}
 	}
 
 	/// <summary>Sets the end values at Start (or at once after its delay on the UI loop) and calls the end action: no frames in between.</summary>
@@ -367,11 +374,10 @@ namespace Android.Views
 		public TextureView(Context context) : base(context) { }
 		public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-		/// <summary>The transform the preview is drawn with.</summary>
-		public Matrix Transform { get; private set; } = new Matrix();
-		public void SetTransform(Matrix transform) { Transform = transform; }
 		public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 		public SurfaceTexture SurfaceTexture { get; private set; }
+		Matrix m_transform = new Matrix();
+		public void SetTransform(Matrix transform) { m_transform = transform; }
 		protected override void OnAttachedToWindow()
 		{
 			base.OnAttachedToWindow();
@@ -502,5 +508,4 @@ namespace Android.Views.Animations
 		public float ToAlpha { get; }
 		protected override void ApplyEnd(View view) { view.Alpha = ToAlpha; }
 	}
-
 }
