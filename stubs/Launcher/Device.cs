@@ -263,10 +263,24 @@ namespace KidsWishlist.Launcher
 		/// </summary>
 		private void Tap(string id, int index)
 		{
-			if (!Find(id, index).DeliverTap())
+			var target = Find(id, index);
+			if (target.DeliverTap())
 			{
-				m_output.WriteLine("nothing takes the tap on " + id);
+				return;
 			}
+
+			// as on a device, a touch that the view under the finger does not take goes to its parents, nearest first
+			for (var parent = target.Parent as View; parent != null; parent = parent.Parent as View)
+			{
+				float x = parent.Width / 2f, y = parent.Height / 2f;
+				if (parent.OnTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0)))
+				{
+					parent.OnTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x, y, 0));
+					return;
+				}
+			}
+
+			m_output.WriteLine("nothing takes the tap on " + id);
 		}
 
 		private void Type(string id, string text)

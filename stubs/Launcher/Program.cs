@@ -1,5 +1,5 @@
 // Stand-in for the device: reads the commands (show, tap ID [N], type ID TEXT, back, wait MS, quit) a user would give, one a line, from standard input;
-// ID is a view's id name or the name of the image it shows, N picks among several shown (0 first).
+// ID is a view's id name or the name of the image it shows, N picks among several shown (0 first); a tap the view does not take goes to its parents.
 // Usage: dotnet run --project stubs/Launcher [-- DATA-FOLDER]   (the device's storage; a new folder is a first run)
 using System;
 using System.Collections.Concurrent;
