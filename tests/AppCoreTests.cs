@@ -64,8 +64,11 @@ namespace KidsWishlist.Tests
 	public class ProductsView : AppView { }
 	public class OnBoardingView : AppView { }
 
-	public class AppCoreTests
+	public class AppCoreTests : IDisposable
 	{
+		static readonly string[] s_schemes = { "library", "cache", "wishlist" };
+		static readonly string s_root = Directory.CreateTempSubdirectory("appcore").FullName;
+		readonly string[] m_previous;
 		const string c_categories = "{'Total':1,'Categories':[{'Id':1,'Name':'All','Level':0,'Include':true,'IsVisibleToCustomers':true,'OriginalId':'41','Categories':["
 			+ "{'Id':7,'Name':'Toys','MinPrice':5,'Categories':[{'Id':8,'Name':'Kites','MinPrice':20}]},{'Id':9,'Name':'Bikes','MinPrice':100}]}]}";
 		const string c_products = "{'Total':2,'Products':[{'MirelorId':'p1','CategoryId':7,'ShortDesc':'Kite','Price':9.99},{'MirelorId':'p3','CategoryId':7,'ShortDesc':'Bike','Price':120}]}";
@@ -79,9 +82,11 @@ namespace KidsWishlist.Tests
 
 		static AppCoreTests()
 		{
-			// As the app starts: every [ConsortiumService] registered, the device's services, the schemes, the base address, then KWLSetup.
+			// As the app starts: Consortium's services (as CoreTests registers them, once, for the models' cached binding service), the
+			// app's [ConsortiumService]s, the device's services, the wishlist scheme, the base address, then KWLSetup.
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CoreTests).TypeHandle);
 			var container = TinyIoCContainer.Current;
-			foreach (var type in new[] { typeof(ConsortiumIoC), typeof(WishlistService) }.SelectMany(x => x.Assembly.GetTypes()).Where(t => t.GetCustomAttributes(typeof(ConsortiumServiceAttribute), false).Any()))
+			foreach (var type in typeof(WishlistService).Assembly.GetTypes().Where(t => t.GetCustomAttributes(typeof(ConsortiumServiceAttribute), false).Any()))
 				container.RegisterSingleton(type);
 			container.Register(AppFake<IMobileDevice>.Make());
 			container.Register(AppFake<IStringService>.Make());
@@ -91,13 +96,31 @@ namespace KidsWishlist.Tests
 			container.Register(AppFake<IScreenshotService>.Make());
 			container.Register(AppFake<IAlertBox>.Make());
 			container.Register(AppFake<IToastService>.Make());
-			var root = Directory.CreateTempSubdirectory("appcore").FullName;
-			var files = container.Resolve<FileService>();
-			foreach (var scheme in new[] { "library", "cache", "wishlist" })
-				files.RegisterScheme(scheme, new FileSchemeLocal(Path.Combine(root, scheme)));
-			files.MkDir("library://");
 			container.Register(new ApiSettings { ApiBaseUrl = Serve() });
 			new KWLSetup().InitialiseFirst();
+		}
+
+		/// <summary>The app's files in a folder of these tests while they run; the other tests keep theirs.</summary>
+		public AppCoreTests()
+		{
+			var files = Get<FileService>();
+			m_previous = s_schemes.Select(x => { try { return files.SystemPath(x + "://"); } catch (FileNotFoundException) { return null; } }).ToArray();
+			foreach (var scheme in s_schemes)
+			{
+				files.RegisterScheme(scheme, new FileSchemeLocal(Path.Combine(s_root, scheme)));
+				files.MkDir(scheme + "://");
+			}
+		}
+
+		public void Dispose()
+		{
+			var files = Get<FileService>();
+			for (int i = 0; i < s_schemes.Length; i++)
+			{
+				if (m_previous[i] == null) continue;
+				files.RegisterScheme(s_schemes[i], new FileSchemeLocal(m_previous[i]));
+				files.MkDir(s_schemes[i] + "://");
+			}
 		}
 
 		/// <summary>The two back ends on 127.0.0.1 as the tests need them; each request is recorded.</summary>
@@ -166,7 +189,8 @@ namespace KidsWishlist.Tests
 			var wishlists = Get<WishlistService>();
 			wishlists.ClearWishlistDirectory();
 			var presenter = Presenter(typeof(ListSelectViewModel));
-			WaitFor(() => presenter.Last is ListCreateView);
+			var select = (ListSelectViewModel)presenter.Last.ViewModel;
+			WaitFor(() => presenter.Last is ListCreateView && select.Items != null);
 			var create = (ListCreateViewModel)presenter.Last.ViewModel;
 			create.SelectHelper("Gil");
 			create.OnComplete();
