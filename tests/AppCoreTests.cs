@@ -80,6 +80,11 @@ namespace KidsWishlist.Tests
 		static readonly List<string> s_requests = new List<string>();
 		static string s_mail;
 
+		public AppCoreTests()
+		{
+			DroidTests.ForgetCaches();
+		}
+
 		static AppCoreTests()
 		{
 			// As the app starts: Consortium's services (as CoreTests registers them, once, for the models' cached binding service), the

@@ -14,21 +14,16 @@ using Android.Views.InputMethods;
 using Android.Widget;
 
 using Consortium.Client.Core.Utility;
-using Consortium.Client.Core.ViewModel;
 
 using ILogger = Consortium.Client.Core.Utility.ILogger;
 
 using String = Java.Lang.String;
-using StringBuilder = Java.Lang.StringBuilder;
 using LogLevel = NLog.LogLevel;
 using TinyIoC;
 using NLog.Config;
 using NLog.Targets;
 using NLog;
-using Consortium.Client.Droid.Utility;
-using Consortium.Client.Core.Settings;
 using Consortium.Client.Core;
-using Consortium.Client.Core.Native;
 
 namespace Consortium.Client.Droid
 {

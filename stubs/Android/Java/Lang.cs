@@ -9,7 +9,6 @@ namespace Java.Lang
 	public partial class Object : IJavaObject, IDisposable
 	{
 		static long s_next;
-		static readonly Dictionary<IntPtr, WeakReference<Object>> s_peers = new Dictionary<IntPtr, WeakReference<Object>>();
 
 		public Object() : this(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
@@ -18,28 +17,11 @@ namespace Java.Lang
 		public Object(IntPtr handle, JniHandleOwnership transfer)
 		{
 			Handle = handle != IntPtr.Zero ? handle : new IntPtr(Interlocked.Increment(ref s_next));
-			lock (s_peers)
-			{
-				s_peers[Handle] = new WeakReference<Object>(this);
-			}
 		}
 
 		public IntPtr Handle { get; private set; }
 		public Class Class { get { return new Class(GetType()); } }
 		public bool IsDisposed { get; private set; }
-
-		public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class
-		{
-			Object o = null;
-			lock (s_peers)
-			{
-				if (handle != IntPtr.Zero && s_peers.TryGetValue(handle, out var w))
-				{
-					w.TryGetTarget(out o);
-				}
-			}
-			return o as T;
-		}
 
 		public void Dispose()
 		{
@@ -49,18 +31,11 @@ namespace Java.Lang
 			}
 			IsDisposed = true;
 			Dispose(true);
-			lock (s_peers)
-			{
-				s_peers.Remove(Handle);
-			}
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
 		}
-
-		public virtual int HashCode() { return GetHashCode(); }
-		public virtual string Name() { return GetType().Name; }
 
 		public static implicit operator Object(string value) { return value == null ? null : new String(value); }
 		public static implicit operator Object(int value) { return new Integer(value); }
@@ -83,23 +58,22 @@ namespace Java.Lang
 	}
 
 	/// <summary>Boxes a .NET value as a Java object.</summary>
-	public abstract class ValueObject<T> : Object, IComparable
+	public abstract class ValueObject<T> : Object
 	{
 		protected ValueObject(T value) { Value = value; }
 		public T Value { get; }
 		public override string ToString() { return Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture); }
 		public override bool Equals(object obj) { return obj is ValueObject<T> o && Equals(o.Value, Value); }
 		public override int GetHashCode() { return Value == null ? 0 : Value.GetHashCode(); }
-		public int CompareTo(object obj) { return Comparer<T>.Default.Compare(Value, ((ValueObject<T>)obj).Value); }
 	}
 
 	public sealed class String : ValueObject<string>, ICharSequence
 	{
+		public IEnumerator<char> GetEnumerator() { return Value.GetEnumerator(); }
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return Value.GetEnumerator(); }
 		public String(string value) : base(value ?? string.Empty) { }
 		public int Length() { return Value.Length; }
 		public char CharAt(int index) { return Value[index]; }
-		public IEnumerator<char> GetEnumerator() { return Value.GetEnumerator(); }
-		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return Value.GetEnumerator(); }
 	}
 
 	public sealed class Integer : ValueObject<int>
@@ -107,10 +81,6 @@ namespace Java.Lang
 		public Integer(int value) : base(value) { }
 		public int IntValue() { return Value; }
 		public static Integer ValueOf(int value) { return new Integer(value); }
-		public static int ParseInt(string s) { return int.Parse(s); }
-		public static string ToHexString(int value) { return value.ToString("x"); }
-		public const int MaxValue = int.MaxValue;
-		public const int MinValue = int.MinValue;
 	}
 
 	public sealed class Long : ValueObject<long>
@@ -142,7 +112,6 @@ namespace Java.Lang
 		public Class(Type type) { Type = type; }
 		public Type Type { get; }
 		public string Name { get { return Type.FullName; } }
-		public string SimpleName { get { return Type.Name; } }
 		public static Class FromType(Type type) { return new Class(type); }
 		public Java.Lang.Reflect.Field GetDeclaredField(string name)
 		{
@@ -164,18 +133,8 @@ namespace Java.Lang
 	public class Runnable : Object, IRunnable
 	{
 		readonly Action m_action;
-		public Runnable() { }
 		public Runnable(Action handler) { m_action = handler; }
 		public virtual void Run() { m_action?.Invoke(); }
-	}
-
-	public class Thread : Object
-	{
-		readonly System.Threading.Thread m_thread;
-		public Thread(Action action) { m_thread = new System.Threading.Thread(() => action()) { IsBackground = true }; }
-		public Thread(IRunnable runnable) : this(runnable.Run) { }
-		public void Start() { m_thread.Start(); }
-		public static void Sleep(long ms) { System.Threading.Thread.Sleep((int)ms); }
 	}
 
 	public sealed class Runtime : Object
@@ -185,15 +144,6 @@ namespace Java.Lang
 		public long MaxMemory() { return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes; }
 		public long TotalMemory() { return GC.GetGCMemoryInfo().HeapSizeBytes; }
 		public long FreeMemory() { return Math.Max(0, TotalMemory() - GC.GetTotalMemory(false)); }
-		public int AvailableProcessors() { return System.Environment.ProcessorCount; }
-		public void Gc() { GC.Collect(); }
-	}
-
-	public static class JavaSystem
-	{
-		public static long CurrentTimeMillis() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
-		public static long NanoTime() { return System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency); }
-		public static void Gc() { GC.Collect(); }
 	}
 
 	public partial class Throwable : System.Exception, IJavaObject, IDisposable
@@ -201,71 +151,56 @@ namespace Java.Lang
 		static long s_next = 1L << 40;
 		public Throwable() : base() { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
 		public Throwable(string message) : base(message) { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
-		public Throwable(string message, Throwable cause) : base(message, cause) { Handle = new IntPtr(Interlocked.Increment(ref s_next)); }
-		public Throwable(IntPtr handle, JniHandleOwnership transfer) : this() { }
 		public IntPtr Handle { get; }
 		public virtual string LocalizedMessage { get { return Message; } }
-		public Throwable Cause { get { return InnerException as Throwable; } }
-		public Class Class { get { return new Class(GetType()); } }
-		public void PrintStackTrace() { Console.Error.WriteLine(ToString()); }
 		public void Dispose() { }
-		public static Throwable FromException(System.Exception e) { return e as Throwable ?? new Throwable(e.Message, null); }
 	}
 
 	public class Exception : Throwable
 	{
 		public Exception() { }
 		public Exception(string message) : base(message) { }
-		public Exception(string message, Throwable cause) : base(message, cause) { }
-		public Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	public class Error : Throwable
 	{
-		public Error() { }
-		public Error(string message) : base(message) { }
 	}
 
 	public class RuntimeException : Exception
 	{
 		public RuntimeException() { }
 		public RuntimeException(string message) : base(message) { }
-		public RuntimeException(string message, Throwable cause) : base(message, cause) { }
 	}
 
 	public class IllegalStateException : RuntimeException
 	{
-		public IllegalStateException() { }
 		public IllegalStateException(string message) : base(message) { }
 	}
 
 	public class IllegalArgumentException : RuntimeException
 	{
-		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-	}
-
-	public class NullPointerException : RuntimeException
-	{
-		public NullPointerException() { }
-		public NullPointerException(string message) : base(message) { }
 	}
 
 	public class UnsupportedOperationException : RuntimeException
 	{
-		public UnsupportedOperationException() { }
 		public UnsupportedOperationException(string message) : base(message) { }
+	}
+
+	public sealed class StringBuilder : Object
+	{
+		readonly System.Text.StringBuilder m_sb = new System.Text.StringBuilder();
+		public int Length() { return m_sb.Length; }
+		public override string ToString() { return m_sb.ToString(); }
+	}
+
+	public class IllegalAccessException : Exception
+	{
 	}
 
 	public class NoSuchFieldException : Exception
 	{
 		public NoSuchFieldException(string message) : base(message) { }
-	}
-
-	public class OutOfMemoryError : Error
-	{
-		public OutOfMemoryError() { }
-		public OutOfMemoryError(string message) : base(message) { }
 	}
 }
 
@@ -276,11 +211,8 @@ namespace Java.Lang.Reflect
 		readonly System.Reflection.FieldInfo m_field;
 		public Field(System.Reflection.FieldInfo field) { m_field = field; }
 		public bool Accessible { get; set; }
-		public string Name { get { return m_field.Name; } }
 		public Java.Lang.Object Get(Java.Lang.Object obj) { return Box(m_field.GetValue(obj)); }
-		public int GetInt(Java.Lang.Object obj) { return Convert.ToInt32(m_field.GetValue(obj)); }
 		public void Set(Java.Lang.Object obj, Java.Lang.Object value) { m_field.SetValue(obj, value is Java.Lang.ValueObject<int> i ? (object)i.Value : value); }
-		public void SetInt(Java.Lang.Object obj, int value) { m_field.SetValue(obj, value); }
 		static Java.Lang.Object Box(object v)
 		{
 			switch (v)
