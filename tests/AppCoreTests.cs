@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Consortium.Client.Core;
 using Consortium.Client.Core.Extensions;
+using Consortium.Client.Core.Services;
 using Consortium.Client.Droid;
 using Mirelor.KidsWishlist.Core;
 using Mirelor.KidsWishlist.Shared;
@@ -80,18 +81,13 @@ namespace KidsWishlist.Tests
 		static readonly List<string> s_requests = new List<string>();
 		static string s_mail;
 
-		public AppCoreTests()
-		{
-			DroidTests.ForgetCaches();
-		}
-
 		static AppCoreTests()
 		{
-			// As the app starts: Consortium's services (as CoreTests registers them, once, for the models' cached binding service), the
-			// app's [ConsortiumService]s, the device's services, the wishlist scheme, the base address, then KWLSetup.
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CoreTests).TypeHandle);
+			// As the app starts: every [ConsortiumService] registered (Consortium's unless another test class did), the device's
+			// services, the base address, then KWLSetup.
 			var container = TinyIoCContainer.Current;
-			foreach (var type in typeof(WishlistService).Assembly.GetTypes().Where(t => t.GetCustomAttributes(typeof(ConsortiumServiceAttribute), false).Any()))
+			var parts = container.CanResolve<IFileService>() ? new[] { typeof(WishlistService) } : new[] { typeof(ConsortiumIoC), typeof(WishlistService) };
+			foreach (var type in parts.SelectMany(x => x.Assembly.GetTypes()).Where(t => t.GetCustomAttributes(typeof(ConsortiumServiceAttribute), false).Any()))
 				container.RegisterSingleton(type);
 			container.Register(AppFake<IMobileDevice>.Make());
 			container.Register(AppFake<IStringService>.Make());
@@ -108,6 +104,7 @@ namespace KidsWishlist.Tests
 		/// <summary>The app's files in a folder of these tests while they run; the other tests keep theirs.</summary>
 		public AppCoreTests()
 		{
+			DroidTests.ForgetCaches();
 			var files = Get<FileService>();
 			m_previous = s_schemes.Select(x => { try { return files.SystemPath(x + "://"); } catch (FileNotFoundException) { return null; } }).ToArray();
 			foreach (var scheme in s_schemes)
