@@ -220,7 +220,7 @@ namespace KidsWishlist.Servers
 		}
 
 		// ProductsRequest's values: the catalogue's products in the category (and those below it),
-		// within the price bounds, paged.
+		// within the price bounds, paged, as 006's KWLProduct reads them (MirelorId: the VALSANEX id).
 		private object Products(Dictionary<string, string> query)
 		{
 			int? catalogueId = Int(query, "CatalogueId");
@@ -245,14 +245,13 @@ namespace KidsWishlist.Servers
 				CatalogueId = catalogueId ?? m_root.Id,
 				Products = page.Select(p => new
 				{
-					p.Id,
+					Id = m_catalogue.Products.IndexOf(p) + 1,
+					MirelorId = p.Id,
 					p.CategoryId,
-					p.Name,
-					p.Description,
+					OrderIndex = m_catalogue.Products.IndexOf(p),
+					ShortDesc = p.Name,
 					p.Price,
-					ThumbnailUrl = Absolute(p.Images.First()),
-					BestImageUrl = Absolute(p.Images.First()),
-					ImageUrls = p.Images.Select(Absolute).ToArray()
+					ThumbnailUri = Absolute(p.Images.First())
 				}).ToArray()
 			};
 		}

@@ -239,7 +239,7 @@ namespace Android.Graphics.Drawables
 		public void InvalidateSelf() { Callback?.InvalidateDrawable(this); }
 		public interface ICallback : IJavaObject { void InvalidateDrawable(Drawable who); }
 
-		/// <summary>The drawable a resource id names: an image file gives a BitmapDrawable, a colour value a ColorDrawable, an XML drawable a plain drawable.</summary>
+		/// <summary>The drawable a resource id names: an image file gives a BitmapDrawable, a colour value a ColorDrawable, an XML drawable a plain drawable (an animation-list an AnimationDrawable).</summary>
 		public static Drawable FromResource(Resources res, int id)
 		{
 			foreach (var (entry, name) in ResourceTable.NamesOf("Drawable", id).Concat(ResourceTable.NamesOf("Mipmap", id)))
@@ -264,6 +264,10 @@ namespace Android.Graphics.Drawables
 		{
 			if (file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
 			{
+				if (File.ReadAllText(file).Contains("<animation-list"))
+				{
+					return new AnimationDrawable { Source = name };
+				}
 				return new GradientDrawable { Source = name };
 			}
 			return new BitmapDrawable(res, BitmapFactory.DecodeFile(file)) { Source = name };
