@@ -69,6 +69,17 @@ namespace Mirelor.KidsWishlist.Droid
       this.ResetHelper();
     }
 
+    protected override void OnBackStackChanged(object sender, EventArgs e)
+    {
+      base.OnBackStackChanged(sender, e);
+
+      // A fragment closed over this screen (the menu, the parental gate) resumes it, as a closed activity would
+      if (this.SupportFragmentManager.BackStackEntryCount == 0)
+      {
+        (this.ViewModel as CategoriesViewModel)?.OnResume();
+      }
+    }
+
     private void TriggerBoredHelper()
     {
       var helper = this.FindViewById<HelperControl>(Resource.Id.HelperImage);
