@@ -260,10 +260,15 @@ namespace Android.Graphics.Drawables
 			throw new Resources.NotFoundException("Resource ID #0x" + id.ToString("x"));
 		}
 
-		static Drawable FromFile(Resources res, string file, string name)
+		internal static Drawable FromFile(Resources res, string file, string name)
 		{
 			if (file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
 			{
+				var root = System.Xml.Linq.XElement.Load(file);
+				if (root.Name.LocalName == "animation-list")
+				{
+					return new AnimationDrawable(res, root) { Source = name };
+				}
 				return new GradientDrawable { Source = name };
 			}
 			return new BitmapDrawable(res, BitmapFactory.DecodeFile(file)) { Source = name };
@@ -334,6 +339,19 @@ namespace Android.Graphics.Drawables
 	public class AnimationDrawable : Drawable, IAnimatable
 	{
 		readonly List<(Drawable Frame, int Duration)> m_frames = new List<(Drawable, int)>();
+		public AnimationDrawable() { }
+		/// <summary>The frames of an &lt;animation-list&gt; drawable file.</summary>
+		internal AnimationDrawable(Resources res, System.Xml.Linq.XElement list)
+		{
+			System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+			OneShot = (string)list.Attribute(android + "oneshot") == "true";
+			foreach (var item in list.Elements("item"))
+			{
+				var frame = XmlAttributeSet.RefName((string)item.Attribute(android + "drawable"));
+				var file = ResourceTable.FindFile("drawable", frame);
+				m_frames.Add((file != null ? FromFile(res, file, frame) : new Drawable { Source = frame }, (int?)item.Attribute(android + "duration") ?? 0));
+			}
+		}
 		public bool OneShot { get; set; }
 		public int CurrentFrame { get; private set; }
 		public bool IsRunning { get; private set; }
