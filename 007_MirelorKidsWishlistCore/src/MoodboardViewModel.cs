@@ -33,6 +33,19 @@ namespace Mirelor.KidsWishlist.Core
 
         public Wishlist Info { get; private set; }
 
+        public WishlistProfile Profile
+        {
+            get { return Info.Profile; }
+        }
+
+        /// <summary>
+        /// Where the board's drawing is kept
+        /// </summary>
+        public string DrawingPath
+        {
+            get { return m_wishService.ActiveDrawingPath; }
+        }
+
         public NavigationItem[] NavigationItems
         {
             get { return m_navigationItems; }

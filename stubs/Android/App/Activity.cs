@@ -346,7 +346,8 @@ namespace Android.App
 			if (m_bar == null)
 			{
 				m_bar = new FrameLayout(m_activity) { IdName = "action_bar" };
-				((ViewGroup)m_activity.Window.DecorView).AddView(m_bar, 0, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
+				// the bar's own height (?attr/actionBarSize, 56dp): a custom view matching its parent fills the bar, not the screen
+				((ViewGroup)m_activity.Window.DecorView).AddView(m_bar, 0, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, (int)(56 * m_activity.Resources.DisplayMetrics.Density)));
 			}
 			m_bar.RemoveAllViews();
 			m_customView = view;
