@@ -332,7 +332,7 @@ namespace Android.Support.V4.View
 		public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
 	}
 
-	/// <summary>A pager: the adapter instantiates the current page and its neighbours (OffscreenPageLimit each side) into the pager; changing page tells the listeners.</summary>
+	/// <summary>A pager: once in a window, the adapter instantiates the current page and its neighbours (OffscreenPageLimit each side) into the pager; changing page tells the listeners.</summary>
 	public class ViewPager : ViewGroup
 	{
 		PagerAdapter m_adapter;
@@ -354,9 +354,11 @@ namespace Android.Support.V4.View
 				m_adapter = value;
 				if (m_adapter != null) m_adapter.Changed += OnChanged;
 				m_current = 0;
+				m_firstLayout = true;
 				Populate();
 			}
 		}
+		bool m_firstLayout;
 		void OnChanged(object sender, EventArgs e)
 		{
 			foreach (var kv in m_items.ToList())
@@ -370,9 +372,11 @@ namespace Android.Support.V4.View
 			m_current = Math.Max(0, Math.Min(m_current, m_adapter.Count - 1));
 			Populate();
 		}
+		// as on a device, the pages are made at the first layout after the pager is in a window, not when the adapter is set during OnCreate
+		protected override void OnAttachedToWindow() { Populate(); }
 		void Populate()
 		{
-			if (m_adapter == null)
+			if (m_adapter == null || !IsAttachedToWindow)
 			{
 				return;
 			}
@@ -426,12 +430,21 @@ namespace Android.Support.V4.View
 		}
 		public event EventHandler<PageSelectedEventArgs> PageSelected;
 		public void SetOnPageChangeListener(IOnPageChangeListener listener) { m_listeners.Clear(); if (listener != null) m_listeners.Add(listener); }
+		/// <summary>The first layout after the adapter is set scrolls to the current page, telling the listeners it is scrolled to.</summary>
 		protected override void OnLayout(bool changed, int l, int t, int r, int b)
 		{
 			for (var i = 0; i < ChildCount; i++)
 			{
 				var c = GetChildAt(i);
 				c.Layout(0, 0, r - l, b - t);
+			}
+			if (m_firstLayout && m_adapter != null && m_adapter.Count > 0)
+			{
+				m_firstLayout = false;
+				foreach (var listener in m_listeners.ToList())
+				{
+					listener.OnPageScrolled(m_current, 0, 0);
+				}
 			}
 		}
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)

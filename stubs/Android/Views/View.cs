@@ -374,7 +374,7 @@ namespace Android.Views
 		public bool CallOnClick() { return PerformClick(); }
 
 		/// <summary>A tap from the launcher (stand-in only): the activity hears of the interaction, then a down and an up at the view's centre go
-		/// through DispatchTouchEvent; a tap that no view takes inside an adapter view is an item click, as it would be on a device.</summary>
+		/// through DispatchTouchEvent; a tap that no view takes goes to the parents in turn, as it would on a device: inside an adapter view it is an item click.</summary>
 		public bool DeliverTap()
 		{
 			(Context as Android.App.Activity)?.OnUserInteraction();
@@ -388,12 +388,22 @@ namespace Android.Views
 					var position = list.IndexOfChild(v);
 					handled = list.PerformItemClick(v, position, list.GetItemIdAtPosition(position));
 				}
+				else
+				{
+					handled = p.TouchSelf(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0));
+					handled |= p.TouchSelf(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x, y, 0));
+				}
 			}
 			return handled;
 		}
 
 		/// <summary>Touch listeners first, then OnTouchEvent; a clickable, enabled view clicks on the up that follows a down on it.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent e)
+		{
+			return TouchSelf(e);
+		}
+
+		bool TouchSelf(MotionEvent e)
 		{
 			if (m_enabled && m_touchListener != null && m_touchListener.OnTouch(this, e))
 			{
