@@ -65,16 +65,17 @@ namespace Consortium.Client.Droid
 
         private bool ShowFragment(ConsortiumViewRequest request, Type viewType)
         {
-            if (request.ShowType == ViewShowType.Modal)
-            {
-                StartActivity(typeof(ConsortiumModalWrapper), request, viewType);
-                return true;
-            }
-
             var host = ConsortiumApp.CurrentActivity as FragmentActivity;
             if (request.ShowType == ViewShowType.ClearStackAndPush && host != null)
             {
                 host.SupportFragmentManager.PopBackStackImmediate(null, Android.Support.V4.App.FragmentManager.PopBackStackInclusive);
+            }
+
+            // a modal, or a screen pushed on a cleared stack, is an activity of its own: the screen under it resumes when it closes
+            if (request.ShowType == ViewShowType.Modal || request.ShowType == ViewShowType.ClearStackAndPush)
+            {
+                StartActivity(typeof(ConsortiumModalWrapper), request, viewType);
+                return true;
             }
 
             var fragment = (ConsortiumFragment)Activator.CreateInstance(viewType);

@@ -183,7 +183,13 @@ namespace Android.Content.Res
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) { return new TypedArray(Resources, attrs, set, null); }
 		}
 
-		public Color GetColor(int id) { return Color.Parse(Value("color", id)); }
+		/// <summary>The platform's own colours (android.R.color), which no app file holds.</summary>
+		static readonly Dictionary<int, string> s_platformColors = new Dictionary<int, string>
+		{
+			{ Android.Resource.Color.Transparent, "#00000000" }, { Android.Resource.Color.HoloBlueDark, "#ff0099cc" }, { Android.Resource.Color.DarkerGray, "#ffaaaaaa" },
+		};
+
+		public Color GetColor(int id) { return Color.Parse(s_platformColors.TryGetValue(id, out var platform) ? platform : Value("color", id)); }
 		public Drawable GetDrawable(int id) { return Drawable.FromResource(this, id); }
 		public global::System.IO.Stream OpenRawResource(int id)
 		{
