@@ -26,6 +26,7 @@ namespace KidsWishlist.Launcher
 
 		private readonly TextWriter m_output;
 		private BackEndServers m_servers;
+		private int m_externalShown;
 
 		public Device(TextWriter output)
 		{
@@ -183,7 +184,7 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Prints what is shown: each window's views with their class, id name, text, visibility and state.
+		/// Prints what is shown: each window's views with their class, id name, text, visibility and state, then the intents sent to outside apps since the last show.
 		/// </summary>
 		public void Show()
 		{
@@ -198,6 +199,13 @@ namespace KidsWishlist.Launcher
 			if (!any)
 			{
 				m_output.WriteLine("(no screen)");
+			}
+
+			// what went to an outside app (browser, mail ...) since the last show
+			for (; m_externalShown < ActivityStack.ExternalIntents.Count; m_externalShown++)
+			{
+				var intent = ActivityStack.ExternalIntents[m_externalShown];
+				m_output.WriteLine("outside app: " + intent.Action + " " + intent.Data);
 			}
 		}
 
@@ -269,8 +277,18 @@ namespace KidsWishlist.Launcher
 			}
 		}
 
+		/// <summary>
+		/// Types the text into a text field; on a seek bar, drags it to that progress.
+		/// </summary>
 		private void Type(string id, string text)
 		{
+			var seekBar = Find(id, 0) as SeekBar;
+			if (seekBar != null)
+			{
+				seekBar.SetProgressFromUser(int.Parse(text));
+				return;
+			}
+
 			var view = Find(id, 0) as TextView;
 			if (view == null)
 			{
