@@ -20,7 +20,7 @@ using Java.Lang;
 namespace Mirelor.KidsWishlist.Droid
 {
 	[Activity (Label = "$(Name}", Theme="@style/KWLTheme")]			
-	public class MoodboardView : KWLViewBase, ICapturableView, ICapturableDrawingView
+	public class MoodboardView : KWLNavViewBase, ICapturableView, ICapturableDrawingView
 	{
 		private DrawingControl 				m_drawing;
 		private CollectionControl			m_colorCollection;
