@@ -216,7 +216,8 @@ namespace KidsWishlist.Tests
 			var over = Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Last());
 			((DroidChildViewModel)child.ViewModel).Show<DroidPageViewModel>(ViewShowType.ClearStackAndPush);
 			Pump();
-			Assert.NotSame(over, Assert.IsType<DroidPageView>(child.SupportFragmentManager.Fragments.Single()));
+			Assert.DoesNotContain(over, child.SupportFragmentManager.Fragments);
+			Assert.IsType<DroidPageView>(Assert.IsType<ConsortiumModalWrapper>(ActivityStack.Current).SupportFragmentManager.Fragments.Single());
 
 			vm.Show<DroidPageViewModel>(null, ViewShowType.Modal);
 			Pump();
