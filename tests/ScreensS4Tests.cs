@@ -29,5 +29,24 @@ namespace KidsWishlist.Tests
 				Directory.Delete(data, true);
 			}
 		}
+
+		[Fact]
+		public void SelfieGameDoneSavesTheStickersAndReturns()
+		{
+			var data = Path.Combine(Path.GetTempPath(), "kwl-s4-" + Path.GetRandomFileName());
+			try
+			{
+				var output = LauncherTests.Launch(data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 2000\n"
+					+ "tap NavProfileButton\nwait 2000\nshow\ntap btn_done\nwait 2000\nshow\nquit\n");
+				var game = output.Substring(output.IndexOf("\nscreen SelfieGameView"));
+				Assert.Contains("\nscreen CategoriesView", game);
+				Assert.Single(Directory.GetFiles(Path.Combine(data, "Documents", "SelfieStickers")));
+			}
+			finally
+			{
+				Directory.Delete(data, true);
+			}
+		}
 	}
 }
