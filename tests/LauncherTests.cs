@@ -25,18 +25,22 @@ namespace KidsWishlist.Tests
 		}
 
 		[Fact]
-		public void StartShowsOnboardingOnFirstRunThenTheSavedWishlists()
+		public void StartPlaysTheIntroThenOnboardingOnFirstRunAndLetsTheSavedWishlistsSkipIt()
 		{
 			var data = Path.Combine(Path.GetTempPath(), "kwl-device-" + Path.GetRandomFileName());
 			try
 			{
-				var first = Launch(data, "show\ntap OnboardingNext\nshow\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+				var first = Launch(data, "show\nwait 1500\nshow\ntap OnboardingNext\nshow\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
 					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 500\nquit\n");
-				Assert.StartsWith("\nscreen OnBoardingView", first.Substring(first.IndexOf("\nscreen ")));
+				var home = first.Substring(first.IndexOf("\nscreen "));
+				Assert.StartsWith("\nscreen HomeView", home);
+				Assert.Contains("#HomeSkipButton disabled\n", home);
+				Assert.Contains("\nplaying music.mp3 (looping)\n", home);
+				Assert.StartsWith("\nscreen OnBoardingView", home.Substring(home.IndexOf("\nscreen ", 1)));
 				Assert.Contains("#OnboardingPrevious \"BACK\"\n", first);
 				Assert.DoesNotContain("error:", first);
 
-				var second = Launch(data, "show\nquit\n");
+				var second = Launch(data, "tap HomeSkipButton\nshow\nquit\n");
 				Assert.Contains("screen ListSelectView", second);
 				Assert.Contains("#ListName \"Anna\"", second);
 			}

@@ -40,7 +40,7 @@ namespace KidsWishlist.Tests
 		[Fact]
 		public void OnboardingGoesBackAPageReachesTheParentalGateAndPrefetchesTheCatalogue()
 		{
-			var output = LauncherTests.Launch(m_data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingPrevious\nshow\ntap OnboardingNext\ntap frameLayout_button_settings\nshow\nquit\n");
+			var output = LauncherTests.Launch(m_data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingPrevious\nshow\ntap OnboardingNext\ntap frameLayout_button_settings\nshow\nquit\n");
 
 			var pages = output.Substring(0, output.IndexOf("ParentalQuestion"));
 			Assert.Matches(@"OnBoardingCell\s+LinearLayout\s+ImageControl #Image \[onboarding_selfie\]", pages);
@@ -54,11 +54,11 @@ namespace KidsWishlist.Tests
 		{
 			SavedLists(Enumerable.Range(1, 10).Select(i => "List" + i).ToArray());
 
-			var output = LauncherTests.Launch(m_data, "show\ntap ListSelectCreate\nshow\nquit\n");
+			var output = LauncherTests.Launch(m_data, "wait 1500\nshow\ntap ListSelectCreate\nshow\nquit\n");
 			Assert.True(output.IndexOf("#ListName \"List10\"") < output.IndexOf("#ListName \"List9\""));
 			Assert.Contains("#ErrorMessage \"THERE ARE TOO MANY WISHLISTS", output);
 
-			var play = LauncherTests.Launch(m_data, "tap ListSelectPlay\nwait 1000\nshow\nquit\n");
+			var play = LauncherTests.Launch(m_data, "wait 1500\ntap ListSelectPlay\nwait 1000\nshow\nquit\n");
 			Assert.Contains("screen SelfieGameView", play);
 			Assert.Contains("#NavProfileTitle \"List10\"", play);
 		}
@@ -68,7 +68,7 @@ namespace KidsWishlist.Tests
 		{
 			SavedLists("Anna");
 
-			var output = LauncherTests.Launch(m_data, "tap btn_add\ntap CreateHelperMo\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntap btn_done\nshow\n"
+			var output = LauncherTests.Launch(m_data, "wait 1500\ntap btn_add\ntap CreateHelperMo\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntap btn_done\nshow\n"
 				+ "type ChrisName Bo\ntap btn_done\nwait 1500\nshow\nquit\n");
 
 			var refused = output.Substring(0, output.LastIndexOf("\nscreen "));

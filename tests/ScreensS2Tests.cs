@@ -7,7 +7,7 @@ namespace KidsWishlist.Tests
 	/// <summary>The catalogue's screens (categories, products, product, error) from the start command, on a new list under a £10 limit.</summary>
 	public class ScreensS2Tests
 	{
-		const string NewList = "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\ntap CreateHelperGil\ntap btn_done\n"
+		const string NewList = "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\ntap CreateHelperGil\ntap btn_done\n"
 			+ "tap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 3000\n";
 
 		static string Run(string commands, Action<string> check, int itemLimit = 20)

@@ -14,7 +14,7 @@ namespace KidsWishlist.Tests
 			var data = Path.Combine(Path.GetTempPath(), "kwl-s3-" + Path.GetRandomFileName());
 			try
 			{
-				var output = LauncherTests.Launch(data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+				var output = LauncherTests.Launch(data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
 					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 1500\n"
 					+ "tap btn_wishlist\nwait 3000\ntap MoodboardColours\nwait 1000\nshow\ntap btn_done\nwait 1000\nshow\nquit\n");
 				var board = output.Substring(output.IndexOf("\nscreen "));
@@ -39,7 +39,7 @@ namespace KidsWishlist.Tests
 			{
 				Directory.CreateDirectory(Path.Combine(data, "files", "Settings"));
 				File.WriteAllText(Path.Combine(data, "files", "Settings", "settings..json"), "{\"PriceLimit\":251,\"ItemLimit\":20,\"SendMail\":\"mum@example.com\"}");
-				var output = LauncherTests.Launch(data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+				var output = LauncherTests.Launch(data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
 					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 2000\n"
 					+ "tap CategoryName 1\nwait 2000\ntap ProductName\nwait 2000\ntap ProductAdd\nwait 1500\ntap btn_wishlist\nwait 3000\n"
 					+ "tap btn_done\nwait 1500\ntap click_area\nwait 4000\nshow\nquit\n");

@@ -13,11 +13,11 @@ namespace KidsWishlist.Tests
 			var data = Path.Combine(Path.GetTempPath(), "kwl-s4-" + Path.GetRandomFileName());
 			try
 			{
-				LauncherTests.Launch(data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+				LauncherTests.Launch(data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
 					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 500\nquit\n");
 
 				// every sum is 10..99, so 00 is always wrong
-				var output = LauncherTests.Launch(data, "tap btn_settings\nwait 300\nshow\ntap ParentalKey0\ntap ParentalKey0\nwait 800\nshow\nquit\n");
+				var output = LauncherTests.Launch(data, "wait 1500\ntap btn_settings\nwait 300\nshow\ntap ParentalKey0\ntap ParentalKey0\nwait 800\nshow\nquit\n");
 				Assert.Contains("screen ConsortiumModalWrapper", output);
 				var sums = Regex.Matches(output, "#ParentalQuestion \"([^\"]+)\"");
 				Assert.Equal(2, sums.Count);
@@ -36,7 +36,7 @@ namespace KidsWishlist.Tests
 			var data = Path.Combine(Path.GetTempPath(), "kwl-s4-" + Path.GetRandomFileName());
 			try
 			{
-				var output = LauncherTests.Launch(data, "tap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
+				var output = LauncherTests.Launch(data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
 					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 2000\n"
 					+ "tap NavProfileButton\nwait 2000\nshow\ntap btn_done\nwait 2000\nshow\nquit\n");
 				var game = output.Substring(output.IndexOf("\nscreen SelfieGameView"));

@@ -184,7 +184,7 @@ namespace KidsWishlist.Launcher
 		}
 
 		/// <summary>
-		/// Prints what is shown: each window's views with their class, id name, text, visibility and state, then the intents sent to outside apps since the last show.
+		/// Prints what is shown: each window's views with their class, id name, text, visibility and state, then the sounds playing and the intents sent to outside apps since the last show.
 		/// </summary>
 		public void Show()
 		{
@@ -199,6 +199,12 @@ namespace KidsWishlist.Launcher
 			if (!any)
 			{
 				m_output.WriteLine("(no screen)");
+			}
+
+			// what the speaker plays now (a looping player is music)
+			foreach (var player in Android.Media.MediaPlayer.Playing.ToList())
+			{
+				m_output.WriteLine("playing " + Path.GetFileName(player.DataSource) + (player.Looping ? " (looping)" : string.Empty));
 			}
 
 			// what went to an outside app (browser, mail ...) since the last show

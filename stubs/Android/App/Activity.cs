@@ -249,7 +249,7 @@ namespace Android.App
 			OnPostCreate(state);
 			Window.DecorView.DispatchAttached(true);
 		}
-		internal void PerformStart() { if (!m_started) { m_started = true; OnStart(); DispatchFragments(f => f.PerformStart()); } }
+		internal void PerformStart() { if (!m_started) { m_started = true; OnStart(); DispatchFragments(f => f.PerformStart()); Window.DecorView.DispatchWindowVisibility(ViewStates.Visible); } }
 		internal void PerformRestart() { if (!m_started) { OnRestart(); PerformStart(); } }
 		internal void PerformResume()
 		{
@@ -264,7 +264,7 @@ namespace Android.App
 			OnWindowFocusChanged(true);
 		}
 		internal void PerformPause() { if (m_resumed) { m_resumed = false; DispatchFragments(f => f.PerformPause()); OnPause(); OnWindowFocusChanged(false); } }
-		internal void PerformStop() { if (m_started) { m_started = false; DispatchFragments(f => f.PerformStop()); OnStop(); } }
+		internal void PerformStop() { if (m_started) { m_started = false; DispatchFragments(f => f.PerformStop()); OnStop(); Window.DecorView.DispatchWindowVisibility(ViewStates.Gone); } }
 		internal virtual void DispatchFragments(Action<Android.Support.V4.App.Fragment> action) { }
 		internal void DeliverResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
 

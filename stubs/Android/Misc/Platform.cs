@@ -438,7 +438,7 @@ namespace Android.Media
 				throw new Java.Lang.IllegalStateException("start called in state idle");
 			}
 			IsPlaying = true;
-			lock (Playing) Playing.Add(this);
+			lock (Playing) if (!Playing.Contains(this)) Playing.Add(this);
 			if (!Looping)
 			{
 				Looper.MainLooper.Post(() =>
@@ -455,8 +455,8 @@ namespace Android.Media
 		void Stopped() { IsPlaying = false; lock (Playing) Playing.Remove(this); }
 		public void Pause() { Stopped(); }
 		public void Stop() { Stopped(); IsPrepared = false; }
-		public void Reset() { Stopped(); IsPrepared = false; DataSource = null; }
-		public void Release() { Reset(); Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
+		public void Reset() { Stopped(); IsPrepared = false; DataSource = null; Looper.MainLooper.Remove((a, t) => ReferenceEquals(t, this)); }
+		public void Release() { Reset(); }
 		public interface IOnPreparedListener : IJavaObject { void OnPrepared(MediaPlayer mp); }
 		public interface IOnCompletionListener : IJavaObject { void OnCompletion(MediaPlayer mp); }
 		public interface IOnErrorListener : IJavaObject { bool OnError(MediaPlayer mp, MediaError what, int extra); }

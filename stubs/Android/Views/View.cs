@@ -163,6 +163,18 @@ namespace Android.Views
 
 		protected virtual void OnAttachedToWindow() { }
 		protected virtual void OnDetachedFromWindow() { }
+		internal void DispatchWindowVisibility(ViewStates visibility)
+		{
+			OnWindowVisibilityChanged(visibility);
+			if (this is ViewGroup g)
+			{
+				foreach (var c in g.Children.ToList())
+				{
+					c.DispatchWindowVisibility(visibility);
+				}
+			}
+		}
+		protected virtual void OnWindowVisibilityChanged(ViewStates visibility) { }
 		protected virtual void OnFinishInflate() { }
 		internal void FinishInflate() { OnFinishInflate(); }
 		public event EventHandler ViewAttachedToWindow;

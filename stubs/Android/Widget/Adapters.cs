@@ -331,6 +331,7 @@ namespace Android.Widget
 	public class VideoView : SurfaceView, MediaController.IMediaPlayerControl
 	{
 		Android.Media.MediaPlayer.IOnCompletionListener m_completion;
+		object m_playback;
 		public VideoView(Context context) : base(context) { }
 		public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public VideoView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
@@ -339,7 +340,8 @@ namespace Android.Widget
 		public MediaController MediaController { get; private set; }
 		public bool IsPlaying { get; private set; }
 		public int CurrentPosition { get; private set; }
-		public int Duration { get { return 0; } }
+		/// <summary>The video's length as its file's movie header gives it (0 when there is none).</summary>
+		public int Duration { get; private set; }
 		public event EventHandler Prepared;
 		public event EventHandler Completion;
 		public event EventHandler<Android.Media.MediaPlayer.ErrorEventArgs> Error;
@@ -349,24 +351,79 @@ namespace Android.Widget
 		public void SetOnCompletionListener(Android.Media.MediaPlayer.IOnCompletionListener l) { m_completion = l; }
 		void Prepare()
 		{
+			Duration = ReadDuration(VideoPath ?? VideoUri?.ToString());
+			CurrentPosition = 0;
 			Android.OS.Looper.MainLooper.Post(() =>
 			{
 				Prepared?.Invoke(this, EventArgs.Empty);
 			}, 0, this);
 		}
+
+		/// <summary>An android.resource://package/raw/name path is the app's Resources/raw/name.*; a plain path is a file.</summary>
+		static int ReadDuration(string path)
+		{
+			const string scheme = "android.resource://";
+			if (path != null && path.StartsWith(scheme))
+			{
+				var parts = path.Substring(scheme.Length).Split('/');
+				var folder = System.IO.Path.Combine(Android.App.Application.ResourceRoot, "Resources", parts[1]);
+				path = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder, parts[2] + ".*").FirstOrDefault() : null;
+			}
+			if (path == null || !System.IO.File.Exists(path))
+			{
+				return 0;
+			}
+
+			// an MP4 'mvhd' box: version, flags, creation and modification times, then the time scale and the duration
+			var bytes = System.IO.File.ReadAllBytes(path);
+			for (var i = 0; i + 32 <= bytes.Length; i++)
+			{
+				if (bytes[i] == 'm' && bytes[i + 1] == 'v' && bytes[i + 2] == 'h' && bytes[i + 3] == 'd')
+				{
+					var wide = bytes[i + 4] == 1;
+					var at = i + (wide ? 24 : 16);
+					long scale = ReadBigEndian(bytes, at, 4), length = ReadBigEndian(bytes, at + 4, wide ? 8 : 4);
+					return scale == 0 ? 0 : (int)(length * 1000 / scale);
+				}
+			}
+			return 0;
+		}
+
+		static long ReadBigEndian(byte[] bytes, int at, int count)
+		{
+			long value = 0;
+			for (var i = 0; i < count && at + i < bytes.Length; i++)
+			{
+				value = (value << 8) | bytes[at + i];
+			}
+			return value;
+		}
+
+		/// <summary>Plays for the rest of the video's length, then completes.</summary>
 		public void Start()
 		{
 			IsPlaying = true;
+			var playback = m_playback = new object();
 			Android.OS.Looper.MainLooper.Post(() =>
 			{
-				if (!IsPlaying)
+				if (!IsPlaying || playback != m_playback)
 				{
 					return;
 				}
 				IsPlaying = false;
+				CurrentPosition = Duration;
 				Completion?.Invoke(this, EventArgs.Empty);
 				m_completion?.OnCompletion(null);
-			}, 0, this);
+			}, Math.Max(0, Duration - CurrentPosition), this);
+		}
+
+		/// <summary>As on a device, the video stops when its window is no longer shown (its surface goes).</summary>
+		protected override void OnWindowVisibilityChanged(ViewStates visibility)
+		{
+			if (visibility != ViewStates.Visible)
+			{
+				StopPlayback();
+			}
 		}
 		public void Pause() { IsPlaying = false; }
 		public void Resume() { }
