@@ -220,6 +220,258 @@ namespace Mirelor.KidsWishlist.Droid {
 			// aapt resource value: 0x7f13001d
 			public static int yellowstar = 2131951645;
 			
+			// aapt resource value: 0x7f13001e
+			public static int sticker_baubale = 2131951646;
+			
+			// aapt resource value: 0x7f13001f
+			public static int sticker_baubale2 = 2131951647;
+			
+			// aapt resource value: 0x7f130020
+			public static int sticker_baubale2_disabled = 2131951648;
+			
+			// aapt resource value: 0x7f130021
+			public static int sticker_baubale_disabled = 2131951649;
+			
+			// aapt resource value: 0x7f130022
+			public static int sticker_carrot_nose = 2131951650;
+			
+			// aapt resource value: 0x7f130023
+			public static int sticker_carrot_nose_disabled = 2131951651;
+			
+			// aapt resource value: 0x7f130024
+			public static int sticker_crown = 2131951652;
+			
+			// aapt resource value: 0x7f130025
+			public static int sticker_crown_disabled = 2131951653;
+			
+			// aapt resource value: 0x7f130026
+			public static int sticker_eyes_fly = 2131951654;
+			
+			// aapt resource value: 0x7f130027
+			public static int sticker_eyes_fly_disabled = 2131951655;
+			
+			// aapt resource value: 0x7f130028
+			public static int sticker_eyes_gill = 2131951656;
+			
+			// aapt resource value: 0x7f130029
+			public static int sticker_eyes_gill_disabled = 2131951657;
+			
+			// aapt resource value: 0x7f13002a
+			public static int sticker_eyes_mo = 2131951658;
+			
+			// aapt resource value: 0x7f13002b
+			public static int sticker_eyes_mo_disabled = 2131951659;
+			
+			// aapt resource value: 0x7f13002c
+			public static int sticker_eyes_squidge = 2131951660;
+			
+			// aapt resource value: 0x7f13002d
+			public static int sticker_eyes_squidge_disabled = 2131951661;
+			
+			// aapt resource value: 0x7f13002e
+			public static int sticker_eyes_stik = 2131951662;
+			
+			// aapt resource value: 0x7f13002f
+			public static int sticker_eyes_stik_disabled = 2131951663;
+			
+			// aapt resource value: 0x7f130030
+			public static int sticker_glitter_snowflake = 2131951664;
+			
+			// aapt resource value: 0x7f130031
+			public static int sticker_glitter_snowflake_disabled = 2131951665;
+			
+			// aapt resource value: 0x7f130032
+			public static int sticker_glitter_star = 2131951666;
+			
+			// aapt resource value: 0x7f130033
+			public static int sticker_glitter_star_disabled = 2131951667;
+			
+			// aapt resource value: 0x7f130034
+			public static int sticker_halo = 2131951668;
+			
+			// aapt resource value: 0x7f130035
+			public static int sticker_halo_disabled = 2131951669;
+			
+			// aapt resource value: 0x7f130036
+			public static int sticker_large_baubale = 2131951670;
+			
+			// aapt resource value: 0x7f130037
+			public static int sticker_large_baubale2 = 2131951671;
+			
+			// aapt resource value: 0x7f130038
+			public static int sticker_large_carrot_nose = 2131951672;
+			
+			// aapt resource value: 0x7f130039
+			public static int sticker_large_crown = 2131951673;
+			
+			// aapt resource value: 0x7f13003a
+			public static int sticker_large_eyes_fly = 2131951674;
+			
+			// aapt resource value: 0x7f13003b
+			public static int sticker_large_eyes_gill = 2131951675;
+			
+			// aapt resource value: 0x7f13003c
+			public static int sticker_large_eyes_mo = 2131951676;
+			
+			// aapt resource value: 0x7f13003d
+			public static int sticker_large_eyes_squidge = 2131951677;
+			
+			// aapt resource value: 0x7f13003e
+			public static int sticker_large_eyes_stik = 2131951678;
+			
+			// aapt resource value: 0x7f13003f
+			public static int sticker_large_glitter_snowflake = 2131951679;
+			
+			// aapt resource value: 0x7f130040
+			public static int sticker_large_glitter_star = 2131951680;
+			
+			// aapt resource value: 0x7f130041
+			public static int sticker_large_halo = 2131951681;
+			
+			// aapt resource value: 0x7f130042
+			public static int sticker_large_mo_earmuffs = 2131951682;
+			
+			// aapt resource value: 0x7f130043
+			public static int sticker_large_moustache_dark = 2131951683;
+			
+			// aapt resource value: 0x7f130044
+			public static int sticker_large_moustache_white = 2131951684;
+			
+			// aapt resource value: 0x7f130045
+			public static int sticker_large_necklace = 2131951685;
+			
+			// aapt resource value: 0x7f130046
+			public static int sticker_large_red_nose = 2131951686;
+			
+			// aapt resource value: 0x7f130047
+			public static int sticker_large_ribbon_bow = 2131951687;
+			
+			// aapt resource value: 0x7f130048
+			public static int sticker_large_santa_beard = 2131951688;
+			
+			// aapt resource value: 0x7f130049
+			public static int sticker_large_santa_hat = 2131951689;
+			
+			// aapt resource value: 0x7f13004a
+			public static int sticker_large_snowball_splat = 2131951690;
+			
+			// aapt resource value: 0x7f13004b
+			public static int sticker_large_squidge_antlers = 2131951691;
+			
+			// aapt resource value: 0x7f13004c
+			public static int sticker_large_star = 2131951692;
+			
+			// aapt resource value: 0x7f13004d
+			public static int sticker_large_star_sunglasses = 2131951693;
+			
+			// aapt resource value: 0x7f13004e
+			public static int sticker_large_stik_scarf = 2131951694;
+			
+			// aapt resource value: 0x7f13004f
+			public static int sticker_large_tongue = 2131951695;
+			
+			// aapt resource value: 0x7f130050
+			public static int sticker_mo_earmuffs = 2131951696;
+			
+			// aapt resource value: 0x7f130051
+			public static int sticker_mo_earmuffs_disabled = 2131951697;
+			
+			// aapt resource value: 0x7f130052
+			public static int sticker_moustache_dark = 2131951698;
+			
+			// aapt resource value: 0x7f130053
+			public static int sticker_moustache_dark_disabled = 2131951699;
+			
+			// aapt resource value: 0x7f130054
+			public static int sticker_moustache_white = 2131951700;
+			
+			// aapt resource value: 0x7f130055
+			public static int sticker_moustache_white_disabled = 2131951701;
+			
+			// aapt resource value: 0x7f130056
+			public static int sticker_necklace = 2131951702;
+			
+			// aapt resource value: 0x7f130057
+			public static int sticker_necklace_disabled = 2131951703;
+			
+			// aapt resource value: 0x7f130058
+			public static int sticker_red_nose = 2131951704;
+			
+			// aapt resource value: 0x7f130059
+			public static int sticker_red_nose_disabled = 2131951705;
+			
+			// aapt resource value: 0x7f13005a
+			public static int sticker_ribbon_bow = 2131951706;
+			
+			// aapt resource value: 0x7f13005b
+			public static int sticker_ribbon_bow_disabled = 2131951707;
+			
+			// aapt resource value: 0x7f13005c
+			public static int sticker_santa_beard = 2131951708;
+			
+			// aapt resource value: 0x7f13005d
+			public static int sticker_santa_beard_disabled = 2131951709;
+			
+			// aapt resource value: 0x7f13005e
+			public static int sticker_santa_hat = 2131951710;
+			
+			// aapt resource value: 0x7f13005f
+			public static int sticker_santa_hat_disabled = 2131951711;
+			
+			// aapt resource value: 0x7f130060
+			public static int sticker_snowball_splat = 2131951712;
+			
+			// aapt resource value: 0x7f130061
+			public static int sticker_snowball_splat_disabled = 2131951713;
+			
+			// aapt resource value: 0x7f130062
+			public static int sticker_squidge_antlers = 2131951714;
+			
+			// aapt resource value: 0x7f130063
+			public static int sticker_squidge_antlers_disabled = 2131951715;
+			
+			// aapt resource value: 0x7f130064
+			public static int sticker_star = 2131951716;
+			
+			// aapt resource value: 0x7f130065
+			public static int sticker_star_disabled = 2131951717;
+			
+			// aapt resource value: 0x7f130066
+			public static int sticker_star_sunglasses = 2131951718;
+			
+			// aapt resource value: 0x7f130067
+			public static int sticker_star_sunglasses_disabled = 2131951719;
+			
+			// aapt resource value: 0x7f130068
+			public static int sticker_stik_scarf = 2131951720;
+			
+			// aapt resource value: 0x7f130069
+			public static int sticker_stik_scarf_disabled = 2131951721;
+			
+			// aapt resource value: 0x7f13006a
+			public static int sticker_tongue = 2131951722;
+			
+			// aapt resource value: 0x7f13006b
+			public static int sticker_tongue_disabled = 2131951723;
+			
+			// aapt resource value: 0x7f13006c
+			public static int toolbar1_headwear_active = 2131951724;
+			
+			// aapt resource value: 0x7f13006d
+			public static int toolbar1_headwear_inactive = 2131951725;
+			
+			// aapt resource value: 0x7f13006e
+			public static int toolbar2_facewear_active = 2131951726;
+			
+			// aapt resource value: 0x7f13006f
+			public static int toolbar2_facewear_inactive = 2131951727;
+			
+			// aapt resource value: 0x7f130070
+			public static int toolbar3_decoration_active = 2131951728;
+			
+			// aapt resource value: 0x7f130071
+			public static int toolbar3_decoration_inactive = 2131951729;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

@@ -1,5 +1,5 @@
 // Stand-in for the device: starts the back-end stand-ins (stubs/Servers), creates the app's [Application] and runs its OnCreate,
-// starts the [Activity(MainLauncher = true)] class, pumps the UI loop, and shows, taps, types and goes back as a user would.
+// starts the [Activity(MainLauncher = true)] class, pumps the UI loop, and shows, taps, drags, types and goes back as a user would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,6 +66,9 @@ namespace KidsWishlist.Launcher
 			// as on the device, the app's personal folder (System.Environment.SpecialFolder.Personal, $HOME/Documents) lies in the device's storage
 			Directory.CreateDirectory(Path.Combine(Application.DataRoot, "Documents"));
 			System.Environment.SetEnvironmentVariable("HOME", Application.DataRoot);
+
+			// and its shared storage holds the public folders the system makes (the album's pictures)
+			Directory.CreateDirectory(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath);
 
 			var root = FindRoot(AppContext.BaseDirectory);
 			foreach (var folder in s_libraryFolders)
@@ -142,6 +145,11 @@ namespace KidsWishlist.Launcher
 						Tap(parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? int.Parse(parts[2]) : 0);
 						break;
 
+					case "drag":
+						var by = parts[2].Split(' ');
+						Drag(parts[1], int.Parse(by[0]), int.Parse(by[1]));
+						break;
+
 					case "type":
 						Type(parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : string.Empty);
 						break;
@@ -158,7 +166,7 @@ namespace KidsWishlist.Launcher
 						return false;
 
 					default:
-						m_output.WriteLine("unknown command: " + parts[0] + " (show, tap ID [N], type ID TEXT, back, wait MS, quit)");
+						m_output.WriteLine("unknown command: " + parts[0] + " (show, tap ID [N], drag ID DX DY, type ID TEXT, back, wait MS, quit)");
 						break;
 				}
 			}
@@ -289,6 +297,64 @@ namespace KidsWishlist.Launcher
 			}
 
 			m_output.WriteLine("nothing takes the tap on " + id);
+		}
+
+		/// <summary>
+		/// Drags the first shown view with that id name (or image) by DX, DY pixels, as a finger would: a down at its centre, a move and an up.
+		/// As on a device, a parent that intercepts the down (nearest the window first) takes the whole gesture; else the view does.
+		/// </summary>
+		private void Drag(string id, int dx, int dy)
+		{
+			var target = Find(id, 0);
+			var at = new int[2];
+			target.GetLocationOnScreen(at);
+			float x = at[0] + target.Width / 2f, y = at[1] + target.Height / 2f;
+
+			var parents = new List<ViewGroup>();
+			for (var parent = target.Parent as ViewGroup; parent != null; parent = parent.Parent as ViewGroup)
+			{
+				parents.Insert(0, parent);
+			}
+			var interceptor = parents.FirstOrDefault(p => p.OnInterceptTouchEvent(At(p, MotionEventActions.Down, x, y)));
+			var taker = (View)interceptor;
+			if (interceptor != null)
+			{
+				interceptor.OnTouchEvent(At(interceptor, MotionEventActions.Down, x, y));
+			}
+			for (var view = target; taker == null && view != null; view = view.Parent as View)
+			{
+				taker = view.DispatchTouchEvent(At(view, MotionEventActions.Down, x, y)) ? view : null;
+			}
+			if (taker == null)
+			{
+				m_output.WriteLine("nothing takes the drag on " + id);
+				return;
+			}
+
+			foreach (var action in new[] { MotionEventActions.Move, MotionEventActions.Up })
+			{
+				var e = At(taker, action, x + dx, y + dy);
+				if (taker == interceptor)
+				{
+					taker.OnTouchEvent(e);
+				}
+				else
+				{
+					taker.DispatchTouchEvent(e);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A touch at a point of the screen, in the view's own coordinates (its raw coordinates stay the screen's).
+		/// </summary>
+		private static MotionEvent At(View view, MotionEventActions action, float x, float y)
+		{
+			var at = new int[2];
+			view.GetLocationOnScreen(at);
+			var e = MotionEvent.Obtain(0, 0, action, x, y, 0);
+			e.OffsetLocation(-at[0], -at[1]);
+			return e;
 		}
 
 		/// <summary>
