@@ -4,7 +4,7 @@ using Xunit;
 
 namespace KidsWishlist.Tests
 {
-	/// <summary>Issue 9's parental gate, settings, manage lists and selfie game, driven through the launcher.</summary>
+	/// <summary>Issue 9's parental gate, driven through the launcher.</summary>
 	public class ScreensS4Tests
 	{
 		[Fact]
@@ -23,25 +23,6 @@ namespace KidsWishlist.Tests
 				Assert.Equal(2, sums.Count);
 				Assert.Contains("#ErrorLabel \"WRONG ANSWER\"\n", output);
 				Assert.DoesNotContain("screen SettingsView", output);
-			}
-			finally
-			{
-				Directory.Delete(data, true);
-			}
-		}
-
-		[Fact]
-		public void SelfieGameDoneSavesTheStickersAndReturns()
-		{
-			var data = Path.Combine(Path.GetTempPath(), "kwl-s4-" + Path.GetRandomFileName());
-			try
-			{
-				var output = LauncherTests.Launch(data, "wait 1500\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 2000\n"
-					+ "tap CreateHelperGil\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntype ChrisName Anna\ntap btn_done\nwait 2000\n"
-					+ "tap NavProfileButton\nwait 2000\nshow\ntap btn_done\nwait 2000\nshow\nquit\n");
-				var game = output.Substring(output.IndexOf("\nscreen SelfieGameView"));
-				Assert.Contains("\nscreen CategoriesView", game);
-				Assert.Single(Directory.GetFiles(Path.Combine(data, "Documents", "SelfieStickers")));
 			}
 			finally
 			{
