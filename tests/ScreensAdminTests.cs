@@ -81,10 +81,12 @@ namespace KidsWishlist.Tests
 				+ "type SettingsPrice 49\ntype SettingsItems 3\ntap SettingsMusic\ntap SettingsOffers\ntap SettingsFaq\ntap SettingsPrivacy\n"
 				+ "tap SettingsTutorial\nwait 1500\nshow\ntap OnboardingNext\ntap OnboardingNext\ntap OnboardingClose\nwait 1000\nshow\ntap btn_back\nwait 500\n");
 			var screens = ("\n" + output).Split("\nscreen ");
+			Assert.Contains("playing music.mp3", screens[2]);
 			Assert.Contains("#SettingsEmailInvalid \"INVALID E-MAIL\"\n", screens[2]);
 			Assert.StartsWith("OnBoardingView", screens[3]);
 			Assert.StartsWith("SettingsView", screens[4]);
 			Assert.Contains("#SettingsEmailInvalid \"INVALID E-MAIL\" gone", screens[4]);
+			Assert.DoesNotContain("playing music.mp3", screens[4]);
 			Assert.Contains("outside app: android.intent.action.VIEW https://wishlistfiles.example/faq/FAQs.pdf", screens[3]);
 			Assert.Contains("privacyPolicy.htm", screens[3]);
 			Assert.Contains("\"SendMail\":\"mum@example.com\",\"PriceLimit\":50,\"ItemLimit\":8,\"Music\":false",
@@ -94,6 +96,7 @@ namespace KidsWishlist.Tests
 			Assert.Contains("#SettingsEmail \"mum@example.com\"", again);
 			Assert.Contains("#SettingsPriceText \"£50\"", again);
 			Assert.Contains("#SettingsMusic \"MUSIC\" off", again);
+			Assert.DoesNotContain("playing music.mp3", again);
 			Assert.Contains("#SettingsOffers \"NO OFFERS\" on", again);
 		}
 
