@@ -90,12 +90,14 @@ namespace KidsWishlist.Tests
 
 		protected override bool PresentView(ConsortiumViewRequest request, Type viewType)
 		{
-			Last = (TestView)Activator.CreateInstance(viewType);
-			Last.Presenter = this;
-			Last.ViewRequest = request;
-			Last.ViewModel = Register(Last);
-			Last.ViewState = ConsortiumViewState.Opened;
-			Opened(Last);
+			// the view is the last one only once it has its view model (a view model's thread may look at it)
+			var view = (TestView)Activator.CreateInstance(viewType);
+			view.Presenter = this;
+			view.ViewRequest = request;
+			view.ViewModel = Register(view);
+			view.ViewState = ConsortiumViewState.Opened;
+			Last = view;
+			Opened(view);
 			return true;
 		}
 	}
