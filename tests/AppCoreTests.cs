@@ -251,6 +251,9 @@ namespace KidsWishlist.Tests
 			WaitFor(() => products.Products.Count > 0);
 			Assert.Equal("Kite", products.Products.Single().Name);
 			Assert.True(Requests("GET /products?StartIndex=0&Count=1000&CatagoryId=7&CatalogueId=41") > 0);
+
+			// five seconds without a touch make the categories' helper bored
+			WaitFor(() => categories.BoredHelper);
 		}
 
 		[Fact]
