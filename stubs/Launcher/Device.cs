@@ -146,6 +146,11 @@ namespace KidsWishlist.Launcher
 						Type(parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : string.Empty);
 						break;
 
+					case "drag":
+						var by = (parts.Length > 2 ? parts[2] : string.Empty).Split(' ');
+						Drag(parts[1], int.Parse(by[0]), int.Parse(by[1]));
+						break;
+
 					case "back":
 						ActivityStack.Back();
 						break;
@@ -158,7 +163,7 @@ namespace KidsWishlist.Launcher
 						return false;
 
 					default:
-						m_output.WriteLine("unknown command: " + parts[0] + " (show, tap ID [N], type ID TEXT, back, wait MS, quit)");
+						m_output.WriteLine("unknown command: " + parts[0] + " (show, tap ID [N], type ID TEXT, drag ID DX DY, back, wait MS, quit)");
 						break;
 				}
 			}
@@ -289,6 +294,21 @@ namespace KidsWishlist.Launcher
 			}
 
 			m_output.WriteLine("nothing takes the tap on " + id);
+		}
+
+		/// <summary>
+		/// Drags a finger from the centre of the shown view with that id name (or image) by dx, dy: a down, a move and an up given to the top window, as a finger would.
+		/// </summary>
+		private void Drag(string id, float dx, float dy)
+		{
+			var target = Find(id, 0);
+			var at = new int[2];
+			target.GetLocationOnScreen(at);
+			float x = at[0] + target.Width / 2f, y = at[1] + target.Height / 2f;
+			var window = Windows.Last().Value;
+			window.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0));
+			window.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Move, x + dx, y + dy, 0));
+			window.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x + dx, y + dy, 0));
 		}
 
 		/// <summary>

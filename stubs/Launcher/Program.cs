@@ -1,4 +1,4 @@
-// Stand-in for the device: reads the commands (show, tap ID [N], type ID TEXT (on a seek bar: drag to that progress), back, wait MS, quit) a user would give, one a line, from standard input;
+// Stand-in for the device: reads the commands (show, tap ID [N], type ID TEXT (on a seek bar: drag to that progress), drag ID DX DY, back, wait MS, quit) a user would give, one a line, from standard input;
 // ID is a view's id name or the name of the image it shows, N picks among several shown (0 first); a tap the view does not take goes to its parents.
 // Usage: dotnet run --project stubs/Launcher [-- DATA-FOLDER]   (the device's storage; a new folder is a first run)
 using System;

@@ -602,13 +602,21 @@ namespace Android.Views
 		protected virtual LayoutParams GenerateLayoutParams(LayoutParams p) { return p is MarginLayoutParams m ? new MarginLayoutParams(m) : new MarginLayoutParams(p); }
 		protected virtual bool CheckLayoutParams(LayoutParams p) { return p != null; }
 
-		/// <summary>Intercepted touches go to this group; else the topmost visible child under the point gets the event first.</summary>
+		/// <summary>Intercepted touches go to this group; the rest of a gesture goes to the child that took its down, as on a device; else the topmost visible child under the point gets the event first.</summary>
 		public override bool DispatchTouchEvent(MotionEvent e)
 		{
 			if (!m_disallowIntercept && OnInterceptTouchEvent(e))
 			{
+				m_touchTarget = null;
 				return base.DispatchTouchEvent(e);
 			}
+			if (e.ActionMasked != MotionEventActions.Down && m_touchTarget != null && m_touchTarget.m_parent == this)
+			{
+				var moved = MotionEvent.ObtainNoHistory(e);
+				moved.OffsetLocation(ScrollX - m_touchTarget.GetX(), ScrollY - m_touchTarget.GetY());
+				return m_touchTarget.DispatchTouchEvent(moved);
+			}
+			m_touchTarget = null;
 			for (var i = m_children.Count - 1; i >= 0; i--)
 			{
 				var c = m_children[i];
@@ -625,11 +633,13 @@ namespace Android.Views
 				local.OffsetLocation(x - e.GetX(), y - e.GetY());
 				if (c.DispatchTouchEvent(local))
 				{
+					m_touchTarget = e.ActionMasked == MotionEventActions.Down ? c : null;
 					return true;
 				}
 			}
 			return base.DispatchTouchEvent(e);
 		}
+		View m_touchTarget;
 		public virtual bool OnInterceptTouchEvent(MotionEvent ev) { return false; }
 		protected virtual bool DrawChild(Canvas canvas, View child, long drawingTime) { child.Draw(canvas); return false; }
 		protected override void DispatchDraw(Canvas canvas) { foreach (var c in m_children.ToList()) if (c.Visibility == ViewStates.Visible) DrawChild(canvas, c, 0); }
