@@ -1,4 +1,4 @@
-// Stand-in for Android.Graphics Bitmap, BitmapFactory and Canvas, and Android.Graphics.Drawables of Mono.Android: bitmaps keep their size and an ARGB pixel array; PNG/JPEG/GIF files are read for their size; Compress writes a real PNG of the pixels; the canvas records what it is asked to draw.
+// Stand-in for Android.Graphics Bitmap, BitmapFactory and Canvas, and Android.Graphics.Drawables of Mono.Android: bitmaps keep their size and an ARGB pixel array; PNG/JPEG/GIF files are read for their size; Compress writes a real PNG of the pixels; the canvas records what it is asked to draw and fills the circles it draws into its bitmap.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,6 +59,19 @@ namespace Android.Graphics
 		}
 		public int GetPixel(int x, int y) { return m_pixels == null ? 0 : m_pixels[y * Width + x]; }
 		public void EraseColor(int color) { Array.Fill(Pixels, color); }
+		internal void FillCircle(float cx, float cy, float radius, int color)
+		{
+			for (var y = Math.Max(0, (int)(cy - radius)); y <= Math.Min(Height - 1, (int)(cy + radius)); y++)
+			{
+				for (var x = Math.Max(0, (int)(cx - radius)); x <= Math.Min(Width - 1, (int)(cx + radius)); x++)
+				{
+					if ((x - cx) * (x - cx) + (y - cy) * (y - cy) <= radius * radius)
+					{
+						Pixels[y * Width + x] = color;
+					}
+				}
+			}
+		}
 		public void EraseColor(Color color) { EraseColor(color.ToArgb()); }
 		public void Recycle() { IsRecycled = true; m_pixels = null; }
 
@@ -189,7 +202,7 @@ namespace Android.Graphics
 		}
 	}
 
-	/// <summary>A canvas: keeps its save stack and matrix, and records each drawing call by name (Calls).</summary>
+	/// <summary>A canvas: keeps its save stack and matrix, and records each drawing call by name (Calls); a circle is filled into its bitmap in the paint's colour.</summary>
 	public class Canvas : Java.Lang.Object
 	{
 		readonly Stack<Matrix> m_saves = new Stack<Matrix>();
@@ -211,7 +224,7 @@ namespace Android.Graphics
 		public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { Record("drawBitmap", bitmap?.Source, dst); }
 		public void DrawRect(Rect rect, Paint paint) { Record("drawRect", rect); }
 		public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { Record("drawRoundRect", rect, rx, ry); }
-		public void DrawCircle(float cx, float cy, float radius, Paint paint) { Record("drawCircle", cx, cy, radius); }
+		public void DrawCircle(float cx, float cy, float radius, Paint paint) { Record("drawCircle", cx, cy, radius); Bitmap?.FillCircle(cx, cy, radius, paint.Color.ToArgb()); }
 		public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { Record("drawLine", x0, y0, x1, y1); }
 		public void DrawTextOnPath(string text, Path path, float hOffset, float vOffset, Paint paint) { Record("drawTextOnPath", text); }
 	}

@@ -288,8 +288,9 @@ namespace Android.Views
 		public ViewPropertyAnimator Alpha(float value) { return Step(() => m_view.Alpha = value); }
 		public ViewPropertyAnimator TranslationX(float value) { return Step(() => m_view.TranslationX = value); }
 		public ViewPropertyAnimator TranslationY(float value) { return Step(() => m_view.TranslationY = value); }
-		public ViewPropertyAnimator TranslationXBy(float value) { return Step(() => m_view.TranslationX += value); }
-		public ViewPropertyAnimator TranslationYBy(float value) { return Step(() => m_view.TranslationY += value); }
+		// as on a device, a By animation runs from the value at the call: two on one property before either ends end at the last one's
+		public ViewPropertyAnimator TranslationXBy(float value) { var from = m_view.TranslationX; return Step(() => m_view.TranslationX = from + value); }
+		public ViewPropertyAnimator TranslationYBy(float value) { var from = m_view.TranslationY; return Step(() => m_view.TranslationY = from + value); }
 		public ViewPropertyAnimator ScaleX(float value) { return Step(() => m_view.ScaleX = value); }
 		public ViewPropertyAnimator ScaleY(float value) { return Step(() => m_view.ScaleY = value); }
 		public ViewPropertyAnimator ScaleXBy(float value) { return Step(() => m_view.ScaleX += value); }

@@ -94,7 +94,7 @@ namespace Android.Widget
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) { return p is MarginLayoutParams m ? new LayoutParams(m) : new LayoutParams(p); }
 		protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) { return p is LayoutParams; }
 
-		/// <summary>Children stacked along the orientation, each at its measured size.</summary>
+		/// <summary>Children stacked along the orientation, each at its measured size and its weight's share of the room left.</summary>
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
 		{
 			int along = 0, across = 0;
@@ -105,6 +105,20 @@ namespace Android.Widget
 				var m = c.LayoutParameters as MarginLayoutParams;
 				along += vertical ? c.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0) : c.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0);
 				across = Math.Max(across, vertical ? c.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0) : c.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0));
+			}
+			// the room an exact size leaves is shared among the children by their weights
+			var spec = vertical ? heightMeasureSpec : widthMeasureSpec;
+			var weighted = Enumerable.Range(0, ChildCount).Select(GetChildAt).Where(c => c.Visibility != ViewStates.Gone && (c.LayoutParameters as LayoutParams)?.Weight > 0).ToList();
+			var room = MeasureSpec.GetSize(spec) - along - (vertical ? PaddingTop + PaddingBottom : PaddingLeft + PaddingRight);
+			if (MeasureSpec.GetMode(spec) == MeasureSpecMode.Exactly && room > 0 && weighted.Count > 0)
+			{
+				var total = weighted.Sum(c => ((LayoutParams)c.LayoutParameters).Weight);
+				foreach (var c in weighted)
+				{
+					var share = (int)(room * ((LayoutParams)c.LayoutParameters).Weight / total);
+					c.Measure(MeasureSpec.MakeMeasureSpec(c.MeasuredWidth + (vertical ? 0 : share), MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(c.MeasuredHeight + (vertical ? share : 0), MeasureSpecMode.Exactly));
+					along += share;
+				}
 			}
 			int w = (vertical ? across : along) + PaddingLeft + PaddingRight, h = (vertical ? along : across) + PaddingTop + PaddingBottom;
 			SetMeasuredDimension(ResolveSize(Math.Max(w, SuggestedMinimumWidth), widthMeasureSpec), ResolveSize(Math.Max(h, SuggestedMinimumHeight), heightMeasureSpec));
