@@ -188,6 +188,7 @@ namespace Mirelor.KidsWishlist.Core
             foreach (TabCellItem colour in ColorItems)
             {
                 colour.Selected = colour == item;
+                BindingManager.UpdateTargets(colour);
             }
             BrushColor = item.TintColor;
         }

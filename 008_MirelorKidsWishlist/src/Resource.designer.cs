@@ -220,6 +220,21 @@ namespace Mirelor.KidsWishlist.Droid {
 			// aapt resource value: 0x7f13001d
 			public static int yellowstar = 2131951645;
 			
+			// aapt resource value: 0x7f13001e
+			public static int colour_swatch = 2131951646;
+			
+			// aapt resource value: 0x7f13001f
+			public static int colour_swatch_selected = 2131951647;
+			
+			// aapt resource value: 0x7f130020
+			public static int sticker_large_star = 2131951648;
+			
+			// aapt resource value: 0x7f130021
+			public static int sticker_star = 2131951649;
+			
+			// aapt resource value: 0x7f130022
+			public static int sticker_star_disabled = 2131951650;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

@@ -37,6 +37,7 @@ namespace Mirelor.KidsWishlist.Droid
 
 		public MoodboardViewModel VM { get { return (MoodboardViewModel)ViewModel; } }
 		public bool ShowColorTab { get { return VM.ShowColourSelect; } set { ToggleToolbarVisibility(m_colorCollection,value); } }
+		public string BrushColor { get { return VM.BrushColor; } set { Drawing.BrushColor = Color.ParseColor(value); } }
 		public bool ShowStickerTab { get { return VM.ShowStickerSelect; } set { ToggleToolbarVisibility (m_stickerRoot, value); m_stickerControl.DragEnabled = value; m_dragControl.DragEnabled = value; } }
 		public System.Collections.IList StickerItems { get { return VM.Stickers; } set { m_stickerControl.Items = value; } }
 		public List<ITransformItem> Objects { get { return VM.Objects; } set { if (value != null) ScheduledTimer.CreateOneShot( TimeSpan.FromMilliseconds(100) , ()=> {
@@ -89,6 +90,7 @@ namespace Mirelor.KidsWishlist.Droid
 				set.Bind(m_colorCollection).For (b=>b.SelectedCommand).To ("OnColorSelect");
 				set.Bind(m_colorCollection).For (b=>b.Items).To (vm => vm.ColorItems);
 				set.Bind(this).For (b=>b.ShowColorTab).To (vm => vm.ShowColourSelect);
+				set.Bind(this).For (b=>b.BrushColor).To (vm => vm.BrushColor);
 			}
 
 			if (m_stickerControl != null) 
