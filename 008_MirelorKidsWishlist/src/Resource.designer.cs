@@ -472,6 +472,12 @@ namespace Mirelor.KidsWishlist.Droid {
 			// aapt resource value: 0x7f130071
 			public static int toolbar3_decoration_inactive = 2131951729;
 			
+			// aapt resource value: 0x7f130072
+			public static int colour_swatch = 2131951730;
+			
+			// aapt resource value: 0x7f130073
+			public static int colour_swatch_selected = 2131951731;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
