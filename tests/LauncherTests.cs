@@ -8,12 +8,18 @@ namespace KidsWishlist.Tests
 	/// <summary>The start command's path: the launcher, on a new device folder, driven through its standard input.</summary>
 	public class LauncherTests
 	{
-		internal static string Launch(string data, string commands)
+		/// <summary>The launcher on that device folder, its standard streams redirected.</summary>
+		internal static Process Start(string data)
 		{
 			var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "KidsWishlist.Launcher.dll"));
 			start.ArgumentList.Add(data);
-			using (var process = Process.Start(start))
+			return Process.Start(start);
+		}
+
+		internal static string Launch(string data, string commands)
+		{
+			using (var process = Start(data))
 			{
 				var errors = process.StandardError.ReadToEndAsync();
 				process.StandardInput.Write(commands);

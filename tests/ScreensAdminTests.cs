@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -20,29 +19,10 @@ namespace KidsWishlist.Tests
 			}
 		}
 
-		/// <summary>A device past onboarding with the given lists, the first the oldest; returns their ids.</summary>
-		private string[] SavedLists(params string[] names)
-		{
-			Directory.CreateDirectory(Path.Combine(m_data, "files", "Settings"));
-			Directory.CreateDirectory(Path.Combine(m_data, "Documents"));
-			File.WriteAllText(Path.Combine(m_data, "files", "Settings", "settings..json"), "{\"OnBoardingShown\":true,\"Music\":true,\"SoundFX\":true,\"PriceLimit\":251,\"ItemLimit\":20}");
-			var ids = new string[names.Length];
-			for (var i = 0; i < names.Length; i++)
-			{
-				ids[i] = Guid.NewGuid().ToString();
-				File.WriteAllText(Path.Combine(m_data, "Documents", ids[i] + "..json"),
-					"{\"Id\":\"" + ids[i] + "\",\"LastModified\":\"2026-01-0" + (i + 1) + "T10:00:00Z\",\"Profile\":{\"Name\":\"" + names[i] + "\",\"Helper\":\"Mo\"}}");
-			}
-			return ids;
-		}
-
 		/// <summary>Runs the launcher: the commands up to the parental gate, then its sum's answer on the keys, then the rest.</summary>
 		private string LaunchThroughGate(string toGate, string afterGate)
 		{
-			var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "KidsWishlist.Launcher.dll"));
-			start.ArgumentList.Add(m_data);
-			using (var process = Process.Start(start))
+			using (var process = LauncherTests.Start(m_data))
 			{
 				var errors = process.StandardError.ReadToEndAsync();
 				process.StandardInput.Write(toGate + "show\n");
@@ -75,7 +55,7 @@ namespace KidsWishlist.Tests
 		[Fact]
 		public void SettingsFlagABadEmailOpenLinksReplayTheTutorialAndAreKeptAcrossARestart()
 		{
-			SavedLists("Anna");
+			ScreensS1Tests.SavedLists(m_data, "Anna");
 
 			var output = LaunchThroughGate("wait 1500\ntap btn_settings\nwait 300\n", "type SettingsEmail bad@\nshow\ntype SettingsEmail mum@example.com\n"
 				+ "type SettingsPrice 49\ntype SettingsItems 3\ntap SettingsMusic\ntap SettingsOffers\ntap SettingsFaq\ntap SettingsPrivacy\n"
@@ -103,7 +83,7 @@ namespace KidsWishlist.Tests
 		[Fact]
 		public void ManageListsRefusesTheActiveListRenamesAndDeletesAfterAConfirmation()
 		{
-			SavedLists("Anna", "Bo");
+			ScreensS1Tests.SavedLists(m_data, "Anna", "Bo");
 
 			// Bo (the newest, shown first) is opened, so it is the active list when the menu's grown-ups button leads to the settings
 			var output = LaunchThroughGate("wait 1500\ntap ListName\nwait 1500\ntap CategoriesMenu\nwait 1000\ntap MenuParental\nwait 1500\n",
@@ -124,7 +104,7 @@ namespace KidsWishlist.Tests
 		public void ProductTheProductApiDoesNotListShowsTheErrorScreen()
 		{
 			// a list's basket keeps a product the VALSANEX stand-in's catalogue no longer has
-			var id = SavedLists("Anna")[0];
+			var id = ScreensS1Tests.SavedLists(m_data, "Anna")[0];
 			Directory.CreateDirectory(Path.Combine(m_data, "Documents", "Products"));
 			File.WriteAllText(Path.Combine(m_data, "Documents", "Products", id + "..json"),
 				"[{\"ProductId\":\"1009999\",\"Price\":5.0,\"Media\":\"http://127.0.0.1:8765/images/1001101-1.jpg\"}]");

@@ -18,18 +18,20 @@ namespace KidsWishlist.Tests
 			}
 		}
 
-		/// <summary>A device where onboarding was shown and the given lists were saved, the first the oldest.</summary>
-		private void SavedLists(params string[] names)
+		/// <summary>A device where onboarding was shown and the given lists were saved, the first the oldest; returns their ids.</summary>
+		internal static string[] SavedLists(string data, params string[] names)
 		{
-			Directory.CreateDirectory(Path.Combine(m_data, "files", "Settings"));
-			Directory.CreateDirectory(Path.Combine(m_data, "Documents"));
-			File.WriteAllText(Path.Combine(m_data, "files", "Settings", "settings..json"), "{\"OnBoardingShown\":true,\"Music\":true,\"SoundFX\":true,\"PriceLimit\":251,\"ItemLimit\":20}");
+			Directory.CreateDirectory(Path.Combine(data, "files", "Settings"));
+			Directory.CreateDirectory(Path.Combine(data, "Documents"));
+			File.WriteAllText(Path.Combine(data, "files", "Settings", "settings..json"), "{\"OnBoardingShown\":true,\"Music\":true,\"SoundFX\":true,\"PriceLimit\":251,\"ItemLimit\":20}");
+			var ids = new string[names.Length];
 			for (var i = 0; i < names.Length; i++)
 			{
-				var id = Guid.NewGuid();
-				File.WriteAllText(Path.Combine(m_data, "Documents", id + "..json"),
-					"{\"Id\":\"" + id + "\",\"LastModified\":\"2026-01-" + (i + 1).ToString("00") + "T10:00:00Z\",\"Profile\":{\"Name\":\"" + names[i] + "\",\"Helper\":\"Mo\"}}");
+				ids[i] = Guid.NewGuid().ToString();
+				File.WriteAllText(Path.Combine(data, "Documents", ids[i] + "..json"),
+					"{\"Id\":\"" + ids[i] + "\",\"LastModified\":\"2026-01-" + (i + 1).ToString("00") + "T10:00:00Z\",\"Profile\":{\"Name\":\"" + names[i] + "\",\"Helper\":\"Mo\"}}");
 			}
+			return ids;
 		}
 
 		private string[] Lists()
@@ -52,7 +54,7 @@ namespace KidsWishlist.Tests
 		[Fact]
 		public void WishlistsShowNewestFirstRefuseAnEleventhAndPlayOpensTheSelfieGame()
 		{
-			SavedLists(Enumerable.Range(1, 10).Select(i => "List" + i).ToArray());
+			SavedLists(m_data, Enumerable.Range(1, 10).Select(i => "List" + i).ToArray());
 
 			var output = LauncherTests.Launch(m_data, "wait 1500\nshow\ntap ListSelectCreate\nshow\nquit\n");
 			Assert.True(output.IndexOf("#ListName \"List10\"") < output.IndexOf("#ListName \"List9\""));
@@ -66,7 +68,7 @@ namespace KidsWishlist.Tests
 		[Fact]
 		public void NewWishlistRefusesAnEmptyNameThenIsSavedAndOpened()
 		{
-			SavedLists("Anna");
+			SavedLists(m_data, "Anna");
 
 			var output = LauncherTests.Launch(m_data, "wait 1500\ntap btn_add\ntap CreateHelperMo\ntap btn_done\ntap SelfieTakePhoto\nwait 500\ntap btn_done\nshow\n"
 				+ "type ChrisName Bo\ntap btn_done\nwait 1500\nshow\nquit\n");
