@@ -16,7 +16,7 @@ namespace Consortium.Client.Core
         {
             TimeSpan span = new TimeSpan(DateTime.UtcNow.Ticks - time.Ticks);
 
-            double seconds = Math.Abs(span.TotalSeconds);
+            double seconds = span.TotalSeconds;
 
             if (seconds < 0)
                 return "not yet";
@@ -38,7 +38,7 @@ namespace Consortium.Client.Core
             DateTime now = DateTime.UtcNow;
             TimeSpan span = new TimeSpan(now.Ticks - time.Ticks);
 
-            double seconds = Math.Abs(span.TotalSeconds);
+            double seconds = span.TotalSeconds;
 
             if (seconds < 0)
                 return "not yet";
