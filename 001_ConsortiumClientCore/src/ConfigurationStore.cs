@@ -201,7 +201,7 @@ namespace Consortium.Client.Core
 
             try
             {
-                return float.Parse(Properties[key]);
+                return float.Parse(Properties[key], NumberStyles.Float);
             }
             catch (FormatException)
             {
@@ -229,7 +229,7 @@ namespace Consortium.Client.Core
 
             try
             {
-                return double.Parse(Properties[key]);
+                return double.Parse(Properties[key], NumberStyles.Float);
             }
             catch (FormatException)
             {
@@ -317,7 +317,7 @@ namespace Consortium.Client.Core
 
                 if (Properties.TryGetValue(key, out value))
                     dict.Add(key, value);
-                else
+                else if (m_logger != null)
                     m_logger.Warn("Unknown Configuration Item: " + key);
             }
 
