@@ -134,6 +134,7 @@ namespace Consortium.Client.Core
                 if (!PresentView(request, viewType))
                 {
                     m_showingViewId = null;
+                    return false;
                 }
             }
 
