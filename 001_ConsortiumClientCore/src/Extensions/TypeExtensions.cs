@@ -150,7 +150,7 @@ namespace Consortium.Client.Core.Extensions
         public static string AssemblyTypeName(this Type type)
         {
             string name = type.AssemblyQualifiedName;
-            string[] split = name.Split(new char[] { ',' }, 2);
+            string[] split = name.Split(new char[] { ',' }, 3);
             
             return string.Format("{0},{1}", split[0], split[1]);
         }
