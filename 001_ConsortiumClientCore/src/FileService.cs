@@ -48,11 +48,11 @@ namespace Consortium.Client.Core
         /// <param name="scheme"></param>
         public void UnregisterScheme(string scheme)
         {
-            IFileScheme fs = m_schemes[scheme];
-            if (fs != null)
+            IFileScheme fs;
+            if (m_schemes.TryGetValue(scheme, out fs) && fs != null)
             {
                 fs.Destroy();
-                m_schemes[scheme] = null;
+                m_schemes.Remove(scheme);
             }
         }
 
