@@ -13,7 +13,8 @@ namespace Consortium.Client.Core
 
             timer = new Timer((o) =>
             {
-                ScheduledTimer.KillTimer(timer);
+                if (timer != null)
+                    ScheduledTimer.KillTimer(timer);
                 ThreadUtility.InvokeMain(action);
             }, 
             null, (int)delay.TotalMilliseconds, int.MaxValue);
@@ -60,7 +61,14 @@ namespace Consortium.Client.Core
                         if (IsCancellationRequested)
                             break;
 
-                        await Task.Run(() => tuple.Item1(tuple.Item2));
+                        try
+                        {
+                            await Task.Run(() => tuple.Item1(tuple.Item2));
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Diagnostics.Debug.WriteLine(ex);
+                        }
                         await Task.Delay(period);
                     }
                 },
