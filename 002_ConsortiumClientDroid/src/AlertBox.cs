@@ -57,6 +57,7 @@ namespace Consortium.Client.Droid
 				alert.SetPositiveButton(positiveText, delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
 						onSelection(1);
@@ -65,6 +66,7 @@ namespace Consortium.Client.Droid
 				alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
 						onSelection(0);
@@ -93,12 +95,14 @@ namespace Consortium.Client.Droid
 				alert.SetItems(optionTexts.ToArray(), delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 						onSelection(MapOptionToIndex(e.Which, optionTexts.Count));
 				});
 				alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 						onSelection(0);
 				});
@@ -128,6 +132,7 @@ namespace Consortium.Client.Droid
 				alert.SetPositiveButton(positiveText, delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
 						onSelection(1, text.Text);
@@ -143,6 +148,7 @@ namespace Consortium.Client.Droid
 				alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
 				{
 					token.IsDismissed = true;
+					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
 						onSelection(0, text.Text);
@@ -196,6 +202,7 @@ namespace Consortium.Client.Droid
 			alertOkCancel.SetOnKeyListener(new PreventBackKeyListener());
 			alertOkCancel.Show();
 			m_alerts.Add(token, alertOkCancel);
+			m_pendingTasks.Add(token, () => alertTask.TrySetResult(0));
 
 			return alertTask.Task;
 		}
@@ -238,6 +245,7 @@ namespace Consortium.Client.Droid
 			FocusOnTextViewAndRequestKeyboard(text);
 			alertInput.Show();
 			m_alerts.Add(token, alertInput);
+			m_pendingTasks.Add(token, () => alertTask.TrySetResult(new Tuple<int, string>(0, text.Text)));
 
 			return alertTask.Task;
 		}
@@ -267,6 +275,7 @@ namespace Consortium.Client.Droid
 			alertOptions.SetOnKeyListener(new PreventBackKeyListener());
 			alertOptions.Show();
 			m_alerts.Add(token, alertOptions);
+			m_pendingTasks.Add(token, () => alertTask.TrySetResult(0));
 
 			return alertTask.Task;
 		}
@@ -280,6 +289,7 @@ namespace Consortium.Client.Droid
 		{
 			token.IsDismissed = true;
 			m_alerts.Remove(token);
+			m_pendingTasks.Remove(token);
 
 			((AlertDialog)sender).Dismiss();
 		}
@@ -311,14 +321,22 @@ namespace Consortium.Client.Droid
 		/// <param name="animated">Not used.</param>
 		public void Dismiss(AlertBoxToken token, int withIndex, bool animated)
 		{
-			if (token != null && !token.IsDismissed && m_alerts.ContainsKey(token))
+			if (token != null)
 			{
 				ThreadUtility.InvokeMain(() =>
 				{
+					if (token.IsDismissed || !m_alerts.ContainsKey(token))
+						return;
 					global::Android.App.AlertDialog alert = m_alerts[token];
 					alert.Dismiss();
 					m_alerts.Remove(token);
 					token.IsDismissed = true;
+					Action complete;
+					if (m_pendingTasks.TryGetValue(token, out complete))
+					{
+						m_pendingTasks.Remove(token);
+						complete();
+					}
 				});
 			}
 		}
@@ -332,18 +350,21 @@ namespace Consortium.Client.Droid
 		{
 			if (m_alerts != null)
 			{
-				foreach (var item in m_alerts)
+				ThreadUtility.InvokeMain(() =>
 				{
-					if ((item.Value != null) && !item.Key.IsDismissed)
+					foreach (var item in m_alerts)
 					{
-						ThreadUtility.InvokeMain(() =>
+						if ((item.Value != null) && !item.Key.IsDismissed)
 						{
 							item.Value.Dismiss();
 							item.Key.IsDismissed = true;
-						});
+						}
 					}
-				}
-				m_alerts.Clear();
+					m_alerts.Clear();
+					List<Action> pending = m_pendingTasks.Values.ToList();
+					m_pendingTasks.Clear();
+					pending.ForEach(complete => complete());
+				});
 			}
 		}
 
@@ -379,6 +400,8 @@ namespace Consortium.Client.Droid
 		#region Fields
 
 		readonly Dictionary<AlertBoxToken, global::Android.App.AlertDialog> m_alerts;
+
+		readonly Dictionary<AlertBoxToken, Action> m_pendingTasks = new Dictionary<AlertBoxToken, Action>();
 
 		#endregion
 	}
