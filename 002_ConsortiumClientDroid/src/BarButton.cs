@@ -210,7 +210,7 @@ namespace Consortium.Client.Droid
             // the background resource on us.  Must be better ways of doing this
             if (m_forceSquare)
             {
-                int squareMeasureSpec = Math.Min(widthMeasureSpec, heightMeasureSpec);
+                int squareMeasureSpec = View.MeasureSpec.GetSize(widthMeasureSpec) <= View.MeasureSpec.GetSize(heightMeasureSpec) ? widthMeasureSpec : heightMeasureSpec;
                 base.OnMeasure(squareMeasureSpec, squareMeasureSpec);
             }
             else
