@@ -26,10 +26,16 @@ namespace Consortium.Client.iOS
             {
                 byte[] bytes = m_fileService.ReadBytes(path);
                 IntPtr ptr = Marshal.AllocHGlobal(bytes.Length);
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                object obj = Marshal.PtrToStructure(ptr, typeof(CacheObject));
-                Marshal.FreeHGlobal(ptr);
-                return obj as CacheObject;
+                try
+                {
+                    Marshal.Copy(bytes, 0, ptr, bytes.Length);
+                    object obj = Marshal.PtrToStructure(ptr, typeof(CacheObject));
+                    return obj as CacheObject;
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(ptr);
+                }
             }
             catch (Exception e)
             {
