@@ -198,7 +198,7 @@ namespace Consortium.Client.Droid
 				}
 
 				FrameContainer = content as IConsortiumViewContainer;
-				if(FrameContainer != null && FrameContainer.HasRefresh)
+				if(FrameContainer != null && FrameContainer.HasRefresh && NavBar != null)
 				{
 					var button = MakeRefreshButton();
 					NavBar.AppendRightBarButton(button);
