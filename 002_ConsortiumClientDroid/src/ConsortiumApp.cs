@@ -80,7 +80,7 @@ namespace Consortium.Client.Droid
         {
             get
             {
-                return Application.Context.GetSystemService(Context.WindowService).JavaCast<Display>();
+                return Application.Context.GetSystemService(Context.WindowService).JavaCast<IWindowManager>().DefaultDisplay;
             }
         }
 
@@ -118,6 +118,7 @@ namespace Consortium.Client.Droid
 
         private List<IConsortiumStartupObserver> m_startUpObservers = new List<IConsortiumStartupObserver>();
         private bool m_startingUp = true;
+        private bool m_initializationDone;
 
         public override void OnCreate()
         {
@@ -159,6 +160,12 @@ namespace Consortium.Client.Droid
                 {
                     observer.InitializationComplete();
                 }
+
+                m_initializationDone = true;
+                if (!m_startingUp)
+                {
+                    m_startUpObservers.Clear();
+                }
             }
         }
 
@@ -168,6 +175,14 @@ namespace Consortium.Client.Droid
             foreach (var observer in m_startUpObservers)
             {
                 observer.SplashComplete();
+            }
+
+            lock (m_startUpObservers)
+            {
+                if (m_initializationDone)
+                {
+                    m_startUpObservers.Clear();
+                }
             }
         }
 
