@@ -117,14 +117,19 @@ namespace Consortium.Client.Droid
 			// Remove all fragments on top of this one
 			if(index > 0)
 			{
+				var popped = false;
 				for(var i = SupportFragmentManager.Fragments.Count -1; i >= index; --i)
 				{
 					var fragment = SupportFragmentManager.Fragments[i] as ConsortiumFragment;
 					if(fragment != null && fragment.ViewState != ConsortiumViewState.Closing)
 					{
 						SupportFragmentManager.PopBackStack();
-						return true;
+						popped = true;
 					}
+				}
+				if(popped)
+				{
+					return true;
 				}
 			}
 
@@ -187,8 +192,8 @@ namespace Consortium.Client.Droid
 			if (!stateSaved) 
 			{
 				stateSaved = true;
-				base.OnSaveInstanceState (outState);	
 			}
+			base.OnSaveInstanceState (outState);
 		}
 
 		protected override void OnStop ()
