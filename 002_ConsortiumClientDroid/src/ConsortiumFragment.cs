@@ -27,6 +27,7 @@ namespace Consortium.Client.Droid
         ConsortiumViewRequest m_viewRequest;
         IConsortiumViewResolver m_viewResolver;
         Consortium.Client.Core.Utility.ILogger m_logger;
+        bool m_isDestroyed;
         public ConsortiumFragment()
             : this(0)
         {
@@ -195,7 +196,17 @@ namespace Consortium.Client.Droid
         {
             base.OnDestroy();
 
-            base.Dispose();
+            m_isDestroyed = true;
+        }
+
+        public override void OnDetach()
+        {
+            base.OnDetach();
+
+            if (m_isDestroyed)
+            {
+                base.Dispose();
+            }
         }
 
         public override void OnSaveInstanceState(Bundle outState)
