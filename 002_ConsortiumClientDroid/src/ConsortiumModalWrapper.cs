@@ -27,11 +27,12 @@ namespace Consortium.Client.Droid
 
 			var request = ConsortiumViewRequest.FromJson( Intent.GetStringExtra( "ViewRequest" ) );
 			var layoutId = Intent.GetIntExtra( "LayoutId", 0 );
-			var type = Type.GetType( Intent.GetStringExtra( "ViewType" ) );
+			var typeName = Intent.GetStringExtra( "ViewType" );
+			var type = Type.GetType( typeName );
 
 			if( type == null )
 			{
-				throw new InvalidOperationException( String.Format( "Type {0}, not found", type ) );
+				throw new InvalidOperationException( String.Format( "Type {0}, not found", typeName ) );
 			}
 
 			var args = layoutId != 0 ? new object[ ] { layoutId } : null;
