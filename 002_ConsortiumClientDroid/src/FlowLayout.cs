@@ -65,6 +65,7 @@ namespace Consortium.Client.Droid
             var verticalSpacing = array.GetInt(Resource.Styleable.FlowLayout_flowVerticalSpacing, 5);
             m_defaultParams = new LayoutParams(horizontalSpacing, verticalSpacing);
             string gravity = array.GetString(Resource.Styleable.FlowLayout_flowGravity);
+            array.Recycle();
             Enum.TryParse<GravityFlags>(gravity, true, out m_gravity);
             if (m_gravity != GravityFlags.Left && m_gravity != GravityFlags.Center && m_gravity != GravityFlags.Right)
             {
@@ -141,7 +142,12 @@ namespace Consortium.Client.Droid
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams()
         {
-            return m_defaultParams;
+            return new LayoutParams(m_defaultParams.HorizontalSpacing, m_defaultParams.VerticalSpacing);
+        }
+
+        protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return new LayoutParams(m_defaultParams.HorizontalSpacing, m_defaultParams.VerticalSpacing);
         }
 
         protected override bool CheckLayoutParams(ViewGroup.LayoutParams p)
