@@ -36,7 +36,7 @@ namespace Consortium.Client.Droid
         {
             get
             {
-                return PInfo.VersionName;
+                return PInfo.VersionCode.ToString();
             }
         }
 
@@ -166,14 +166,15 @@ namespace Consortium.Client.Droid
             }
             catch (AggregateException ae)
             {
+                success = false;
                 ae.Handle(e => 
                 {
                     if (e is OperationCanceledException)
                     { 
                         m_logger.Debug("--- UPDATE CANCELLED ---");
-                        return false;
+                        return true;
                     }
-                    return false;
+                    return true;
                 });
             }
             catch (System.Exception e)
