@@ -180,23 +180,29 @@ namespace Consortium.Client.Droid
 			}
 
 			bool success = false;
-			if (response.Success)
+			try
 			{
-				lock (string.Intern(address))
+				if (response.Success)
 				{
-					if (!File.Exists(path))
+					lock (string.Intern(address))
 					{
-						using (FileStream output = File.Create(path))
-							output.Write(response.Content, 0, response.Content.Length);
+						if (!File.Exists(path))
+						{
+							using (FileStream output = File.Create(path))
+								output.Write(response.Content, 0, response.Content.Length);
+						}
 					}
+					success = true;
 				}
-				success = true;
+				else
+				{
+					m_logger.Error("ResourceCache: ERROR, {0}, {1}, {2}, {3}", response.Code, response.Message, response.MediaType, address);
+				}
 			}
-			else
+			finally
 			{
-				m_logger.Error("ResourceCache: ERROR, {0}, {1}, {2}, {3}", response.Code, response.Message, response.MediaType, address);
+				m_throttler.Release();
 			}
-			m_throttler.Release();
 
 			return success ? path : null;
 		}
@@ -245,9 +251,9 @@ namespace Consortium.Client.Droid
 			{
 				lock (string.Intern(address))
 				{
+					data = response.Content;
 					if (!File.Exists(path))
 					{
-						data = response.Content;
 						lock (string.Intern(address))
 						{
 							File.WriteAllBytes(path, data);
@@ -290,7 +296,9 @@ namespace Consortium.Client.Droid
 				return false;
 			}
 
-			var data = m_hash.ComputeHash(Encoding.UTF8.GetBytes(path));
+			byte[] data;
+			lock (m_hash)
+				data = m_hash.ComputeHash(Encoding.UTF8.GetBytes(path));
 			var sBuilder = new StringBuilder(32);
 			for (int i = 0; i < data.Length; i++)
 			{
