@@ -48,7 +48,7 @@ namespace Consortium.Client.Droid
             Android.Graphics.Color borderColor = Android.Graphics.Color.Gray;
             float strokeWidth = c_defaultBorderWidth;
 
-            m_cornerRadius = c_defaultBorderWidth;
+            m_cornerRadius = c_defaultCornerRadius;
 
             if (attributes != null)
             {
@@ -87,6 +87,12 @@ namespace Consortium.Client.Droid
         public void SetCornerRadius(float cornerRadius)
         {
             m_cornerRadius = cornerRadius;
+
+            m_path.Reset();
+            m_path.AddRoundRect(m_rect, m_cornerRadius, m_cornerRadius, global::Android.Graphics.Path.Direction.Ccw);
+            m_path.Close();
+
+            Invalidate();
         }
 
         /// <summary>
