@@ -201,6 +201,7 @@ namespace Consortium.Client.Droid
 					if( fontProvider.SupportedFonts.Contains( name.Trim( ) ) )
 					{
 						availableFontName = name.Trim( );
+						break;
 					}
 				}
 			}
@@ -240,7 +241,6 @@ namespace Consortium.Client.Droid
 				else if( childNode.NodeType == HtmlNodeType.Text )
 				{
 					output.Append( childNode.InnerText ?? string.Empty );
-					output.Append( System.Environment.NewLine );
 				}
 			}
 		}
