@@ -70,7 +70,7 @@ namespace Consortium.Client.Droid
 
         public void Dismiss(SpinnerToken token)
         {
-            if (token != null && m_indicators.ContainsKey(token))
+            if (token != null)
             {
                 ThreadUtility.InvokeMain(() =>
                 {
