@@ -33,6 +33,7 @@ namespace Consortium.Controls.Droid
 		{
 			var attributes = Context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.TypeFaceControl, defStyle, styleRes);
 			var typeFaceName = attributes.GetString(Resource.Styleable.TypeFaceControl_typeface);
+			attributes.Recycle();
 			
 			if (!String.IsNullOrEmpty(typeFaceName))
 			{	
