@@ -379,7 +379,7 @@ namespace Consortium.Controls.Droid
 				m_source.Add(FooterItem ?? ParentViewModel);
 			}
 
-			m_hasSections = (m_source != null && m_source.Count > 0 && m_source.Count > (HasHeader ? HeaderPosition : 0)) && m_source[HeaderPosition] is ISection;
+			m_hasSections = (m_source != null && m_source.Count > 0 && m_source.Count > (HasHeader ? HeaderPosition + 1 : HeaderPosition)) && m_source[HasHeader ? HeaderPosition + 1 : HeaderPosition] is ISection;
 
 			if (m_hasSections)
 			{
@@ -395,7 +395,7 @@ namespace Consortium.Controls.Droid
 				if (m_source != null)
 				{
 					int sectionsEnd = HasFooter ? m_source.Count - 1 : m_source.Count;
-					int itemsBegin = HasSearchView ? 1 : HasHeader ? HeaderPosition + 1 : 0;
+					int itemsBegin = HasHeader ? HeaderPosition + 1 : HasSearchView ? 1 : 0;
 					for (int s = itemsBegin; s < sectionsEnd; s++)
 					{
 						var section = (ISection)m_source[s];
