@@ -192,7 +192,7 @@ namespace Consortium.Controls.Droid
 					return;
 
 				m_expanded = value;
-				Invalidate ();
+				RequestLayout ();
 			}
 		}
 
@@ -252,6 +252,7 @@ namespace Consortium.Controls.Droid
 				Resource.Styleable.CollectionControl_hasSearchView, false);
 			AllowsSelection = styleableAttrs.GetBoolean(
 				Resource.Styleable.CollectionControl_allowsSelection, true);
+			styleableAttrs.Recycle();
 
 			ScrollStateChanged += new EventHandler<ScrollStateChangedEventArgs> (this.OnScrollStateChanged);
 			Scroll += new EventHandler<ScrollEventArgs> (this.OnScroll);
@@ -262,8 +263,6 @@ namespace Consortium.Controls.Droid
 
 		protected override void Dispose(bool disposing)
 		{
-			base.Dispose (disposing);
-
 			if (disposing)
 			{
 				ScrollStateChanged -= new EventHandler<ScrollStateChangedEventArgs>(this.OnScrollStateChanged);
@@ -281,6 +280,8 @@ namespace Consortium.Controls.Droid
 				SelectedCommand = null;
 				PageCommand = null;
 			}
+
+			base.Dispose (disposing);
 		}
 
 		public virtual void OnItemClick(object sender, ItemClickEventArgs args)
@@ -397,7 +398,7 @@ namespace Consortium.Controls.Droid
 			if (HasHeader && position == ItemAdapter.HeaderPosition)
 				return;
 
-			if (HasFooter && position == Count)
+			if (HasFooter && position == Count - 1)
 				return;
 
 			var item = ItemAdapter.GetRawItem (position);
