@@ -198,7 +198,7 @@ namespace Consortium.Client.Android
 			set;
 		}
 
-		Color m_headerBackgroundColour;
+		Color m_headerBackgroundColour = Color.Black;
 		public Color HeaderBackgroundColour
         {
 			get
@@ -212,7 +212,7 @@ namespace Consortium.Client.Android
             }
         }
 
-		Color m_headerTextColour;
+		Color m_headerTextColour = Color.White;
 		public Color HeaderTextColour
         {
 			get
@@ -286,9 +286,11 @@ namespace Consortium.Client.Android
             TypedArray ta = Context.Theme.ObtainStyledAttributes(attrs, Consortium.Controls.Droid.Resource.Styleable.CalendarGrid, defStyle, 0);
 
             HeaderHeight = ta.GetDimension(Consortium.Controls.Droid.Resource.Styleable.CalendarGrid_headerHeight, 100);
+            ta.Recycle();
 
 			TypedArray typeface = Context.Theme.ObtainStyledAttributes(attrs, Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl, defStyle, 0);
 			string typeFace = typeface.GetString(Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl_typeface);
+			typeface.Recycle();
 			if (!String.IsNullOrEmpty(typeFace))
 			{
 				FontService fontService = TinyIoCContainer.Current.Resolve<FontService>();
@@ -324,7 +326,9 @@ namespace Consortium.Client.Android
 
 			AddView(m_grid);
 
-			ItemAdapter.ParentParameters = new AbsListView.LayoutParams(Context, attrs);
+			ItemAdapter.ParentParameters = attrs != null
+				? new AbsListView.LayoutParams(Context, attrs)
+				: new AbsListView.LayoutParams(AbsListView.LayoutParams.MatchParent, AbsListView.LayoutParams.WrapContent);
 		}
 
 		void SetupHeader(IAttributeSet attrs, int defStyle)
@@ -436,7 +440,7 @@ namespace Consortium.Client.Android
         {
 			int height = m_grid.MeasuredHeight == 0 ? MeasuredHeight : m_grid.MeasuredHeight;
 
-			int heightUsed = (m_grid.HorizontalSpacing * (WeeksInView - 1)); // spacing between the week rows
+			int heightUsed = (m_grid.VerticalSpacing * (WeeksInView - 1)); // spacing between the week rows
             int itemHeight = (int)(Math.Floor((double)((height - HeaderHeight - heightUsed) / WeeksInView)));
 
 			m_grid.SetPadding(0, (int)HeaderHeight, 0, 0);
