@@ -86,9 +86,8 @@ namespace Consortium.Controls.Droid
                 var vm = BindContext as DatePickerViewModel;
                 if (vm != null)
                 {
-                    // The new date has a time of day of zero, so an earlier time is replaced by
-                    // midnight.
-                    var d = new DateTime(year, monthOfYear + 1, dayOfMonth);
+                    // The new date keeps the time of day already held in Date.
+                    var d = new DateTime(year, monthOfYear + 1, dayOfMonth).Add(vm.Date.TimeOfDay);
                     vm.Date = d;
                 }
             });
