@@ -30,6 +30,7 @@ namespace Consortium.Controls.Droid
 		{
 			var attributes = Context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.TypeFaceControl, defStyle, 0);
 			var typeFaceName = attributes.GetString(Resource.Styleable.TypeFaceControl_typeface);
+			attributes.Recycle();
 			
 			if (!String.IsNullOrEmpty(typeFaceName))
 			{	
