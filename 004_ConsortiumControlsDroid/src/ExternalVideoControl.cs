@@ -150,6 +150,8 @@ namespace Consortium.Controls.Droid
 			{
 				Quality = quality;
 			}
+
+			ta.Recycle ();
 		}
 
 		protected override void Dispose (bool disposing)
@@ -198,29 +200,11 @@ namespace Consortium.Controls.Droid
 		protected override void OnDetachedFromWindow ()
 		{
 			base.OnDetachedFromWindow ();
-			m_disposed = true;
-
-			if (m_image != null)
-			{
-				RemoveView (m_image);
-				m_image.Dispose ();
-				m_image = null;
-			}
-
-			if (m_message != null)
-			{
-				RemoveView (m_message);
-				m_message.Dispose ();
-				m_message = null;
-			}
 
 			if (m_playButton != null)
 			{
 				m_playButton.Click -= PlayClicked;
 				m_playButton.LongClick -= PlayLongClicked;
-				RemoveView (m_playButton);
-				m_playButton.Dispose ();
-				m_playButton = null;
 			}
 		}
 
