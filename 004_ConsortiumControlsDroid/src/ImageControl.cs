@@ -101,6 +101,7 @@ namespace Consortium.Controls.Droid
       AspectCropAlignment = ParseCropAlignment(ta);
 
       string scaleType = ta.GetString (Resource.Styleable.ImageControl_scaleType);
+      ta.Recycle ();
       SetScaleType (ParseImageScaleType (scaleType));
 		}
 
