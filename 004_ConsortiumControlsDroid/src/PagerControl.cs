@@ -23,6 +23,7 @@ namespace Consortium.Controls.Droid
 		private PageControlIndicator[] m_indicators;
 		private PagerControlAdapter m_adapter;
 		private CustomViewPager m_pager;
+		private int m_scrollState;
 
 		public float PositionOffset
 		{
@@ -149,6 +150,7 @@ namespace Consortium.Controls.Droid
 			m_deselectedIndicatorLayout = a.GetResourceId (Resource.Styleable.PagerControl_deselectedIndicatorLayout, 0);
 			m_pager.PageMargin = (int)a.GetDimension (Resource.Styleable.PagerControl_pageMargin, 0);
 			m_pager.OffscreenPageLimit = a.GetInt (Resource.Styleable.PagerControl_offscreenPageLimit, 2);
+			a.Recycle ();
 			
 			m_adapter = new PagerControlAdapter (pageLayout);
 			m_adapter.OnClicked = OnItemClicked;
@@ -195,12 +197,13 @@ namespace Consortium.Controls.Droid
 			if (OnScroll != null)
 				OnScroll (this, EventArgs.Empty);
 
-			if (m_adapter.ItemsSource.Count > m_pager.CurrentItem)
+			if (m_scrollState == 0 && m_adapter.ItemsSource.Count > m_pager.CurrentItem)
 				ExecuteCommandOnItem (StoppedCommand, m_adapter.ItemsSource [m_pager.CurrentItem]);
 		}
 
 		public void OnPageScrollStateChanged (int state)
 		{
+			m_scrollState = state;
 			if (state == 0)
 				ExecuteCommandOnItem (StoppedCommand, m_adapter.ItemsSource [m_pager.CurrentItem]);
 		}
