@@ -19,6 +19,7 @@ namespace Consortium.Controls.Droid
 		private ConstructorInfo m_itemConstructor;
 		private IList m_source;
 		private List<PagerControlItem> m_views = new List<PagerControlItem> ();
+		private Dictionary<int, PagerControlItem> m_positions = new Dictionary<int, PagerControlItem> ();
 
 		public Action<object> OnClicked
 		{
@@ -92,6 +93,7 @@ namespace Consortium.Controls.Droid
 				pager.AddView (item);
 			
 			m_views.Add (item);
+			m_positions [position] = item;
 			return item;
 		}
 
@@ -112,8 +114,9 @@ namespace Consortium.Controls.Droid
 
 		public void ItemSelected (int index)
 		{
-			if (index < m_views.Count) {
-				m_views [index].OnSelected ();
+			PagerControlItem selected;
+			if (m_positions.TryGetValue (index, out selected)) {
+				selected.OnSelected ();
 			}
 		}
 
@@ -123,6 +126,7 @@ namespace Consortium.Controls.Droid
 				for (int i = 0; i < m_views.Count; i++)
 					RemoveItem (m_views [i]);
 				m_views.Clear ();
+				m_positions.Clear ();
 			}
 		}
 
@@ -130,6 +134,9 @@ namespace Consortium.Controls.Droid
 		{
 			var item = @object as PagerControlItem;
 			m_views.Remove (item);
+			PagerControlItem current;
+			if (m_positions.TryGetValue (position, out current) && current == item)
+				m_positions.Remove (position);
 			RemoveItem (item);
 		}
 
