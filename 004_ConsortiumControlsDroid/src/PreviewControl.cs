@@ -85,28 +85,30 @@ namespace Consortium.Controls.Droid
 		{
 			ItemAdapter = new CollectionAdapter (Context);
 			TypedArray ta = Context.Theme.ObtainStyledAttributes (attrs, Resource.Styleable.CollectionControl, defStyle, 0);
+			TypedArray tp = Context.Theme.ObtainStyledAttributes (attrs, Resource.Styleable.PreviewControl, defStyle, 0);
 
 			ItemAdapter.ItemTemplateId = ta.GetResourceId (Resource.Styleable.CollectionControl_itemLayout, 0);
-			ItemAdapter.LayoutWeight = ta.GetFloat (Resource.Styleable.PreviewControl_containerWeight, 1.0f);
+			ItemAdapter.LayoutWeight = tp.GetFloat (Resource.Styleable.PreviewControl_containerWeight, 1.0f);
 			AllowsSelection = ta.GetBoolean (Resource.Styleable.CollectionControl_allowsSelection, true);
 
 			ItemAdapter.ParentParameters = GenerateLayoutParams (attrs);
 
-			if (ta.GetBoolean (Resource.Styleable.PreviewControl_childMatchParentWidth, false))
+			if (tp.GetBoolean (Resource.Styleable.PreviewControl_childMatchParentWidth, false))
 			{
 				ItemAdapter.ChildWidth = ViewGroup.LayoutParams.MatchParent;
 			}
 
-			if (ta.GetBoolean (Resource.Styleable.PreviewControl_childMatchParentHeight, false))
+			if (tp.GetBoolean (Resource.Styleable.PreviewControl_childMatchParentHeight, false))
 			{
 				ItemAdapter.ChildHeight = ViewGroup.LayoutParams.MatchParent;
 			}
 
 			int spacing = ta.GetInteger (Resource.Styleable.CollectionControl_spacing, 100);
 			SetSpacing (spacing);
+			ta.Recycle ();
 
-			TypedArray tp = Context.Theme.ObtainStyledAttributes (attrs, Resource.Styleable.PreviewControl, defStyle, 0);
 			mCaptureHorizontalScroll = tp.GetBoolean(Resource.Styleable.PreviewControl_captureHorizontalScroll, true);
+			tp.Recycle ();
 		}
 
 		protected override void OnAttachedToWindow ()
