@@ -78,6 +78,7 @@ namespace Consortium.Controls.Droid
 
       TypedArray ta = Context.Theme.ObtainStyledAttributes (attrs, Resource.Styleable.ProgressControl, defStyle, 0);
       AnimationDrawable anim = (AnimationDrawable)ta.GetDrawable (Resource.Styleable.ProgressControl_animation);
+      ta.Recycle ();
       if (anim != null) {
         CustomAnimation = anim;
       }
@@ -104,8 +105,8 @@ namespace Consortium.Controls.Droid
 
       if (CustomAnimation != null && CustomAnimation.IsRunning) {
         CustomAnimation.Stop ();
-        Visibility = ViewStates.Gone;
       }
+      Visibility = ViewStates.Gone;
     }
   }
 }
