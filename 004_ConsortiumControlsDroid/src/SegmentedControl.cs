@@ -171,6 +171,7 @@ namespace Consortium.Controls.Droid
             UnSelectedTextColor = ta.GetColor(Resource.Styleable.SegmentedControl_segmentUnSelectedTextColor, Color.Black);
             MaxWidth = ta.GetInt(Resource.Styleable.SegmentedControl_segmentMaxWidth, 0);
             MinWidth = ta.GetInt(Resource.Styleable.SegmentedControl_segmentMinWidth, 0);
+            ta.Recycle();
             
             Orientation = Orientation.Horizontal;
             SetGravity(GravityFlags.Center);
