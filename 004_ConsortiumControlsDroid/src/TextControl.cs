@@ -40,6 +40,7 @@ namespace Consortium.Controls.Droid
 			var a = Context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.TypeFaceControl, defStyle, styleRes);
 
 			var name = a.GetString(Resource.Styleable.TypeFaceControl_typeface);
+			a.Recycle();
             // If the attribute is missing or empty, the view keeps its default typeface.
             if (!string.IsNullOrEmpty(name))
             {
