@@ -39,6 +39,7 @@ namespace Consortium.Controls.Droid
         /// caller passed.
         /// </summary>
         private TimelineEvent[] m_events;
+        private TimelineEvent[] m_sourceEvents;
         private TimelineDirection m_direction;
 
         /// <summary>
@@ -77,7 +78,7 @@ namespace Consortium.Controls.Droid
             get { return m_events; }
             // The value is not stored directly: RefreshSections filters and sorts it and rebuilds
             // the list's items.
-            set { this.RefreshSections(value); }
+            set { m_sourceEvents = value; this.RefreshSections(value); }
         }
 
         public TimelineDirection Direction 
@@ -85,12 +86,12 @@ namespace Consortium.Controls.Droid
             get { return m_direction; }
             set 
             { 
-                // Re-sections the events kept from the last refresh, if there are any. During
+                // Re-sections the events last passed to Events, if there are any. During
                 // Initialize there are none, so only the field is set.
                 m_direction = value; 
-                if (m_events != null)
+                if (m_sourceEvents != null)
                 {
-                    this.RefreshSections(m_events);
+                    this.RefreshSections(m_sourceEvents);
                 }
             }
         }
@@ -230,6 +231,7 @@ namespace Consortium.Controls.Droid
             {
                 DayFormat = format;
             }
+            ta.Recycle();
         }
 
         protected override void OnFinishInflate()
