@@ -184,6 +184,7 @@ namespace Consortium.Controls.Droid
             {
                 Quality = critieria;
             }
+            attributes.Recycle();
 
 
         }
@@ -300,53 +301,16 @@ namespace Consortium.Controls.Droid
         {
             base.OnDetachedFromWindow();
 
-            m_disposed = true;
-
-            if (m_spinner != null)
-            {
-                this.RemoveView(m_spinner);
-                m_spinner.Dispose();
-                m_spinner = null;
-            }
-
-            if (m_image != null)
-            {
-                this.RemoveView(m_image);
-                m_image.Dispose();
-                m_image = null;
-            }
-
             if (m_video != null)
             {
                 m_video.Prepared -= VideoPrepared;
                 m_video.Error -= VideoError;
-
-                this.RemoveView(m_video);
-                m_video.Dispose();
-                m_video = null;
-            }
-
-            if (m_message != null)
-            {
-                this.RemoveView(m_message);
-                m_message.Dispose();
-                m_message = null;
             }
 
             if (m_playButton != null)
             {
                 m_playButton.Click -= PlayClicked;
                 m_playButton.LongClick -= PlayLongClicked;
-
-                this.RemoveView(m_playButton);
-                m_playButton.Dispose();
-                m_playButton = null;
-            }
-
-            if (m_controller != null)
-            {
-                m_controller.Dispose();
-                m_controller = null;
             }
         }
 
@@ -391,9 +355,9 @@ namespace Consortium.Controls.Droid
 
         public void UnPause()
         {
-            if (m_video.IsPlaying)
+            if (!m_video.IsPlaying)
             {
-                m_video.Resume();
+                m_video.Start();
             }
         }
 
@@ -446,6 +410,11 @@ namespace Consortium.Controls.Droid
         {
             Application.SynchronizationContext.Post((c) =>
                      {
+                         if (m_disposed)
+                         {
+                             return;
+                         }
+
                          if (videos == null || videos.Count == 0)
                          {
                              m_message.Visibility = ViewStates.Visible;
@@ -483,6 +452,11 @@ namespace Consortium.Controls.Droid
             Application.SynchronizationContext.Post((c) =>
                      {
                          Logger.Error("Error Getting Videos: {0}", error);
+
+                         if (m_disposed)
+                         {
+                             return;
+                         }
 
                          m_message.Visibility = ViewStates.Visible;
                          m_message.Text = "Error downloading video from YouTube";
