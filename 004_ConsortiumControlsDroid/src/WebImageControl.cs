@@ -85,6 +85,10 @@ namespace Consortium.Controls.Droid
                 }
 
                 var drawable = m_image.Drawable;
+                if (drawable == null || drawable.IntrinsicWidth <= 0 || drawable.IntrinsicHeight <= 0)
+                {
+                    return null;
+                }
                 var bitmap = Bitmap.CreateBitmap(drawable.IntrinsicWidth, drawable.IntrinsicHeight, Bitmap.Config.Argb8888);
                 var canvas = new Canvas(bitmap);
                 drawable.Draw(canvas);
@@ -94,6 +98,13 @@ namespace Consortium.Controls.Droid
             {
                 if (value != null)
                 {
+                    if (IsLoading)
+                    {
+                        Picasso.With(this.Context).CancelRequest(m_image);
+                        IsLoading = false;
+                        LoadingUri = null;
+                        HideSpinner();
+                    }
                     m_image.SetImageBitmap(value);
                     m_uri = string.Empty;
                 }
@@ -282,6 +293,7 @@ namespace Consortium.Controls.Droid
             m_message.SetTextColor(m_messageColor);
 
             var uri = attributes.GetText(Consortium.Controls.Droid.Resource.Styleable.WebImageControl_uri);
+            attributes.Recycle();
             if (uri != null)
             {
                 Uri = uri;
