@@ -201,13 +201,15 @@ namespace Consortium.Controls.Droid
             int opId = -1;
             int.TryParse(id.ToString(), out opId);
 
-            FireEvent(opId, message.ToString());
+            var text = message == null ? null : message.ToString();
+            m_webview.Post(() => FireEvent(opId, text));
         }
 
         [Export("error")]
         public void OnError(WInteger id)
         {
-            FireEvent(id.IntValue(), null);
+            var opId = id.IntValue();
+            m_webview.Post(() => FireEvent(opId, null));
         }
         /// <summary>
         /// Calls the handler with the original script and the result, then removes both entries, so
