@@ -12,7 +12,7 @@ namespace Mirelor.KidsWishlist.Core
 		public static bool IsValidEmail(string email)
 		{
 			return !string.IsNullOrEmpty(email) && Regex.IsMatch(email,
-				@"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+				@"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
 		}
 	}
 }
