@@ -102,7 +102,7 @@ namespace Mirelor.KidsWishlist.Core
             {
                 m_basketItems = value != null ? value.Reverse().ToArray() : value; 
                 RaisePropertyChanged(() => BasketItems);
-                BasketItemsCount = m_basketItems.Length;
+                BasketItemsCount = m_basketItems != null ? m_basketItems.Length : 0;
             }
         }
 
@@ -371,6 +371,7 @@ namespace Mirelor.KidsWishlist.Core
 		{
             if (m_pageLoadToken != null)
 				m_pageLoadToken.Cancel();
+            m_wishService.OnActiveProducts -= OnWishlistUpdate;
             Audio.PlayClose();
             Close();
 		}
