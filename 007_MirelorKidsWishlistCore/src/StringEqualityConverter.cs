@@ -10,8 +10,8 @@ namespace Mirelor.KidsWishlist.Core
 
         protected override bool Convert(object value, object parameter)
         {
-            var valueString = value.ToString();
-            return valueString.Equals(parameter.ToString());
+            var valueString = value == null ? null : value.ToString();
+            return valueString != null && parameter != null && valueString.Equals(parameter.ToString());
         }
 
     }
