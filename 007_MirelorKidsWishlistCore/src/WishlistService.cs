@@ -188,10 +188,10 @@ namespace Mirelor.KidsWishlist.Core
                 m_file.WriteBytes(path, image);
                 Active.Profile.PhotoUri = path;
                 Active.Profile.ThumbnailPhotoUri = null;
+                m_album.Save(path, null);
             }
 
             m_file.WriteJSON(file, Active);
-            m_album.Save(path, null);
         }
 
         /// <summary>
@@ -496,6 +496,16 @@ namespace Mirelor.KidsWishlist.Core
 
             string selfieStickers = string.Format("{0}/{1}.{2}", c_listSelfieStickersPath, list.Id, c_listExtension);
             m_file.Delete(selfieStickers);
+
+            m_file.Delete(string.Format("{0}/{1}_Original.jpg", c_listSelfiePath, list.Id));
+            m_file.Delete(string.Format("{0}/{1}_Thumbnail.jpg", c_listSelfiePath, list.Id));
+            m_file.Delete(string.Format("{0}/{1}.jpg", c_listSelfiePath, list.Id));
+            m_file.Delete(Path.Combine(c_listDrawingPath, list.Id.ToString()) + ".png");
+
+            if (Active != null && Active.Id == list.Id)
+            {
+                ClearActive();
+            }
 
             return true;
         }
