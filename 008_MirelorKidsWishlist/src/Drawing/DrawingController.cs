@@ -174,11 +174,11 @@ namespace Mirelor.KidsWishlist.Drawing
                     Array.Copy(data, 4, pixels, 0, pixels.Length);
                     if (m_blit == null)
                     {
-                        m_blit = new GLBlit(data, width, height);
+                        m_blit = new GLBlit(pixels, width, height);
                     }
                     else
                     {
-                        m_blit.Update(data, width, height);
+                        m_blit.Update(pixels, width, height);
                     }
                 }
             }
