@@ -31,7 +31,7 @@ namespace Mirelor.KidsWishlist.Droid
             {
                 m_webImage.Uri = value;
                 var parent = m_webImage.Parent as ViewGroup;
-                if (value != null)
+                if (value == null)
                     parent.SetBackgroundResource(Resource.Drawable.noimage);
                 else
                     parent.SetBackgroundColor(Color.Transparent);
