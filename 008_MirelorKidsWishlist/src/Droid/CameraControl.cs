@@ -56,7 +56,7 @@ namespace Mirelor.KidsWishlist.Droid
 
     public async Task StartCamera()
     {
-      if ( !m_camera.Running )
+      if ( m_camera != null && !m_camera.Running )
       {
         m_camera.StartPreview();
       }
@@ -105,6 +105,7 @@ namespace Mirelor.KidsWishlist.Droid
       }
 
       int fallbackResourceId = attributes.GetResourceId( 1, 17301532 );
+      attributes.Recycle();
       m_fallback = new ImageView( context, attrs );
       m_fallback.SetImageResource( fallbackResourceId );
       m_fallback.Visibility = ViewStates.Gone;
