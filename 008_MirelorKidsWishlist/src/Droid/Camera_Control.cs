@@ -164,11 +164,12 @@ namespace Mirelor.KidsWishlist.Droid
 			// Create a surface to aim at
 			builder.AddTarget(m_reader.Surface);
 
+			// Create the task that completes when the image arrives
+            m_pictureTcs = new TaskCompletionSource<byte[]>();
+
 			// Take the picture
 			m_session.Capture(builder.Build(), null, m_callbackLooper);
             
-			// Create the task that completes when the image arrives
-            m_pictureTcs = new TaskCompletionSource<byte[]>();
             return m_pictureTcs.Task;
         }
 
@@ -189,11 +190,13 @@ namespace Mirelor.KidsWishlist.Droid
 			var bitmap = BitmapFactory.DecodeByteArray(image, 0, image.Length);
 
 			var rotBmp = RotateBitmap(bitmap, 270, img.Width, img.Height);
+			img.Close();
 			rotBmp = FlipVertical(rotBmp);
 
             MemoryStream stream = new MemoryStream();
             rotBmp.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
 			var arr = stream.ToArray();
+			stream.Dispose();
             m_pictureTcs.SetResult(arr);
         }
 
@@ -224,6 +227,7 @@ namespace Mirelor.KidsWishlist.Droid
 				m_deviceOpen = false;
 				m_device = null;
 			}
+			m_capturing = false;
 		}
 
         private async Task StartCameraDelayedAsync()
@@ -312,11 +316,17 @@ namespace Mirelor.KidsWishlist.Droid
 		public void OnDisconnected(CameraDevice camera)
 		{
 			Logger.Info("Disconnected from camera " + camera.Id);
+			camera.Close();
+			m_deviceOpen = false;
+			m_capturing = false;
 		}
 
 		public void OnError(CameraDevice camera, CameraError error)
 		{
 			Logger.Error("Camera error. " + error.ToString());
+			camera.Close();
+			m_deviceOpen = false;
+			m_capturing = false;
 
 			if (OnCameraOpened != null)
 			{
@@ -347,6 +357,8 @@ namespace Mirelor.KidsWishlist.Droid
 		private void CreateCaptureSession()
 		{
 			m_capturing = true;
+			if (m_surface != null) { m_surface.Release(); }
+			if (m_reader != null) { m_reader.Close(); }
 			m_surface = new Surface(SurfaceTexture);
 			m_reader = ImageReader.NewInstance(CameraSize.Width, CameraSize.Height, ImageFormatType.Jpeg, 1);
 			IList<Surface> surfaces = new List<Surface>();

@@ -493,6 +493,7 @@ namespace Android.Media
 		public IOnImageAvailableListener Listener { get; private set; }
 		public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { Listener = listener; }
 		public Image AcquireLatestImage() { return null; }
+		public void Close() { Dispose(); }
 		public interface IOnImageAvailableListener : IJavaObject { void OnImageAvailable(ImageReader reader); }
 	}
 

@@ -327,6 +327,7 @@ namespace Android.Views
 	{
 		public Surface(SurfaceTexture texture) { Texture = texture; }
 		public SurfaceTexture Texture { get; }
+		public void Release() { Dispose(); }
 	}
 
 	public interface ISurfaceHolder : IJavaObject
