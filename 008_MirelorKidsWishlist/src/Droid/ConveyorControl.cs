@@ -121,7 +121,10 @@ namespace Mirelor.KidsWishlist.Droid
 			base.OnLayout (changed, l, t, r, b);
 
 			BackgroundImage = FindViewById<ImageView>(Resource.Id.background_image);
-			UpdateImages(Helper);
+			if(Helper != null)
+			{
+				UpdateImages(Helper);
+			}
 		}
 
 		private void UpdateImages(string helper)
