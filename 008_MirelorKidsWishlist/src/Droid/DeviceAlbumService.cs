@@ -106,6 +106,10 @@ namespace Mirelor.KidsWishlist.Droid
                     Image = ms.ToArray();
                 }
             }
+            bitmap.Recycle();
+            bitmap.Dispose();
+            overlayedBitmap.Recycle();
+            overlayedBitmap.Dispose();
 
             var listTestFilePath = String.Format("{0}/{1}.jpg", c_listTestPath, "watermark");
             if (Image != null)
