@@ -235,6 +235,10 @@ namespace Mirelor.KidsWishlist.Droid
 
         public void ExitAnimation()
         {
+            if (m_movie == null)
+            {
+                return;
+            }
             var nowTime = DateTime.Now;
             var enterTime = nowTime - m_movieStart;
             int duration = Math.Max(1, m_movie.Duration());
