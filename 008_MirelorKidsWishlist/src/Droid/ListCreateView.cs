@@ -73,7 +73,7 @@ namespace Mirelor.KidsWishlist.Droid
 				.Bind (this).For (v => v.SelectedHelper).To (vm => vm.SelectedHelper)
 				.Apply ();
 
-			ScheduledTimer.CreateRepeating ( new TimeSpan (1000) , new TimeSpan (1000), StartRandomHelperAnimating );
+			ScheduledTimer.CreateRepeating ( TimeSpan.FromSeconds (1) , TimeSpan.FromSeconds (1), StartRandomHelperAnimating );
 		}
 
 		private void HelperSelected(string helper)
