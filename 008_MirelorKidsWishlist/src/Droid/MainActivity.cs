@@ -187,6 +187,11 @@ namespace Mirelor.KidsWishlist.Droid
 					m_player.Dispose();
 					m_player = null;
 				}
+				if (disposing && null != m_fd)
+				{
+					m_fd.Close();
+					m_fd = null;
+				}
 				base.Dispose (disposing);
 			}
 
