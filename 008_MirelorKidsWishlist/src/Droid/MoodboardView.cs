@@ -59,9 +59,9 @@ namespace Mirelor.KidsWishlist.Droid
 
 			// Conveyor belt
 			m_conveyorbelt = FindViewById<ConveyorControl>(Resource.Id.conveyorbelt);
-			m_conveyorbelt.TranslationX = -UIUtility.ConvertDpToPixels(Resources,Resources.GetDimension ( Resource.Dimension.conveyor_offset )); // For some reason, relative TranslationX doesn't seem to work, so set it to the absolute value of the relative margin (which is specified as left offset)
+			m_conveyorbelt.TranslationX = -Resources.GetDimension ( Resource.Dimension.conveyor_offset ); // For some reason, relative TranslationX doesn't seem to work, so set it to the absolute value of the relative margin (which is specified as left offset)
 			m_conveyorbelt.CogSizeMultiplier = 0.4f;
-			m_conveyorbelt.RightMargin = UIUtility.ConvertDpToPixels (Resources, Resources.GetDimension (Resource.Dimension.conveyor_rightmargin));
+			m_conveyorbelt.RightMargin = Resources.GetDimensionPixelOffset (Resource.Dimension.conveyor_rightmargin);
 
 			// Stickers
 			m_stickerRoot = FindViewById<View>(Resource.Id.stickerling);
@@ -188,7 +188,7 @@ namespace Mirelor.KidsWishlist.Droid
 			var itemSize = UIUtility.ConvertDpToPixels(Resources, Resources.GetDimension (Resource.Dimension.item_size)) * 0.5f;
 
 			// Once animation has finished, add these objects
-			m_conveyorbelt.Animate ().TranslationXBy (UIUtility.ConvertDpToPixels(Resources, Resources.GetDimension ( Resource.Dimension.conveyor_offset ))).SetInterpolator (new AccelerateDecelerateInterpolator()).SetStartDelay(250).SetDuration (750).WithEndAction (new Runnable 
+			m_conveyorbelt.Animate ().TranslationXBy (Resources.GetDimension ( Resource.Dimension.conveyor_offset )).SetInterpolator (new AccelerateDecelerateInterpolator()).SetStartDelay(250).SetDuration (750).WithEndAction (new Runnable 
 				(()=> {
 					var random = new Random();
 					foreach ( var item in VM.NewObjects )
@@ -198,7 +198,7 @@ namespace Mirelor.KidsWishlist.Droid
 					}
 					m_transformControl.Items =  VM.Objects; // trigger UI update
 
-					m_conveyorbelt.Animate ().TranslationXBy (UIUtility.ConvertDpToPixels(Resources, -Resources.GetDimension(Resource.Dimension.conveyor_offset) )).SetInterpolator (new AccelerateDecelerateInterpolator()).SetStartDelay (1000).SetDuration (750).WithEndAction (new Runnable (()=> {
+					m_conveyorbelt.Animate ().TranslationXBy (-Resources.GetDimension(Resource.Dimension.conveyor_offset)).SetInterpolator (new AccelerateDecelerateInterpolator()).SetStartDelay (1000).SetDuration (750).WithEndAction (new Runnable (()=> {
 						VM.SaveChanges ();
 					}));
 				}));
