@@ -68,7 +68,7 @@ namespace Mirelor.KidsWishlist.Droid
       get { return this.VM.BasketItems; }
       set
       {
-        if ((this.m_selectedItem != null) && (value != null) && (value.Length > 0))
+        if ((this.m_selectedItem is ProductItem) && !this.m_alreadyInWishlist && (value != null) && (value.Length > 0))
         {
           // block interactions
           this.m_blockViewInteractions = true;
