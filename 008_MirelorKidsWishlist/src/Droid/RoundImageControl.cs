@@ -74,7 +74,7 @@ namespace Mirelor.KidsWishlist.Droid
 
         private void CreateBitmap()
         {
-            if (Drawable == null)
+            if (Drawable == null || Width <= 0 || Height <= 0)
             {
                 return;
             }
@@ -148,7 +148,8 @@ namespace Mirelor.KidsWishlist.Droid
             }
 
             float ratio = (float)drawable.Bitmap.Height / (float)drawable.Bitmap.Width;
-            CircleBitmap = Bitmap.CreateScaledBitmap(drawable.Bitmap, this.LayoutParameters.Width, (int)(this.LayoutParameters.Height * ratio), false);
+            int targetWidth = this.LayoutParameters.Width > 0 ? this.LayoutParameters.Width : drawable.Bitmap.Width;
+            CircleBitmap = Bitmap.CreateScaledBitmap(drawable.Bitmap, targetWidth, (int)(targetWidth * ratio), false);
             CircleBitmap = CreateCroppedSquareBitmap(CircleBitmap);
             wishlist.SaveThumbnailImage(wishlist.Active,ImageUtility.ToByteArray(CircleBitmap));
             base.Uri = wishlist.Active.Profile.ThumbnailPhotoUri;
