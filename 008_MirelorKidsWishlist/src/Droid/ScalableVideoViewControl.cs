@@ -33,11 +33,11 @@ namespace Mirelor.KidsWishlist.Droid
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
             base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
-            if (Height > 0)
+            if (MeasuredHeight > 0)
             {
                 float ar = OriginalWidth / OriginalHeight;
-                int width = (int)(Height * ar);
-                SetMeasuredDimension(width, Height);
+                int width = (int)(MeasuredHeight * ar);
+                SetMeasuredDimension(width, MeasuredHeight);
             }
         }
 
