@@ -56,6 +56,10 @@ namespace Mirelor.KidsWishlist.Droid
 					}
 				}
 
+				canvas.Dispose();
+				bitmap.Recycle();
+				bitmap.Dispose();
+
 				// if something has gone wrong, the image will be null
 				if (Image != null)
 				{
