@@ -40,6 +40,8 @@ namespace Mirelor.KidsWishlist.Droid
 			Color defaultColor = a.GetColor(Resource.Styleable.SwitchControl_trackColorDefault, Resources.GetColor(Android.Resource.Color.DarkerGray));
 
 			m_trackColorDefault = defaultColor;
+
+			a.Recycle();
 		}
 
 		public override bool Checked 
