@@ -165,7 +165,7 @@ namespace Mirelor.KidsWishlist.Droid
       case MotionEventActions.PointerUp:
       case MotionEventActions.Up:
         {
-          if(!IsItemTransforming)
+          if(!IsItemTransforming && e.ActionMasked == MotionEventActions.Up)
             OnTap();
           if(m_areTwoFingersDown && e.ActionIndex == 0)
           {
