@@ -75,6 +75,7 @@ namespace Mirelor.KidsWishlist.Droid
       SetOnClickListener (this);
       var a = Context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.CollectionControl, defStyle, 0);
       m_cellTemplateId = a.GetResourceId(0, 0);
+      a.Recycle();
       this.RegisterCell<TransformCell>();
     }
 
