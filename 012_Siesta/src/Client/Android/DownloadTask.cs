@@ -35,8 +35,8 @@ namespace Siesta.Client.Android
 		protected override Java.Lang.Object DoInBackground(params Java.Lang.Object [] @params)
 		{
             var body = m_response.Body();
-            int contentSize = body != null ? (int)body.ContentLength() : 0;
-            if (contentSize > 0)
+            long contentSize = body != null ? body.ContentLength() : 0;
+            if (contentSize != 0)
             { 
 			    try
 			    {
@@ -61,11 +61,13 @@ namespace Siesta.Client.Android
 						using ( Stream inStream = body.ByteStream() )
 						{
 							var buffer = new byte[ m_chunkSize ];
-							while( toRead > 0 )
+							while( toRead != 0 )
 							{
 								var read = inStream.Read( buffer, (int)written, m_chunkSize - (int)written );
 								if( read <= 0 )
 								{
+									if( contentSize < 0 )
+										break;
 									m_tcs.TrySetResult( -3 );
 									return null;
 								}
