@@ -408,6 +408,11 @@ namespace MeldeVel.OkHttp
 			}
 		}
 
+		public void Close()
+		{
+			Dispose();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			m_content.Dispose();

@@ -152,6 +152,8 @@ namespace Siesta.Client
                 break;
 
                 case HttpMethods.DELETE: builder.Delete(); break;
+
+                default: builder.Method(request.Method.ToString(), requestBody); break;
             }
 
             // Headers
@@ -201,12 +203,23 @@ namespace Siesta.Client
 			RestReply<T> reply = new RestReply<T>();
 		
 			// Use async to generate a response
-			Response response = await SendInternal(request, reply);
+			Response response;
+			try
+			{
+				response = await SendInternal(request, reply);
+			}
+			catch (Exception ex)
+			{
+				if (request.CancelToken.IsCancellationRequested)
+					return reply.SetCanceled(ex);
+				throw;
+			}
 
 			if (response == null)
 			{
                 return reply;
 			}
+
 			AddHeaders(response, reply);
 
 		    // Fill in the reply
@@ -235,7 +248,7 @@ namespace Siesta.Client
                         }
                         else
                         {
-                            reply.Message = string.Format("Failed to read content, read {0}, expecting {1}", bytesAdded, contentSize);
+                            reply.Message = string.Format("Failed to read content, read {0}, expecting {1}", bytesAddedBase, contentSize);
                             reply.Code = -3;
                             return reply;
                         }
@@ -246,6 +259,10 @@ namespace Siesta.Client
                     if (ex is TaskCanceledException || ex is OperationCanceledException)
                         return reply.SetCanceled(ex);
                     throw;
+                }
+                finally
+                {
+                    responseBody.Close();
                 }
             }
             else if (contentSize < 0)
@@ -285,6 +302,10 @@ namespace Siesta.Client
                         return reply.SetCanceled(ex);
                     throw;
                 }
+            }
+            else if (responseBody != null)
+            {
+                responseBody.Close();
             }
 
             if (reply.Content != null)
