@@ -272,7 +272,7 @@ namespace Siesta.Queueing
 
             // if paused, resume
             if(m_pause != null)
-                m_pause.SetResult(null);
+                m_pause.TrySetResult(null);
 
             await ValidateQueue().ConfigureAwait(false);
             CheckRunning();
@@ -287,9 +287,14 @@ namespace Siesta.Queueing
             await WaitForStartup().ConfigureAwait(false);
             
             m_pause = new TaskCompletionSource<object>();
+            TaskCompletionSource<object> pauseWaiter = new TaskCompletionSource<object>();
+            m_pauseWaiter = pauseWaiter;
             m_pauseToken = m_pause.Task;
-            m_pauseWaiter = new TaskCompletionSource<object>();
-            await m_pauseWaiter.Task.ConfigureAwait(false);
+            Task worker;
+            lock (m_workerTaskLock)
+                worker = m_workerTask;
+            if (worker != null)
+                await Task.WhenAny(pauseWaiter.Task, worker).ConfigureAwait(false);
             m_runningStateMutex.Release();
         }
 
@@ -466,7 +471,10 @@ namespace Siesta.Queueing
 
             if (UseRoundRobin)
             {
-                return await EnqueueRetry<T>(m_queue.Dequeue()).ConfigureAwait(false);
+                Queuer failed;
+                lock (m_queueLock)
+                    failed = m_queue.Dequeue();
+                return await EnqueueRetry<T>(failed).ConfigureAwait(false);
             }
             else
             {
@@ -484,14 +492,14 @@ namespace Siesta.Queueing
         #endregion
 
         #region Dispose Pattern
-        protected override async void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (Disposed)
                 return;
 
             if(disposing)
             {
-                await Stop();
+                Stop().GetAwaiter().GetResult();
                 // Managed resources
                 if(m_client != null)
                 {
@@ -744,6 +752,7 @@ namespace Siesta.Queueing
                     m_workerTask = null;
                     m_workerCancellation = null;
                 }
+                CheckRunning();
             }
             catch (OperationCanceledException) { }
             catch (Exception e)
@@ -762,7 +771,10 @@ namespace Siesta.Queueing
         {
             if(m_storage != null)
             {
-                await m_storage.Serialize(c_name, m_queue).ConfigureAwait(false);
+                Queue<Queuer> queue;
+                lock (m_queueLock)
+                    queue = m_queue == null ? null : new Queue<Queuer>(m_queue);
+                await m_storage.Serialize(c_name, queue).ConfigureAwait(false);
             }
         }
         private async Task ValidateQueue()
