@@ -1007,12 +1007,12 @@ namespace Siesta
                 {
                     if (first)
                     {
-                        parmaString.AppendFormat("{0}={1}", p.Key, p.Value);
+                        parmaString.AppendFormat("{0}={1}", p.Key, Uri.EscapeDataString(string.Format("{0}", p.Value)));
                         first = false;
                     }
                     else
                     {
-                        parmaString.AppendFormat("&{0}={1}", p.Key, p.Value);
+                        parmaString.AppendFormat("&{0}={1}", p.Key, Uri.EscapeDataString(string.Format("{0}", p.Value)));
                     }
                 }
                 
