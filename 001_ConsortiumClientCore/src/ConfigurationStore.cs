@@ -256,7 +256,7 @@ namespace Consortium.Client.Core
 
             try
             {
-                return decimal.Parse(Properties[key]);
+                return decimal.Parse(Properties[key], NumberStyles.Float);
             }
             catch (FormatException)
             {
