@@ -327,7 +327,17 @@ namespace Siesta.Client
 			RestReply<string> reply = new RestReply<string>();
 
 			// Use async to generate a response
-			Response response = await SendInternal( request, reply );
+			Response response;
+			try
+			{
+				response = await SendInternal( request, reply );
+			}
+			catch (Exception ex)
+			{
+				if (request.CancelToken.IsCancellationRequested)
+					return reply.SetCanceled(ex);
+				throw;
+			}
 
 			if (response == null)
 			{
