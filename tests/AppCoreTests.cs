@@ -351,6 +351,29 @@ namespace KidsWishlist.Tests
 		}
 
 		[Fact]
+		public void Settings_TakeAnAddressWithALongTopLevelDomain()
+		{
+			var settings = (SettingsViewModel)Presenter(typeof(SettingsViewModel)).Last.ViewModel;
+			settings.SendMail = "mum@example.family";
+			Assert.False(settings.InvalidEmail);
+		}
+
+		[Fact]
+		public void DeletedList_TakesItsPhotoAndDrawingWithIt()
+		{
+			var list = NewActiveList("Ann");
+			var wishlists = Get<WishlistService>();
+			var files = Get<FileService>();
+			string drawing = wishlists.ActiveDrawingPath + ".png";
+			files.WriteBytes(drawing, new byte[] { 1 });
+			wishlists.ClearActive();
+
+			Assert.True(wishlists.DeleteWishlist(list));
+			Assert.False(files.Exists(list.Profile.PhotoUri));
+			Assert.False(files.Exists(drawing));
+		}
+
+		[Fact]
 		public void Send_MailsTheListWithFavouritesMoodboardAndSelfie()
 		{
 			NewActiveList("Ann");
