@@ -91,7 +91,7 @@ namespace Consortium.Controls.Droid
 			ItemAdapter.LayoutWeight = tp.GetFloat (Resource.Styleable.PreviewControl_containerWeight, 1.0f);
 			AllowsSelection = ta.GetBoolean (Resource.Styleable.CollectionControl_allowsSelection, true);
 
-			ItemAdapter.ParentParameters = GenerateLayoutParams (attrs);
+			ItemAdapter.ParentParameters = attrs != null ? GenerateLayoutParams (attrs) : GenerateDefaultLayoutParams ();
 
 			if (tp.GetBoolean (Resource.Styleable.PreviewControl_childMatchParentWidth, false))
 			{
