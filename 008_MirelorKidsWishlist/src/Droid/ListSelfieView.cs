@@ -216,7 +216,7 @@ namespace Mirelor.KidsWishlist.Droid
     {
         protected override ViewStates Convert(object value, object parameter)
         {
-            string returnValue = value.ToString();
+            string returnValue = value == null ? null : value.ToString();
             return returnValue == parameter.ToString() ? ViewStates.Gone : ViewStates.Visible;
         }
     }
