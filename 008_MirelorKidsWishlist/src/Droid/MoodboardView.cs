@@ -185,7 +185,7 @@ namespace Mirelor.KidsWishlist.Droid
 			positionAnimator.SetDuration (4000);
 			positionAnimator.Start ();
 
-			var itemSize = UIUtility.ConvertDpToPixels(Resources, Resources.GetDimension (Resource.Dimension.item_size)) * 0.5f;
+			var itemSize = Resources.GetDimension (Resource.Dimension.item_size) * 0.5f;
 
 			// Once animation has finished, add these objects
 			m_conveyorbelt.Animate ().TranslationXBy (Resources.GetDimension ( Resource.Dimension.conveyor_offset )).SetInterpolator (new AccelerateDecelerateInterpolator()).SetStartDelay(250).SetDuration (750).WithEndAction (new Runnable 
