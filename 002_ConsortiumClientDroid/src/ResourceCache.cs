@@ -247,22 +247,28 @@ namespace Consortium.Client.Droid
 			}
 
 			data = null;
-			if (response.Success)
+			try
 			{
-				lock (string.Intern(address))
+				if (response.Success)
 				{
-					data = response.Content;
-					if (!File.Exists(path))
+					lock (string.Intern(address))
 					{
-						lock (string.Intern(address))
+						data = response.Content;
+						if (!File.Exists(path))
 						{
-							File.WriteAllBytes(path, data);
+							lock (string.Intern(address))
+							{
+								File.WriteAllBytes(path, data);
+							}
 						}
 					}
 				}
+				m_logger.Info("ResourceCache: {0}, {1}", response.Message, address);
 			}
-			m_logger.Info("ResourceCache: {0}, {1}", response.Message, address);
-			m_throttler.Release();
+			finally
+			{
+				m_throttler.Release();
+			}
 
 			return data;
 		}
