@@ -89,12 +89,15 @@ namespace Consortium.Client.Droid
 
         public void DismissAll()
         {
-            foreach(var spinner in m_indicators.Values)
+            ThreadUtility.InvokeMain(() =>
             {
-                spinner.Dismiss();
-                spinner.Dispose();
-            }
-            m_indicators = new Dictionary<SpinnerToken, ProgressDialog>();
+                foreach(var spinner in m_indicators.Values)
+                {
+                    spinner.Dismiss();
+                    spinner.Dispose();
+                }
+                m_indicators = new Dictionary<SpinnerToken, ProgressDialog>();
+            });
         }
     }
 }
