@@ -74,17 +74,18 @@ namespace Consortium.Client.Droid
             }
 
             // Pop to the first fragment that hasn't been detached
+            bool popped = false;
             for (int i = SupportFragmentManager.Fragments.Count - 1; i >= fragmentPosition; i--)
             {
                 ConsortiumFragment fragment = SupportFragmentManager.Fragments[i] as ConsortiumFragment;
                 if (fragment != null && fragment.ViewState != ConsortiumViewState.Closing)
                 {
                     SupportFragmentManager.PopBackStack();
-                    return true;
+                    popped = true;
                 }
             }
 
-            return false;
+            return popped;
         }
 
         protected override void OnCreate(Bundle bundle)
