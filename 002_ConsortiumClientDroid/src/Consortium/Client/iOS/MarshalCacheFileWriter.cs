@@ -51,9 +51,15 @@ namespace Consortium.Client.iOS
                 int objsize = Marshal.SizeOf(obj);
                 byte[] bytearray = new byte[objsize];
                 IntPtr pnt = Marshal.AllocHGlobal(objsize);
-                Marshal.StructureToPtr(obj, pnt, true);
-                Marshal.Copy(pnt, bytearray, 0, objsize);
-                Marshal.FreeHGlobal(pnt);
+                try
+                {
+                    Marshal.StructureToPtr(obj, pnt, true);
+                    Marshal.Copy(pnt, bytearray, 0, objsize);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(pnt);
+                }
                 m_fileService.WriteBytes(path, bytearray);
             }
             catch (Exception e)
