@@ -70,7 +70,7 @@ namespace Consortium.Client.Droid
 
         public void Dismiss(SpinnerToken token)
         {
-            if (token != null && m_indicators.ContainsKey(token))
+            if (token != null)
             {
                 ThreadUtility.InvokeMain(() =>
                 {
@@ -89,12 +89,15 @@ namespace Consortium.Client.Droid
 
         public void DismissAll()
         {
-            foreach(var spinner in m_indicators.Values)
+            ThreadUtility.InvokeMain(() =>
             {
-                spinner.Dismiss();
-                spinner.Dispose();
-            }
-            m_indicators = new Dictionary<SpinnerToken, ProgressDialog>();
+                foreach(var spinner in m_indicators.Values)
+                {
+                    spinner.Dismiss();
+                    spinner.Dispose();
+                }
+                m_indicators = new Dictionary<SpinnerToken, ProgressDialog>();
+            });
         }
     }
 }

@@ -26,10 +26,16 @@ namespace Consortium.Client.iOS
             {
                 byte[] bytes = m_fileService.ReadBytes(path);
                 IntPtr ptr = Marshal.AllocHGlobal(bytes.Length);
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                object obj = Marshal.PtrToStructure(ptr, typeof(CacheObject));
-                Marshal.FreeHGlobal(ptr);
-                return obj as CacheObject;
+                try
+                {
+                    Marshal.Copy(bytes, 0, ptr, bytes.Length);
+                    object obj = Marshal.PtrToStructure(ptr, typeof(CacheObject));
+                    return obj as CacheObject;
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(ptr);
+                }
             }
             catch (Exception e)
             {
@@ -45,9 +51,15 @@ namespace Consortium.Client.iOS
                 int objsize = Marshal.SizeOf(obj);
                 byte[] bytearray = new byte[objsize];
                 IntPtr pnt = Marshal.AllocHGlobal(objsize);
-                Marshal.StructureToPtr(obj, pnt, true);
-                Marshal.Copy(pnt, bytearray, 0, objsize);
-                Marshal.FreeHGlobal(pnt);
+                try
+                {
+                    Marshal.StructureToPtr(obj, pnt, true);
+                    Marshal.Copy(pnt, bytearray, 0, objsize);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(pnt);
+                }
                 m_fileService.WriteBytes(path, bytearray);
             }
             catch (Exception e)
