@@ -54,17 +54,17 @@ namespace Consortium.Controls.Droid
 
 		public static void SetTimePickerTextColorAndSize (TimePicker timePicker, Color color)
 		{
-			var amId = Android.Content.Res.Resources.System.GetIdentifier ("hour", "id", "android");
-			var hourNumberPickerId = Android.Content.Res.Resources.System.GetIdentifier ("minute", "id", "android");
-			var minuteNumberPickerId = Android.Content.Res.Resources.System.GetIdentifier ("amPm", "id", "android");
+			var hourNumberPickerId = Android.Content.Res.Resources.System.GetIdentifier ("hour", "id", "android");
+			var minuteNumberPickerId = Android.Content.Res.Resources.System.GetIdentifier ("minute", "id", "android");
+			var amPmNumberPickerId = Android.Content.Res.Resources.System.GetIdentifier ("amPm", "id", "android");
 
-			var amPicker = (NumberPicker)timePicker.FindViewById (amId);
 			var hourPicker = (NumberPicker)timePicker.FindViewById (hourNumberPickerId);
 			var minutePicker = (NumberPicker)timePicker.FindViewById (minuteNumberPickerId);
+			var amPmPicker = (NumberPicker)timePicker.FindViewById (amPmNumberPickerId);
 			
-			SetNumberPickerTextColorAndSize (amPicker, color);
 			SetNumberPickerTextColorAndSize (hourPicker, color);
 			SetNumberPickerTextColorAndSize (minutePicker, color);
+			SetNumberPickerTextColorAndSize (amPmPicker, color);
 		}
 	}
 }
