@@ -64,9 +64,9 @@ namespace Consortium.Client.Droid
 				Mode = CipherMode.CBC
 			};
 
-			var encryptor = symmetricKey.CreateDecryptor( keyBytes, m_initVector );
+			var decryptor = symmetricKey.CreateDecryptor( keyBytes, m_initVector );
 			var memoryStream = new MemoryStream( bytes );
-			var cryptoStream = new CryptoStream( memoryStream, encryptor, CryptoStreamMode.Read );
+			var cryptoStream = new CryptoStream( memoryStream, decryptor, CryptoStreamMode.Read );
 			var buffer = new byte[ bytes.Length ];
 			var total = 0;
 			int read;
