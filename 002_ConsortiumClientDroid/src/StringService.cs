@@ -19,16 +19,16 @@ namespace Consortium.Client.Droid
 			if (key == null)
 				return string.Empty;
 
-			string assemblyName = ConsortiumApp.Instance.PackageName;
-			int ctx = ConsortiumApp.Instance.Resources.GetIdentifier(key, "string", assemblyName);
-			if (ctx == 0)
+			string packageName = ConsortiumApp.Instance.PackageName;
+			int resourceId = ConsortiumApp.Instance.Resources.GetIdentifier(key, "string", packageName);
+			if (resourceId == 0)
 			{
 				if (!string.IsNullOrEmpty(value))
 					return value;
 				else
 					return key;
 			}
-			return ConsortiumApp.Instance.Resources.GetString(ctx).Replace("%%", "%");
+			return ConsortiumApp.Instance.Resources.GetString(resourceId).Replace("%%", "%");
 		}
 
 		#endregion
