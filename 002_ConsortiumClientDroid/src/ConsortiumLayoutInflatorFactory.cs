@@ -39,11 +39,11 @@ namespace Consortium.Client.Droid
 
 			m_isRootView = false;
 
-			System.Type testing;
+			System.Type viewType;
 
-			if( s_typeCache.NameCache.TryGetValue( className, out testing ) )
+			if( s_typeCache.NameCache.TryGetValue( className, out viewType ) )
 			{
-				result = System.Activator.CreateInstance( testing, context, attrs ) as View;
+				result = System.Activator.CreateInstance( viewType, context, attrs ) as View;
 			}
 
 			if( result != null )
