@@ -351,7 +351,7 @@ namespace Consortium.Controls.Droid
             // stay in m_events but appear in no section.
             m_events = eventList.ToArray();
             var ii = 0;
-            var testArray = new List<TimelineSection>();
+            var nonEmptySections = new List<TimelineSection>();
             for (int i = 0; i< sections.Length; i++)
             {
                 var startIndex = ii;
@@ -377,11 +377,11 @@ namespace Consortium.Controls.Droid
                     var length = ii - startIndex;
                     sections[i].Events = new TimelineEvent[length];
                     Array.Copy(m_events, startIndex, sections[i].Events, 0, length);
-                    testArray.Add(sections[i]);
+                    nonEmptySections.Add(sections[i]);
                 }              
                
             }
-            m_timeline.Items = testArray.ToArray();
+            m_timeline.Items = nonEmptySections.ToArray();
             // Requests a new layout pass so that the rebuilt sections are measured again.
             m_timeline.RequestLayout();
         }
