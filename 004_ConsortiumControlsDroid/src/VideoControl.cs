@@ -179,10 +179,10 @@ namespace Consortium.Controls.Droid
             {
                 Url = url;
             }
-            var critieria = attributes.GetString(Consortium.Controls.Droid.Resource.Styleable.VideoControl_videoQuality);
-            if (!string.IsNullOrEmpty(critieria))
+            var quality = attributes.GetString(Consortium.Controls.Droid.Resource.Styleable.VideoControl_videoQuality);
+            if (!string.IsNullOrEmpty(quality))
             {
-                Quality = critieria;
+                Quality = quality;
             }
             attributes.Recycle();
 
