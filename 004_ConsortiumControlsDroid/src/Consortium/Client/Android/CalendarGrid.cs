@@ -288,13 +288,13 @@ namespace Consortium.Client.Android
             HeaderHeight = ta.GetDimension(Consortium.Controls.Droid.Resource.Styleable.CalendarGrid_headerHeight, 100);
             ta.Recycle();
 
-			TypedArray typeface = Context.Theme.ObtainStyledAttributes(attrs, Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl, defStyle, 0);
-			string typeFace = typeface.GetString(Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl_typeface);
-			typeface.Recycle();
-			if (!String.IsNullOrEmpty(typeFace))
+			TypedArray typefaceAttributes = Context.Theme.ObtainStyledAttributes(attrs, Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl, defStyle, 0);
+			string typefaceName = typefaceAttributes.GetString(Consortium.Controls.Droid.Resource.Styleable.TypeFaceControl_typeface);
+			typefaceAttributes.Recycle();
+			if (!String.IsNullOrEmpty(typefaceName))
 			{
 				FontService fontService = TinyIoCContainer.Current.Resolve<FontService>();
-				Typeface = fontService.Get(typeFace);
+				Typeface = fontService.Get(typefaceName);
 			}
 
 			m_calendarDays = new List<CalendarDay>();
@@ -422,8 +422,8 @@ namespace Consortium.Client.Android
             {
 				if (m_headerLabels.Length > i && m_headerLabels[i] != null)
                 {
-					DayOfWeek currentWeek = (DayOfWeek)((firstDay + i) % (DAYS_VISIBLE));
-					m_headerLabels[i].Text = m_headerStrings[(int)currentWeek];
+					DayOfWeek dayOfWeek = (DayOfWeek)((firstDay + i) % (DAYS_VISIBLE));
+					m_headerLabels[i].Text = m_headerStrings[(int)dayOfWeek];
 					m_headerLabels[i].SetBackgroundColor(m_headerBackgroundColour);
 					m_headerLabels[i].SetTextColor(m_headerTextColour);
                 }
