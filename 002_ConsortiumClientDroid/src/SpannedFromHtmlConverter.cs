@@ -81,7 +81,7 @@ namespace Consortium.Client.Droid
 			return new SpannedString( output );
 		}
 
-		private void ParseNode( HtmlNode node, List<CharacterStyle> spansToApply, SpannableStringBuilder state )
+		private void ParseNode( HtmlNode node, List<CharacterStyle> spansToApply, SpannableStringBuilder output )
 		{
 			var styleCount = GenerateSpanList( node, spansToApply );
 
@@ -91,25 +91,25 @@ namespace Consortium.Client.Droid
 				{
 					if( IsBreak( childNode ) )
 					{
-						state.Append( System.Environment.NewLine );
+						output.Append( System.Environment.NewLine );
 					}
 					else
 					{
-						ParseNode( childNode, spansToApply, state );
+						ParseNode( childNode, spansToApply, output );
 					}
 				}
 				else if( childNode.NodeType == HtmlNodeType.Text && !string.IsNullOrEmpty( childNode.InnerText ) )
 				{
-					var start = state.Length( );
+					var start = output.Length( );
 					var end = start + childNode.InnerText.Length;
 
-					state.Append( childNode.InnerText ?? string.Empty );
+					output.Append( childNode.InnerText ?? string.Empty );
 
 					if( end > start )
 					{
 						foreach( var span in spansToApply )
 						{
-							state.SetSpan( span, start, end, SpanTypes.ExclusiveExclusive );
+							output.SetSpan( span, start, end, SpanTypes.ExclusiveExclusive );
 						}
 					}
 				}
