@@ -71,7 +71,7 @@ namespace Consortium.Controls.Droid
             ClipData clipData = ClipData.NewPlainText("category", position.ToString());
             View.DragShadowBuilder shadowBuilder = new View.DragShadowBuilder(view);
 
-            view.StartDrag(clipData, shadowBuilder, null, ((int)0));
+            view.StartDrag(clipData, shadowBuilder, null, 0);
         }
 
         private int GetChildIndexUnderPointRelativeToCollectionControl(int x, int y)
