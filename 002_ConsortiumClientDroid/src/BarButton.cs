@@ -228,7 +228,7 @@ namespace Consortium.Client.Droid
             count.SetBackgroundResource (Resource.Drawable.roundedRect);
             count.TextSize = 12;
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop)
             {
                 count.Z = 10;
             }
