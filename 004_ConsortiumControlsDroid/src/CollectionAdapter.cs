@@ -465,7 +465,7 @@ namespace Consortium.Controls.Droid
 
 			int templateId = item is ISection ? SectionTemplateId : ItemTemplateId;
 
-			if (HasSearchView && position == 0)
+			if (HasSearchView && position == SearchViewPosition)
 				templateId = SearchViewTemplateId;
 			if (HasHeader && position == HeaderPosition)
 				templateId = HeaderTemplateId;
@@ -492,7 +492,7 @@ namespace Consortium.Controls.Droid
 			// If we don't have a real CollectionItemView, or they don't match, create a new one with appropriate template id
 			if (result == null || result.TemplateId != templateId)
 			{
-				if (HasSearchView && position == 0)
+				if (HasSearchView && position == SearchViewPosition)
 				{
 					result = m_searchViewConstructor.Invoke(new object[] { Context, item }) as CollectionItemView;
 				}
@@ -572,7 +572,7 @@ namespace Consortium.Controls.Droid
 			result.ForceLayout();
 			result.OnShow();
 
-            if (HasSearchView && position == 0 && !m_viewInitialized)
+            if (HasSearchView && position == SearchViewPosition && !m_viewInitialized)
             {   // 0 height so we don't see it, scroll up to reveal
                 ((ViewGroup)result).GetChildAt(0).LayoutParameters = new FrameLayout.LayoutParams(FrameLayout.LayoutParams.MatchParent, 0);
                 m_viewInitialized = true;

@@ -392,7 +392,7 @@ namespace Consortium.Controls.Droid
 			if (command == null || AllowsSelection == false)
 				return;
 
-			if (HasSearchView && position == 0)
+			if (HasSearchView && position == CollectionAdapter.SearchViewPosition)
 				return;
 
 			if (HasHeader && position == ItemAdapter.HeaderPosition)
