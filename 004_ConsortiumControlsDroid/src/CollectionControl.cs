@@ -172,7 +172,7 @@ namespace Consortium.Controls.Droid
 				if (searchView.Height < SearchViewHeight)
 				{
 					var newPixelHeight = searchView.Height + Math.Abs (deltaY);
-					searchView.LayoutParameters = new FrameLayout.LayoutParams(-1,
+					searchView.LayoutParameters = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent,
 						newPixelHeight > SearchViewHeight ? SearchViewHeight : newPixelHeight);
 				}
 			}
