@@ -13,6 +13,7 @@ using Android.Text.Method;
 using Android.App;
 
 using Consortium.Client.Core;
+using Consortium.Client.Core.Utility;
 
 namespace Consortium.Client.Droid
 {
@@ -60,7 +61,7 @@ namespace Consortium.Client.Droid
 					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
-						onSelection(1);
+						onSelection(AlertBoxConstants.Positive);
 					}
 				});
 				alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
@@ -69,7 +70,7 @@ namespace Consortium.Client.Droid
 					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
-						onSelection(0);
+						onSelection(AlertBoxConstants.Negative);
 					}
 				});
 				global::Android.App.AlertDialog alertOkCancel = alert.Show();
@@ -135,7 +136,7 @@ namespace Consortium.Client.Droid
 					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
-						onSelection(1, text.Text);
+						onSelection(AlertBoxConstants.Positive, text.Text);
 					}
 					InputMethodManager imm = ConsortiumApp.CurrentActivity.GetSystemService(Context.InputMethodService) as InputMethodManager;
 					if (imm != null)
@@ -151,7 +152,7 @@ namespace Consortium.Client.Droid
 					m_alerts.Remove(token);
 					if (onSelection != null)
 					{
-						onSelection(0, text.Text);
+						onSelection(AlertBoxConstants.Negative, text.Text);
 					}
 					InputMethodManager imm = ConsortiumApp.CurrentActivity.GetSystemService(Context.InputMethodService) as InputMethodManager;
 					if (imm != null)
@@ -185,7 +186,7 @@ namespace Consortium.Client.Droid
 				alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
 				{
 					DismissDialog(sender, token);
-					alertTask.SetResult(0);
+					alertTask.SetResult(AlertBoxConstants.Negative);
 				});
 			}
 			if (!string.IsNullOrEmpty(positiveText))
@@ -193,7 +194,7 @@ namespace Consortium.Client.Droid
 				alert.SetPositiveButton(positiveText, delegate (object sender, DialogClickEventArgs e)
 				{
 					DismissDialog(sender, token);
-					alertTask.SetResult(1);
+					alertTask.SetResult(AlertBoxConstants.Positive);
 				});
 			}
 			global::Android.App.AlertDialog alertOkCancel = alert.Create();
@@ -202,7 +203,7 @@ namespace Consortium.Client.Droid
 			alertOkCancel.SetOnKeyListener(new PreventBackKeyListener());
 			alertOkCancel.Show();
 			m_alerts.Add(token, alertOkCancel);
-			m_pendingTasks.Add(token, () => alertTask.TrySetResult(0));
+			m_pendingTasks.Add(token, () => alertTask.TrySetResult(AlertBoxConstants.Negative));
 
 			return alertTask.Task;
 		}
@@ -227,14 +228,14 @@ namespace Consortium.Client.Droid
 			{
 				ForceHideKeyboard(text);
 				DismissDialog(sender, token);
-				alertTask.SetResult(new Tuple<int, string>(1, text.Text));
+				alertTask.SetResult(new Tuple<int, string>(AlertBoxConstants.Positive, text.Text));
 			});
 
 			alert.SetNegativeButton(negativeText, delegate (object sender, DialogClickEventArgs e)
 			{
 				ForceHideKeyboard(text);
 				DismissDialog(sender, token);
-				alertTask.SetResult(new Tuple<int, string>(0, text.Text));
+				alertTask.SetResult(new Tuple<int, string>(AlertBoxConstants.Negative, text.Text));
 			});
 
 			global::Android.App.AlertDialog alertInput = alert.Create();
@@ -245,7 +246,7 @@ namespace Consortium.Client.Droid
 			FocusOnTextViewAndRequestKeyboard(text);
 			alertInput.Show();
 			m_alerts.Add(token, alertInput);
-			m_pendingTasks.Add(token, () => alertTask.TrySetResult(new Tuple<int, string>(0, text.Text)));
+			m_pendingTasks.Add(token, () => alertTask.TrySetResult(new Tuple<int, string>(AlertBoxConstants.Negative, text.Text)));
 
 			return alertTask.Task;
 		}
