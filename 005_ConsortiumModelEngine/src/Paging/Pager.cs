@@ -324,11 +324,9 @@ namespace Consortium.Model.Engine.Paging
         {
             // Only the current page's button is marked active, and every other button gets null
             // rather than an empty class.
-            var htmlClass = this.PageIndex == pageIndex
-                          ? "active"
-                          : null;
-
-            return htmlClass;
+            return this.PageIndex == pageIndex
+                   ? "active"
+                   : null;
         }
 
         /// <summary>
@@ -339,11 +337,9 @@ namespace Consortium.Model.Engine.Paging
             get
             {
                 // The previous button is disabled only on page index 0.
-                var htmlClass = this.PageIndex > 0
-                              ? null
-                              : "disabled";
-
-                return htmlClass;
+                return this.PageIndex > 0
+                       ? null
+                       : "disabled";
             }
         }
 
@@ -356,11 +352,9 @@ namespace Consortium.Model.Engine.Paging
             {
                 // This shares its condition with PreviousButtonHtmlClass, so a disabled button
                 // always has a null href.
-                var htmlClass = this.PageIndex > 0
-                              ? this.PageUrl(this.PageIndex - 1)
-                              : null;
-
-                return htmlClass;
+                return this.PageIndex > 0
+                       ? this.PageUrl(this.PageIndex - 1)
+                       : null;
             }
         }
 
@@ -373,11 +367,9 @@ namespace Consortium.Model.Engine.Paging
             {
                 // When NumOfItems is 0, LastPageIndex is 0, so the next button is disabled on the
                 // first page.
-                var htmlClass = this.PageIndex < this.LastPageIndex
-                              ? null
-                              : "disabled";
-
-                return htmlClass;
+                return this.PageIndex < this.LastPageIndex
+                       ? null
+                       : "disabled";
             }
         }
 
@@ -390,11 +382,9 @@ namespace Consortium.Model.Engine.Paging
             {
                 // This shares its condition with NextButtonHtmlClass, so the next link is built
                 // only while a later page exists.
-                var htmlClass = this.PageIndex < this.LastPageIndex
-                              ? this.PageUrl(this.PageIndex + 1)
-                              : null;
-
-                return htmlClass;
+                return this.PageIndex < this.LastPageIndex
+                       ? this.PageUrl(this.PageIndex + 1)
+                       : null;
             }
         }
 
