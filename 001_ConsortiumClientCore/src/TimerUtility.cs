@@ -16,12 +16,10 @@ namespace Consortium.Client.Core
 
         public Timer CreateRepeatingOnBackground(TimeSpan delay, TimeSpan durationBetween, Action action)
         {
-			Timer t = null;
-			t = new Timer(o => _mobileDevice.InvokeOnBackgroundThreadAsync(action),
-                          null, 
-                          (int)delay.TotalMilliseconds,
-                          (int)durationBetween.TotalMilliseconds);
-			return t;
+			return new Timer(o => _mobileDevice.InvokeOnBackgroundThreadAsync(action),
+                             null, 
+                             (int)delay.TotalMilliseconds,
+                             (int)durationBetween.TotalMilliseconds);
         }
 	}
 }

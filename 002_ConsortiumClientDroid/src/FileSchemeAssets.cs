@@ -112,9 +112,7 @@ namespace Consortium.Client.Droid
 			try
 			{
 				var assembly = ConsortiumApp.EntryAssembly;
-				var dt = File.GetLastWriteTimeUtc( assembly.Location );
-
-				return dt;
+				return File.GetLastWriteTimeUtc( assembly.Location );
 			}
 			catch
 			{
