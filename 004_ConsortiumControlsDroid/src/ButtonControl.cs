@@ -38,8 +38,7 @@ namespace Consortium.Controls.Droid
 			if (!String.IsNullOrEmpty(typeFaceName))
 			{	
 				var fontService = TinyIoCContainer.Current.Resolve<FontService>();
-				var fontFile = typeFaceName;
-				Typeface = fontService.Get(fontFile);
+				Typeface = fontService.Get(typeFaceName);
 			}
 		}
 	}
