@@ -114,18 +114,18 @@ namespace Mirelor.KidsWishlist.Droid
 
 		public static BarButton CreateButton( NavigationItem item, Activity activity )
 		{
-			var coolButton = new BarButtonTint (activity);
+			var button = new BarButtonTint (activity);
 			var resourceId = activity.Resources.GetIdentifier (item.Icon.ToLower(), "drawable", activity.PackageName);
 			var normalSize = activity.Resources.GetDimension (Resource.Dimension.nav_button_size);
-			coolButton.SetImageResource (resourceId);
-			coolButton.SetImageSize ((int)normalSize, (int)normalSize);
-			coolButton.Click += (sender, e ) => { item.OnSelect (); }; 
-			if ( null != coolButton.Background)
+			button.SetImageResource (resourceId);
+			button.SetImageSize ((int)normalSize, (int)normalSize);
+			button.Click += (sender, e ) => { item.OnSelect (); }; 
+			if ( null != button.Background)
 			{
-				coolButton.Background.Alpha = 0;
+				button.Background.Alpha = 0;
 			}
 
-			return coolButton;
+			return button;
 		}
 
 	}

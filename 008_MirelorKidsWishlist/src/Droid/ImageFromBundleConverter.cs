@@ -10,8 +10,7 @@ namespace Mirelor.KidsWishlist.Droid
 
 		protected override string Convert(string value, object parameter)
 		{
-			string newString = value.ToLower () + ".png";
-			return newString;
+			return value.ToLower () + ".png";
 		}
 	}
 }
