@@ -101,16 +101,16 @@ namespace Mirelor.KidsWishlist.Shared.Providers
 			{
 				if (content != null && content.Length > 0)
 				{
-					String json_str = Encoding.UTF8.GetString(content, 0, content.Length);
+					String xmlText = Encoding.UTF8.GetString(content, 0, content.Length);
 					XmlSerializer ser;
 					ser = new XmlSerializer(typeof(VALSANEXError));
-					using (var strm = new StringReader(json_str))
-					using (var xml = XmlReader.Create(strm))
+					using (var reader = new StringReader(xmlText))
+					using (var xml = XmlReader.Create(reader))
 					{
-						var desr = ser.Deserialize(xml) as VALSANEXError;
-						if (desr != null && !String.IsNullOrEmpty(desr.Message))
+						var error = ser.Deserialize(xml) as VALSANEXError;
+						if (error != null && !String.IsNullOrEmpty(error.Message))
 						{
-							return desr.Message;
+							return error.Message;
 						}                        
 					}
 				}
