@@ -74,7 +74,7 @@ namespace Siesta
 
         public override void SetTrustUnsignedSSL(bool trust)
         {
-            ev.SetTrustUnsignedSSL(trust);
+            m_send.SetTrustUnsignedSSL(trust);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Siesta
             RestReply<T> reply;
             try
             {
-                reply = await ev.Send<T>(request).ConfigureAwait(false);
+                reply = await m_send.Send<T>(request).ConfigureAwait(false);
             }
             catch (Exception ex)
             {

@@ -16,9 +16,9 @@ namespace Siesta
 	{
         #region Private Members
         /// <summary>
-        /// Send event
+        /// Transport that sends the requests
         /// </summary>
-        protected ISiestaSend ev;
+        protected ISiestaSend m_send;
         /// <summary>
         /// Serializers
         /// </summary>
@@ -49,7 +49,7 @@ namespace Siesta
         {
             Disposed = false;
 
-            ev = send;
+            m_send = send;
             m_serializers = new Dictionary<string, ISiestaSerializer>();
             m_routers = new List<ISiestaRouter>();
             m_cookieContainer = new CookieContainer();
@@ -87,18 +87,18 @@ namespace Siesta
         /// </summary>
         public virtual int TimeoutMs
         {
-            get { return ev.TimeoutMs; }
-            set { ev.TimeoutMs = value; }
+            get { return m_send.TimeoutMs; }
+            set { m_send.TimeoutMs = value; }
         }
         /// <summary>
         /// Chunk size for downloading to file
         /// </summary>
         public virtual int DownloadChunkSize
         {
-            get { return ev == null ? 0 : ev.DownloadChunkSize; }
+            get { return m_send == null ? 0 : m_send.DownloadChunkSize; }
             set
             {
-                if (ev != null) ev.DownloadChunkSize = value;
+                if (m_send != null) m_send.DownloadChunkSize = value;
             }
         }
         /// <summary>
@@ -156,10 +156,10 @@ namespace Siesta
             // do not dispose if we're finalizing
             if (disposing)
             {
-                if (ev != null)
+                if (m_send != null)
                 {
-                    ev.Dispose();
-                    ev = null;
+                    m_send.Dispose();
+                    m_send = null;
                 }
             }
 
@@ -250,7 +250,7 @@ namespace Siesta
                 CancelToken = ct
             };
 
-            return ev.DownloadFile(request, path, progressCallback);
+            return m_send.DownloadFile(request, path, progressCallback);
         }
         /// <summary>
         /// Download a file from a GET request
@@ -280,7 +280,7 @@ namespace Siesta
                 Route = url
             };
 
-            return ev.DownloadFile(request, path, progressCallback);
+            return m_send.DownloadFile(request, path, progressCallback);
         }
         /// <summary>
         /// Download a file from a GET request
