@@ -121,8 +121,8 @@ namespace Mirelor.KidsWishlist.Droid
 
 		public void PrepareForScreenshot ()
 		{
-			var stuff = FindViewById<TransformCollectionControl>(Resource.Id.transform);
-			stuff.DeselectAll ();
+			var transformControl = FindViewById<TransformCollectionControl>(Resource.Id.transform);
+			transformControl.DeselectAll ();
 		}
 
 		public View GetScreenshotView ()
