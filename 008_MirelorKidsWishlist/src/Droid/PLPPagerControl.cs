@@ -54,13 +54,13 @@ namespace Mirelor.KidsWishlist.Droid
 
         private PagerControlItem GetItemAtIndex(int index)
         {
-            var Item = Items[index];
+            var boundItem = Items[index];
 
             //Find the resource index.
             for (var i = 0; i < Pager.ChildCount; i++)
             {
                 var item = Pager.GetChildAt(i) as PagerControlItem;
-                if (item.BindContext == Item)
+                if (item.BindContext == boundItem)
                 {
                     return item;
                 }
