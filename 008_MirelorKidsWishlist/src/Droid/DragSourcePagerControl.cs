@@ -59,8 +59,8 @@ namespace Mirelor.KidsWishlist.Droid
                 PagerControlItem draggedCell = ItemAdapter.InflateItem(Context, context) as PagerControlItem;
 
                 //only need one of these (the other 2 are off screen in the pager)
-                ImageControl hide = draggedCell.FindViewById<ImageControl>(Resource.Id.Image);
-                (hide.Parent as ViewGroup).RemoveView(hide);
+                ImageControl dragImage = draggedCell.FindViewById<ImageControl>(Resource.Id.Image);
+                (dragImage.Parent as ViewGroup).RemoveView(dragImage);
                 draggedCell.BindContext = null;
                 draggedCell.Dispose();
 
@@ -71,11 +71,11 @@ namespace Mirelor.KidsWishlist.Droid
                 var parms = new FrameLayout.LayoutParams(image.Width, image.Height);
                 parms.LeftMargin = (int)relativeX - Position * GetCellOffset();
                 parms.TopMargin = (int)relativeY;
-                hide.LayoutParameters = parms;
+                dragImage.LayoutParameters = parms;
 
                 m_cachedCell = null;
 
-                return hide;
+                return dragImage;
             }
             return null;
         }
