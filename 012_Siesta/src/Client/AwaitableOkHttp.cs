@@ -32,11 +32,11 @@ namespace Siesta.Client
             }
         }
 
-        public static Task<Response> EnqueueAsync(this Call This)
+        public static Task<Response> EnqueueAsync(this Call call)
         {
             var ret = new OkTaskCallback ( );
 
-            This.Enqueue (ret);
+            call.Enqueue (ret);
 
             return ret.Task;
         }
