@@ -237,12 +237,12 @@ namespace Mirelor.KidsWishlist.Core
                     }
                     else
                     {
-                        bool m_wasquerying = false;
+                        bool wasQuerying = false;
                         var n = m_cache.PageCapacity;
                         var request = new CategoriesRequest { CatalogueId = catalogueId, StartIndex = 0, Count = CAT_FETCH_COUNT, Depth = 2, WithTransform = false };
                         var response = await m_kwlClient.GetAsync<CategoriesResponse>(request, ct);
                         var result = response.Content;
-                        m_wasquerying = m_cache.Pages.IsFlushed(Endpoints.Categories.Url());
+                        wasQuerying = m_cache.Pages.IsFlushed(Endpoints.Categories.Url());
                         m_cache.Pages.Set(Endpoints.Categories.Url(), result.ToStreamerPages(n));
                         foreach (var resCategory in result.Categories)
                         {
