@@ -27,9 +27,9 @@ namespace Mirelor.KidsWishlist.Droid
         private const string c_listTestPath = "wishlist://Renders";
 
         /// <summary>
-        /// Constructor UT-SAL-090
+        /// Constructor
         /// </summary>
-        /// <param name="fileService">File service passed from Tinyio</param>
+        /// <param name="fileService">File service passed from TinyIoC</param>
         public DeviceAlbumService(FileService fileService)
         {
             m_fileService = fileService;
