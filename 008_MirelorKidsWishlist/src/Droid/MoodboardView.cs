@@ -171,8 +171,8 @@ namespace Mirelor.KidsWishlist.Droid
 			if ( profile != null && ! profile.IsPositionSet ) 
 			{
 				var itemSize = UIUtility.ConvertDpToPixels(Resources, Resources.GetDimension (Resource.Dimension.item_size));
-				profile.PositionX = ((float)m_transformControl.Width / 2f);
-				profile.PositionY = ((float)m_transformControl.Height / 2f);
+				profile.PositionX = m_transformControl.Width / 2f;
+				profile.PositionY = m_transformControl.Height / 2f;
 			}
 		}
 

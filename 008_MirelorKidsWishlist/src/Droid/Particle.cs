@@ -64,14 +64,14 @@ namespace Mirelor.KidsWishlist.Droid
             float spin = settings.Spin + (float)(s_random.NextDouble() - 0.5f) * settings.SpinRange;
 
             //Move the particles in the x axis
-            float displaceX = (float)velocity * FloatMath.Sin(emissionAngle);
+            float displaceX = velocity * FloatMath.Sin(emissionAngle);
             Animate()
                 .TranslationXBy(UIUtility.ConvertDpToPixels(Resources, displaceX))
                 .SetInterpolator(new Android.Views.Animations.AccelerateInterpolator())
                 .SetDuration(lifeTime);
 
             //Now Move the particles in the y axis
-            float displaceY = (float)velocity * -FloatMath.Cos(emissionAngle) + settings.AccelerationY * lifeTime * 0.01f; // * 0.01f is a bit hacky to scale it so that it doesn't fall too slowly. They weren't getting offscreen in the allotted time.
+            float displaceY = velocity * -FloatMath.Cos(emissionAngle) + settings.AccelerationY * lifeTime * 0.01f; // * 0.01f is a bit hacky to scale it so that it doesn't fall too slowly. They weren't getting offscreen in the allotted time.
             Animate()
                 .TranslationYBy(UIUtility.ConvertDpToPixels(Resources, displaceY))
                 .SetInterpolator(new Android.Views.Animations.AccelerateInterpolator())
