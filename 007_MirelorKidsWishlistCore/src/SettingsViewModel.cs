@@ -56,7 +56,7 @@ namespace Mirelor.KidsWishlist.Core
 			{
 				if (IsDisposed) return;
 				m_settings.PriceLimit = (int) value;
-				if (m_settings.PriceLimit >= 251)
+				if (m_settings.PriceLimit >= m_settings.PriceMax)
 				{
 					PriceText = "No Limit";
 				}
