@@ -5,6 +5,7 @@ namespace Mirelor.KidsWishlist.Core
     using System.Linq;
     using System.Threading.Tasks;
     using Consortium.Client.Core;
+    using Consortium.Client.Core.Utility;
 
     public class ManageListsViewModel : KidsAppViewModel
     {
@@ -112,7 +113,7 @@ namespace Mirelor.KidsWishlist.Core
             var message = $"Are you sure you want to delete the wishlist '{item.Profile.Name}'?";
             m_alert.ShowYesNo("Delete", message, (index) =>
             {
-                if (index == 0)
+                if (index == AlertBoxConstants.Negative)
                     return;
 
                 bool deleted = m_wishlistService.DeleteWishlist(item);
