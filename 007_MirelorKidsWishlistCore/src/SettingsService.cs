@@ -80,9 +80,8 @@ namespace Mirelor.KidsWishlist.Core
 
 		public  void  Save()
 		{
-			var    data = this;
 			string path = $"{c_settingsPath}/{c_settingsFile}.{c_settingsExtension}";
-			m_file.WriteJSON(path, data);
+			m_file.WriteJSON(path, this);
 		}
 	}
 }

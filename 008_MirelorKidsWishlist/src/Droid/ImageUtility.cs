@@ -9,8 +9,7 @@ namespace Mirelor.KidsWishlist.Droid
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
             {
                 bmp.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
-                byte[] bitmapData = stream.ToArray();
-                return bitmapData;
+                return stream.ToArray();
             }
         }
     }

@@ -203,8 +203,7 @@ namespace Mirelor.KidsWishlist.Droid
             {
                 return null;
             }
-            Bitmap source = BitmapFactory.DecodeByteArray(value, 0, value.Length);
-            return source;
+            return BitmapFactory.DecodeByteArray(value, 0, value.Length);
         }
     }
 

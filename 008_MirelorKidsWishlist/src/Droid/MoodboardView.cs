@@ -127,14 +127,12 @@ namespace Mirelor.KidsWishlist.Droid
 
 		public View GetScreenshotView ()
 		{
-			var view = FindViewById(Resource.Id.canvas);
-			return view;
+			return FindViewById(Resource.Id.canvas);
 		}
 
 		public DrawingControl GetDrawingControl ()
 		{
-			var view = FindViewById<DrawingControl>(Resource.Id.drawing);
-			return view;
+			return FindViewById<DrawingControl>(Resource.Id.drawing);
 		}
 
 		void ToggleToolbarVisibility( View toolbar, bool value )

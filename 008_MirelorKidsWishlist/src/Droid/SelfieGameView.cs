@@ -107,8 +107,7 @@ namespace Mirelor.KidsWishlist.Droid
 
         public View GetScreenshotView()
         {
-			var view = this.FindViewById(Resource.Id.full_canvas);
-            return view; 
+            return this.FindViewById(Resource.Id.full_canvas);
         }
 
         public void ResetStickerPagerControl()

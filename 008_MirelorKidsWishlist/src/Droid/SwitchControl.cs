@@ -34,12 +34,9 @@ namespace Mirelor.KidsWishlist.Droid
 		{
 			var a = Context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.SwitchControl, defStyle, 0);
 
-			Color checkedColor = a.GetColor(Resource.Styleable.SwitchControl_trackColorChecked, Resources.GetColor(Android.Resource.Color.HoloBlueDark));
-			m_trackColorChecked = checkedColor;
+			m_trackColorChecked = a.GetColor(Resource.Styleable.SwitchControl_trackColorChecked, Resources.GetColor(Android.Resource.Color.HoloBlueDark));
 
-			Color defaultColor = a.GetColor(Resource.Styleable.SwitchControl_trackColorDefault, Resources.GetColor(Android.Resource.Color.DarkerGray));
-
-			m_trackColorDefault = defaultColor;
+			m_trackColorDefault = a.GetColor(Resource.Styleable.SwitchControl_trackColorDefault, Resources.GetColor(Android.Resource.Color.DarkerGray));
 
 			a.Recycle();
 		}
