@@ -175,7 +175,17 @@ namespace Siesta.Client
             var call = m_client.NewCall(okHttpRequest);
             using (request.CancelToken.Register(() => Task.Run(() => call.Cancel())))
             {
-                return await call.EnqueueAsync().ConfigureAwait(false);
+                try
+                {
+                    return await call.EnqueueAsync().ConfigureAwait(false);
+                }
+                catch (Exception ex)
+                {
+                    if (!request.CancelToken.IsCancellationRequested)
+                        throw;
+                    reply.SetCanceled(ex);
+                    return null;
+                }
             }
         }
 
@@ -203,23 +213,12 @@ namespace Siesta.Client
 			RestReply<T> reply = new RestReply<T>();
 		
 			// Use async to generate a response
-			Response response;
-			try
-			{
-				response = await SendInternal(request, reply);
-			}
-			catch (Exception ex)
-			{
-				if (request.CancelToken.IsCancellationRequested)
-					return reply.SetCanceled(ex);
-				throw;
-			}
+			Response response = await SendInternal(request, reply);
 
 			if (response == null)
 			{
                 return reply;
 			}
-
 			AddHeaders(response, reply);
 
 		    // Fill in the reply
@@ -327,17 +326,7 @@ namespace Siesta.Client
 			RestReply<string> reply = new RestReply<string>();
 
 			// Use async to generate a response
-			Response response;
-			try
-			{
-				response = await SendInternal( request, reply );
-			}
-			catch (Exception ex)
-			{
-				if (request.CancelToken.IsCancellationRequested)
-					return reply.SetCanceled(ex);
-				throw;
-			}
+			Response response = await SendInternal( request, reply );
 
 			if (response == null)
 			{
