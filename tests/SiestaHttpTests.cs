@@ -118,6 +118,32 @@ namespace KidsWishlist.Tests
 		}
 
 		[Fact]
+		public async Task DownloadFileUnzipsAGzipBodyLongerThanAChunk()
+		{
+			var random = new Random(7);
+			var body = new byte[5000];
+			random.NextBytes(body);
+			var zipped = new MemoryStream();
+			using (var zip = new System.IO.Compression.GZipStream(zipped, System.IO.Compression.CompressionMode.Compress, true))
+				zip.Write(body, 0, body.Length);
+			string path = Path.Combine(Directory.CreateTempSubdirectory("dl").FullName, "file.bin");
+			using (var server = new Loopback(async r =>
+			{
+				r.AddHeader("Content-Encoding", "gzip");
+				r.ContentLength64 = zipped.Length;
+				await r.OutputStream.WriteAsync(zipped.ToArray(), 0, (int)zipped.Length);
+			}))
+			{
+				var client = Client(server);
+				client.DownloadChunkSize = 1000;
+				var reply = await client.DownloadFile("/file.bin", path, null);
+
+				Assert.Equal(200, reply.Code);
+				Assert.Equal(body, File.ReadAllBytes(path));
+			}
+		}
+
+		[Fact]
 		public async Task CancelledRequestComesBackCancelled()
 		{
 			using (var server = new Loopback(r => Task.Delay(5000)))

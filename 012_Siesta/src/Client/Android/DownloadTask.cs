@@ -16,6 +16,7 @@ namespace Siesta.Client.Android
         readonly Action<long, long> m_progessCallback;
         CancellationToken m_cancelToken;
         readonly int m_chunkSize = 1000000;
+        MemoryStream m_gzipBody;
         
         public DownloadTask( Response response, CancellationToken cancelToken, string path, Action<long, long> progessCallback, int chunkSize )
 		{
@@ -92,6 +93,11 @@ namespace Siesta.Client.Android
 
 						    // Last chunk
 						    Write(buffer, fileStream, (int) written);
+						    if (m_gzipBody != null)
+						    {
+						        byte[] uncompressedData = GZipUtilities.Decompress(m_gzipBody.ToArray());
+						        fileStream.Write(uncompressedData, 0, uncompressedData.Length);
+						    }
 
 						    if (m_progessCallback != null)
 						    {
@@ -120,8 +126,10 @@ namespace Siesta.Client.Android
             if (contentEncoding != null &&
                 contentEncoding.ToLower() == "gzip")
             {
-                byte[] uncompressedData = GZipUtilities.Decompress(buffer, count);
-                fileStream.Write(uncompressedData, 0, uncompressedData.Length);
+                // The chunks are pieces of one gzip stream: gather them, and unzip the whole after the last
+                if (m_gzipBody == null)
+                    m_gzipBody = new MemoryStream();
+                m_gzipBody.Write(buffer, 0, count);
             }
             else
             {
