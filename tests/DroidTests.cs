@@ -255,6 +255,16 @@ namespace KidsWishlist.Tests
 		}
 
 		[Fact]
+		public void SpannedFromHtml_SizesFontTextAsHtmlDoes()
+		{
+			Start();
+			var text = (Android.Text.SpannedString)new SpannedFromHtmlConverter().ConvertValue("<font size=\"3\">a</font><font size=\"9\">b</font>", null);
+
+			Assert.Equal("ab", text.ToString());
+			Assert.Equal(new[] { 1f, 3f }, text.GetSpans(0, 2, null).OfType<Android.Text.Style.RelativeSizeSpan>().Select(s => s.SizeChange));
+		}
+
+		[Fact]
 		public void AlertToastAndSpinner_ReachTheScreen()
 		{
 			Start();

@@ -18,6 +18,8 @@ namespace Consortium.Client.Droid
 {
 	public class SpannedFromHtmlConverter : BindingValueConverter<string, SpannedString>
 	{
+		// Text sizes of the HTML font sizes 1 to 7, relative to the default size 3
+		static readonly float[] m_htmlFontSizes = new float[ ] { 0.625f, 0.8125f, 1f, 1.125f, 1.5f, 2f, 3f };
 		private FontService fontProvider;
 		private ILogger m_logger;
 
@@ -157,7 +159,7 @@ namespace Consortium.Client.Droid
 
 					if( fontSize > 0 )
 					{
-						spanList.Add( new RelativeSizeSpan( fontSize ) );
+						spanList.Add( new RelativeSizeSpan( m_htmlFontSizes[ Math.Min( fontSize, m_htmlFontSizes.Length ) - 1 ] ) );
 						count++;
 					}
 					

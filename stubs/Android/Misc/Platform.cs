@@ -150,7 +150,7 @@ namespace Android.Text
 		protected string m_text;
 		protected readonly List<(Java.Lang.Object What, int Start, int End, SpanTypes Flags)> m_spans = new List<(Java.Lang.Object, int, int, SpanTypes)>();
 		public SpannableString(string text) { m_text = text ?? string.Empty; }
-		public SpannableString(Java.Lang.ICharSequence text) { m_text = text?.ToString() ?? string.Empty; }
+		public SpannableString(Java.Lang.ICharSequence text) { m_text = text?.ToString() ?? string.Empty; if (text is SpannableString spanned) m_spans.AddRange(spanned.m_spans); }
 		public int Length() { return m_text.Length; }
 		public char CharAt(int index) { return m_text[index]; }
 		public IEnumerator<char> GetEnumerator() { return m_text.GetEnumerator(); }
